@@ -1,0 +1,26 @@
+using UnityEngine;
+/// <summary>
+/// Scroll list of hero list entries cloned from a hidden template.
+/// </summary>
+public class HeroShowList : DynamicScrollView
+{
+	public UIDragScrollView heroItem;
+
+	private void Awake()
+	{
+		heroItem.gameObject.SetActive(value: false);
+	}
+
+	public GameObject addItem(hero_info info)
+	{
+		GameObject gameObject;
+		GameObject gameObject2 = heroItem.gameObject;
+		// Clones go under the grid when one is set, otherwise under the scroll view. Each clone is
+		// activated because the template is inactive.
+		gameObject = ((!grid) ? NGUITools.AddChild(scroll.gameObject, gameObject2) : NGUITools.AddChild(grid.gameObject, gameObject2));
+		gameObject.SetActive(value: true);
+		HeroListHeadItem component = gameObject.GetComponent<HeroListHeadItem>();
+		component.show(info);
+		return gameObject;
+	}
+}
