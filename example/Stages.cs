@@ -1,0 +1,44 @@
+// The engine's part that the start and the tests share: the builders of the Login and Index stages
+// (a "UI Root" with the stage's controller, as the scenes hold) and a reading of the screen.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class Stages
+{
+    /// <summary>Points the channel SDK at the game server's web address and gives the stage builders.</summary>
+    public static void Register(string channelUrl)
+    {
+        BralezaSDK.channelUrl = channelUrl;
+        Engine.AddStage("Login", () => Build<LoginMain>());
+        Engine.AddStage("Index", () => Build<IndexMain>());
+    }
+
+    static void Build<T>() where T : Component
+    {
+        GameObject root = new GameObject("UI Root");
+        root.AddComponent<UIRoot>();
+        root.AddComponent<T>();
+    }
+
+    /// <summary>"path: text" for each active label with text.</summary>
+    public static List<string> ScreenText()
+    {
+        var lines = new List<string>();
+        foreach (GameObject go in Engine.SceneObjects())
+        {
+            if (!go.activeInHierarchy) continue;
+            foreach (UILabel label in go.GetComponents<UILabel>())
+                if (!string.IsNullOrEmpty(label.text)) lines.Add(Path(go.transform) + ": " + label.text);
+        }
+        return lines;
+    }
+
+    static string Path(Transform t)
+    {
+        var names = new List<string>();
+        for (; t != null; t = t.parent) names.Add(t.name);
+        names.Reverse();
+        return string.Join("/", names);
+    }
+}

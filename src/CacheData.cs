@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using LitJson;
+
+/// <summary>
+/// The config tables, filled from the config cache that ResourceManager fetches. Each
+/// CacheWrap field is one table, named after its row class.
+/// </summary>
+public class CacheData
+{
+    private static CacheData instance;
+
+    public static CacheData Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new CacheData();
+            }
+            return instance;
+        }
+        set { instance = value; }
+    }
+
+    public bool loaded;
+
+    public CacheWrap<error_code> ErrorCodeList;
+
+    /// <summary>
+    /// The table names, one for each CacheWrap field.
+    /// </summary>
+    public List<string> tableNames()
+    {
+        List<string> names = new List<string>();
+        foreach (FieldInfo field in tableFields())
+        {
+            names.Add(field.FieldType.GetGenericArguments()[0].Name);
+        }
+        return names;
+    }
+
+    /// <summary>
+    /// Fills a table from its JSON: an object of rows keyed as the code looks them up.
+    /// </summary>
+    public void setTable(string name, string json)
+    {
+        foreach (FieldInfo field in tableFields())
+        {
+            Type rowType = field.FieldType.GetGenericArguments()[0];
+            if (rowType.Name != name)
+            {
+                continue;
+            }
+            object table = Activator.CreateInstance(field.FieldType);
+            PropertyInfo indexer = field.FieldType.GetProperty("Item");
+            MethodInfo toObject = null;
+            foreach (MethodInfo method in typeof(JsonMapper).GetMethods())
+            {
+                if (method.Name == "ToObject" && method.IsGenericMethodDefinition && method.GetParameters()[0].ParameterType == typeof(string))
+                {
+                    toObject = method.MakeGenericMethod(rowType);
+                }
+            }
+            JsonData rows = JsonMapper.ToObject(json);
+            foreach (string key in rows.Keys)
+            {
+                object row = toObject.Invoke(null, new object[] { rows[key].ToJson() });
+                indexer.SetValue(table, row, new object[] { key });
+            }
+            field.SetValue(this, table);
+        }
+    }
+
+    private IEnumerable<FieldInfo> tableFields()
+    {
+        foreach (FieldInfo field in GetType().GetFields())
+        {
+            if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(CacheWrap<>))
+            {
+                yield return field;
+            }
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// The Index stage's controller (the panels reach it as main): it opens and closes each screen
+/// after login, loading a screen's panel the first time it is shown.
+/// </summary>
+public class IndexMain : BaseMonoBehaviour
+{
+    public IndexPanel indexPanel;
+
+    void Awake()
+    {
+        main = this;
+    }
+
+    void OnDestroy()
+    {
+        if (main == this)
+        {
+            main = null;
+        }
+    }
+
+    public void showIndexPanel()
+    {
+        indexPanel.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Loads the panel from panles/{name} the first time, then switches it on.
+    /// </summary>
+    private T loadPanel<T>(ref T panel, string name) where T : Component
+    {
+        if (panel == null)
+        {
+            panel = ToolKit.loadPrefab<T>("panles/" + name, transform, name);
+        }
+        panel.gameObject.SetActive(true);
+        return panel;
+    }
+
+    private void hidePanel(Component panel)
+    {
+        if (panel != null)
+        {
+            panel.gameObject.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The main menu of the Index stage.
+/// </summary>
+public class IndexPanel : BaseMonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The scrolling area of the notice panel.
+/// </summary>
+public class NoticeScrollView : DynamicScrollView
+{
+}
