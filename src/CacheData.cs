@@ -27,6 +27,33 @@ public class CacheData
     public bool loaded;
 
     public CacheWrap<error_code> ErrorCodeList;
+    public CacheWrap<setting_info> SettingInfo;
+    public CacheWrap<item_info> ItemList;
+    public CacheWrap<hero_info> HeroList;
+
+    #region 活动
+
+    #endregion
+
+    #region 英雄
+
+    #endregion
+
+    #region 世界战地图
+
+    #endregion
+
+    #region 世界战社交
+
+    #endregion
+
+    #region 王城
+
+    #endregion
+
+    #region 公会与冒险
+
+    #endregion
 
     /// <summary>
     /// The table names, one for each CacheWrap field.

@@ -46,4 +46,28 @@ public class IndexMain : BaseMonoBehaviour
             panel.gameObject.SetActive(false);
         }
     }
+
+    #region 活动
+
+    #endregion
+
+    #region 英雄
+
+    #endregion
+
+    #region 世界战地图
+
+    #endregion
+
+    #region 世界战社交
+
+    #endregion
+
+    #region 王城
+
+    #endregion
+
+    #region 公会与冒险
+
+    #endregion
 }

@@ -68,11 +68,15 @@ public class RoleData : BaseData
     }
 
     /// <summary>
-    /// Reads the role from the login reply's "role" object.
+    /// Reads the role from the login reply's "role" object, and the items it carries in "bag".
     /// </summary>
     public void initData(JsonData data)
     {
         fill(this, data["role"]);
+        if (data.ContainsKey("bag"))
+        {
+            DataManager.Instance.bag.initData(data["bag"]);
+        }
     }
 
     /// <summary>
