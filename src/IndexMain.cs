@@ -57,9 +57,33 @@ public class IndexMain : BaseMonoBehaviour
 
     #region 世界战地图
 
+    private WorldWarPanel worldWarPanel;
+
+    public WorldWarPanel _worldWarPanel
+    {
+        get { return worldWarPanel; }
+    }
+
+    public void showWorldWarPanel()
+    {
+        loadPanel(ref worldWarPanel, "WorldWarPanel").show();
+    }
+
+    public void showWorldWarPos(int x, int y)
+    {
+        loadPanel(ref worldWarPanel, "WorldWarPanel").showPos(x, y);
+    }
+
     #endregion
 
     #region 世界战社交
+
+    private Wow3EmailWritePanel wow3EmailWritePanel;
+
+    public void showWow3EmailWritePanel(string name, string uid)
+    {
+        loadPanel(ref wow3EmailWritePanel, "Wow3EmailWritePanel").showServerInfo(name, uid, 1);
+    }
 
     #endregion
 
