@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
         server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"));
         server.Start();
         server.SetReply("Role_logins", RoleLogins);
+        server.SetReply("Role_version", "{\"version\":1,\"cache\":1}");
         Stages.Register(server.HttpUrl);
     }
 
@@ -79,7 +80,8 @@ public abstract class GameTest : IDisposable
     protected JsonData Sent(string cmd)
     {
         Assert.True(Engine.StepUntil(() => server.Received.Any(r => r.Key == cmd), 5), cmd + " was not sent");
-        return JsonMapper.ToObject(server.Received.Last(r => r.Key == cmd).Value);
+        string data = server.Received.Last(r => r.Key == cmd).Value;
+        return data == "null" ? null : JsonMapper.ToObject(data);
     }
 
     /// <summary>Holds the reply that the server gives to the command.</summary>
@@ -89,7 +91,7 @@ public abstract class GameTest : IDisposable
     protected static void SeeText(string text)
     {
         Assert.True(Engine.StepUntil(() => Stages.ScreenText().Any(l => l.Contains(text)), 5),
-            "not on screen: " + text + "\n" + string.Join("\n", Stages.ScreenText()));
+            "not on screen: " + text + "\n" + string.Join("\n", Stages.ScreenText()) + "\nlog:\n" + string.Join("\n", Debug.logs));
     }
 
     /// <summary>Steps frames (a second of game time by default) with a little real time between

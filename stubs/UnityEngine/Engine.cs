@@ -54,8 +54,10 @@ namespace UnityEngine
         /// <summary>Destroys everything (kept objects too) and sets the clock back, for a fresh start.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
-                if (go.transform.parent == null) DestroyNow(go);
+            // OnDisable/OnDestroy may make new objects (singletons) while the old ones go.
+            for (int pass = 0; pass < 10 && objects.Count > 0; pass++)
+                foreach (GameObject go in objects.ToArray())
+                    if (go.transform.parent == null) DestroyNow(go);
             objects.Clear();
             behaviours.Clear();
             invokes.Clear();
