@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using LitJson;
@@ -36,6 +37,42 @@ public class CacheData
     #endregion
 
     #region 英雄
+
+    public CacheWrap<menus> MenusList;
+    public CacheWrap<hero_awake> HeroAwakeList;
+    public CacheWrap<hero_awake_appraise> HeroAwakeAppraiseList;
+    public CacheWrap<hero_exp> HeroExpList;
+    public CacheWrap<hero_num> HeroNumList;
+    public CacheWrap<hero_upgrade> HeroUpgradeList;
+    public CacheWrap<hero_sp_weapon_level> HeroSpWeaponLevelList;
+    public CacheWrap<hero_sp_weapon_type> HeroSpWeaponTypeList;
+    public CacheWrap<equip_index> EquipIndexList;
+    public CacheWrap<new_equip_bonus> NewEquipBonusList;
+    public CacheWrap<wow_rune_info> WowRuneInfoList;
+    public CacheWrap<wow_rune_enchant> WowRuneEnchantList;
+    public CacheWrap<wow_rune_evolution> WowRuneEvolutionList;
+
+    public hero_upgrade getUpgradeByQuality(int quality, int level)
+    {
+        return HeroUpgradeList[quality + "_" + level];
+    }
+
+    /// <summary>
+    /// The equipment slots of a hero class, in slot order.
+    /// </summary>
+    public ArrayList getEquipIndexList(int type)
+    {
+        ArrayList list = new ArrayList();
+        foreach (equip_index info in EquipIndexList)
+        {
+            if (info.type == type)
+            {
+                list.Add(info);
+            }
+        }
+        list.Sort(Comparer<equip_index>.Create((x, y) => x.id.CompareTo(y.id)));
+        return list;
+    }
 
     #endregion
 

@@ -13,4 +13,9 @@ public class HeroBox : BaseMonoBehaviour
         icon.isGray = gray;
         box.spriteName = ItemConstants.getBoxNameByQuality(quality);
     }
+
+    public void show(string mod, int quality)
+    {
+        show(mod, quality, false);
+    }
 }

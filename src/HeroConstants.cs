@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// How heroes are named and marked.
 /// </summary>
@@ -40,5 +42,46 @@ public static class HeroConstants
     public static string getClassStr(hero_info info)
     {
         return "class" + info.appraise;
+    }
+
+    public static string getHeroName(hero_info info)
+    {
+        return getHeroName(info.name, info.quality);
+    }
+
+    /// <summary>
+    /// The name of a weapon type (兵种), as the equipment classes are named.
+    /// </summary>
+    public static string getTypeStr(int weaponType)
+    {
+        return UnitySingleton<GameManager>.Instance.Language.GetString("Equip.type." + weaponType);
+    }
+
+    public static string getQualityPan(int quality)
+    {
+        return "pan" + quality;
+    }
+
+    public static string getQualityRing(int quality)
+    {
+        return "ring" + quality;
+    }
+
+    public static string getQualityGradeUp(int upgradeLevel)
+    {
+        return "grade" + upgradeLevel;
+    }
+
+    /// <summary>
+    /// Stat bonuses written "atk:100;hp:200", by the stat's shown name.
+    /// </summary>
+    public static Dictionary<string, string> getFightEffect(string effect)
+    {
+        Dictionary<string, string> map = new Dictionary<string, string>();
+        foreach (ResInfo info in ResInfo.str2list(effect))
+        {
+            map[UnitySingleton<GameManager>.Instance.Language.GetString("Equip.prop." + info.key)] = info.num.ToString();
+        }
+        return map;
     }
 }

@@ -160,7 +160,7 @@ public class HeroGemPanel : BaseMonoBehaviour
 			// The format string receives the weapon type description and the summed awakening
 			// bonuses built in showSelectInfo. typeInfo is null until a hero with a special weapon
 			// has been shown.
-			UITooltip.Show(string.Format(Manager.Language.GetString("HeroGemPanel.onPress.tip "), typeInfo.desc, addEffectStr));
+			UITooltip.Show(string.Format(Manager.Language.GetString("HeroGemPanel.onPress.tip"), typeInfo.desc, addEffectStr));
 		}
 		else
 		{

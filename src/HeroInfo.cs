@@ -16,11 +16,23 @@ public class HeroInfo
     public int wake_id;
     public int star_step;
     public int pos;
+    //天赐武器：战力、加持次数、强化等级
+    public int gem_cpi;
+    public int gem_wake;
+    public int gem_level;
     //主角
     public int master;
 
     public hero_info baseInfo
     {
         get { return CacheData.Instance.HeroList[id]; }
+    }
+
+    /// <summary>
+    /// The awakening level shown on the hero's star.
+    /// </summary>
+    public int getWakeLevel()
+    {
+        return wake_level;
     }
 }

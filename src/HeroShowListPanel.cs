@@ -91,7 +91,7 @@ public class HeroShowListPanel : BaseMonoBehaviour
 		heroKindTxt = popupList.transform.Find("kindType/typeName").gameObject.GetComponent<UILabel>();
 		
 		heroTypeTxt.text = Manager.Language.GetString("HeroShowListPanel.heroTypeTxt1");
-		heroNewTxt.text = Manager.Language.GetString("HeroShowListPanel.heroNewTxt1");
+		heroNewTxt.text = Manager.Language.GetString("HeroShowListPanel.heroNewTxt2");
 		heroMajorTxt.text = Manager.Language.GetString("HeroShowListPanel.heroMajorTxt1");
 		
 		// The loop bounds have to match the button counts in the prefab. Find returns null for a

@@ -53,6 +53,80 @@ public class IndexMain : BaseMonoBehaviour
 
     #region 英雄
 
+    private HerosShowPanel herosShowPanel;
+    private HeroShowListPanel heroShowListPanel;
+    private HeroSharePanel heroSharePanel;
+    private HeroSkillSuccessPanel heroSkillSuccessPanel;
+    private RunePanel runePanel;
+    private CardPanel cardPanel;
+    private EquipInfoPanel equipInfoPanel;
+    private MergyGuidePanel mergyGuidePanel;
+
+    public void showHerosShowPanel()
+    {
+        loadPanel(ref herosShowPanel, "HerosShowPanel");
+    }
+
+    public void showHeroShowListPanel()
+    {
+        loadPanel(ref heroShowListPanel, "HeroShowListPanel").show();
+    }
+
+    public void showHeroSharePanel()
+    {
+        loadPanel(ref heroSharePanel, "HeroSharePanel").initData();
+    }
+
+    public void showHeroSkillSuccessPanel(int skillLevel)
+    {
+        loadPanel(ref heroSkillSuccessPanel, "HeroSkillSuccessPanel").show(skillLevel);
+    }
+
+    /// <summary>
+    /// The rune screen on a tab: 0 the upgrade list, 1 the breakdown.
+    /// </summary>
+    public void showRunePanel(int tab)
+    {
+        loadPanel(ref runePanel, "RunePanel").show(tab);
+    }
+
+    public void showCardPanel(HeroInfo info)
+    {
+        loadPanel(ref cardPanel, "CardPanel").show(info);
+    }
+
+    public void showCardPanel(hero_info info)
+    {
+        loadPanel(ref cardPanel, "CardPanel").show(info);
+    }
+
+    public void showEquipInfoPanel(ItemInfo info)
+    {
+        loadPanel(ref equipInfoPanel, "EquipInfoPanel").show(info);
+    }
+
+    public void showMergyGuidePanel(string guide)
+    {
+        loadPanel(ref mergyGuidePanel, "MergyGuidePanel").show(guide);
+    }
+
+    /// <summary>
+    /// Counts the team's heroes whose special weapon the bag can awaken or level, for the gem
+    /// tab's badge.
+    /// </summary>
+    public void checkGemTip()
+    {
+        int count = 0;
+        foreach (HeroInfo info in Data.hero.fightList.Values)
+        {
+            if (Data.hero.checkGem(info))
+            {
+                count++;
+            }
+        }
+        Data.hero.gemTip = count;
+    }
+
     #endregion
 
     #region 世界战地图

@@ -1,3 +1,6 @@
+using System.Collections;
+using LitJson;
+
 /// <summary>
 /// An item and its count; sysid is its key in the item_info table.
 /// </summary>
@@ -30,5 +33,59 @@ public class ItemInfo
             info.quality = baseInfo.quality;
         }
         return info;
+    }
+
+    //装备的主属性和副属性：{属性: 数值}
+    public JsonData major;
+    public JsonData minor;
+
+    public Hashtable getMajorProps()
+    {
+        return props(major);
+    }
+
+    public Hashtable getMinorProps()
+    {
+        return props(minor);
+    }
+
+    private static Hashtable props(JsonData data)
+    {
+        Hashtable hash = new Hashtable();
+        if (data != null)
+        {
+            foreach (string key in data.Keys)
+            {
+                hash[key] = (int)data[key];
+            }
+        }
+        return hash;
+    }
+
+    /// <summary>
+    /// The eight stats that equipment adds, named as in the props.
+    /// </summary>
+    public class Major
+    {
+        public int hp;
+        public int atk;
+        public int def;
+        public int speed;
+        public int hit;
+        public int dodge;
+        public int crit;
+        public int tenacity;
+
+        public void add(Hashtable props)
+        {
+            foreach (DictionaryEntry prop in props)
+            {
+                System.Reflection.FieldInfo field = typeof(Major).GetField((string)prop.Key);
+                if (field != null)
+                {
+                    field.SetValue(this, (int)field.GetValue(this) + (int)prop.Value);
+                }
+            }
+        }
     }
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The game's art and its config cache.
 /// </summary>
@@ -6,5 +8,38 @@ public static class Res
     public static bool hasCache
     {
         get { return CacheData.Instance.loaded; }
+    }
+
+    /// <summary>
+    /// A screen's background picture.
+    /// </summary>
+    public static Texture getUIBg(string name)
+    {
+        return Resources.Load<Texture>("uibg/" + name);
+    }
+
+    public static void showItemIcon(UISprite icon, ItemInfo info, bool pixelPerfect)
+    {
+        icon.spriteName = info.sysid;
+        if (pixelPerfect)
+        {
+            icon.MakePixelPerfect();
+        }
+    }
+
+    /// <summary>
+    /// A special weapon's picture, by its icon id.
+    /// </summary>
+    public static void showGemIcon(UITexture texture, string icon)
+    {
+        texture.mainTexture = Resources.Load<Texture>("gem/" + icon);
+    }
+
+    /// <summary>
+    /// The role's head picture, by its icon id.
+    /// </summary>
+    public static void showLoginTexture(UITexture texture, string icon)
+    {
+        texture.mainTexture = Resources.Load<Texture>("head/" + icon);
     }
 }

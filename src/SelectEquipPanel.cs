@@ -36,7 +36,7 @@ public class SelectEquipPanel : BaseMonoBehaviour {
             scroll.addItem((ItemInfo)list[j], nowMajor, j);
         }
         scroll.Reposition();
-      countTxt.text = string.Format(Manager.Language .GetString ("SelectEquipPanel.countTxt " ,string.Empty),i);
+      countTxt.text = string.Format(Manager.Language .GetString ("SelectEquipPanel.countTxt" ,string.Empty),i);
     }
 
     public void hide() {

@@ -10,11 +10,12 @@ public class TipSign : BaseMonoBehaviour
         show(num, false);
     }
 
-    public void show(int num, bool showNum)
+    public void show(int num, bool init)
     {
         gameObject.SetActive(num > 0);
         numTxt.text = num.ToString();
-        numTxt.gameObject.SetActive(showNum && num > 1);
+        //init：显示数字
+        numTxt.gameObject.SetActive(init && num > 1);
     }
 
     public void hide()

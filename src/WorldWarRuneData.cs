@@ -1,3 +1,54 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The player's runes (world war).
+/// </summary>
 public class WorldWarRuneData : BaseData
 {
+    #region 符文
+
+    //RuneInfo
+    public ArrayList runeList = new ArrayList();
+
+    //图标在底图上的位置，按形状
+    private static readonly Vector3[] iconPos = { Vector3.zero, new Vector3(0, -6, 0), Vector3.zero, new Vector3(0, 4, 0) };
+
+    /// <summary>
+    /// One rune: its row in wow_rune_info (sysid), enchantments, upgrade level and the hero that
+    /// wears it (0 for none).
+    /// </summary>
+    public class RuneInfo
+    {
+        public int id;
+        public string sysid;
+        public int enchant;
+        public int upgrade;
+        public int heroid;
+        //分解界面里是否选中
+        public bool decSelect;
+    }
+
+    public Vector3 GetIconLocalPos(int shape)
+    {
+        return shape >= 0 && shape < iconPos.Length ? iconPos[shape] : Vector3.zero;
+    }
+
+    /// <summary>
+    /// How many other unworn runes of the same kind could be spent on this one.
+    /// </summary>
+    public int GetRuneCanUseCount(string sysid, int id)
+    {
+        int count = 0;
+        foreach (RuneInfo info in runeList)
+        {
+            if (info.sysid == sysid && info.id != id && info.heroid == 0)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    #endregion
 }

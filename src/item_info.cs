@@ -7,6 +7,9 @@ public class item_info
     public string name;
     public string desc;
     public int type;
+    //装备：部位和名字颜色
+    public string equip_type;
+    public int effect_base;
     public int quality;
     //英雄卡的资质
     public int appraise;

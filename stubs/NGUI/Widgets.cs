@@ -127,7 +127,7 @@ public class UISpriteAnimation : MonoBehaviour
     public bool loop { get; set; } = true;
     public bool isPlaying { get; private set; } = true;
     /// <summary>Runs when a non-looping animation ends (on the next frame).</summary>
-    public System.Action onFinished;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
     private bool finishNext;
 
     public void Play() { isPlaying = true; finishNext = !loop; }
@@ -139,6 +139,6 @@ public class UISpriteAnimation : MonoBehaviour
         if (!finishNext) return;
         finishNext = false;
         isPlaying = false;
-        if (onFinished != null) onFinished();
+        EventDelegate.Execute(onFinished);
     }
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// One row of a LoopScrollView's data.
+/// </summary>
+public class LoopItemData
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// One cell of a LoopScrollView.
+/// </summary>
+public class LoopItemObject
+{
+    public UIWidget widget;
+}
