@@ -30,14 +30,23 @@ public class Dialog : BaseMonoBehaviour
     /// </summary>
     public static Dialog show(string title, string text, Action<bool> callBack, int buttons, string okText)
     {
-        Transform root = GameObject.Find("UI Root").transform;
-        Dialog dialog = ToolKit.loadPrefab<Dialog>("panles/Dialog", root, "Dialog");
-        dialog.titleTxt.text = title;
-        dialog.descTxt.text = text;
+        Dialog dialog = open<Dialog>(title, text);
         dialog.okTxt.text = string.IsNullOrEmpty(okText) ? dialog.Manager.Language.GetString("BtnOk") : okText;
         dialog.cancelTxt.text = dialog.Manager.Language.GetString("BtnCancel");
         dialog.cancelBtn.SetActive(buttons != 1);
         dialog.callBack = callBack;
+        return dialog;
+    }
+
+    /// <summary>
+    /// Loads the dialog's panel under the UI Root with its title and text.
+    /// </summary>
+    protected static T open<T>(string title, string text) where T : Dialog
+    {
+        Transform root = GameObject.Find("UI Root").transform;
+        T dialog = ToolKit.loadPrefab<T>("panles/" + typeof(T).Name, root, typeof(T).Name);
+        dialog.titleTxt.text = title;
+        dialog.descTxt.text = text;
         return dialog;
     }
 
@@ -51,9 +60,14 @@ public class Dialog : BaseMonoBehaviour
     {
         SoundUtils.PlaySFX(SoundUtils.effect.click);
         Destroy(gameObject);
+        answer(go == okBtn);
+    }
+
+    protected virtual void answer(bool yes)
+    {
         if (callBack != null)
         {
-            callBack(go == okBtn);
+            callBack(yes);
         }
     }
 }

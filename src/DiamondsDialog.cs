@@ -1,19 +1,14 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Confirms a gem purchase, with a box to stop asking; when the player already ticked it, the
 /// purchase goes on at once.
 /// </summary>
-public class DiamondsDialog : BaseMonoBehaviour
+public class DiamondsDialog : Dialog
 {
-    public UILabel titleTxt;
-    public UILabel descTxt;
-    public GameObject okBtn;
-    public GameObject cancelBtn;
     public UIToggle tipToggle;
 
-    private Action<bool, bool> callBack;
+    private Action<bool, bool> diamondsCallBack;
 
     public static void show(string title, string text, bool noTip, Action<bool, bool> callBack)
     {
@@ -22,24 +17,13 @@ public class DiamondsDialog : BaseMonoBehaviour
             callBack(true, false);
             return;
         }
-        Transform root = GameObject.Find("UI Root").transform;
-        DiamondsDialog dialog = ToolKit.loadPrefab<DiamondsDialog>("panles/DiamondsDialog", root, "DiamondsDialog");
-        dialog.titleTxt.text = title;
-        dialog.descTxt.text = text;
+        DiamondsDialog dialog = open<DiamondsDialog>(title, text);
         dialog.tipToggle.value = false;
-        dialog.callBack = callBack;
+        dialog.diamondsCallBack = callBack;
     }
 
-    void Awake()
+    protected override void answer(bool yes)
     {
-        UIEventListener.Get(okBtn).onClick = onClick;
-        UIEventListener.Get(cancelBtn).onClick = onClick;
-    }
-
-    private void onClick(GameObject go)
-    {
-        SoundUtils.PlaySFX(SoundUtils.effect.click);
-        Destroy(gameObject);
-        callBack(go == okBtn, tipToggle.value);
+        diamondsCallBack(yes, tipToggle.value);
     }
 }
