@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -83,6 +84,140 @@ public class IndexMain : BaseMonoBehaviour
     public void showWow3EmailWritePanel(string name, string uid)
     {
         loadPanel(ref wow3EmailWritePanel, "Wow3EmailWritePanel").showServerInfo(name, uid, 1);
+    }
+
+    private Wow3EmailContactsPanel wow3EmailContactsPanel;
+
+    /// <summary>
+    /// The mail panel with the contact list over it: a tapped contact becomes the addressee.
+    /// </summary>
+    public void showWow3EmailContactsPanel(List<WorldWarData.GetContactInfo> contacts)
+    {
+        Wow3EmailWritePanel writePanel = loadPanel(ref wow3EmailWritePanel, "Wow3EmailWritePanel");
+        loadPanel(ref wow3EmailContactsPanel, "Wow3EmailContactsPanel").show(contacts, writePanel);
+    }
+
+    private PlayerInfoPanel playerInfoPanel;
+
+    public void showPlayerInfoPanel(string uid)
+    {
+        loadPanel(ref playerInfoPanel, "PlayerInfoPanel").show(uid);
+    }
+
+    private WorldWarMarriagePanel worldWarMarriagePanel;
+
+    /// <summary>
+    /// The marriage board asks for its list when it opens and shows the reply.
+    /// </summary>
+    public void showWorldWarMarriagePanel()
+    {
+        loadPanel(ref worldWarMarriagePanel, "WorldWarMarriagePanel");
+    }
+
+    private WorldWarDiplomacyPanel worldWarDiplomacyPanel;
+
+    /// <summary>
+    /// type 1 the member list, 2 diplomacy.
+    /// </summary>
+    public void showWorldWarDiplomacyPanel(int type)
+    {
+        loadPanel(ref worldWarDiplomacyPanel, "WorldWarDiplomacyPanel").show(type);
+    }
+
+    private WorldWarRankPanel worldWarRankPanel;
+
+    /// <summary>
+    /// type 1 to 4: the ranking tab.
+    /// </summary>
+    public void showWorldWarRankPanel(int type)
+    {
+        loadPanel(ref worldWarRankPanel, "WorldWarRankPanel").show(type);
+    }
+
+    private WorldWarGenPanel worldWarGenPanel;
+    private WorldWarDetailsPanel worldWarDetailsPanel;
+    private WorldWarDetresourcesPanel worldWarDetresourcesPanel;
+    private WorldWarDetdefendPanel worldWarDetdefendPanel;
+    private WorldWarDetdselfPanel worldWarDetdselfPanel;
+    private WorldWarDetenemyPanel worldWarDetenemyPanel;
+    private WorldWarDetprivatePanel worldWarDetprivatePanel;
+    private WorldWarWritePanel worldWarWritePanel;
+
+    public void showWorldWarGenPanel()
+    {
+        loadPanel(ref worldWarGenPanel, "WorldWarGenPanel");
+    }
+
+    public void showWorldWarDetailsPanel()
+    {
+        loadPanel(ref worldWarDetailsPanel, "WorldWarDetailsPanel");
+    }
+
+    public void showWorldWarDetresourcesPanel()
+    {
+        loadPanel(ref worldWarDetresourcesPanel, "WorldWarDetresourcesPanel");
+    }
+
+    public void showWorldWarDetdefendPanel()
+    {
+        loadPanel(ref worldWarDetdefendPanel, "WorldWarDetdefendPanel");
+    }
+
+    public void showWorldWarDetdselfPanel()
+    {
+        loadPanel(ref worldWarDetdselfPanel, "WorldWarDetdselfPanel");
+    }
+
+    public void showWorldWarDetenemyPanel()
+    {
+        loadPanel(ref worldWarDetenemyPanel, "WorldWarDetenemyPanel");
+    }
+
+    public void showWorldWarDetprivatePanel()
+    {
+        loadPanel(ref worldWarDetprivatePanel, "WorldWarDetprivatePanel");
+    }
+
+    public void showWorldWarWritePanel()
+    {
+        loadPanel(ref worldWarWritePanel, "WorldWarWritePanel");
+    }
+
+    private WorldWarDeclarationPanel worldWarDeclarationPanel;
+    private WorldWarCollectresPanel worldWarCollectresPanel;
+    private WorldWarMilitaryPanel worldWarMilitaryPanel;
+    private WorldWarRecallPanel worldWarRecallPanel;
+    private WorldWarSpyPanel worldWarSpyPanel;
+    private WorldWarTroopPanel worldWarTroopPanel;
+
+    public void showWorldWarDeclarationPanel()
+    {
+        loadPanel(ref worldWarDeclarationPanel, "WorldWarDeclarationPanel");
+    }
+
+    public void showWorldWarCollectresPanel()
+    {
+        loadPanel(ref worldWarCollectresPanel, "WorldWarCollectresPanel");
+    }
+
+    public void showWorldWarMilitaryPanel()
+    {
+        loadPanel(ref worldWarMilitaryPanel, "WorldWarMilitaryPanel");
+    }
+
+    public void showWorldWarRecallPanel()
+    {
+        loadPanel(ref worldWarRecallPanel, "WorldWarRecallPanel");
+    }
+
+    public void showWorldWarSpyPanel()
+    {
+        loadPanel(ref worldWarSpyPanel, "WorldWarSpyPanel");
+    }
+
+    public void showWorldWarTroopPanel()
+    {
+        loadPanel(ref worldWarTroopPanel, "WorldWarTroopPanel");
     }
 
     #endregion

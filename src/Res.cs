@@ -7,4 +7,12 @@ public static class Res
     {
         get { return CacheData.Instance.loaded; }
     }
+
+    /// <summary>
+    /// A head by its mod: role is true for a player's head, false for a hero's.
+    /// </summary>
+    public static void showHeadIcon(UISprite icon, string mod, bool role)
+    {
+        icon.spriteName = mod;
+    }
 }

@@ -27,4 +27,19 @@ public class WorldWarData : BaseData
         public string uid;
         public string role_name;
     }
+
+    #region 世界战社交
+
+    //一支出征部队
+    public class WarListInfo
+    {
+        //带队英雄的pid
+        public int leader;
+        //行军状态，决定WorldWarTroopItem的图标
+        public int state;
+        //0表示还未放到地图上
+        public int place;
+    }
+
+    #endregion
 }

@@ -1,13 +1,26 @@
+using UnityEngine;
+
 /// <summary>
 /// Writes a mail to a player.
 /// </summary>
 public class Wow3EmailWritePanel : BaseMonoBehaviour
 {
+    UILabel nameTxt;
+    //收件人
+    string uid;
+
+    void Awake()
+    {
+        nameTxt = transform.Find("nameTxt").GetComponent<UILabel>();
+    }
+
     /// <summary>
     /// Opens the mail to the named player.
     /// </summary>
     public void showServerInfo(string name, string uid, int type)
     {
         gameObject.SetActive(true);
+        this.uid = uid;
+        nameTxt.text = name;
     }
 }
