@@ -9,7 +9,7 @@ public class KnightData : BaseData
     public class MarryInfo
     {
         public int id;
-        //0征婚中 1已求婚 2已结婚
+        //1征婚中(有target即已被求婚) 2已结婚
         public int state;
         public string uid;
         public string target;

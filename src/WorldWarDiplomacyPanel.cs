@@ -114,6 +114,7 @@ public class WorldWarDiplomacyPanel : BaseMonoBehaviour
                 memberlistPanel.show();
 			break;
 		case 2:
+                dipPanel.gameObject.SetActive(true);
                 dipPanel.show();
 			break;
 

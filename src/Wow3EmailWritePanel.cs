@@ -6,8 +6,6 @@ using UnityEngine;
 public class Wow3EmailWritePanel : BaseMonoBehaviour
 {
     UILabel nameTxt;
-    //收件人
-    string uid;
 
     void Awake()
     {
@@ -20,7 +18,6 @@ public class Wow3EmailWritePanel : BaseMonoBehaviour
     public void showServerInfo(string name, string uid, int type)
     {
         gameObject.SetActive(true);
-        this.uid = uid;
         nameTxt.text = name;
     }
 }
