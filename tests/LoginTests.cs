@@ -106,6 +106,7 @@ public class LoginTests : GameTest
         create.nameInput.value = "新角色";
         Reply("Role_logins", RoleLogins);
         Click(create.createBtn);
+        Assert.True(Engine.StepUntil(() => server.Received.Count(r => r.Key == "Role_logins") == 2));
         Assert.Equal("新角色", (string)Sent("Role_logins")["roleName"]);
         Assert.True(Engine.StepUntil(() => Engine.currentStage == "Index"));
     }
