@@ -22,6 +22,7 @@ public class CMD
     public readonly string ActGoldSign_getinfo = "ActGoldSign_getinfo";
     public readonly string ActGoldSign_sign = "ActGoldSign_sign";
     public readonly string ActGoldSign_wish = "ActGoldSign_wish";
+    public readonly string ActHeroLimit_getinfo = "ActHeroLimit_getinfo";
     public readonly string ActMagicalGirl_buy = "ActMagicalGirl_buy";
     public readonly string ActMagicalGirl_exchange = "ActMagicalGirl_exchange";
     public readonly string ActMagicalGirl_fire = "ActMagicalGirl_fire";
@@ -31,6 +32,7 @@ public class CMD
     public readonly string ActMeal_reward = "ActMeal_reward";
     public readonly string ActNeko_getinfo = "ActNeko_getinfo";
     public readonly string ActNeko_knock = "ActNeko_knock";
+    public readonly string ActRedpacket_getinfo = "ActRedpacket_getinfo";
     public readonly string ActRedpacket_reward = "ActRedpacket_reward";
     public readonly string Arena_combatlog = "Arena_combatlog";
     public readonly string Gem_up = "Gem_up";

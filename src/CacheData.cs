@@ -33,6 +33,12 @@ public class CacheData
 
     #region 活动
 
+    public CacheWrap<act_meal> ActMealList;
+    public CacheWrap<act_neko> ActNekoList;
+    public CacheWrap<act_neko_price> ActNekoPriceList;
+    public CacheWrap<pay_info> PayInfo;
+    public CacheWrap<red_packet> RedPacketList;
+
     #endregion
 
     #region 英雄

@@ -47,4 +47,21 @@ public class CacheWrap<T> : IEnumerable<T> where T : class
     {
         return GetEnumerator();
     }
+
+    /// <summary>
+    /// The rows by key, for the code that reads a table as a Hashtable.
+    /// </summary>
+    public static implicit operator Hashtable(CacheWrap<T> wrap)
+    {
+        if (wrap == null)
+        {
+            return null;
+        }
+        Hashtable table = new Hashtable();
+        foreach (KeyValuePair<string, T> row in wrap.rows)
+        {
+            table[row.Key] = row.Value;
+        }
+        return table;
+    }
 }

@@ -42,4 +42,19 @@ public class DiamondsDialog : BaseMonoBehaviour
         Destroy(gameObject);
         callBack(go == okBtn, tipToggle.value);
     }
+
+    /// <summary>
+    /// As show, then runs closeCallBack once the purchase is answered.
+    /// </summary>
+    public static void show(string title, string text, bool noTip, Action<bool, bool> callBack, Action closeCallBack)
+    {
+        show(title, text, noTip, (ok, check) =>
+        {
+            callBack(ok, check);
+            if (closeCallBack != null)
+            {
+                closeCallBack();
+            }
+        });
+    }
 }

@@ -49,6 +49,120 @@ public class IndexMain : BaseMonoBehaviour
 
     #region 活动
 
+    private ActFestivalPanel actFestivalPanel;
+    private ActGoldPanel actGoldPanel;
+    private MagicGirlPanel magicGirlPanel;
+    private FortuneCatPanel fortuneCatPanel;
+    private MealPanel mealPanel;
+    private FirstDayPanel firstDayPanel;
+    private InputKeyPanel inputKeyPanel;
+    private ActRedPanel actRedPanel;
+    private ActHeroLimitPanel actHeroLimitPanel;
+    private RechargePanel rechargePanel;
+    private AwardGivePanel _awardGivePanel;
+    private DiamondMovie _diamond;
+    private CommonResPanel topPanel;
+
+    public void showActFestivalPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref actFestivalPanel, "ActFestivalPanel");
+    }
+
+    public void hideActFestivalPanel()
+    {
+        hidePanel(actFestivalPanel);
+    }
+
+    public void showActGoldPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref actGoldPanel, "ActGoldPanel");
+    }
+
+    public void hideActGoldPanel()
+    {
+        hidePanel(actGoldPanel);
+    }
+
+    public void showMagicGirlPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref magicGirlPanel, "MagicGirlPanel");
+    }
+
+    public void hideMagicGirlPanel()
+    {
+        hidePanel(magicGirlPanel);
+    }
+
+    public void showFortuneCatPanel()
+    {
+        loadPanel(ref fortuneCatPanel, "FortuneCatPanel");
+    }
+
+    public void showMealPanel()
+    {
+        loadPanel(ref mealPanel, "MealPanel");
+    }
+
+    public void showFirstDayPanel()
+    {
+        loadPanel(ref firstDayPanel, "FirstDayPanel");
+    }
+
+    public void showInputKeyPanel()
+    {
+        loadPanel(ref inputKeyPanel, "InputKeyPanel");
+    }
+
+    public void showActRedPanel()
+    {
+        loadPanel(ref actRedPanel, "ActRedPanel");
+    }
+
+    public void showActHeroLimitPanel()
+    {
+        loadPanel(ref actHeroLimitPanel, "ActHeroLimitPanel");
+    }
+
+    public void showRechargePanel()
+    {
+        loadPanel(ref rechargePanel, "RechargePanel").show();
+    }
+
+    public void showTopPanel()
+    {
+        loadPanel(ref topPanel, "CommonResPanel");
+    }
+
+    //顶部资源条
+    public CommonResPanel TopPanel
+    {
+        get { return topPanel != null ? topPanel : loadPanel(ref topPanel, "CommonResPanel"); }
+    }
+
+    public AwardGivePanel awardGivePanel
+    {
+        get { return loadPanel(ref _awardGivePanel, "AwardGivePanel"); }
+    }
+
+    public DiamondMovie diamond
+    {
+        get { return loadPanel(ref _diamond, "DiamondMovie"); }
+    }
+
+    //网络状态与电量
+    public UISprite netState
+    {
+        get { return transform.Find("netState").GetComponent<UISprite>(); }
+    }
+
+    public UISprite powerLine
+    {
+        get { return transform.Find("powerLine").GetComponent<UISprite>(); }
+    }
+
     #endregion
 
     #region 英雄

@@ -28,4 +28,9 @@ public class ItemBox : BaseMonoBehaviour
         countTxt.text = info.num.ToString();
         countTxt.gameObject.SetActive(showCount);
     }
+
+    public void show(ItemInfo info)
+    {
+        show(info, true);
+    }
 }

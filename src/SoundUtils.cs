@@ -16,4 +16,8 @@ public static class SoundUtils
     public static void PlayGuideSFX(string voice)
     {
     }
+
+    public static void PlaySFX(string sfx)
+    {
+    }
 }

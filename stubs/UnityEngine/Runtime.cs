@@ -165,6 +165,12 @@ namespace UnityEngine
     {
         public static bool Button(Rect position, string text) { return false; }
     }
+
+    // The clipboard is this process's own: it keeps what was copied.
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = string.Empty;
+    }
 }
 
 namespace UnityEngine.SceneManagement

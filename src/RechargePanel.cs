@@ -1,0 +1,10 @@
+/// <summary>
+/// The recharge screen.
+/// </summary>
+public class RechargePanel : BaseMonoBehaviour
+{
+    public void show()
+    {
+        gameObject.SetActive(true);
+    }
+}
