@@ -146,7 +146,7 @@ public class FortuneCatPanel : BaseMonoBehaviour
             // First paid knock uses index 1: with maxCount 3 and num 3, k = 1, then 2, and so on.
             // Past the end of the table, the last price is reused.
             int k = Data.activity.actCat.num - maxCount + 1;
-            var priceInfo = (act_neko_price)(Cache.ActNekoPriceList[k] ?? Cache.ActNekoPriceList[Cache.ActNekoPriceList.Count - 1]);
+            var priceInfo = (act_neko_price)(Cache.ActNekoPriceList[k] ?? Cache.ActNekoPriceList[Cache.ActNekoPriceList.Count]);
             var itemBase = ResInfo.str2item(priceInfo.price);
             freeTxt.text = string.Format(Manager.Language.GetString("FortuneCatPanel.freeTxt1"),itemBase.num, itemBase.baseInfo.name);
         }
@@ -183,7 +183,7 @@ public class FortuneCatPanel : BaseMonoBehaviour
             {
                 //开钻
                 int k = Data.activity.actCat.num - maxCount + 1;
-                var priceInfo = (act_neko_price)(Cache.ActNekoPriceList[k] ?? Cache.ActNekoPriceList[Cache.ActNekoPriceList.Count - 1]);
+                var priceInfo = (act_neko_price)(Cache.ActNekoPriceList[k] ?? Cache.ActNekoPriceList[Cache.ActNekoPriceList.Count]);
                 var itemBase = ResInfo.str2item(priceInfo.price);
                 DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"),
                     string.Format(Manager.Language.GetString("FortuneCatPanel.DiamondsDialog"),itemBase.num),

@@ -113,7 +113,8 @@ public class IndexMain : BaseMonoBehaviour
 
     public void showInputKeyPanel()
     {
-        loadPanel(ref inputKeyPanel, "InputKeyPanel");
+        loadPanel(ref inputKeyPanel, "InputKeyPanel").show();
+        Socket.Send(CMD.ActGift_getinfo);
     }
 
     public void showActRedPanel()
