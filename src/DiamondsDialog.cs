@@ -26,4 +26,19 @@ public class DiamondsDialog : Dialog
     {
         diamondsCallBack(yes, tipToggle.value);
     }
+
+    /// <summary>
+    /// As show, then runs closeCallBack once the purchase is answered.
+    /// </summary>
+    public static void show(string title, string text, bool noTip, Action<bool, bool> callBack, Action closeCallBack)
+    {
+        show(title, text, noTip, (ok, check) =>
+        {
+            callBack(ok, check);
+            if (closeCallBack != null)
+            {
+                closeCallBack();
+            }
+        });
+    }
 }
