@@ -42,4 +42,8 @@ public class BaseMonoBehaviour : MonoBehaviour
     public void Start()
     {
     }
+
+    protected virtual void Awake()
+    {
+    }
 }

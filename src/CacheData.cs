@@ -41,6 +41,12 @@ public class CacheData
 
     #region 世界战地图
 
+    public CacheWrap<wow_troop_info> WowTroopInfoList;
+    public CacheWrap<wow_troop_multi> WowTroopMultiList;
+    public CacheWrap<wow_personal_building_info> WowPersonalBuildingInfoList;
+    public CacheWrap<wow_city_map> WowCityMapList;
+    public CacheWrap<wow_alliance_building_info> WowAllianceBuildingInfoList;
+
     #endregion
 
     #region 世界战社交

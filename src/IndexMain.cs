@@ -74,6 +74,37 @@ public class IndexMain : BaseMonoBehaviour
         loadPanel(ref worldWarPanel, "WorldWarPanel").showPos(x, y);
     }
 
+    private PlayerInfoPanel playerInfoPanel;
+    private Wow3ChatPanel wow3ChatPanel;
+    private Wow3BattlePanel wow3BattlePanel;
+    private Transform wow3MainPanel;
+    private Transform wow3InformationPanel;
+
+    public void showPlayerInfoPanel(string uid)
+    {
+        loadPanel(ref playerInfoPanel, "PlayerInfoPanel").show(uid);
+    }
+
+    public void showWow3ChatPanel(Wow3MainUpPanel upPanel, string text)
+    {
+        loadPanel(ref wow3ChatPanel, "Wow3ChatPanel").show(upPanel, text);
+    }
+
+    public void showWow3BattlePanel(WorldWarData.TileInfo info, wow_personal_building_info resInfo, int type)
+    {
+        loadPanel(ref wow3BattlePanel, "Wow3BattlePanel").show(info, resInfo, type);
+    }
+
+    public void showWow3MainPanel()
+    {
+        loadPanel(ref wow3MainPanel, "Wow3MainPanel");
+    }
+
+    public void showWow3InformationPanel(string uid, int type)
+    {
+        loadPanel(ref wow3InformationPanel, "Wow3InformationPanel");
+    }
+
     #endregion
 
     #region 世界战社交

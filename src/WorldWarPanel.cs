@@ -1,11 +1,40 @@
+using UnityEngine;
+
 /// <summary>
-/// The world-war screen: the map and its menu.
+/// The world-war screen: the map and its menu, and the panels opened from them.
 /// </summary>
 public class WorldWarPanel : BaseMonoBehaviour
 {
+    public WorldWarMap map;
+    public WorldWarMapMenu mapMenu;
+    public WorldWarUpPanel resPanel;
+    public Wow3MainUpPanel upPanel;
+    public Wow3FortressPanel fortressPanel;
+    public WorldWarMarkScrollView markScrollView;
+
+    private WorldWarCastlePanel castlePanel;
+    private WorldWarOtherPanel otherPanel;
+    private WorldWarOwnPanel ownPanel;
+    private WorldWarRemovePanel removePanel;
+    private WorldWarCurePanel curePanel;
+    private WorldWarRecruitPanel recruitPanel;
+    private WorldWarRestPanel restPanel;
+    private WorldWarShieldPanel shieldPanel;
+    private WorldWarMarchPanel marchPanel;
+
+    protected override void Awake()
+    {
+        mapMenu.map = map;
+        mapMenu.upPanel = upPanel;
+        mapMenu.fortressPanel = fortressPanel;
+        mapMenu.hideMenu();
+        fortressPanel.gameObject.SetActive(false);
+    }
+
     public void show()
     {
         gameObject.SetActive(true);
+        resPanel.show();
     }
 
     /// <summary>
@@ -14,5 +43,86 @@ public class WorldWarPanel : BaseMonoBehaviour
     public void showPos(int x, int y)
     {
         show();
+    }
+
+    /// <summary>
+    /// A tap on a tile.
+    /// </summary>
+    public void showMenu(WorldWarData.Pos pos, WorldWarData.TileInfo info, int resType)
+    {
+        mapMenu.showMenu(pos, info, resType);
+    }
+
+    /// <summary>
+    /// Lists the bookmarks.
+    /// </summary>
+    public void showMarkList()
+    {
+        markScrollView.removeItems();
+        foreach (WorldWarData.MarkInfo info in Data.worldWar.markList.Values)
+        {
+            markScrollView.addItem(info);
+        }
+        markScrollView.Reposition();
+    }
+
+    public void showCastlePanel(WorldWarData.TileInfo info)
+    {
+        loadPanel(ref castlePanel).show(info);
+    }
+
+    public void showOtherPanel(WorldWarData.TileInfo info)
+    {
+        loadPanel(ref otherPanel).show(info);
+    }
+
+    public void showOwnPanel(WorldWarData.TileInfo info)
+    {
+        loadPanel(ref ownPanel).show(info);
+    }
+
+    public void showRemovePanel(Vector2 pos)
+    {
+        loadPanel(ref removePanel).showInfo(pos);
+    }
+
+    public void showCurePanel()
+    {
+        loadPanel(ref curePanel).show();
+    }
+
+    public void showRecruitPanel()
+    {
+        loadPanel(ref recruitPanel).show();
+    }
+
+    public void showRestPanel()
+    {
+        loadPanel(ref restPanel).show();
+    }
+
+    public void showShieldPanel()
+    {
+        loadPanel(ref shieldPanel).show();
+    }
+
+    /// <summary>
+    /// The items window: 1 pack, 2 resources, 3 shop.
+    /// </summary>
+    public void showMarchPanel(int type)
+    {
+        loadPanel(ref marchPanel).show(type);
+    }
+
+    /// <summary>
+    /// Loads the panel from panles/ under its class name the first time.
+    /// </summary>
+    private T loadPanel<T>(ref T panel) where T : Component
+    {
+        if (panel == null)
+        {
+            panel = ToolKit.loadPrefab<T>("panles/" + typeof(T).Name, transform, typeof(T).Name);
+        }
+        return panel;
     }
 }

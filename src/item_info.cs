@@ -10,4 +10,9 @@ public class item_info
     public int quality;
     //英雄卡的资质
     public int appraise;
+    public string icon;
+    //世界战道具：11、12使用 13锁定 14购买
+    public int kind;
+    //世界战道具所在的页
+    public int wow_item_page;
 }

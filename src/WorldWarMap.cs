@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The world map: a floor for each tile that has been drawn, and the war info shown over it.
+/// </summary>
+public class WorldWarMap : BaseMonoBehaviour
+{
+    public GameObject floorObject;
+    public GameObject warInfo;
+
+    //"x|y" -> WorldWarFloor
+    private Dictionary<string, WorldWarFloor> floorList = new Dictionary<string, WorldWarFloor>();
+
+    /// <summary>
+    /// The floor of the tile at x, y, made the first time it is asked for.
+    /// </summary>
+    public WorldWarFloor getFloorTran(int x, int y)
+    {
+        string key = x + "|" + y;
+        WorldWarFloor floor;
+        if (!floorList.TryGetValue(key, out floor))
+        {
+            GameObject go = NGUITools.AddChild(gameObject, floorObject);
+            go.name = key;
+            floor = go.GetComponent<WorldWarFloor>();
+            floorList[key] = floor;
+        }
+        return floor;
+    }
+
+    public void hideWarInfo()
+    {
+        warInfo.SetActive(false);
+    }
+}
