@@ -101,11 +101,10 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
             string _str = string.Empty;
             string _tip = string.Empty;
             // The request string is "level:count" pairs joined by ';', for example "3:120;5:40".
-            // Sliders set to zero are skipped. The i == 0 branch decides whether a separator comes
-            // first, so if the first slider is zero the string starts with ';'.
+            // Sliders set to zero are skipped; a separator comes before every pair but the first.
             for(int i = 0; i < sliderList.Count; i++) {
                 if(sliderList[i].num != 0) {
-                    if(i == 0) {
+                    if(_str == string.Empty) {
                         _str = string.Format("{0}:{1}", sliderList[i].wi_info.level, sliderList[i].num);
                         _tip = string.Format("Lv.{0}{1}: {2}", sliderList[i].wi_info.level, sliderList[i].wm_info.name, sliderList[i].num);
                     } else {

@@ -543,8 +543,8 @@ public class WorldWarMapMenu : BaseMonoBehaviour
                 tempNum++;
             }
 		    else  if (sType != menuType.Self_City_Out && 
-                    sType != menuType.Self_City_Out &&
-			        sType != menuType.Self_City_Out && 
+                    sType != menuType.Ally_City_Out &&
+			        sType != menuType.Enemy_City_Out && 
                     sType != menuType.Self_City &&
                     sType != menuType.Enemy_City &&
                     sType != menuType.Ally_City && 

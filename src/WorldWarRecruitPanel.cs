@@ -258,7 +258,7 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 		List<int> countNum = new List<int>();
 		// Slot i-1 holds the count at level i over all three lists; the average weights each level
 		// by its count, e.g. 10 at Lv1 and 10 at Lv3 gives 2.00.
-		for (int i = 1; i <= Cache.WowTroopMultiList.Count; i++)
+		for (int i = 1; i <= Cache.WowTroopInfoList.Count; i++)
 		{
 			int _num = 0;
 			for (int j = 0; j < Data.worldWar.troopAllInfo.availableList.Count; j++)

@@ -1,0 +1,593 @@
+// The world-war screen: the tile menu and the map, and the troop panels opened from it.
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+public class WorldWarMapTests : GameTest
+{
+    WorldWarPanel ww;
+
+    WorldWarPanel OpenWorldWar()
+    {
+        LoginToIndex();
+        main.showWorldWarPanel();
+        Engine.Step();
+        ww = main._worldWarPanel;
+        Data.hero.master = new HeroInfo { id = 1001 };
+        // the menu's prefab carries a WorldWarMenuItem on each of its seven info rows
+        for (int i = 1; i <= 7; i++)
+            ww.mapMenu.transform.Find("tipDown/Grid/ring" + i).GetComponent<WorldWarMenuItem>();
+        return ww;
+    }
+
+    static WorldWarData.TileInfo Tile(string json)
+    {
+        var tile = new WorldWarData.TileInfo();
+        BaseData.fill(tile, JsonMapper.ToObject(json));
+        return tile;
+    }
+
+    static WorldWarData.Pos Pos(int x, int y) { return new WorldWarData.Pos { x = x, y = y }; }
+
+    /// <summary>Taps the tile at x, y and gives the menu.</summary>
+    Transform TapTile(string json, int resType)
+    {
+        var tile = Tile(json);
+        ww.showMenu(Pos(tile.x, tile.y), tile, resType);
+        Engine.Step();
+        return ww.mapMenu.transform;
+    }
+
+    static string Text(Transform t, string path) { return t.Find(path).GetComponent<UILabel>().text; }
+
+    static bool Shown(Transform t, string path) { return t.Find(path).gameObject.activeSelf; }
+
+    readonly System.Collections.Generic.Dictionary<string, int> seen = new System.Collections.Generic.Dictionary<string, int>();
+
+    int Sends(string cmd) { return server.Received.Count(r => r.Key == cmd); }
+
+    /// <summary>Steps until the server has the next request of the command, and gives its data.</summary>
+    JsonData Next(string cmd)
+    {
+        seen.TryGetValue(cmd, out int n);
+        Assert.True(Engine.StepUntil(() => Sends(cmd) > n, 5), cmd + " was not sent");
+        seen[cmd] = n + 1;
+        return JsonMapper.ToObject(server.Received.Where(r => r.Key == cmd).ElementAt(n).Value);
+    }
+
+    static T Open<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+    /// <summary>Answers the open dialog with its confirm button.</summary>
+    static void Confirm()
+    {
+        Assert.True(Engine.StepUntil(() => Open<Dialog>() != null, 5), "no dialog");
+        Click(Open<Dialog>().okBtn);
+        Engine.Step();
+    }
+
+    static void SetTroops(System.Collections.Generic.List<WorldWarData.TroopInfo> list, params int[] levelNum)
+    {
+        list.Clear();
+        for (int i = 0; i < levelNum.Length; i += 2)
+            list.Add(new WorldWarData.TroopInfo { id = levelNum[i], num = levelNum[i + 1] });
+    }
+
+    /// <summary>The role's clock ticks only once started, so at 0 the countdowns stand still.</summary>
+    void FreezeClock() { Data.role.local_time = 0; }
+
+    /// <summary>Opens a panel of the screen and gives it.</summary>
+    static Transform Show<T>(System.Action open) where T : Object
+    {
+        open();
+        return (Open<T>() as Component).transform;
+    }
+
+    // ---- 1. tile menu ----
+
+    [Fact]
+    public void TappingAnEnemyResourceShowsItsOwnerYieldAndAttackWhichOpensTheBattleAsType12()
+    {
+        OpenWorldWar();
+        var menu = TapTile("{\"x\":3,\"y\":4,\"type\":2,\"uid\":\"20002\",\"role_name\":\"敌将\",\"alliance\":\"蜀国\",\"alliance_id\":\"9\",\"durable\":50,\"durable_max\":100}", 1);
+
+        Assert.Equal("农田 [ffff00]Lv1[-]", Text(menu, "topTip/resTxt"));
+        Assert.Equal("(3,4)", Text(menu, "topTip/posTxt"));
+        Assert.Equal("50/100", Text(menu, "topTip/perTxt"));
+        Assert.Equal("野外", Text(menu, "topTip/nameTxt"));
+        Assert.Equal("敌将", Text(menu, "tipDown/Grid/ring1/getTxt"));
+        Assert.Equal("蜀国", Text(menu, "tipDown/Grid/ring2/getTxt"));
+        Assert.Equal("[ffff00]粮食[-] +100/h", Text(menu, "tipDown/Grid/ring3/getTxt"));
+        Assert.Equal("[ffff00]守军强度[-] Lv1", Text(menu, "tipDown/Grid/ring4/getTxt"));
+        Assert.False(Shown(menu, "tipDown/Grid/ring5"));
+        Assert.True(Shown(menu, "mBtn5") && Shown(menu, "tipDown/emailBtn"));
+        Assert.False(Shown(menu, "mBtn3") || Shown(menu, "mBtn4") || Shown(menu, "mBtn6") || Shown(menu, "cityBtn"));
+
+        Click(menu.Find("mBtn5"));
+        Assert.False(menu.gameObject.activeSelf);
+        var battle = Open<Wow3BattlePanel>();
+        Assert.Equal(12, battle.type);
+        Assert.Equal("20002", battle.tileInfo.uid);
+    }
+
+    [Fact]
+    public void TheAttackTypeFollowsTheTile()
+    {
+        OpenWorldWar();
+        int Attack(string json, int resType)
+        {
+            Click(TapTile(json, resType).Find("mBtn5"));
+            return Open<Wow3BattlePanel>().type;
+        }
+        // another's city, an unheld and a held alliance building, an empty and a held gate
+        Assert.Equal(1, Attack("{\"x\":1,\"y\":1,\"type\":1,\"uid\":\"20002\"}", 4));
+        Assert.Equal(2, Attack("{\"x\":1,\"y\":2,\"type\":4,\"id\":1}", 1));
+        Assert.Equal(12, Attack("{\"x\":1,\"y\":3,\"type\":5,\"id\":1,\"uid\":\"20002\",\"alliance_id\":\"9\"}", 1));
+        Assert.Equal(2, Attack("{\"x\":1,\"y\":4,\"type\":8,\"id\":2}", 1));
+        Assert.Equal(12, Attack("{\"x\":1,\"y\":5,\"type\":8,\"id\":2,\"uid\":\"20002\"}", 1));
+        // one's own resource is defended (type 5)
+        var menu = TapTile("{\"x\":1,\"y\":6,\"type\":2,\"uid\":\"10001\"}", 1);
+        Assert.Equal("迎击", Text(menu, "mBtn5/btnTxt5"));
+        Click(menu.Find("mBtn5"));
+        Assert.Equal(5, Open<Wow3BattlePanel>().type);
+    }
+
+    [Fact]
+    public void OwnTilesOfferGarrisonFarmBuildMoveCityAndFortressInfo()
+    {
+        OpenWorldWar();
+        var menu = TapTile("{\"x\":5,\"y\":5,\"type\":2,\"uid\":\"10001\"}", 2);
+        Assert.True(Shown(menu, "mBtn7") && Shown(menu, "mBtn4"));
+        Click(menu.Find("mBtn7"));
+        Assert.Equal(6, Open<Wow3BattlePanel>().type);
+        TapTile("{\"x\":5,\"y\":5,\"type\":2,\"uid\":\"10001\"}", 2);
+        Click(menu.Find("mBtn4"));
+        Assert.True(ww.fortressPanel.gameObject.activeInHierarchy);
+        Assert.Equal(5, ww.fortressPanel.tileInfo.x);
+
+        // a resource whose floor is building (state 2) offers no build
+        ww.map.getFloorTran(6, 6).posInfo = new WorldWarData.PosInfo { showCD = "2-1765700100" };
+        TapTile("{\"x\":6,\"y\":6,\"type\":2,\"uid\":\"10001\"}", 2);
+        Assert.False(Shown(menu, "mBtn4"));
+
+        TapTile("{\"x\":7,\"y\":7,\"type\":7,\"uid\":\"10001\",\"name\":\"铁壁\",\"fortress_id\":88}", 1);
+        Assert.Equal("铁壁", Text(menu, "topTip/resTxt"));
+        Assert.True(Shown(menu, "mBtn6") && Shown(menu, "mBtn8") && Shown(menu, "fBtn"));
+        Click(menu.Find("fBtn"));
+        Assert.Equal(88, (int)Next("WorldWar_fortressInfo")["id"]);
+        TapTile("{\"x\":7,\"y\":7,\"type\":7,\"uid\":\"10001\"}", 1);
+        Click(menu.Find("mBtn8"));
+        Assert.Equal(10, Open<Wow3BattlePanel>().type);
+        TapTile("{\"x\":7,\"y\":7,\"type\":7,\"uid\":\"10001\"}", 1);
+        Click(menu.Find("mBtn6"));
+        Assert.Equal(16, Open<Wow3BattlePanel>().type);
+
+        TapTile("{\"x\":9,\"y\":9,\"type\":1,\"uid\":\"10001\",\"role_name\":\"玩家一号\",\"city\":1}", 4);
+        Assert.Equal("玩家一号", Text(menu, "topTip/resTxt"));
+        Assert.Equal("洛阳", Text(menu, "topTip/nameTxt"));
+        Click(menu.Find("cityBtn"));
+        Assert.True(Find("Wow3MainPanel") != null);
+    }
+
+    [Fact]
+    public void ShareAndWriteOpenTheChatWithTheTileLinkAndTheOwnersProfile()
+    {
+        OpenWorldWar();
+        var menu = TapTile("{\"x\":12,\"y\":34,\"type\":1,\"uid\":\"20002\",\"role_name\":\"敌将\"}", 4);
+        Click(menu.Find("mBtn2"));
+        Assert.Equal("[url=12,34][u]坐标(12,34[/u]) [/url]", Open<Wow3ChatPanel>().input.value);
+        TapTile("{\"x\":12,\"y\":34,\"type\":1,\"uid\":\"20002\",\"role_name\":\"敌将\"}", 4);
+        Click(menu.Find("tipDown/emailBtn"));
+        Assert.True(Find("Wow3InformationPanel") != null);
+    }
+
+    [Fact]
+    public void OutskirtsOfAnyOwnerListNoYieldAndABlockedTileHidesEveryAction()
+    {
+        OpenWorldWar();
+        foreach (string uid in new[] { "10001", "20002" })
+        {
+            var menu = TapTile("{\"x\":2,\"y\":2,\"type\":3,\"uid\":\"" + uid + "\",\"role_name\":\"某人\"}", 1);
+            Assert.Equal("某人城外", Text(menu, "topTip/resTxt"));
+            Assert.False(Shown(menu, "tipDown/Grid/ring2"));
+        }
+        var blocked = TapTile("{\"x\":2,\"y\":3,\"type\":2}", 10);
+        Assert.Equal("山脉 [ffff00]Lv0[-](已封锁)", Text(blocked, "topTip/resTxt"));
+        Assert.DoesNotContain(new[] { "mBtn1", "mBtn2", "mBtn3", "mBtn4", "mBtn5", "mBtn6", "cityBtn" }, b => Shown(blocked, b));
+    }
+
+    [Fact]
+    public void AnAllianceBuildingShowsItsFirstCaptureRewardsOrItsHolderWithTheDefendersRevival()
+    {
+        OpenWorldWar();
+        FreezeClock();
+        var menu = TapTile("{\"x\":8,\"y\":8,\"type\":4,\"id\":1,\"step\":2,\"total\":5,\"revive_expire\":90}", 1);
+        var tip = menu.Find("tipcheckpointDown");
+        Assert.True(tip.gameObject.activeSelf && !Shown(menu, "tipDown"));
+        Assert.Equal("[ffff00]守军强度[-] Lv3(2/5)", Text(tip, "unOcc/ring2/ringTxt2"));
+        Assert.Equal("守军复活倒计时[FF0000]01:30", Text(tip, "recureTxt"));
+        Assert.Equal("20", Text(tip, "unOcc/Grid1/ring1/getTxt1"));
+        Assert.Equal("50", Text(tip, "unOcc/Grid1/ring2/getTxt2"));
+        Assert.Equal("200/h", Text(tip, "unOcc/Grid3/ring1/getTxt11"));
+
+        // held, with no revival running: the defenders stand full
+        Data.role.local_time = 100;
+        TapTile("{\"x\":8,\"y\":8,\"type\":4,\"id\":1,\"uid\":\"20002\",\"alliance_id\":\"9\",\"alliance\":\"蜀国\",\"step\":2,\"total\":5,"
+            + "\"hurt_rank\":[],\"power_rank\":[]}", 1);
+        Assert.True(Shown(tip, "own") && !Shown(tip, "unOcc") && !Shown(tip, "recureTxt"));
+        Assert.Equal("蜀国", Text(tip, "own/ring1/ownTxt1"));
+        Assert.Equal("[ffff00]守军强度[-] Lv3(5/5)", Text(tip, "own/ring2/ownTxt2"));
+    }
+
+    // ---- 2. bookmarks ----
+
+    [Fact]
+    public void MarkingATileSendsOp1AndAMarkedTileIsUnmarkedListedAndDeleted()
+    {
+        OpenWorldWar();
+        var menu = TapTile("{\"x\":3,\"y\":4,\"type\":2}", 1);
+        Assert.Equal("标记", Text(menu, "mBtn1/btnTxt1"));
+        Click(menu.Find("mBtn1"));
+        var sent = Next("WorldWar_mark");
+        Assert.Equal(1, (int)sent["op"]);
+        Assert.Equal(3, (int)sent["x"]);
+
+        Data.worldWar.markList["3|4"] = new WorldWarData.MarkInfo { x = 3, y = 4, name = "好地方" };
+        Data.worldWar.markList["7|8"] = new WorldWarData.MarkInfo { x = 7, y = 8, name = "铁矿" };
+        TapTile("{\"x\":3,\"y\":4,\"type\":2}", 1);
+        Assert.Equal("取消", Text(menu, "mBtn1/btnTxt1"));
+        Click(menu.Find("mBtn1"));
+        Assert.Equal(2, (int)Next("WorldWar_mark")["op"]);
+
+        ww.showMarkList();
+        var rows = ww.markScrollView.GetComponentsInChildren<WorldWarMarkItem>();
+        Assert.Equal(2, rows.Length);
+        Assert.Equal("(7.8)", Text(rows[1].transform, "posTxt"));
+        Assert.Equal("铁矿", Text(rows[1].transform, "nameTxt"));
+        Click(rows[1].transform.Find("deletBtn"));
+        sent = Next("WorldWar_mark");
+        Assert.Equal(2, (int)sent["op"]);
+        Assert.Equal(8, (int)sent["y"]);
+    }
+
+    // ---- 3. give up ----
+
+    [Fact]
+    public void GivingUpAResourceSendsType1AtOnceAndAPendingGiveUpIsCancelledWithType2()
+    {
+        OpenWorldWar();
+        var menu = TapTile("{\"x\":3,\"y\":4,\"type\":2,\"uid\":\"10001\"}", 1);
+        Assert.Equal("放弃", Text(menu, "mBtn3/btnTxt3"));
+        Click(menu.Find("mBtn3"));
+        Assert.Equal(1, (int)Next("WorldWar_giveup")["type"]);
+
+        menu = TapTile("{\"x\":3,\"y\":4,\"type\":2,\"uid\":\"10001\",\"giveup\":1765700500}", 1);
+        Assert.Equal("取消", Text(menu, "mBtn3/btnTxt3"));
+        Click(menu.Find("mBtn3"));
+        Assert.Equal(2, (int)Next("WorldWar_giveup")["type"]);
+    }
+
+    [Fact]
+    public void GivingUpAFortressAsksFirstAndTheOutskirtsNextToTheMainCityCannotBeGivenUp()
+    {
+        OpenWorldWar();
+        var menu = TapTile("{\"x\":3,\"y\":4,\"type\":7,\"uid\":\"10001\"}", 1);
+        Click(menu.Find("mBtn3"));
+        Wait();
+        Assert.Equal(0, Sends("WorldWar_giveup"));
+        Assert.Equal("确定要放弃(3,4)的领地吗？", Open<Dialog>().descTxt.text);
+        Confirm();
+        Assert.Equal(4, (int)Next("WorldWar_giveup")["y"]);
+
+        Data.worldWar.mainCityPos = Pos(10, 10);
+        Assert.False(Shown(TapTile("{\"x\":11,\"y\":9,\"type\":3,\"uid\":\"10001\"}", 1), "mBtn3"));
+        Assert.True(Shown(TapTile("{\"x\":12,\"y\":9,\"type\":3,\"uid\":\"10001\"}", 1), "mBtn3"));
+    }
+
+    // ---- 4. map markers ----
+
+    [Fact]
+    public void TheMapDrawsCitiesBuildingsMarchingArmiesAndFortresses()
+    {
+        OpenWorldWar();
+        var city = ww.map.getFloorTran(1, 1);
+        city.show(new WorldWarData.PosInfo { type = "1", city = new WorldWarData.CityInfo { uname = "玩家一号" } });
+        Assert.Equal("mainCity", city.city.GetComponent<UISprite>().spriteName);
+        Assert.Equal("玩家一号", Text(city.city.transform, "nameTxt"));
+
+        var building = ww.map.getFloorTran(2, 2);
+        building.show(new WorldWarData.PosInfo { type = "3", buildInfo = Cache.WowCityMapList[2] });
+        Assert.Equal("smallCity", building.city.GetComponent<UISprite>().spriteName);
+        Assert.Equal(UIBasicSprite.Flip.Horizontally, building.city.GetComponent<UISprite>().flip);
+        Assert.Equal("长安", Text(building.city.transform, "nameTxt"));
+        Assert.Same(building, ww.map.getFloorTran(2, 2));
+
+        var march = ww.map.getFloorTran(3, 3).city;
+        march.show(new WorldWarData.moveInfo { role_name = "敌将" });
+        Assert.Equal("敌将", Text(march.transform, "nameTxt"));
+
+        var fortress = ww.map.getFloorTran(4, 4).city;
+        fortress.showFortress("铁壁", 3);
+        Assert.Equal("Fortress", fortress.GetComponent<UISprite>().spriteName);
+        Assert.True(Shown(fortress.transform, "levelTxt"));
+        Assert.Equal("3", Text(fortress.transform, "levelTxt"));
+    }
+
+    // ---- 5. castle, other's tile, own tile ----
+
+    [Fact]
+    public void AnotherPlayersCastleAndTileSpyAndShowTheOwnerAndOnlyTheCastleAttacks()
+    {
+        OpenWorldWar();
+        var castle = Show<WorldWarCastlePanel>(() => ww.showCastlePanel(Tile("{\"x\":3,\"y\":4,\"type\":1,\"uid\":\"20002\"}")));
+        var other = Show<WorldWarOtherPanel>(() => ww.showOtherPanel(Tile("{\"x\":5,\"y\":6,\"type\":2,\"uid\":\"20003\"}")));
+        Click(castle.Find("spyBtn"));
+        Assert.Equal(4, (int)Next("WorldWar_spy")["y"]);
+        Click(other.Find("spyBtn"));
+        Assert.Equal(6, (int)Next("WorldWar_spy")["y"]);
+        Click(castle.Find("formationBtn"));
+        Assert.Equal("20002", Open<PlayerInfoPanel>().uid);
+        Click(other.Find("detailsBtn"));
+        Assert.Equal("20003", Open<PlayerInfoPanel>().uid);
+        Click(other.Find("okBtn"));
+        Click(castle.Find("okBtn"));
+        Assert.Equal(3, (int)Next("WorldWar_attack")["x"]);
+        Wait();
+        Assert.Equal(1, Sends("WorldWar_attack"));
+        Click(castle.Find("closeBtn"));
+        Assert.False(castle.gameObject.activeSelf);
+
+        // one's own tile only opens: its close button only logs
+        var own = Show<WorldWarOwnPanel>(() => ww.showOwnPanel(Tile("{\"x\":5,\"y\":6,\"type\":2,\"uid\":\"10001\"}")));
+        Click(own.Find("closeBtn"));
+        Assert.True(own.gameObject.activeSelf);
+    }
+
+    // ---- 6. relocate ----
+
+    [Fact]
+    public void RelocatingSendsTheChosenPositionAndCloses()
+    {
+        OpenWorldWar();
+        var panel = Show<WorldWarRemovePanel>(() => ww.showRemovePanel(new Vector2(15, 16)));
+        Click(panel.Find("okBtn"));
+        var sent = Next("WorldWar_move");
+        Assert.Equal(15.0, (double)sent["x"]);
+        Assert.Equal(16.0, (double)sent["y"]);
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
+    // ---- 7. heal ----
+
+    [Fact]
+    public void HealingTotalsCostAndTimeSendsTheChosenCountsAndCountsDown()
+    {
+        OpenWorldWar();
+        SetTroops(Data.worldWar.troopAllInfo.woundList, 1, 100, 2, 50);
+        var cure = Show<WorldWarCurePanel>(ww.showCurePanel);
+        Assert.Equal("150", Text(cure, "numTxt1"));
+        var sliders = cure.GetComponentsInChildren<WorldWarArmySlider>();
+        Assert.Equal(2, sliders.Length);
+        sliders[0].slider.value = 0.5f;
+        sliders[1].slider.value = 0.5f;
+        Assert.Equal("治疗士兵上限: 75/1000", Text(cure, "numTxt2"));
+        Assert.Equal("500/999", Text(cure, "upGrid/resourceTxt1"));
+        Assert.Equal("200/999", Text(cure, "upGrid/resourceTxt3"));
+        Assert.Equal("00:05:00", Text(cure, "timeTxt"));
+
+        Click(cure.Find("cureBtn"));
+        Assert.Equal("确定将 Lv.1枪兵: 50; Lv.2枪兵: 25 治疗吗?", Open<Dialog>().descTxt.text);
+        FreezeClock();
+        Reply("WorldWar_cure", "{\"list\":{\"1\":50,\"2\":25},\"expire\":241}");
+        Confirm();
+        Assert.Equal("1:50;2:25", (string)Next("WorldWar_cure")["data"]);
+        Assert.True(Engine.StepUntil(() => Text(cure, "cureNumTxt") == "75", 5));
+        Assert.Equal("00:04:00", Text(cure, "cureTimeTxt"));
+    }
+
+    [Fact]
+    public void HealingRefusesNothingChosenOverTheLimitAndWhileHealingAndSkipsAnUnchosenFirstRow()
+    {
+        OpenWorldWar();
+        SetTroops(Data.worldWar.troopAllInfo.woundList, 1, 2000, 2, 50);
+        var cure = Show<WorldWarCurePanel>(ww.showCurePanel);
+        var sliders = cure.GetComponentsInChildren<WorldWarArmySlider>();
+        Click(cure.Find("cureBtn"));
+        SeeText("请选择治疗士兵");
+        sliders[0].slider.value = 1f;
+        Click(cure.Find("cureBtn"));
+        SeeText("治疗士兵超过最大上限");
+        Assert.Null(Open<Dialog>());
+
+        sliders[0].slider.value = 0f;
+        sliders[1].slider.value = 1f;
+        Click(cure.Find("cureBtn"));
+        Confirm();
+        Assert.Equal("2:50", (string)Next("WorldWar_cure")["data"]);
+
+        Data.worldWar.troopAllInfo.cureInfo = new WorldWarData.CureInfo { cureList = new System.Collections.Generic.List<WorldWarData.TroopInfo>(), expire = 1 };
+        sliders[1].slider.value = 0.5f;
+        Click(cure.Find("cureBtn"));
+        SeeText("治疗中");
+    }
+
+    // ---- 8. recruit ----
+
+    [Fact]
+    public void RecruitingPricesTheChosenLevelAndCountSendsItAndCountsDown()
+    {
+        OpenWorldWar();
+        var troops = Data.worldWar.troopAllInfo;
+        SetTroops(troops.availableList, 1, 10, 4, 10);
+        SetTroops(troops.fightList, 2, 5);
+        SetTroops(troops.woundList, 1, 5);
+        var recruit = Show<WorldWarRecruitPanel>(ww.showRecruitPanel);
+        var popup = recruit.Find("popupList").GetComponent<UIPopupList>();
+        Assert.Equal(new[] { "Lv1枪兵", "Lv2枪兵", "Lv3枪兵" }, popup.items);
+        Assert.Equal("Lv3枪兵", popup.value);
+        Assert.Equal("60", Text(recruit, "costTxt"));
+        Assert.Equal("2.17", Text(recruit, "levelTxt"));
+        Assert.Equal(2, recruit.Find("ScrollView1").GetComponentsInChildren<WorldWarRecruitItem>().Length);
+
+        popup.value = "Lv2枪兵";
+        recruit.Find("sliderItem").GetComponent<WorldWarArmySlider>().slider.value = 0.1f;
+        Assert.Equal("1000/999", Text(recruit, "upGrid/resourceTxt1"));
+        Assert.Equal("0/999", Text(recruit, "upGrid/resourceTxt3"));
+        Assert.Equal("00:10:00", Text(recruit, "timeTxt"));
+        Click(recruit.Find("recruitBtn"));
+        FreezeClock();
+        Reply("WorldWar_recruit", "{\"expire\":601}");
+        Confirm();
+        var sent = Next("WorldWar_recruit");
+        Assert.Equal(2, (int)sent["id"]);
+        Assert.Equal(50, (int)sent["num"]);
+        Assert.True(Engine.StepUntil(() => Shown(recruit, "flashBtn"), 5));
+        Assert.False(Shown(recruit, "recruitBtn"));
+        Assert.Equal("00:10:00", Text(recruit, "recruitTimeTxt"));
+    }
+
+    [Fact]
+    public void RecruitingIsBarredOverTheTroopCapAndWithNoCount()
+    {
+        OpenWorldWar();
+        SetTroops(Data.worldWar.troopAllInfo.availableList, 1, 4600);
+        var recruit = Show<WorldWarRecruitPanel>(ww.showRecruitPanel);
+        var slider = recruit.Find("sliderItem").GetComponent<WorldWarArmySlider>().slider;
+        Click(recruit.Find("recruitBtn"));
+        SeeText("请选择招募数量");
+        slider.value = 0.8f;
+        Assert.True(recruit.Find("recruitBtn").GetComponent<UIButton>().isEnabled);
+        slider.value = 0.81f;
+        Assert.False(recruit.Find("recruitBtn").GetComponent<UIButton>().isEnabled);
+    }
+
+    // ---- 9. dismiss ----
+
+    [Fact]
+    public void DismissingFromARowSendsItsLevelAndCountAndTheReplyRedrawsTheList()
+    {
+        OpenWorldWar();
+        SetTroops(Data.worldWar.troopAllInfo.availableList, 1, 10, 3, 40);
+        var recruit = Show<WorldWarRecruitPanel>(ww.showRecruitPanel);
+        var row = recruit.Find("ScrollView1").GetComponentsInChildren<WorldWarRecruitItem>()[1];
+        row.GetComponentInChildren<WorldWarArmySlider>().slider.value = 0.25f;
+        Click(row.transform.Find("fireBtn"));
+        Assert.Equal("确定将 Lv3枪兵: 10 解雇吗?", Open<Dialog>().descTxt.text);
+        Reply("WorldWar_dismiss", "{\"list\":{\"1\":10,\"3\":30}}");
+        Confirm();
+        Assert.Equal("3:10", (string)Next("WorldWar_dismiss")["data"]);
+        Assert.True(Engine.StepUntil(() => Text(recruit, "costTxt") == "100", 5));
+        Assert.Equal(30, Data.worldWar.troopAllInfo.availableList[1].num);
+    }
+
+    // ---- 10. leave ----
+
+    [Fact]
+    public void SendingTroopsOnLeaveAndCancellingIt()
+    {
+        OpenWorldWar();
+        SetTroops(Data.worldWar.troopAllInfo.availableList, 1, 100, 2, 50);
+        var rest = Show<WorldWarRestPanel>(ww.showRestPanel);
+        Assert.Equal("08:00:00", Text(rest, "timeTxt"));
+        Assert.Equal("00:00:00", Text(rest, "restTimeTxt"));
+        Click(rest.Find("restBtn"));
+        SeeText("请选择休息士兵");
+        Assert.Null(Open<Dialog>());
+
+        rest.GetComponentsInChildren<WorldWarArmySlider>()[1].slider.value = 1f;
+        Assert.Equal("50/2000", Text(rest, "numTxt"));
+        Click(rest.Find("restBtn"));
+        FreezeClock();
+        Reply("WorldWar_vacation", "{\"type\":1,\"list\":{\"2\":50},\"expire\":3601,\"troop\":{\"1\":100}}");
+        Confirm();
+        var sent = Next("WorldWar_vacation");
+        Assert.Equal(1, (int)sent["type"]);
+        Assert.Equal("2:50", (string)sent["data"]);
+        Assert.True(Engine.StepUntil(() => Shown(rest, "cancelBtn"), 5));
+        Assert.Equal("50", Text(rest, "restNumTxt"));
+        Assert.Equal("01:00:00", Text(rest, "restTimeTxt"));
+        Assert.Single(rest.GetComponentsInChildren<WorldWarArmySlider>());
+
+        Click(rest.Find("cancelBtn"));
+        Reply("WorldWar_vacation", "{\"type\":2,\"troop\":{\"1\":100,\"2\":50}}");
+        Confirm();
+        sent = Next("WorldWar_vacation");
+        Assert.Equal(2, (int)sent["type"]);
+        Assert.Equal("", (string)sent["data"]);
+        Assert.True(Engine.StepUntil(() => Shown(rest, "restBtn"), 5));
+        Assert.Null(Data.worldWar.troopAllInfo.vacationInfo);
+        Assert.Equal("00:00:00", Text(rest, "restTimeTxt"));
+    }
+
+    [Fact]
+    public void LeaveOverTheCapIsRefused()
+    {
+        OpenWorldWar();
+        SetTroops(Data.worldWar.troopAllInfo.availableList, 1, 3000);
+        var rest = Show<WorldWarRestPanel>(ww.showRestPanel);
+        rest.GetComponentInChildren<WorldWarArmySlider>().slider.value = 0.7f;
+        Click(rest.Find("restBtn"));
+        SeeText("休假士兵超过最大上限");
+        Assert.Null(Open<Dialog>());
+    }
+
+    // ---- 11. shield ----
+
+    [Fact]
+    public void UsingAShieldSendsTheItemAndShowsTheTimeLeft()
+    {
+        OpenWorldWar();
+        Data.bag.initData(JsonMapper.ToObject("{\"shield_8h\":2}"));
+        var shield = Show<WorldWarShieldPanel>(ww.showShieldPanel);
+        Assert.Equal("8小时保护罩", Text(shield, "item/nameTxt"));
+        Assert.Equal("剩余数量:2", Text(shield, "item/numTxt"));
+        Assert.True(Shown(shield, "unTxt") && !Shown(shield, "progress"));
+
+        FreezeClock();
+        Reply("WorldWar_shield", "{\"expire\":14400}");
+        Click(shield.Find("startBtn"));
+        Assert.Equal("shield_8h", (string)Next("WorldWar_shield")["itemid"]);
+        Assert.True(Engine.StepUntil(() => Shown(shield, "progress"), 5));
+        Assert.Equal("效果结束时间      04:00:00", Text(shield, "progress/Label"));
+        Assert.Equal(0.5f, shield.Find("progress").GetComponent<UIProgressBar>().value, 3);
+
+        Click(shield.Find("startBtn"));
+        Wait();
+        Assert.Equal(1, Sends("WorldWar_shield"));
+    }
+
+    // ---- 12. speed-up items ----
+
+    [Fact]
+    public void TheSpeedUpListShowsPage2ItemsWithTheirCounts()
+    {
+        OpenWorldWar();
+        Data.bag.initData(JsonMapper.ToObject("{\"speed_5m\":3}"));
+        Click(Show<WorldWarCurePanel>(ww.showCurePanel).Find("flashBtn"));
+        Engine.Step();
+        var rows = Open<WorldWarStatePanel>().GetComponentsInChildren<WorldWarMarchItem>();
+        Assert.Equal(3, rows.Length);
+        var row = rows.Single(r => Text(r.transform, "descTxt").Contains("5分钟")).transform;
+        Assert.Equal("[00FF00]5分钟加速[-]", Text(row, "ItemBox/nameTxt"));
+        Assert.Equal("3", Text(row, "sliderItem/numTxt2"));
+        Assert.True(Shown(row, "useBtn") && !Shown(row, "buyBtn"));
+        var buy = rows.Single(r => Text(r.transform, "descTxt").Contains("8小时")).transform;
+        Assert.True(Shown(buy, "buyBtn") && !Shown(buy, "useBtn"));
+    }
+
+    // ---- 13. items window and top bar ----
+
+    [Fact]
+    public void TheItemsWindowShowsOneTabAndTheTopBarShowsWithTheScreen()
+    {
+        OpenWorldWar();
+        Assert.True(ww.resPanel.gameObject.activeInHierarchy);
+        var march = Show<WorldWarMarchPanel>(() => ww.showMarchPanel(3));
+        Assert.True(Shown(march, "shopPanel"));
+        Assert.False(Shown(march, "packPanel") || Shown(march, "resourcesPanel"));
+        ww.showMarchPanel(1);
+        Assert.False(Shown(march, "shopPanel"));
+        Click(march.Find("closeBtn"));
+        Assert.False(march.gameObject.activeSelf);
+    }
+}
