@@ -1,13 +1,13 @@
 /// <summary>
-/// Another player's information.
+/// A player's profile, opened by the player's uid.
 /// </summary>
 public class PlayerInfoPanel : BaseMonoBehaviour
 {
     public string uid;
 
-    public void show(string playerUid)
+    public void show(string uid)
     {
-        uid = playerUid;
+        this.uid = uid;
         gameObject.SetActive(true);
     }
 }
