@@ -34,6 +34,12 @@ public class CacheData
 
     #region 活动
 
+    public CacheWrap<act_meal> ActMealList;
+    public CacheWrap<act_neko> ActNekoList;
+    public CacheWrap<act_neko_price> ActNekoPriceList;
+    public CacheWrap<pay_info> PayInfo;
+    public CacheWrap<red_packet> RedPacketList;
+
     #endregion
 
     #region 英雄
@@ -77,6 +83,12 @@ public class CacheData
     #endregion
 
     #region 世界战地图
+
+    public CacheWrap<wow_troop_info> WowTroopInfoList;
+    public CacheWrap<wow_troop_multi> WowTroopMultiList;
+    public CacheWrap<wow_personal_building_info> WowPersonalBuildingInfoList;
+    public CacheWrap<wow_city_map> WowCityMapList;
+    public CacheWrap<wow_alliance_building_info> WowAllianceBuildingInfoList;
 
     #endregion
 

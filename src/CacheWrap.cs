@@ -49,7 +49,7 @@ public class CacheWrap<T> : IEnumerable<T> where T : class
     }
 
     /// <summary>
-    /// The rows by key as a Hashtable, for the callers that read a table as one.
+    /// The rows by key, for the code that reads a table as a Hashtable.
     /// </summary>
     public static implicit operator Hashtable(CacheWrap<T> wrap)
     {

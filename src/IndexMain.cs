@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -48,6 +49,121 @@ public class IndexMain : BaseMonoBehaviour
     }
 
     #region 活动
+
+    private ActFestivalPanel actFestivalPanel;
+    private ActGoldPanel actGoldPanel;
+    private MagicGirlPanel magicGirlPanel;
+    private FortuneCatPanel fortuneCatPanel;
+    private MealPanel mealPanel;
+    private FirstDayPanel firstDayPanel;
+    private InputKeyPanel inputKeyPanel;
+    private ActRedPanel actRedPanel;
+    private ActHeroLimitPanel actHeroLimitPanel;
+    private RechargePanel rechargePanel;
+    private AwardGivePanel _awardGivePanel;
+    private DiamondMovie _diamond;
+    private CommonResPanel topPanel;
+
+    public void showActFestivalPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref actFestivalPanel, "ActFestivalPanel");
+    }
+
+    public void hideActFestivalPanel()
+    {
+        hidePanel(actFestivalPanel);
+    }
+
+    public void showActGoldPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref actGoldPanel, "ActGoldPanel");
+    }
+
+    public void hideActGoldPanel()
+    {
+        hidePanel(actGoldPanel);
+    }
+
+    public void showMagicGirlPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref magicGirlPanel, "MagicGirlPanel");
+    }
+
+    public void hideMagicGirlPanel()
+    {
+        hidePanel(magicGirlPanel);
+    }
+
+    public void showFortuneCatPanel()
+    {
+        loadPanel(ref fortuneCatPanel, "FortuneCatPanel");
+    }
+
+    public void showMealPanel()
+    {
+        loadPanel(ref mealPanel, "MealPanel");
+    }
+
+    public void showFirstDayPanel()
+    {
+        loadPanel(ref firstDayPanel, "FirstDayPanel");
+    }
+
+    public void showInputKeyPanel()
+    {
+        loadPanel(ref inputKeyPanel, "InputKeyPanel").show();
+        Socket.Send(CMD.ActGift_getinfo);
+    }
+
+    public void showActRedPanel()
+    {
+        loadPanel(ref actRedPanel, "ActRedPanel");
+    }
+
+    public void showActHeroLimitPanel()
+    {
+        loadPanel(ref actHeroLimitPanel, "ActHeroLimitPanel");
+    }
+
+    public void showRechargePanel()
+    {
+        loadPanel(ref rechargePanel, "RechargePanel").show();
+    }
+
+    public void showTopPanel()
+    {
+        loadPanel(ref topPanel, "CommonResPanel");
+    }
+
+    //顶部资源条
+    public CommonResPanel TopPanel
+    {
+        get { return topPanel != null ? topPanel : loadPanel(ref topPanel, "CommonResPanel"); }
+    }
+
+    public AwardGivePanel awardGivePanel
+    {
+        get { return loadPanel(ref _awardGivePanel, "AwardGivePanel"); }
+    }
+
+    public DiamondMovie diamond
+    {
+        get { return loadPanel(ref _diamond, "DiamondMovie"); }
+    }
+
+    //网络状态与电量
+    public UISprite netState
+    {
+        get { return transform.Find("netState").GetComponent<UISprite>(); }
+    }
+
+    public UISprite powerLine
+    {
+        get { return transform.Find("powerLine").GetComponent<UISprite>(); }
+    }
 
     #endregion
 
@@ -148,6 +264,31 @@ public class IndexMain : BaseMonoBehaviour
         loadPanel(ref worldWarPanel, "WorldWarPanel").showPos(x, y);
     }
 
+    private Wow3ChatPanel wow3ChatPanel;
+    private Wow3BattlePanel wow3BattlePanel;
+    private Transform wow3MainPanel;
+    private Transform wow3InformationPanel;
+
+    public void showWow3ChatPanel(Wow3MainUpPanel upPanel, string text)
+    {
+        loadPanel(ref wow3ChatPanel, "Wow3ChatPanel").show(upPanel, text);
+    }
+
+    public void showWow3BattlePanel(WorldWarData.TileInfo info, wow_personal_building_info resInfo, int type)
+    {
+        loadPanel(ref wow3BattlePanel, "Wow3BattlePanel").show(info, resInfo, type);
+    }
+
+    public void showWow3MainPanel()
+    {
+        loadPanel(ref wow3MainPanel, "Wow3MainPanel");
+    }
+
+    public void showWow3InformationPanel(string uid, int type)
+    {
+        loadPanel(ref wow3InformationPanel, "Wow3InformationPanel");
+    }
+
     #endregion
 
     #region 世界战社交
@@ -157,6 +298,140 @@ public class IndexMain : BaseMonoBehaviour
     public void showWow3EmailWritePanel(string name, string uid)
     {
         loadPanel(ref wow3EmailWritePanel, "Wow3EmailWritePanel").showServerInfo(name, uid, 1);
+    }
+
+    private Wow3EmailContactsPanel wow3EmailContactsPanel;
+
+    /// <summary>
+    /// The mail panel with the contact list over it: a tapped contact becomes the addressee.
+    /// </summary>
+    public void showWow3EmailContactsPanel(List<WorldWarData.GetContactInfo> contacts)
+    {
+        Wow3EmailWritePanel writePanel = loadPanel(ref wow3EmailWritePanel, "Wow3EmailWritePanel");
+        loadPanel(ref wow3EmailContactsPanel, "Wow3EmailContactsPanel").show(contacts, writePanel);
+    }
+
+    private PlayerInfoPanel playerInfoPanel;
+
+    public void showPlayerInfoPanel(string uid)
+    {
+        loadPanel(ref playerInfoPanel, "PlayerInfoPanel").show(uid);
+    }
+
+    private WorldWarMarriagePanel worldWarMarriagePanel;
+
+    /// <summary>
+    /// The marriage board asks for its list when it opens and shows the reply.
+    /// </summary>
+    public void showWorldWarMarriagePanel()
+    {
+        loadPanel(ref worldWarMarriagePanel, "WorldWarMarriagePanel");
+    }
+
+    private WorldWarDiplomacyPanel worldWarDiplomacyPanel;
+
+    /// <summary>
+    /// type 1 the member list, 2 diplomacy.
+    /// </summary>
+    public void showWorldWarDiplomacyPanel(int type)
+    {
+        loadPanel(ref worldWarDiplomacyPanel, "WorldWarDiplomacyPanel").show(type);
+    }
+
+    private WorldWarRankPanel worldWarRankPanel;
+
+    /// <summary>
+    /// type 1 to 4: the ranking tab.
+    /// </summary>
+    public void showWorldWarRankPanel(int type)
+    {
+        loadPanel(ref worldWarRankPanel, "WorldWarRankPanel").show(type);
+    }
+
+    private WorldWarGenPanel worldWarGenPanel;
+    private WorldWarDetailsPanel worldWarDetailsPanel;
+    private WorldWarDetresourcesPanel worldWarDetresourcesPanel;
+    private WorldWarDetdefendPanel worldWarDetdefendPanel;
+    private WorldWarDetdselfPanel worldWarDetdselfPanel;
+    private WorldWarDetenemyPanel worldWarDetenemyPanel;
+    private WorldWarDetprivatePanel worldWarDetprivatePanel;
+    private WorldWarWritePanel worldWarWritePanel;
+
+    public void showWorldWarGenPanel()
+    {
+        loadPanel(ref worldWarGenPanel, "WorldWarGenPanel");
+    }
+
+    public void showWorldWarDetailsPanel()
+    {
+        loadPanel(ref worldWarDetailsPanel, "WorldWarDetailsPanel");
+    }
+
+    public void showWorldWarDetresourcesPanel()
+    {
+        loadPanel(ref worldWarDetresourcesPanel, "WorldWarDetresourcesPanel");
+    }
+
+    public void showWorldWarDetdefendPanel()
+    {
+        loadPanel(ref worldWarDetdefendPanel, "WorldWarDetdefendPanel");
+    }
+
+    public void showWorldWarDetdselfPanel()
+    {
+        loadPanel(ref worldWarDetdselfPanel, "WorldWarDetdselfPanel");
+    }
+
+    public void showWorldWarDetenemyPanel()
+    {
+        loadPanel(ref worldWarDetenemyPanel, "WorldWarDetenemyPanel");
+    }
+
+    public void showWorldWarDetprivatePanel()
+    {
+        loadPanel(ref worldWarDetprivatePanel, "WorldWarDetprivatePanel");
+    }
+
+    public void showWorldWarWritePanel()
+    {
+        loadPanel(ref worldWarWritePanel, "WorldWarWritePanel");
+    }
+
+    private WorldWarDeclarationPanel worldWarDeclarationPanel;
+    private WorldWarCollectresPanel worldWarCollectresPanel;
+    private WorldWarMilitaryPanel worldWarMilitaryPanel;
+    private WorldWarRecallPanel worldWarRecallPanel;
+    private WorldWarSpyPanel worldWarSpyPanel;
+    private WorldWarTroopPanel worldWarTroopPanel;
+
+    public void showWorldWarDeclarationPanel()
+    {
+        loadPanel(ref worldWarDeclarationPanel, "WorldWarDeclarationPanel");
+    }
+
+    public void showWorldWarCollectresPanel()
+    {
+        loadPanel(ref worldWarCollectresPanel, "WorldWarCollectresPanel");
+    }
+
+    public void showWorldWarMilitaryPanel()
+    {
+        loadPanel(ref worldWarMilitaryPanel, "WorldWarMilitaryPanel");
+    }
+
+    public void showWorldWarRecallPanel()
+    {
+        loadPanel(ref worldWarRecallPanel, "WorldWarRecallPanel");
+    }
+
+    public void showWorldWarSpyPanel()
+    {
+        loadPanel(ref worldWarSpyPanel, "WorldWarSpyPanel");
+    }
+
+    public void showWorldWarTroopPanel()
+    {
+        loadPanel(ref worldWarTroopPanel, "WorldWarTroopPanel");
     }
 
     #endregion

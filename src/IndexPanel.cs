@@ -1,8 +1,14 @@
+using UnityEngine;
+
 /// <summary>
 /// The main menu of the Index stage.
 /// </summary>
 public class IndexPanel : BaseMonoBehaviour
 {
+    //魔女活动入口
+    public GameObject giftBtn11;
+    public UIGrid giftGrid;
+
     /// <summary>
     /// The menus by name, as the menus table keys them.
     /// </summary>

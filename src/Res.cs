@@ -11,6 +11,14 @@ public static class Res
     }
 
     /// <summary>
+    /// A head by its mod: role is true for a player's head, false for a hero's.
+    /// </summary>
+    public static void showHeadIcon(UISprite icon, string mod, bool role)
+    {
+        icon.spriteName = mod;
+    }
+
+    /// <summary>
     /// A screen's background picture.
     /// </summary>
     public static Texture getUIBg(string name)

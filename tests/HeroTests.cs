@@ -120,8 +120,8 @@ public class HeroTests : GameTest
         LoginToIndex();
         main.showHeroShowListPanel();
         HeroShowListPanel panel = Object.FindObjectOfType<HeroShowListPanel>();
-        // 吕布 comes on day 60; the server is on day 30.
-        Assert.Equal(new[] { "关羽", "赵云", "貂蝉", "黄忠", "张角", "孙尚香" }, Catalogue(panel));
+        // 吕布 and 暗影刺客 come on days 60 and 45; the server is on day 30.
+        Assert.Equal(new[] { "关羽", "赵云", "烈焰剑士", "貂蝉", "黄忠", "冰霜法师", "张角", "孙尚香" }, Catalogue(panel));
         Transform popup = panel.popupList.transform;
         Assert.Equal("最强", popup.Find("newType/typeName").GetComponent<UILabel>().text);
         HeroListHeadItem first = Rows<HeroListHeadItem>(panel.heroList)[0];
@@ -131,7 +131,7 @@ public class HeroTests : GameTest
 
         Click(popup.Find("newType/selectBtn2").gameObject);
         Click(popup.Find("newType/Grid/selectListBtn1000").gameObject);
-        Assert.Equal(new[] { "赵云", "貂蝉", "关羽", "黄忠", "张角", "孙尚香" }, Catalogue(panel));
+        Assert.Equal(new[] { "赵云", "貂蝉", "冰霜法师", "关羽", "烈焰剑士", "黄忠", "张角", "孙尚香" }, Catalogue(panel));
         Assert.False(popup.Find("newType/Grid").gameObject.activeSelf);
 
         Click(popup.Find("qualityType/selectBtn2").gameObject);
