@@ -185,7 +185,7 @@ public class IndexMain : BaseMonoBehaviour
 
     public void showHeroShowListPanel()
     {
-        loadPanel(ref heroShowListPanel, "HeroShowListPanel").show();
+        loadPanel(ref heroShowListPanel, "HeroShowListPanel");
     }
 
     public void showHeroSharePanel()
