@@ -128,4 +128,16 @@ public class BaseData
         }
         return Convert.ChangeType(raw, type);
     }
+
+    /// <summary>
+    /// Reads the JSON array under key into a list; a missing key or a null gives an empty list.
+    /// </summary>
+    public List<T> json2list<T>(JsonData data, string key)
+    {
+        if (data != null && data.ContainsKey(key) && data[key] != null && data[key].IsArray)
+        {
+            return json2info<List<T>>(data[key]);
+        }
+        return new List<T>();
+    }
 }

@@ -53,6 +53,14 @@ public class CacheData
 
     #region 公会与冒险
 
+    public CacheWrap<guide> GuideList;
+    public CacheWrap<guide_trigger> GuideTriggerList;
+    public CacheWrap<kingwar_card> KingwarCardList;
+    public CacheWrap<union_war_land> UnionWarLandList;
+    public CacheWrap<union_war_land_reward> UnionWarLandRewardList;
+    public CacheWrap<union_war_rank_reward> UnionWarRankRewardList;
+    public CacheWrap<main> mainList;
+
     #endregion
 
     /// <summary>

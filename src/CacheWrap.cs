@@ -47,4 +47,21 @@ public class CacheWrap<T> : IEnumerable<T> where T : class
     {
         return GetEnumerator();
     }
+
+    /// <summary>
+    /// The rows by key as a Hashtable, for the callers that read a table as one.
+    /// </summary>
+    public static implicit operator Hashtable(CacheWrap<T> wrap)
+    {
+        if (wrap == null)
+        {
+            return null;
+        }
+        Hashtable table = new Hashtable();
+        foreach (KeyValuePair<string, T> row in wrap.rows)
+        {
+            table[row.Key] = row.Value;
+        }
+        return table;
+    }
 }

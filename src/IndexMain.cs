@@ -93,5 +93,106 @@ public class IndexMain : BaseMonoBehaviour
 
     #region 公会与冒险
 
+    private GuideManager guideManager;
+    private ChatPanel _chatPanel;
+    private AdventurePanel adventurePanel;
+    private PlayerInfoPanel playerInfoPanel;
+    private KnightPanel knightPanel;
+    private KnightDuelPanel knightDuelPanel;
+    private KnightWarPanel knightWarPanel;
+    private LandWarAwardPanel landWarAwardPanel;
+    private WorldPanel worldPanel;
+
+    /// <summary>
+    /// The tutorial guide's overlay; it hides itself until a guide step shows.
+    /// </summary>
+    public GuideManager gameGuide
+    {
+        get
+        {
+            if (guideManager == null)
+            {
+                guideManager = ToolKit.loadPrefab<GuideManager>("panles/GuideManager", transform, "GuideManager");
+            }
+            return guideManager;
+        }
+    }
+
+    public ChatPanel chatPanel
+    {
+        get { return _chatPanel != null ? _chatPanel : loadPanel(ref _chatPanel, "ChatPanel"); }
+    }
+
+    /// <summary>
+    /// The adventure screen, loaded hidden the first time it is asked for.
+    /// </summary>
+    public AdventurePanel adventrue
+    {
+        get
+        {
+            if (adventurePanel == null)
+            {
+                loadPanel(ref adventurePanel, "AdventurePanel").gameObject.SetActive(false);
+            }
+            return adventurePanel;
+        }
+    }
+
+    /// <summary>
+    /// A guide shows only while the main screen is up.
+    /// </summary>
+    public bool canShowGuide()
+    {
+        return indexPanel.gameObject.activeInHierarchy;
+    }
+
+    /// <summary>
+    /// Hides the hero that stands on the main screen.
+    /// </summary>
+    public void hideHero()
+    {
+        indexPanel.transform.Find("hero").gameObject.SetActive(false);
+    }
+
+    public void showPlayerInfoPanel(string uid)
+    {
+        loadPanel(ref playerInfoPanel, "PlayerInfoPanel").show(uid);
+    }
+
+    public void showKnightPanel()
+    {
+        loadPanel(ref knightPanel, "KnightPanel");
+    }
+
+    public void showKnightDuelPanel()
+    {
+        loadPanel(ref knightDuelPanel, "KnightDuelPanel");
+    }
+
+    public void hideKnightDuelPanel()
+    {
+        hidePanel(knightDuelPanel);
+    }
+
+    public void showKnightWarPanel()
+    {
+        loadPanel(ref knightWarPanel, "KnightWarPanel").showFirstPanel();
+    }
+
+    public void hideKnightWarPanel()
+    {
+        hidePanel(knightWarPanel);
+    }
+
+    public void showLandWarAwardPanel()
+    {
+        loadPanel(ref landWarAwardPanel, "LandWarAwardPanel");
+    }
+
+    public void showWorldPanel()
+    {
+        loadPanel(ref worldPanel, "WorldPanel");
+    }
+
     #endregion
 }
