@@ -1,0 +1,208 @@
+// The guild (tournament, settings, members), the king war, the land war rewards, the adventure
+// world map and the guide, reached from the Index stage as the game reaches them.
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+public class GuildWorldTests : GameTest
+{
+    static GameObject Prefab(string name) { return (GameObject)Resources.Load("panles/" + name); }
+
+    static T Panel<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+    static string Text(Component root, string path) { return root.transform.Find(path).GetComponent<UILabel>().text; }
+
+    static bool Shown(Component root, string path) { return root.transform.Find(path).gameObject.activeInHierarchy; }
+
+    static string Q(string json) { return json.Replace('\'', '"'); }
+
+    // ---- guild tournament ----
+
+    static string Match(string left, string right, int win, string combatid, int self = 0)
+    {
+        return Q("{'left':'" + left + "','right':'" + right + "','done':1,'win':" + win + ",'combatid':'" + combatid + "','self':" + self + "}");
+    }
+
+    static string Tournament(string members, string race5 = "", int agree = 1)
+    {
+        return Q("{'state':0,'last':'烈焰军团','next_time':1765703600,'reward':1,'agree':" + agree + ",'race5':'" + race5 + "',")
+            + "\"race1\":[" + Match("青龙", "白虎", 0, "c1", 1) + "," + Match("朱雀", "玄武", 1, "") + "],"
+            + "\"race2\":[" + Match("青龙", "玄武", 1, "c2") + "],"
+            + "\"race4\":[" + Match("玄武", "麒麟", 1, "c4") + "],"
+            + "\"members\":" + members + "}";
+    }
+
+    const string Lineup = "[{\"uid\":\"10001\",\"pos\":1,\"name\":\"关羽\",\"quality\":4,\"weapon_type\":2},{\"uid\":\"10002\",\"pos\":3,\"name\":\"张飞\",\"quality\":2,\"weapon_type\":1}]";
+
+    KnightDuelPanel OpenTournament(string reply)
+    {
+        LoginToIndex();
+        Reply("UnionRace_getinfo", reply);
+        main.showKnightDuelPanel();
+        Sent("UnionRace_getinfo");
+        KnightDuelPanel duel = Panel<KnightDuelPanel>();
+        Assert.True(Engine.StepUntil(() => Text(duel, "bg/KnightBtn1/nameTxt") != "待定"));
+        return duel;
+    }
+
+    [Fact]
+    public void TheTournamentShowsTheBracketAndLineupAndTheOfficerSetsTheLineupAndWatchesReplays()
+    {
+        KnightDuelPanel duel = OpenTournament(Tournament(Lineup));
+        Assert.Equal("[00ff00]青龙", Text(duel, "bg/KnightBtn1/nameTxt"));
+        Assert.Equal("[ffffff]玄武", Text(duel, "bg/KnightBtn4/nameTxt"));
+        Assert.Equal("待定", Text(duel, "bg/KnightBtn5/nameTxt"));
+        Assert.True(Shown(duel, "bg/upLine/line1") && Shown(duel, "bg/upLine/line4") && !Shown(duel, "bg/upLine/line2"));
+        Assert.Equal("青龙[ffff00] vs [-]玄武", Text(duel, "bg/vs1Txt"));
+        Assert.Equal("上届冠军：烈焰军团", duel.stateTxt.text);
+        Assert.True(Engine.StepUntil(() => duel.cdTxt.text.StartsWith("距离开赛：00:59:")), duel.cdTxt.text);
+        Assert.Equal("报名时间：每周一 00:00-20:00", duel.timeTxt.text);
+        Assert.Equal("[C800FF]关羽[-]", Text(duel, "bg/Sprite/Grid/MemberBtn1/nameTxt"));
+        Assert.Equal("未上阵", Text(duel, "bg/Sprite/Grid/MemberBtn2/nameTxt"));
+        Assert.Equal("type2", duel.transform.Find("bg/Sprite/Grid/MemberBtn1/majorSp").GetComponent<UISprite>().spriteName);
+        Assert.True(duel.roundLight.activeSelf);
+
+        // a replay of a first-round match; the one without a record stays grey and sends nothing
+        Click(duel.transform.Find("bg/upLine/"));
+        Click(duel.transform.Find("bg/upLine/c1"));
+        Assert.Equal("c1", (string)Sent("Arena_combatlog")["id"]);
+        Assert.Single(server.Received, r => r.Key == "Arena_combatlog");
+
+        // the automatic lineup redraws the places from the reply
+        Reply("UnionRace_auto", Tournament(Lineup.Replace("\"pos\":3", "\"pos\":2")));
+        Click(duel.onceBtn);
+        SeeText("已自动布阵");
+        Assert.Equal("[00FF00]张飞[-]", Text(duel, "bg/Sprite/Grid/MemberBtn2/nameTxt"));
+
+        // the manual lineup: swap places 1 and 2, then save
+        Reply("UnionRace_save", Tournament(Lineup.Replace("\"pos\":1", "\"pos\":9")));
+        Click(duel.changeBtn);
+        KnightDuelMemberPanel member = Panel<KnightDuelMemberPanel>();
+        Click(member.transform.Find("Grid/MemberBtn1"));
+        Click(member.transform.Find("Grid/MemberBtn2"));
+        Click(member.saveBtn);
+        JsonData list = Sent("UnionRace_save")["list"];
+        Assert.Equal(new[] { "10002", "10001", "" }, new[] { (string)list[0], (string)list[1], (string)list[2] });
+        Assert.True(Engine.StepUntil(() => Text(duel, "bg/Sprite/Grid/MemberBtn9/nameTxt") == "[C800FF]关羽[-]"));
+
+        // the rewards: the glow goes, the tiers list with the guild's own marked, and it is taken
+        Reply("UnionRace_getrewardlist", Q("{'rank':3,'fetch':1,'list':[{'start_rank':1,'end_rank':1,'res':'gold:500'},{'start_rank':2,'end_rank':4,'res':'gold:100;coin:2000'}]}"));
+        Reply("UnionRace_reward", "{}");
+        Click(duel.boxBtn);
+        Assert.False(duel.roundLight.activeSelf);
+        Assert.Equal(0, Data.knightDuel.reward);
+        KnightDuelAwardPanel award = Panel<KnightDuelAwardPanel>();
+        Assert.True(Engine.StepUntil(() => award.scrollView.grid.transform.childCount == 2));
+        LandWarAwardItem second = award.scrollView.grid.transform.GetChild(1).GetComponent<LandWarAwardItem>();
+        Assert.Equal("第2-4名", second.rankTxt.text);
+        Assert.True(second.yellowSign.activeSelf);
+        Click(award.getBtn);
+        Sent("UnionRace_reward");
+        Assert.True(Engine.StepUntil(() => award.getTxt.gameObject.activeSelf && !award.getBtn.activeSelf));
+    }
+
+    [Fact]
+    public void TheChampionIsLikedOnceAndOnlyOfficersChangeTheLineup()
+    {
+        KnightDuelPanel duel = OpenTournament(Tournament("[]", "麒麟"));
+        Assert.Equal("[ffffff]麒麟", Text(duel, "bg/KnightBtn101/nameTxt"));
+        Assert.True(Shown(duel, "bg/KnightBtn101/winSp") && !Shown(duel, "bg/KnightBtn102/winSp"));
+        Assert.True(duel.good1Btn.activeSelf && !duel.good2Btn.activeSelf);
+        Reply("UnionRace_agree", "{}");
+        Click(duel.good1Btn);
+        Sent("UnionRace_agree");
+        Assert.True(Engine.StepUntil(() => duel.good1Btn.GetComponent<UISprite>().isGray));
+        Click(duel.good1Btn);
+        Wait();
+        Assert.Single(server.Received, r => r.Key == "UnionRace_agree");
+
+        Data.role.union_pos = 4;
+        Click(duel.changeBtn);
+        SeeText("只有团长、副团长和军团骑士可以调整阵容");
+        Assert.Null(Panel<KnightDuelMemberPanel>());
+
+        // closing goes back to the guild screen
+        Click(duel.closeBtn);
+        Assert.False(duel.gameObject.activeSelf);
+        Sent("Union_getinfo");
+        Assert.True(Panel<KnightPanel>().gameObject.activeSelf);
+    }
+
+    // ---- guild screen ----
+
+    static string Member(string uid, int pos, string name, int online, int ago)
+    {
+        return Q("{'uid':'" + uid + "','mod':'m" + uid + "','pos':" + pos + ",'role_name':'" + name + "','quality':5,'level':58,'cpi':1234567,'online':"
+            + online + ",'time':" + (1765700000 - ago) + "}");
+    }
+
+    static readonly string Guild = Q("{'notice':'今晚八点集合','group':'QQ群：10086','check':2,'members':[")
+        + Member("20001", 1, "赵云", 1, 0) + "," + Member("20002", 4, "马超", 0, 30 * 60) + ","
+        + Member("20003", 2, "黄忠", 0, 5 * 3600) + "," + Member("20004", 3, "魏延", 0, 3 * 86400) + "]}";
+
+    KnightPanel OpenGuild()
+    {
+        LoginToIndex();
+        Reply("Union_getinfo", Guild);
+        main.showKnightPanel();
+        SeeText("今晚八点集合");
+        return Panel<KnightPanel>();
+    }
+
+    [Fact]
+    public void TheGuildNoticeGroupAndApprovalAreEditedAndSaved()
+    {
+        // the approval toggles are one group in the prefab
+        foreach (string t in new[] { "toggle1", "toggle2", "toggle3" })
+            Prefab("KnightPanel").transform.Find("KnightEditPanel/" + t).gameObject.AddComponent<UIToggle>().group = 7;
+        KnightPanel guild = OpenGuild();
+        Click(guild.editBtn);
+        KnightEditPanel edit = Panel<KnightEditPanel>();
+        Assert.Equal("今晚八点集合", edit.descTxt.value);
+        Assert.Equal("QQ群：10086", edit.qqTxt.value);
+        Assert.True(Engine.StepUntil(() => edit.toggle2.value));
+
+        edit.descTxt.value = new string('战', 70);
+        edit.toggle3.value = true;
+        Reply("Union_modify", "{}");
+        Reply("Union_getinfo", Guild.Replace("今晚八点集合", "新的公告"));
+        Click(edit.saveBtn);
+        JsonData sent = Sent("Union_modify");
+        Assert.Equal(new string('战', 60), (string)sent["notice"]);
+        Assert.Equal(3, (int)sent["check"]);
+        Assert.Equal("QQ群：10086", (string)sent["group"]);
+        SeeText("新的公告");
+        Assert.False(edit.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AFailedSaveKeepsTheEditorOpenAndAsksForNothingMore()
+    {
+        KnightPanel guild = OpenGuild();
+        Click(guild.editBtn);
+        KnightEditPanel edit = Panel<KnightEditPanel>();
+        server.SetError("Union_modify", 2);
+        Click(edit.saveBtn);
+        SeeText("参数错误");
+        Assert.True(edit.gameObject.activeSelf);
+        Assert.Single(server.Received, r => r.Key == "Union_getinfo");
+    }
+
+    [Fact]
+    public void AMemberRowShowsRankLevelPowerAndHowLongAgoAndOpensTheProfile()
+    {
+        KnightPanel guild = OpenGuild();
+        KnightFormationItem[] rows = Enumerable.Range(0, 4).Select(i => guild.grid.transform.GetChild(i).GetComponent<KnightFormationItem>()).ToArray();
+        Assert.Equal("[FF9600]赵云[-]", rows[0].nameTxt.text);
+        Assert.Equal("58", rows[0].levelTxt.text);
+        Assert.Equal("123万", rows[0].numTxt.text);
+        Assert.Equal("m20001", rows[0].icon.spriteName);
+        Assert.Equal(new[] { "在线", "30分钟前", "5小时前", "3天前" }, rows.Select(r => r.stateTxt.text));
+        Assert.Equal(new[] { "dtz", "ftz", "gjqs" }, new[] { rows[0], rows[2], rows[3] }.Select(r => r.leaderSign.GetComponent<UISprite>().spriteName));
+        Assert.False(rows[1].leaderSign.activeSelf);
+
+        Click(rows[1].lookBtn);
+        Assert.Equal("20002", Panel<PlayerInfoPanel>().uid);
+    }
+}
