@@ -205,4 +205,212 @@ public class GuildWorldTests : GameTest
         Click(rows[1].lookBtn);
         Assert.Equal("20002", Panel<PlayerInfoPanel>().uid);
     }
+
+    // ---- king war ----
+
+    // sixteen contestants: the player first (unless watching), a vacant seat at 6, "选手9" at 10
+    static string KingRace(string cards, bool inWar = true, string extra = "")
+    {
+        var members = Enumerable.Range(0, 16).Select(i => i == 5 ? "{\"uid\":\"\"}" : Q("{'uid':'" + (i == 0 && inWar ? "10001" : "u" + i)
+            + "','role_name':'" + (i == 0 && inWar ? "玩家一号" : "选手" + i) + "','quality':3,'mod':'10" + i + "','server':'S1','union_short':'龙','good':0,'bad':0,'died':" + (i == 1 ? 1 : 0) + "}"));
+        string first = inWar ? "10001" : "u0";
+        return Q("{'step':4,'areaid':2,'star':3,'name':'铁矿山','agree':1,'round':5,'cards':" + cards + ",'events':[{'id':7,'cid':3},{'id':8,'cid':1}],")
+            + "\"members\":[" + string.Join(",", members) + "],"
+            + Q("'race1':[{'uid':'" + first + "','winner':0,'combatid':'r10'},{'uid':'','winner':0,'combatid':''}],")
+            + Q("'race3':[{'uid':'" + first + "','winner':0,'combatid':'r30'},{'uid':'u9','winner':1,'combatid':'r31'}],")
+            + Q("'race4':[{'uid':'u9','winner':1,'combatid':'r40'}]" + extra + "}");
+    }
+
+    KnightWarPanel OpenKingWar()
+    {
+        LoginToIndex();
+        main.showKnightWarPanel();
+        return Panel<KnightWarPanel>();
+    }
+
+    KnightWarDuelPanel OpenLandBracket(string race)
+    {
+        KnightWarPanel war = OpenKingWar();
+        Data.kingwar.check = 1;
+        Reply("KingWar_getRaceInfo", race);
+        Click(war.transform.Find("firstPanel/landBtn"));
+        Click(war.transform.Find("landPanel/duelBtn"));
+        Sent("KingWar_getRaceInfo");
+        KnightWarDuelPanel duel = Panel<KnightWarDuelPanel>();
+        Assert.True(Engine.StepUntil(() => duel.nameTxt.text == "[00A2FF]铁矿山"));
+        return duel;
+    }
+
+    static KnightWarDuelPlayer Player(KnightWarDuelPanel duel, string path) { return duel.transform.Find(path).GetComponent<KnightWarDuelPlayer>(); }
+
+    static string Name(KnightWarDuelPlayer p) { return Text(p, "heroNameTxt"); }
+
+    [Fact]
+    public void TheLandBracketShowsContestantsResultsTheChampionReplaysAndRankingRewards()
+    {
+        KnightWarDuelPanel duel = OpenLandBracket(KingRace("[1,2]"));
+        Assert.Equal("[00A2FF]玩家一号[-]", Name(Player(duel, "leftGrid/DuelPlayer1")));
+        Assert.Equal("★龙★", Text(duel, "leftGrid/DuelPlayer1/knightTxt"));
+        Assert.True(Shown(duel, "leftGrid/DuelPlayer2/loseSign"));
+        Assert.Equal("[FFFF00]空位", Name(Player(duel, "leftGrid/DuelPlayer6")));
+        Assert.Equal("[00A2FF]选手9[-]", Name(Player(duel, "rightGrid/DuelPlayer2")));
+        Assert.True(Shown(duel, "winLineL/line1") && !Shown(duel, "winLineL/line2") && !Shown(duel, "winLineL/line3"));
+        Assert.Equal("[00A2FF]玩家一号[-]", Name(Player(duel, "DuelPlayer101")));
+        Assert.Equal("[00A2FF]选手9[-]", Name(Player(duel, "DuelPlayer102")));
+        Assert.True(duel.winSign1.activeSelf);
+        Assert.Equal(-103, duel.winSign1.transform.localPosition.y);
+        Assert.Equal("Division2", duel.landSp.spriteName);
+        Assert.Equal("3", duel.starTxt.text);
+        Assert.False(duel.likeBtn.activeSelf);
+        Assert.True(duel.IsInWar);
+        Assert.Equal("剩余卡牌：[00FF00]2[-]", duel.restTxt.text);
+
+        Click(duel.transform.Find("winLineL/r10"));
+        Assert.Equal("r10", (string)Sent("Arena_combatlog")["id"]);
+
+        // the ranking rewards are fetched once, then shown from what was kept
+        Reply("KingWar_getLandRes", Q("{'1':[{'start_rank':1,'end_rank':1,'res':'gold:300'},{'start_rank':2,'end_rank':8,'res':'gold:100'}],'2':[{'start_rank':1,'end_rank':1,'res':'gold:900'}]}"));
+        Click(duel.rankRewardBtn);
+        Sent("KingWar_getLandRes");
+        Transform tiers = duel.rewardPanel.scrollView.grid.transform;
+        Assert.True(Engine.StepUntil(() => tiers.childCount == 2));
+        Click(duel.rewardPanel.closeBtn);
+        Click(duel.rankRewardBtn);
+        Assert.True(duel.rewardPanel.gameObject.activeSelf);
+        Wait();
+        Assert.Single(server.Received, r => r.Key == "KingWar_getLandRes");
+
+        Click(duel.closeBtn);
+        Assert.False(duel.gameObject.activeSelf);
+        Assert.True(Shown(Panel<KnightWarPanel>(), "landPanel"));
+    }
+
+    [Fact]
+    public void ACardIsPlayedOnARivalAndAnEventsRewardIsTakenAndTheServerCanDropAnEvent()
+    {
+        KnightWarDuelPanel duel = OpenLandBracket(KingRace("[1,2]"));
+        UIEventListener.Get(duel.card.gameObject).onPress(duel.card.gameObject, true);
+        Assert.Equal("诅咒：目标战力降低10%", UITooltip.current);
+        UIEventListener.Get(duel.card.gameObject).onPress(duel.card.gameObject, false);
+        Assert.Null(UITooltip.current);
+
+        KnightWarDuelPlayer rival = Player(duel, "rightGrid/DuelPlayer2");
+        Click(rival);
+        Click(rival.transform.Find("menu/atkBtn"));
+        Assert.Equal("对选手9使用卡牌：诅咒：目标战力降低10%", duel.cardOKPanel.descTxt.text);
+        Reply("KingWar_card", Q("{'cards':[2],'uid':'u9','good':0,'bad':1,'evid':7,'cardid':1}"));
+        Click(duel.cardOKPanel.okBtn);
+        JsonData played = Sent("KingWar_card");
+        Assert.Equal(new object[] { 1, "u9", 1 }, new object[] { (int)played["type"], (string)played["uid"], (int)played["cardid"] });
+        SeeText("[FF0000]-10");
+        Assert.Equal("1", Text(rival, "badTxt"));
+        Assert.True(Shown(rival, "badTxt") && !Shown(rival, "goodTxt"));
+        Assert.Equal("card2", duel.card.spriteName);
+        Assert.Equal("剩余卡牌：[00FF00]1[-]", duel.restTxt.text);
+        Wait(2);
+        Assert.Equal(new[] { "8:1" }, Events(duel));
+
+        // an event: its reward is taken
+        Reply("KingWar_event", Q("{'id':8,'cid':1,'res':'coin:100;food:50','fetch':0}"));
+        Reply("KingWar_fetchEventRes", "{}");
+        Click(duel.grid.transform.Find("8:1"));
+        JsonData asked = Sent("KingWar_event");
+        Assert.Equal(new[] { 1, 8 }, new[] { (int)asked["type"], (int)asked["id"] });
+        KnightWarEventPanel ev = duel.eventPanel;
+        Assert.True(Engine.StepUntil(() => ev.grid.transform.childCount == 2));
+        Assert.Equal("event1", ev.icon.spriteName);
+        Click(ev.getBtn);
+        Assert.Equal(8, (int)Sent("KingWar_fetchEventRes")["id"]);
+        Assert.True(Engine.StepUntil(() => !ev.getBtn.activeSelf && ev.getTxt.gameObject.activeSelf));
+
+        server.Push("KingWar_delEvent", "{\"id\":8}");
+        Assert.True(Engine.StepUntil(() => Events(duel).Length == 0));
+    }
+
+    static string[] Events(KnightWarDuelPanel duel)
+    {
+        return duel.grid.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.name.Contains(":")).Select(t => t.name).ToArray();
+    }
+
+    [Fact]
+    public void WithNoCardsInHandAnAttackOnlyTellsSoAndSendsNothing()
+    {
+        KnightWarDuelPanel duel = OpenLandBracket(KingRace("[]"));
+        Assert.Equal("card0", duel.card.spriteName);
+        Assert.Equal("剩余卡牌：[FF0000]0[-]", duel.restTxt.text);
+        UIEventListener.Get(duel.card.gameObject).onPress(duel.card.gameObject, true);
+        Assert.Null(UITooltip.current);
+        KnightWarDuelPlayer rival = Player(duel, "rightGrid/DuelPlayer2");
+        Click(rival);
+        Click(rival.transform.Find("menu/atkBtn"));
+        SeeText("没有可用的卡牌");
+        Assert.Equal("", duel.cardOKPanel.descTxt.text);
+        Assert.DoesNotContain(server.Received, r => r.Key == "KingWar_card");
+    }
+
+    [Fact]
+    public void TheEmperorBracketShowsItsRoundIsLikedOnceAndAWatcherCannotAttack()
+    {
+        KnightWarPanel war = OpenKingWar();
+        Reply("KingWar_getEmperorRaceInfo", KingRace("[1]", false));
+        Click(war.transform.Find("firstPanel/emperorBtn"));
+        Sent("KingWar_getEmperorRaceInfo");
+        KnightWarDuelPanel duel = Panel<KnightWarDuelPanel>();
+        Assert.True(Engine.StepUntil(() => duel.roundTxt.text == "5"));
+        Assert.Equal(2, duel.type);
+        Assert.True(duel.empTexture.activeSelf && duel.top2.activeSelf && !duel.top1.activeSelf);
+        Assert.True(duel.winSign2.activeSelf);
+        Assert.False(duel.IsInWar);
+        Assert.False(duel.card.gameObject.activeSelf);
+        Assert.False(duel.transform.Find("leftGrid/DuelPlayer1/menu/atkBtn").GetComponent<UIButton>().isEnabled);
+
+        Assert.True(duel.likeBtn.activeSelf && duel.likeBtn.GetComponent<UIButton>().isEnabled);
+        Reply("KingWar_agree", "{}");
+        Click(duel.likeBtn);
+        Sent("KingWar_agree");
+        Assert.True(Engine.StepUntil(() => !duel.likeBtn.GetComponent<UIButton>().isEnabled));
+        Assert.Equal(2, Data.kingwar.race.agree);
+
+        Click(duel.closeBtn);
+        Assert.False(war.gameObject.activeSelf);
+        Assert.True(main.indexPanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheSignUpListsTheAreasCountsDownAndSigningUpOpensTheLand()
+    {
+        for (int i = 1; i <= 3; i++)
+            Prefab("KnightWarPanel").transform.Find("signPanel/items/item" + i);
+        KnightWarPanel war = OpenKingWar();
+        Data.kingwar.area.areaInfoList.Add(new KingWarData.AreaInfo { areaid = 1, name = "东部赛区" });
+        Data.kingwar.area.areaInfoList.Add(new KingWarData.AreaInfo { areaid = 2, name = "西部赛区" });
+        Data.kingwar.apply_end_time = Data.role.local_time + 90;
+        Click(war.transform.Find("firstPanel/landBtn"));
+        KnightWarSignPanel sign = Panel<KnightWarSignPanel>();
+        KnightWarSignItem second = sign.items.Find("item2").GetComponent<KnightWarSignItem>();
+        Assert.Equal("西部赛区", second.nameTxt.text);
+        Assert.Equal("Division2", second.icon.spriteName);
+        Assert.Equal("00:01:30", sign.timeTxt.text);
+        Assert.True(Engine.StepUntil(() => sign.timeTxt.text == "00:01:29"));
+
+        Reply("KingWar_apply", "{}");
+        Click(second.signBtn);
+        Assert.Equal(2, (int)Sent("KingWar_apply")["areaid"]);
+        Assert.True(Engine.StepUntil(() => !sign.gameObject.activeSelf));
+        Assert.Equal(1, Data.kingwar.check);
+        Assert.True(Shown(war, "landPanel"));
+    }
+
+    [Fact]
+    public void AfterTheCloseTheSignUpSaysSoAndItsCloseButtonGoesBack()
+    {
+        KnightWarPanel war = OpenKingWar();
+        Data.kingwar.apply_end_time = Data.role.local_time - 1;
+        Click(war.transform.Find("firstPanel/landBtn"));
+        KnightWarSignPanel sign = Panel<KnightWarSignPanel>();
+        Assert.Equal("报名已截止", sign.timeTxt.text);
+        Click(sign.closeBtn);
+        Assert.False(sign.gameObject.activeSelf);
+        Assert.True(Shown(war, "firstPanel"));
+    }
 }
