@@ -392,7 +392,7 @@ public class GuideManager : BaseMonoBehaviour
 			return;
 		}
 		Debuger.Log("[Guide Next]->" + nowGuide.next_id);
-		guide info = (guide)gList[nowGuide.next_id];
+		guide info = (guide)Cache.GuideList[nowGuide.next_id];
 		if (info != null)
 		{
 			showGuide(info);

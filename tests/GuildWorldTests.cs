@@ -413,4 +413,174 @@ public class GuildWorldTests : GameTest
         Assert.False(sign.gameObject.activeSelf);
         Assert.True(Shown(war, "firstPanel"));
     }
+
+    // ---- land war rewards ----
+
+    static string[] Labels(Transform rows, string label)
+    {
+        return rows.Cast<Transform>().Select(r => Text(r, label)).ToArray();
+    }
+
+    [Fact]
+    public void TheLandWarRankingRewardsListTodaysTiersWithOnesOwnMarked()
+    {
+        LoginToIndex();
+        Reply("UnionWar_roleranks", "{\"rank\":5}");
+        main.showLandWarAwardPanel();
+        Sent("UnionWar_roleranks");
+        LandWarAwardPanel panel = Panel<LandWarAwardPanel>();
+        Transform rows = panel.scrollView.grid.transform;
+        Assert.True(Engine.StepUntil(() => rows.childCount == 4));
+        Assert.Equal(new[] { "第1名", "第2-3名", "第4-10名", "第11-50名" }, Labels(rows, "rankTxt"));
+        Assert.Equal(new[] { "1icon", "2icon", "4icon", "6icon" }, rows.Cast<Transform>().Select(r => r.GetComponent<LandWarAwardItem>().icon.spriteName));
+        Assert.Equal(new[] { false, false, true, false }, rows.Cast<Transform>().Select(r => r.GetComponent<LandWarAwardItem>().yellowSign.activeSelf));
+        Assert.Equal(new[] { "500", "50000" }, new[] { Text(rows.GetChild(0), "itemBox1/countTxt"), Text(rows.GetChild(0), "itemBox2/countTxt") });
+        Assert.False(Shown(rows.GetChild(0), "itemBox3"));
+        SeeText("奖励按每日结算时的排名发放");
+        Click(panel.closeBtn);
+        Assert.False(panel.gameObject.activeSelf);
+
+        // a cross-server zone gets the cross-server rewards
+        Data.landWar.zone = 1;
+        main.showLandWarAwardPanel();
+        Assert.True(Engine.StepUntil(() => rows.childCount == 4 && Text(rows.GetChild(0), "itemBox1/countTxt") == "800"));
+    }
+
+    [Fact]
+    public void ALandsRewardCardShowsItsNameStarsAndTodaysRewards()
+    {
+        for (int i = 1; i <= 5; i++)
+            Prefab("LandWarAwardItem2").transform.Find("star/stars/s" + i);
+        for (int i = 1; i <= 4; i++)
+            Prefab("LandWarAwardItem2").transform.Find("Grid/ItemBox" + i);
+        LoginToIndex();
+        LandWarAwardItem2 card = ToolKit.loadPrefab<LandWarAwardItem2>("panles/LandWarAwardItem2", main.transform, "land");
+        card.show(Cache.UnionWarLandList[1]);
+        Assert.Equal("铁矿山", Text(card, "nameTxt"));
+        Assert.Equal("mine1", card.transform.Find("icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal(3, card.transform.Find("star/stars").childCount);
+        Assert.Equal(new[] { "coin", "iron", "gold" }, Enumerable.Range(1, 3).Select(i => card.Grid.Find("ItemBox" + i).GetComponent<ItemBox>().info.sysid));
+        Assert.Equal("10000", Text(card.Grid, "ItemBox1/countTxt"));
+        Assert.False(Shown(card.Grid, "ItemBox4"));
+
+        card.show(Cache.UnionWarLandList[2]);
+        Assert.Equal(1, card.transform.Find("star/stars").childCount);
+        Assert.Equal("food", card.Grid.Find("ItemBox1").GetComponent<ItemBox>().info.sysid);
+        Assert.False(Shown(card.Grid, "ItemBox2"));
+    }
+
+    // ---- adventure world map ----
+
+    [Fact]
+    public void TheWorldMapShowsTheOpenedAreasAMapsStarsAndEntersAMap()
+    {
+        LoginToIndex();
+        Data.adventure.changeCurrent(JsonMapper.ToObject("{\"id\":2001,\"openid\":2002}"));
+        main.showWorldPanel();
+        WorldPanel world = Panel<WorldPanel>();
+        GameObject[] areas = Enumerable.Range(1, 3).Select(i => (GameObject)world.maps[i]).ToArray();
+        Assert.Equal(new[] { true, true, false }, areas.Select(a => a.activeSelf));
+        Assert.Equal(new[] { false, true }, areas.Take(2).Select(a => a.transform.Find("fight").gameObject.activeSelf));
+        Assert.Equal(new[] { "(Lv.1 ~ Lv.10)", "(Lv.20 ~ Lv.30)" }, areas.Take(2).Select(a => Text(a.transform, "levelTxt")));
+
+        Reply("RoleExplore_getlist", "{\"list\":{\"2001\":3,\"2002\":1}}");
+        Click(areas[1]);
+        Assert.Equal(2, (int)Sent("RoleExplore_getlist")["areaid"]);
+        WorldSelectPanel select = world.selectPanel;
+        WorldItem[] items = Enumerable.Range(0, 4).Select(i => select.grid.transform.Find("worldItem" + i).GetComponent<WorldItem>()).ToArray();
+        Assert.Equal(new[] { "寒冰峡谷", "熔岩洞窟", "火山之巅" }, items.Take(3).Select(i => i.nameTxt.text));
+        Assert.False(items[3].gameObject.activeSelf);
+        Assert.True(Engine.StepUntil(() => Shown(items[0], "stars/star3")));
+        Assert.True(Shown(items[1], "stars/star1") && !Shown(items[1], "stars/star2") && !Shown(items[2], "stars/star1"));
+
+        // a map not opened yet is not entered; the pages stop at the furthest area and at the first
+        Click(items[2]);
+        SeeText("该地图尚未开启");
+        Click(select.leftBtn);
+        SeeText("已是最远开启的区域");
+        Reply("RoleExplore_getlist", "{\"list\":{\"1001\":2}}");
+        Click(select.rightBtn);
+        Assert.Equal(1, (int)Sent("RoleExplore_getlist")["areaid"]);
+        Assert.Equal("迷雾森林", items[0].nameTxt.text);
+        Click(select.rightBtn);
+        SeeText("已是第一个区域");
+        Assert.DoesNotContain(server.Received, r => r.Key == "RoleExplore_start");
+
+        Reply("RoleExplore_start", "{\"id\":1002,\"openid\":2002}");
+        Click(items[1]);
+        Assert.Equal(1002, (int)Sent("RoleExplore_start")["id"]);
+        Assert.True(Engine.StepUntil(() => Data.adventure.id == 1002));
+        Assert.Equal("幽暗沼泽", main.adventrue.nameTxt.text);
+        Assert.True(main.adventrue.gameObject.activeSelf);
+
+        // the map being explored only closes the page
+        Click(items[1]);
+        Assert.False(select.gameObject.activeSelf);
+        Assert.Single(server.Received, r => r.Key == "RoleExplore_start");
+    }
+
+    // ---- guide ----
+
+    [Fact]
+    public void TheGuideTalksThenPointsAtABoundButtonWhosePressGoesThroughAndCanBeSkipped()
+    {
+        KnightPanel guild = OpenGuild();
+        GuideManager guide = main.gameGuide;
+        Assert.False(guide.gameObject.activeSelf);
+        guide.bind(guild.duelBtn, 1002, new Vector2(0, 30), GuideManager.Dir.DOWN);
+        guide.checkShow("level10");
+        Assert.True(guide.gameObject.activeSelf && guide.isGuide && guide.black.activeSelf && !guide.arrow.activeSelf);
+        Assert.Equal("欢迎来到军团，我来带你熟悉一下。", guide.msgBox.descTxt.text);
+        Assert.Equal(300, guide.msgBox.transform.localPosition.y);
+        Assert.False(main.chatPanel.gameObject.activeSelf);
+        Assert.False(main.indexPanel.transform.Find("hero").gameObject.activeSelf);
+
+        // a tap on the mask ends the talk; the next step points at the bound button
+        Click(guide.black);
+        Assert.Equal("点击这里查看军团争霸。", guide.msgBox.descTxt.text);
+        Assert.True(guide.arrow.activeSelf);
+        Assert.Equal(-1, guide.arrow.transform.localScale.y);
+        Assert.Equal(guild.duelBtn.transform.position.y + 20, guide.arrow.transform.localPosition.y, 3);
+        GameObject clone = guide.transform.Find("duelBtn").gameObject;
+        Click(guide.black);
+        Assert.Equal("点击这里查看军团争霸。", guide.msgBox.descTxt.text);
+
+        // pressing the highlighted copy presses the button, and the last step has no mask
+        Reply("UnionRace_getinfo", Tournament("[]"));
+        Click(clone);
+        Sent("UnionRace_getinfo");
+        Assert.False(guild.gameObject.activeSelf);
+        Assert.Equal("和盟友并肩作战，夺取冠军吧！", guide.msgBox.descTxt.text);
+        Assert.True(guide.gameObject.activeSelf && !guide.black.activeSelf);
+        Click(guide.skip);
+        Assert.False(guide.gameObject.activeSelf || guide.isGuide);
+    }
+
+    [Fact]
+    public void AGuideStartedByIdChainsToAButtonStepThatWaitsForItsButton()
+    {
+        KnightPanel guild = OpenGuild();
+        GuideManager guide = main.gameGuide;
+        guide.showGuide(1001);
+        Click(guide.black);
+        Assert.Equal("欢迎来到军团，我来带你熟悉一下。", guide.msgBox.descTxt.text);
+        Assert.False(guide.arrow.activeSelf);
+        guide.bind(guild.duelBtn, 1002);
+        guide.checkGuide();
+        Assert.Equal("点击这里查看军团争霸。", guide.msgBox.descTxt.text);
+        Assert.True(guide.arrow.activeSelf);
+    }
+
+    [Fact]
+    public void AMovieStepPlaysItsMovieAndTheMovieGoesWhenItEnds()
+    {
+        LoginToIndex();
+        GuideManager guide = main.gameGuide;
+        guide.checkShow("union_race");
+        Assert.Equal("看好了，布阵就是这样。", guide.msgBox.descTxt.text);
+        Assert.Equal(120, guide.msgBox.transform.localPosition.y);
+        Assert.True(guide.transform.Find("movie1").gameObject.activeSelf);
+        Wait(2);
+        Assert.Equal(0, guide.transform.Cast<Transform>().Count(t => t.name == "movie1"));
+    }
 }
