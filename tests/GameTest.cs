@@ -76,10 +76,16 @@ public abstract class GameTest : IDisposable
     /// <summary>The active object of that name (or path ending), or null.</summary>
     protected static GameObject Find(string name) { return GameObject.Find(name); }
 
-    /// <summary>Steps until the server has received the command, and gives its data.</summary>
+    private readonly System.Collections.Generic.Dictionary<string, int> seen = new System.Collections.Generic.Dictionary<string, int>();
+
+    /// <summary>Steps until the server has received the command once more than when this was last
+    /// asked for it, and gives the data of that newest request.</summary>
     protected JsonData Sent(string cmd)
     {
-        Assert.True(Engine.StepUntil(() => server.Received.Any(r => r.Key == cmd), 5), cmd + " was not sent");
+        int before;
+        seen.TryGetValue(cmd, out before);
+        Assert.True(Engine.StepUntil(() => server.Received.Count(r => r.Key == cmd) > before, 5), cmd + " was not sent");
+        seen[cmd] = server.Received.Count(r => r.Key == cmd);
         string data = server.Received.Last(r => r.Key == cmd).Value;
         return data == "null" ? null : JsonMapper.ToObject(data);
     }
