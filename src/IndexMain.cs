@@ -14,6 +14,15 @@ public class IndexMain : BaseMonoBehaviour
         main = this;
     }
 
+    /// <summary>
+    /// The stage opens on the main menu under the top resource bar.
+    /// </summary>
+    new public void Start()
+    {
+        showIndexPanel();
+        showTopPanel();
+    }
+
     void OnDestroy()
     {
         if (main == this)
