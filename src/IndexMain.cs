@@ -14,6 +14,15 @@ public class IndexMain : BaseMonoBehaviour
         main = this;
     }
 
+    /// <summary>
+    /// The stage opens on the main menu under the top resource bar.
+    /// </summary>
+    new public void Start()
+    {
+        showIndexPanel();
+        showTopPanel();
+    }
+
     void OnDestroy()
     {
         if (main == this)
@@ -169,6 +178,9 @@ public class IndexMain : BaseMonoBehaviour
 
     #region 英雄
 
+    private HerosPanel herosPanel;
+    private EquipPanel equipPanel;
+    private MergePanel mergePanel;
     private HerosShowPanel herosShowPanel;
     private HeroShowListPanel heroShowListPanel;
     private HeroSharePanel heroSharePanel;
@@ -177,6 +189,60 @@ public class IndexMain : BaseMonoBehaviour
     private CardPanel cardPanel;
     private EquipInfoPanel equipInfoPanel;
     private MergyGuidePanel mergyGuidePanel;
+
+    /// <summary>
+    /// The heroes hub on a tab: 0 formation, 1 exp, 2 awakening stones, 3 evolution, 4 special
+    /// weapons. The heroes are fetched first when none have come yet.
+    /// </summary>
+    public void showHerosPanel(int tab)
+    {
+        if (!Data.hero.Init)
+        {
+            Socket.Send(CMD.RoleHero_getHeros, null, msg =>
+            {
+                onHeros(msg);
+                showHerosPanel(tab);
+            });
+            return;
+        }
+        if (herosPanel == null)
+        {
+            loadPanel(ref herosPanel, "HerosPanel");
+            // The special weapon's replies carry the heroes as they are now, read before the gem
+            // tab looks its hero up again.
+            Socket.addCallBack(CMD.Gem_wake, onHeros);
+            Socket.addCallBack(CMD.Gem_up, onHeros);
+            //页签上的面板：布阵和天赐武器
+            herosPanel.panel1.GetComponent<NewFormationPanel>();
+            herosPanel.panel5.GetComponent<HeroGemPanel>();
+        }
+        loadPanel(ref herosPanel, "HerosPanel").show(tab);
+        if (tab == 0)
+        {
+            herosPanel.panel1.GetComponent<NewFormationPanel>().show();
+        }
+    }
+
+    private void onHeros(LitJson.JsonData msg)
+    {
+        Data.hero.initData(msg["data"]);
+        Data.hero.init();
+    }
+
+    public void hideHerosPanel()
+    {
+        hidePanel(herosPanel);
+    }
+
+    public void showEquipPanel()
+    {
+        loadPanel(ref equipPanel, "EquipPanel");
+    }
+
+    public void showMergePanel1()
+    {
+        loadPanel(ref mergePanel, "MergePanel").show(1);
+    }
 
     public void showHerosShowPanel()
     {
@@ -441,6 +507,101 @@ public class IndexMain : BaseMonoBehaviour
     #endregion
 
     #region 公会与冒险
+
+    private GuideManager guideManager;
+    private ChatPanel _chatPanel;
+    private AdventurePanel adventurePanel;
+    private KnightPanel knightPanel;
+    private KnightDuelPanel knightDuelPanel;
+    private KnightWarPanel knightWarPanel;
+    private LandWarAwardPanel landWarAwardPanel;
+    private WorldPanel worldPanel;
+
+    /// <summary>
+    /// The tutorial guide's overlay; it hides itself until a guide step shows.
+    /// </summary>
+    public GuideManager gameGuide
+    {
+        get
+        {
+            if (guideManager == null)
+            {
+                guideManager = ToolKit.loadPrefab<GuideManager>("panles/GuideManager", transform, "GuideManager");
+            }
+            return guideManager;
+        }
+    }
+
+    public ChatPanel chatPanel
+    {
+        get { return _chatPanel != null ? _chatPanel : loadPanel(ref _chatPanel, "ChatPanel"); }
+    }
+
+    /// <summary>
+    /// The adventure screen, loaded hidden the first time it is asked for.
+    /// </summary>
+    public AdventurePanel adventrue
+    {
+        get
+        {
+            if (adventurePanel == null)
+            {
+                loadPanel(ref adventurePanel, "AdventurePanel").gameObject.SetActive(false);
+            }
+            return adventurePanel;
+        }
+    }
+
+    /// <summary>
+    /// A guide shows only while the main screen is up.
+    /// </summary>
+    public bool canShowGuide()
+    {
+        return indexPanel.gameObject.activeInHierarchy;
+    }
+
+    /// <summary>
+    /// Hides the hero that stands on the main screen.
+    /// </summary>
+    public void hideHero()
+    {
+        indexPanel.transform.Find("hero").gameObject.SetActive(false);
+    }
+
+    public void showKnightPanel()
+    {
+        loadPanel(ref knightPanel, "KnightPanel");
+    }
+
+    public void showKnightDuelPanel()
+    {
+        loadPanel(ref knightDuelPanel, "KnightDuelPanel");
+    }
+
+    public void hideKnightDuelPanel()
+    {
+        hidePanel(knightDuelPanel);
+    }
+
+    public void showKnightWarPanel()
+    {
+        loadPanel(ref knightWarPanel, "KnightWarPanel").showFirstPanel();
+    }
+
+    public void hideKnightWarPanel()
+    {
+        hidePanel(knightWarPanel);
+    }
+
+    public void showLandWarAwardPanel()
+    {
+        loadPanel(ref landWarAwardPanel, "LandWarAwardPanel");
+    }
+
+    public void showWorldPanel()
+    {
+        loadPanel(ref worldPanel, "WorldPanel");
+    }
 
     #endregion
 }

@@ -10,6 +10,14 @@ public class IndexPanel : BaseMonoBehaviour
     public UIGrid giftGrid;
 
     /// <summary>
+    /// Binds the button's click to the callback, in place of any earlier one.
+    /// </summary>
+    public static void RegistUIButton(UnityEngine.GameObject go, UIEventListener.VoidDelegate callback)
+    {
+        UIEventListener.Get(go).onClick = callback;
+    }
+
+    /// <summary>
     /// The menus by name, as the menus table keys them.
     /// </summary>
     public enum Menu
@@ -27,6 +35,26 @@ public class IndexPanel : BaseMonoBehaviour
     /// </summary>
     public void showPanelByMenu(string menuName)
     {
-        Debuger.Log("no screen for the menu " + menuName);
+        switch ((Menu)System.Enum.Parse(typeof(Menu), menuName))
+        {
+            case Menu.HerosPanel_Formation:
+                main.showHerosPanel(0);
+                break;
+            case Menu.HerosPanel_ExpPanel:
+                main.showHerosPanel(1);
+                break;
+            case Menu.HerosPanel_StonePanel:
+                main.showHerosPanel(2);
+                break;
+            case Menu.HerosPanel_EvolutionPanel:
+                main.showHerosPanel(3);
+                break;
+            case Menu.HerosPanel_GemPanel:
+                main.showHerosPanel(4);
+                break;
+            default:
+                Debuger.Log("no screen for the menu " + menuName);
+                break;
+        }
     }
 }
