@@ -8,7 +8,7 @@ public class HeroUpItem : HeroInfoItem
 {
     /// <summary>
     /// Fills the team's fifteen slots under grid (HeroUpItem1..15): locked above the role's
-    /// fight_max, else the hero in that slot, or empty.
+    /// fight_max, else the hero in that slot, or empty; the first slot's hero is selected.
     /// </summary>
     public static List<HeroUpItem> showTeam(Transform grid)
     {
@@ -17,6 +17,7 @@ public class HeroUpItem : HeroInfoItem
         for (int pos = 1; pos <= 15; pos++)
         {
             HeroUpItem item = grid.Find("HeroUpItem" + pos).GetComponent<HeroUpItem>();
+            item.hideSelect();
             item.show(pos, pos > data.role.fight_max);
             if (!item.isLock)
             {

@@ -15,13 +15,13 @@ public class NewFormationPanel : BaseMonoBehaviour
 
     public void show()
     {
-        slots = HeroUpItem.showTeam(transform.Find("grid"));
         list.removeItems();
         foreach (HeroInfo info in Data.hero.heroList)
         {
             list.addItem(info, this);
         }
         list.Reposition();
+        slots = HeroUpItem.showTeam(transform.Find("grid"));
     }
 
     public void hideSelect()

@@ -69,6 +69,11 @@ public class HeroTests : GameTest
         Assert.True(rows[1].upBtn.isEnabled);
         Assert.False(rows[2].upBtn.isEnabled);
         Assert.True(rows[2].expBtn.isEnabled);
+
+        Click(rows[2].expBtn);
+        HerosPanel hub = Object.FindObjectOfType<HerosPanel>();
+        Assert.True(hub.panel2.activeSelf);
+        Assert.False(hub.panel1.activeSelf);
         NoExceptions();
     }
 
@@ -300,6 +305,217 @@ public class HeroTests : GameTest
         Assert.Equal("[00A2FF]火之符文[-]  +2", panel.runeMsgPanel.nameTxt.text);
         Click(rows[1].btnOpt);
         Assert.Equal("需要同名符文2个，可用1个", panel.runeDevSelPanel.needTxt.text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void HeroesHubShowsTheTabsTheRoleLevelOpensWithTheirBadgesAndClearsATabsBadgeOnIt()
+    {
+        LoginToIndex();
+        Data.bag.foodTip = 3;
+        main.showHerosPanel(0);
+        Sent("RoleHero_getHeros");
+        HerosPanel hub = null;
+        Assert.True(Engine.StepUntil(() => (hub = Object.FindObjectOfType<HerosPanel>()) != null));
+        // Level 30 opens all but the special weapons (level 40).
+        Assert.Equal(new[] { true, true, true, true, false }, new[] { hub.btn1, hub.btn2, hub.btn3, hub.btn4, hub.btn5 }.Select(b => b.activeSelf));
+        Assert.True(hub.panel1.activeSelf);
+        Assert.False(hub.panel5.activeSelf);
+        Assert.False(hub.tip1.gameObject.activeSelf);
+        Assert.Equal("3", hub.tip2.numTxt.text);
+        Assert.True(hub.tip2.gameObject.activeSelf);
+        // 赵云's weapon can take its first awakening with what the bag holds.
+        Assert.Equal(1, Data.hero.gemTip);
+        Assert.True(hub.tip5.gameObject.activeSelf);
+        Assert.True(hub.shareTip.gameObject.activeSelf);
+
+        Click(hub.btn2);
+        Assert.True(hub.panel2.activeSelf);
+        Assert.False(hub.panel1.activeSelf);
+        Assert.False(hub.tip2.gameObject.activeSelf);
+        Assert.Equal(0, Data.bag.foodTip);
+
+        Click(hub.returnBtn);
+        Assert.False(hub.gameObject.activeSelf);
+        Assert.True(main.indexPanel.gameObject.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void FormationTabShowsTheTeamSlotsAndEveryHeroWithTheFirstSlotSelected()
+    {
+        OpenHeroes();
+        main.showHerosPanel(0);
+        NewFormationPanel formation = Object.FindObjectOfType<HerosPanel>().panel1.GetComponent<NewFormationPanel>();
+        Assert.Equal("[FF9600]关羽[-]+1", Slot(formation, 1).heroNameTxt.text);
+        Assert.True(Slot(formation, 1).select.activeSelf);
+        Assert.False(Slot(formation, 2).select.activeSelf);
+        Assert.Equal("[FF9600]关羽[-]", formation.selectNameTxt.text);
+        Assert.Equal("5000", formation.selectCpiTxt.text);
+        Assert.Equal("guanyu", Slot(formation, 1).Avatar.model.spriteName);
+        Assert.Equal("Ring1", Slot(formation, 1).starBox.spriteName);
+        Assert.Equal("空位", Slot(formation, 3).heroNameTxt.text);
+        Assert.True(Slot(formation, 3).tip.gameObject.activeSelf);
+        Assert.Equal("10级开启", Slot(formation, 4).heroNameTxt.text);
+        Assert.True(Slot(formation, 4).lockImg.activeSelf);
+        HeroUpItem[] list = Rows<HeroUpItem>(formation.list);
+        Assert.Equal(new[] { "关羽", "赵云", "黄忠", "张角" }, list.Select(r => r.info.name));
+        Assert.DoesNotContain(list, r => r.select.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void SpecialWeaponShowsTheFirstTeamHerosWeaponAndAwakensAndLevelsIt()
+    {
+        OpenHeroes();
+        main.indexPanel.showPanelByMenu("HerosPanel_GemPanel");
+        HeroGemPanel gem = Object.FindObjectOfType<HeroGemPanel>();
+        Transform down = gem.transform.Find("downBg/formationObj");
+        Assert.Equal("800", Text(down, "treasureSp/cpiTxt"));
+        Assert.Equal("[FF0000]青龙偃月刀[-]+1", Text(down, "treasureSp/nameTxt"));
+        Assert.Equal("Lv.1", Text(down, "treasureSp/levelTxt"));
+        Assert.Equal("[00ff00]攻击+200 ↑[-]\n[00ff00]生命+1000 ↑[-]\n", Text(down, "awake/awakeUpTxt"));
+        // The second awakening takes 4 spirits (5 held) and 2 jades (1 held).
+        Assert.Equal("[00ff00]5/4[-]", down.Find("awake/aItemBox1").GetComponent<ItemBox>().countTxt.text);
+        Assert.Equal("[ff0000]1/2[-]", down.Find("awake/aItemBox2").GetComponent<ItemBox>().countTxt.text);
+        Assert.Equal("5% →[00ff00]10%↑[-]", Text(down, "levelUp/upTxt"));
+        Assert.Equal("[ff0000]1/6[-]", down.Find("levelUp/lItemBox1").GetComponent<ItemBox>().countTxt.text);
+        Assert.Equal("[00ff00]30000[-]", down.Find("levelUp/lItemBox2").GetComponent<ItemBox>().countTxt.text);
+        Assert.True(gem.transform.Find("bg/HeroGemItem4").GetComponent<HeroGemItem>().lockImg.activeSelf);
+        Assert.True(gem.transform.Find("bg/HeroGemItem2").GetComponent<HeroGemItem>().tip.gameObject.activeSelf);
+
+        GameObject introduce = down.Find("treasureSp/introduceBtn").gameObject;
+        UIEventListener.Get(introduce).onPress(introduce, true);
+        Assert.Equal("刀类天赐武器，加持后提升攻击与生命\n已加持属性：\n[00ff00]攻击+100 [-]\n[00ff00]生命+500 [-]", UITooltip.current);
+
+        Reply("Gem_wake", Heros.Replace("\"gem_cpi\":800,\"gem_wake\":1", "\"gem_cpi\":950,\"gem_wake\":2"));
+        Click(down.Find("awake/awakeBtn").gameObject);
+        Assert.Equal(1, (int)Sent("Gem_wake")["heroid"]);
+        Assert.True(Engine.StepUntil(() => Text(down, "treasureSp/nameTxt") == "[FF0000]青龙偃月刀[-]+2"));
+        Assert.Equal("950", Text(down, "treasureSp/cpiTxt"));
+
+        Reply("Gem_up", Heros.Replace("\"gem_level\":1", "\"gem_level\":2"));
+        Click(down.Find("levelUp/upBtn").gameObject);
+        Assert.Equal(1, (int)Sent("Gem_up")["heroid"]);
+        Assert.True(Engine.StepUntil(() => Text(down, "treasureSp/levelTxt") == "Lv.2"));
+        NoExceptions();
+    }
+
+    // Class 1 wears the iron sword and helmet (set bonus 1), class 2 the armour; the black iron
+    // sword lies in the bag.
+    const string Equips = "\"equips\":["
+        + "{\"id\":501,\"sysid\":\"equip_weapon_1\",\"level\":3,\"quality\":2,\"cpi\":500,\"major\":{\"atk\":50},\"minor\":{\"crit\":5}},"
+        + "{\"id\":502,\"sysid\":\"equip_helmet_1\",\"level\":1,\"quality\":2,\"cpi\":200,\"major\":{\"def\":30},\"minor\":{\"hp\":100}},"
+        + "{\"id\":503,\"sysid\":\"equip_weapon_2\",\"level\":0,\"quality\":4,\"cpi\":900,\"major\":{\"atk\":120},\"minor\":{\"atk\":20,\"hit\":8}},"
+        + "{\"id\":504,\"sysid\":\"equip_armor_1\",\"level\":2,\"quality\":2,\"cpi\":300,\"major\":{\"def\":40,\"hp\":200}}]";
+
+    static string Team(int bonus, int weapon)
+    {
+        return "{\"team\":{\"1\":{\"bonus\":" + bonus + ",\"equip\":{\"weapon\":" + weapon + ",\"helmet\":502}},\"2\":{\"bonus\":0,\"equip\":{\"armor\":504}}}," + Equips + "}";
+    }
+
+    EquipPanel OpenEquipment()
+    {
+        OpenHeroes();
+        Reply("RoleTeam_getinfo", Team(1, 501));
+        main.showEquipPanel();
+        Sent("RoleTeam_getinfo");
+        EquipPanel panel = Object.FindObjectOfType<EquipPanel>();
+        Assert.True(Engine.StepUntil(() => Data.equip.Init && panel.equip1.name == "weapon"), "the equipment never came");
+        return panel;
+    }
+
+    [Fact]
+    public void EquipmentScreenShowsAClasssStatsWornGearAndBadgesByTab()
+    {
+        EquipPanel panel = OpenEquipment();
+        Assert.Equal("700", panel.cpiTxt.text);
+        Assert.Equal(new[] { "100", "50", "30", "0", "5" }, new[] { panel.hpTxt, panel.atkTxt, panel.defTxt, panel.zhunTxt, panel.baoTxt }.Select(l => l.text));
+        Assert.Equal("weaponCase", panel.equip1.GetComponent<UISprite>().spriteName);
+        MergyEqipItem worn = panel.equip1.transform.Find("box").GetComponent<MergyEqipItem>();
+        Assert.True(worn.gameObject.activeSelf);
+        Assert.Equal("equip_weapon_1", worn.icon.spriteName);
+        Assert.Equal("+3", worn.starTxt.text);
+        Assert.False(panel.equip3.transform.Find("box").gameObject.activeSelf);
+        // The black iron sword would raise every class's weapon slot.
+        Assert.False(panel.equipTip1.gameObject.activeSelf);
+        Assert.True(panel.equipTip2.gameObject.activeSelf);
+        Assert.True(panel.equip1.transform.Find("tipNum").gameObject.activeSelf);
+        Assert.False(panel.equip2.transform.Find("tipNum").gameObject.activeSelf);
+        Assert.False(panel.noHeroTip.activeSelf);
+        Assert.Equal("经验加成：5%", panel.equipWelfareBonusTxt.text);
+
+        Click(panel.btn3);
+        Assert.Equal("type3", panel.majorImg.spriteName);
+        Assert.Equal("0", panel.cpiTxt.text);
+        Assert.True(panel.noHeroTip.activeSelf);
+        Assert.True(panel.equipTip1.gameObject.activeSelf);
+        Assert.Equal("经验加成：0%", panel.equipWelfareBonusTxt.text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void PuttingGearOnASlotSendsItAndTakingItOffSendsTheSlot()
+    {
+        EquipPanel panel = OpenEquipment();
+        Click(panel.equip1);
+        Assert.True(panel.selectPanel.gameObject.activeSelf);
+        Assert.Equal("共2件", panel.selectPanel.countTxt.text);
+        EquipScrollItem[] rows = Rows<EquipScrollItem>(panel.selectPanel.scroll);
+        Assert.Equal("[C800FF]玄铁剑[-] + 0", rows[0].itemName.text);
+        Assert.Equal("战力：900 [00FF00]+400[-]", rows[0].scoreTxt.text);
+        Assert.Equal(new[] { "攻击+140", "命中+8", "" }, new[] { rows[0].propTxt1, rows[0].propTxt2, rows[0].propTxt3 }.Select(l => l.text));
+        Assert.True(rows[0].equipBtn.activeSelf);
+        Assert.False(rows[0].equipSign.activeSelf);
+        Assert.True(rows[1].downBtn.activeSelf);
+        Assert.True(rows[1].equipSign.activeSelf);
+
+        Reply("RoleTeam_takeon2", Team(1, 503));
+        Click(rows[0].equipBtn);
+        JsonData on = Sent("RoleTeam_takeon2");
+        Assert.Equal(1, (int)on["type"]);
+        Assert.Equal("weapon", (string)on["pos"]);
+        Assert.Equal(503, (int)on["itemid"]);
+        Assert.True(Engine.StepUntil(() => !panel.selectPanel.gameObject.activeSelf));
+        Assert.True(Engine.StepUntil(() => panel.cpiTxt.text == "1100"));
+        Assert.Equal("equip_weapon_2", panel.equip1.transform.Find("box").GetComponent<MergyEqipItem>().icon.spriteName);
+
+        Click(panel.equip1);
+        Reply("RoleTeam_takeoff2", Team(1, 0));
+        Click(Rows<EquipScrollItem>(panel.selectPanel.scroll)[0].downBtn);
+        JsonData off = Sent("RoleTeam_takeoff2");
+        Assert.Equal(1, (int)off["type"]);
+        Assert.Equal("weapon", (string)off["pos"]);
+        Assert.True(Engine.StepUntil(() => !panel.equip1.transform.Find("box").gameObject.activeSelf));
+        Assert.True(Engine.StepUntil(() => panel.cpiTxt.text == "200"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void SetBonusShowsTheClassAndAllClassesRatesAndPopsUpOnlyWhenAChangeRaisesIt()
+    {
+        EquipPanel panel = OpenEquipment();
+        Click(panel.equipWelfareBtn);
+        Assert.Equal("穿戴3件装备", panel.equipWelfarePanel.descTxt.text);
+        Assert.Equal("本职业经验加成：5%", panel.equipWelfarePanel.rateTxt.text);
+        Assert.Equal("全部职业经验加成：5%", panel.equipWelfarePanel.totalTxt.text);
+        Click(panel.equipWelfarePanel.closeBtn);
+        Click(panel.equipAwardPanel.closeBtn);
+
+        Reply("RoleTeam_takeon2", Team(2, 503));
+        Click(panel.equip1);
+        Click(Rows<EquipScrollItem>(panel.selectPanel.scroll)[0].equipBtn);
+        Assert.True(Engine.StepUntil(() => panel.equipAwardPanel.gameObject.activeSelf), "no popup for the higher bonus");
+        Assert.Equal("穿戴5件装备", panel.equipAwardPanel.descTxt.text);
+        Assert.Equal("全部职业经验加成：10%", panel.equipAwardPanel.totalTxt.text);
+        Click(panel.equipAwardPanel.closeBtn);
+
+        Reply("RoleTeam_takeoff2", Team(1, 0));
+        Click(panel.equip1);
+        Click(Rows<EquipScrollItem>(panel.selectPanel.scroll)[0].downBtn);
+        Sent("RoleTeam_takeoff2");
+        Assert.True(Engine.StepUntil(() => panel.equipWelfareBonusTxt.text == "经验加成：5%"));
+        Assert.False(panel.equipAwardPanel.gameObject.activeSelf);
         NoExceptions();
     }
 }
