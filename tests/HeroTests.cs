@@ -458,6 +458,15 @@ public class HeroTests : GameTest
     public void PuttingGearOnASlotSendsItAndTakingItOffSendsTheSlot()
     {
         EquipPanel panel = OpenEquipment();
+        // Class 2 sees the sword that class 1 wears as worn, with nothing to press.
+        Click(panel.btn2);
+        Click(panel.equip1);
+        EquipScrollItem other = Rows<EquipScrollItem>(panel.selectPanel.scroll)[1];
+        Assert.True(other.equipSign.activeSelf);
+        Assert.False(other.equipBtn.activeSelf || other.downBtn.activeSelf);
+        Click(panel.selectPanel.returnBtn);
+        Click(panel.btn1);
+
         Click(panel.equip1);
         Assert.True(panel.selectPanel.gameObject.activeSelf);
         Assert.Equal("共2件", panel.selectPanel.countTxt.text);
@@ -516,6 +525,30 @@ public class HeroTests : GameTest
         Sent("RoleTeam_takeoff2");
         Assert.True(Engine.StepUntil(() => panel.equipWelfareBonusTxt.text == "经验加成：5%"));
         Assert.False(panel.equipAwardPanel.gameObject.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void SpecialWeaponHidesAwakeningAtTheMastersCapLevellingAtTheTopAndAllButTheTowerWithoutAWeapon()
+    {
+        // 关羽 (quality 5, capped at 3 awakenings) is at 3 and at the top level; 黄忠 is in slot 3.
+        Reply("RoleHero_getHeros", Heros.Replace("\"gem_wake\":1,\"gem_level\":1", "\"gem_wake\":3,\"gem_level\":5").Replace("\"cpi\":3000}", "\"cpi\":3000,\"pos\":3}"));
+        OpenHeroes();
+        main.showHerosPanel(4);
+        HeroGemPanel gem = Object.FindObjectOfType<HeroGemPanel>();
+        Transform down = gem.transform.Find("downBg/formationObj");
+        Assert.False(down.Find("awake").gameObject.activeSelf);
+        Assert.Equal("已达加持上限", Text(down, "awakeSp/wakeTxt"));
+        Assert.False(down.Find("levelUp").gameObject.activeSelf);
+        Assert.True(down.Find("levelSp").gameObject.activeSelf);
+        Assert.False(gem.transform.Find("bg/HeroGemItem1").GetComponent<HeroGemItem>().tip.gameObject.activeSelf);
+
+        HeroGemItem huang = gem.transform.Find("bg/HeroGemItem3").GetComponent<HeroGemItem>();
+        Click(huang);
+        Assert.True(huang.select.activeSelf);
+        Assert.False(gem.transform.Find("bg/HeroGemItem1").GetComponent<HeroGemItem>().select.activeSelf);
+        Assert.False(down.gameObject.activeSelf);
+        Assert.True(gem.transform.Find("downBg/hasBtn").gameObject.activeSelf);
         NoExceptions();
     }
 }
