@@ -154,9 +154,10 @@ public class RuneDecPanel : BaseMonoBehaviour {
             SelectRuneList(currentQuality, currentShape, currentSuit);
             return;
         }
-        // A new list drops the previous selection; the rune flags are not cleared here, though
-        // OnDisable clears them.
+        // A new list drops the previous selection and its id list; the rune flags are not cleared
+        // here, though OnDisable clears them.
         selRuneId = new List<int>();
+        resID = "";
         list.removeItems();
         List<LoopItemData> items = new List<LoopItemData>();
         bool hasRunes = true;

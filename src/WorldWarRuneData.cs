@@ -1,9 +1,6 @@
 using System.Collections;
-using UnityEngine;
+using LitJson;
 
-/// <summary>
-/// The player's runes (world war).
-/// </summary>
 public class WorldWarRuneData : BaseData
 {
     #region 符文
@@ -12,7 +9,7 @@ public class WorldWarRuneData : BaseData
     public ArrayList runeList = new ArrayList();
 
     //图标在底图上的位置，按形状
-    private static readonly Vector3[] iconPos = { Vector3.zero, new Vector3(0, -6, 0), Vector3.zero, new Vector3(0, 4, 0) };
+    private static readonly UnityEngine.Vector3[] iconPos = { UnityEngine.Vector3.zero, new UnityEngine.Vector3(0, -6, 0), UnityEngine.Vector3.zero, new UnityEngine.Vector3(0, 4, 0) };
 
     /// <summary>
     /// One rune: its row in wow_rune_info (sysid), enchantments, upgrade level and the hero that
@@ -29,9 +26,9 @@ public class WorldWarRuneData : BaseData
         public bool decSelect;
     }
 
-    public Vector3 GetIconLocalPos(int shape)
+    public UnityEngine.Vector3 GetIconLocalPos(int shape)
     {
-        return shape >= 0 && shape < iconPos.Length ? iconPos[shape] : Vector3.zero;
+        return shape >= 0 && shape < iconPos.Length ? iconPos[shape] : UnityEngine.Vector3.zero;
     }
 
     /// <summary>

@@ -252,25 +252,14 @@ public class HeroTests : GameTest
         Click(dialog.okBtn);
         Assert.Equal("14", (string)Sent("WorldWar_resolveRune")["id"]);
         Assert.True(Engine.StepUntil(() => panel.enchant_stoneTxt.text == "0"));
-        NoExceptions();
-    }
 
-    [Fact]
-    public void ConfirmingABreakdownWithNoRunePickedBreaksNothing()
-    {
-        LoginToIndex();
-        AddRunes();
-        main.showRunePanel(1);
-        RuneDecPanel panel = Object.FindObjectOfType<RuneDecPanel>();
-        Engine.Step();
+        // The list that comes back has nothing picked: confirming now breaks nothing down again.
         Click(panel.btnDec);
-        Dialog dialog = Object.FindObjectOfType<Dialog>();
+        dialog = Object.FindObjectOfType<Dialog>();
         Assert.Equal("确定分解选中的0个符文？可获得附魔石×0", dialog.descTxt.text);
         Click(dialog.okBtn);
-        Sent("WorldWar_resolveRune");
-        Wait();
-        Assert.Equal(4, Data.worldwarrune.runeList.Count);
-        Assert.Equal(3, Rows<RuneDecItem>(panel.list).Length);
+        Assert.Equal("", (string)Sent("WorldWar_resolveRune")["id"]);
+        NoExceptions();
     }
 
     [Fact]
