@@ -133,6 +133,8 @@ public class HeroTests : GameTest
         Assert.Equal("type1", first.major.spriteName);
         Assert.True(first.kingSign.activeSelf);
         Assert.False(first.newSign.activeSelf);
+        Click(first);
+        Assert.Equal("[FF9600]关羽[-]", Object.FindObjectOfType<CardPanel>().nameTxt.text);
 
         Click(popup.Find("newType/selectBtn2").gameObject);
         Click(popup.Find("newType/Grid/selectListBtn1000").gameObject);
@@ -373,6 +375,13 @@ public class HeroTests : GameTest
         Assert.True(gem.transform.Find("bg/HeroGemItem4").GetComponent<HeroGemItem>().lockImg.activeSelf);
         Assert.True(gem.transform.Find("bg/HeroGemItem2").GetComponent<HeroGemItem>().tip.gameObject.activeSelf);
 
+        Click(down.Find("awake/addBtn1").gameObject);
+        MergyGuidePanel guide = Object.FindObjectOfType<MergyGuidePanel>();
+        Assert.Equal(new[] { "神龙宝塔", "英雄觉醒" }, guide.list.grid.GetComponentsInChildren<UILabel>().Select(l => l.text));
+        Click(guide.list.grid.transform.Find("HerosPanel_StonePanel").gameObject);
+        Assert.True(Object.FindObjectOfType<HerosPanel>().panel3.activeSelf);
+        main.showHerosPanel(4);
+
         GameObject introduce = down.Find("treasureSp/introduceBtn").gameObject;
         UIEventListener.Get(introduce).onPress(introduce, true);
         Assert.Equal("刀类天赐武器，加持后提升攻击与生命\n已加持属性：\n[00ff00]攻击+100 [-]\n[00ff00]生命+500 [-]", UITooltip.current);
@@ -440,6 +449,8 @@ public class HeroTests : GameTest
         Assert.True(panel.noHeroTip.activeSelf);
         Assert.True(panel.equipTip1.gameObject.activeSelf);
         Assert.Equal("经验加成：0%", panel.equipWelfareBonusTxt.text);
+        Click(panel.mergyBtn);
+        Assert.Equal("装备合成", Object.FindObjectOfType<MergePanel>().title.text);
         NoExceptions();
     }
 
@@ -467,6 +478,8 @@ public class HeroTests : GameTest
         Assert.False(rows[0].equipSign.activeSelf);
         Assert.True(rows[1].downBtn.activeSelf);
         Assert.True(rows[1].equipSign.activeSelf);
+        Click(rows[0].box);
+        Assert.Equal("[C800FF]玄铁剑[-] +0", Object.FindObjectOfType<EquipInfoPanel>().nameTxt.text);
 
         Reply("RoleTeam_takeon2", Team(1, 503));
         Click(rows[0].equipBtn);
