@@ -72,6 +72,7 @@ public class CMD
     public readonly string Union_modify = "Union_modify";
     public readonly string Union_propose = "Union_propose";
     public readonly string WorldWar_agree = "WorldWar_agree";
+    public readonly string WorldWar_allianceInfo = "WorldWar_allianceInfo";
     public readonly string WorldWar_allianceRank = "WorldWar_allianceRank";
     public readonly string WorldWar_apply = "WorldWar_apply";
     public readonly string WorldWar_apply2 = "WorldWar_apply2";

@@ -49,6 +49,16 @@ public class CacheData
 
     #region 王城
 
+    public CacheWrap<wow_city_map> WowCityMapList;
+    public CacheWrap<wow_alliance_building_info> WowAllianceBuildingInfoList;
+    public CacheWrap<wow_personal_building_info> WowPersonalBuildingInfoList;
+    public CacheWrap<wow_fortress_level> WowFortressLevelList;
+    public CacheWrap<wow_city_science> WowCityScienceList;
+    public CacheWrap<wow_city_science_level> WowCityScienceLevelList;
+    public CacheWrap<wow_siege_rank_reward> WowSiegeRankReward;
+    public CacheWrap<wow_season_rank_reward> wowseasonrankrewardList;
+    public CacheWrap<wow_season_desc> wowseasondescList;
+
     #endregion
 
     #region 公会与冒险

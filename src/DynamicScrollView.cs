@@ -31,10 +31,7 @@ public class DynamicScrollView : BaseMonoBehaviour
 
     public void removeItems()
     {
-        for (int i = content.childCount - 1; i >= 0; i--)
-        {
-            DestroyImmediate(content.GetChild(i).gameObject);
-        }
+        TransformUtils.removeAllChilds(content.gameObject);
     }
 
     public void Reposition()
@@ -44,5 +41,15 @@ public class DynamicScrollView : BaseMonoBehaviour
             grid.Reposition();
         }
         scroll.ResetPosition();
+    }
+
+    /// <summary>
+    /// Copies the row template under the grid (or the scroll view) and switches the copy on.
+    /// </summary>
+    public GameObject addChild(GameObject template)
+    {
+        GameObject go = NGUITools.AddChild(content.gameObject, template);
+        go.SetActive(true);
+        return go;
     }
 }

@@ -23,4 +23,12 @@ public class HeroInfo
     {
         get { return CacheData.Instance.HeroList[id]; }
     }
+
+    /// <summary>
+    /// The awakening level shown on the hero's star.
+    /// </summary>
+    public int getWakeLevel()
+    {
+        return wake_level;
+    }
 }

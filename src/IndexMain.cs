@@ -89,6 +89,90 @@ public class IndexMain : BaseMonoBehaviour
 
     #region 王城
 
+    private Wow3MainPanel wow3MainPanel;
+    private Wow3InformationPanel wow3InformationPanel;
+    private Wow3UnionApplyPanel wow3UnionApplyPanel;
+    private Wow3UnionPanel wow3UnionPanel;
+    private Wow3WorkshopPanel workShopPanel;
+    private Wow3TargetPanel wow3TargetPanel;
+    private Wow3RankingPanel wow3RankingPanel;
+    private Wow3ReportPanel wow3ReportPanel;
+    private Wow3FortressUpPanel wow3FortressUpPanel;
+
+    public void showWow3MainPanel()
+    {
+        loadPanel(ref wow3MainPanel, "Wow3MainPanel").show();
+    }
+
+    public void hideWow3MainPanel()
+    {
+        hidePanel(wow3MainPanel);
+    }
+
+    /// <summary>
+    /// Opens the science screen on a tab (1 to 3) with the frame on the science id.
+    /// </summary>
+    public void skip2Wow3SciencePanel(int tab, int id)
+    {
+        Wow3SciencePanel science = loadPanel(ref wow3MainPanel, "Wow3MainPanel").sciencePanel;
+        science.skipId = id;
+        (tab == 1 ? science.tabBtn1 : tab == 2 ? science.tabBtn2 : science.tabBtn3).value = true;
+        wow3MainPanel.show();
+    }
+
+    public void showWow3InformationPanel(string uid, int type)
+    {
+        loadPanel(ref wow3InformationPanel, "Wow3InformationPanel").show(uid, type);
+    }
+
+    public void showWow3UnionApplyPanel()
+    {
+        loadPanel(ref wow3UnionApplyPanel, "Wow3UnionApplyPanel");
+    }
+
+    /// <summary>
+    /// Opens an alliance by id; an empty id is the player's own.
+    /// </summary>
+    public void showWow3UnionPanel(string id)
+    {
+        loadPanel(ref wow3UnionPanel, "Wow3UnionPanel").show(id);
+    }
+
+    public void hideWow3UnionPanel()
+    {
+        hidePanel(wow3UnionPanel);
+    }
+
+    public void showWorkShopPanel()
+    {
+        loadPanel(ref workShopPanel, "Wow3WorkshopPanel").show();
+    }
+
+    public void hideWorkShopPanel()
+    {
+        hidePanel(workShopPanel);
+    }
+
+    public void showWow3TargetPanel()
+    {
+        loadPanel(ref wow3TargetPanel, "Wow3TargetPanel").show(worldWarPanel);
+    }
+
+    public void showWow3RankingPanel()
+    {
+        loadPanel(ref wow3RankingPanel, "Wow3RankingPanel").show();
+    }
+
+    public void showWow3ReportPanel()
+    {
+        loadPanel(ref wow3ReportPanel, "Wow3ReportPanel");
+    }
+
+    public void showWow3FortressUpPanel()
+    {
+        loadPanel(ref wow3FortressUpPanel, "Wow3FortressUpPanel").show();
+    }
+
     #endregion
 
     #region 公会与冒险

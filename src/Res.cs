@@ -7,4 +7,16 @@ public static class Res
     {
         get { return CacheData.Instance.loaded; }
     }
+
+    /// <summary>
+    /// Shows the head of the model mod on the sprite, sized to the picture when pixelPerfect.
+    /// </summary>
+    public static void showHeadIcon(UISprite icon, string mod, bool pixelPerfect)
+    {
+        icon.spriteName = mod;
+        if (pixelPerfect)
+        {
+            icon.MakePixelPerfect();
+        }
+    }
 }

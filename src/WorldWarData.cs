@@ -1,3 +1,7 @@
+using System.Collections;
+using System.Collections.Generic;
+using LitJson;
+
 /// <summary>
 /// The world war: map, troops, alliance and city data read from the server's replies.
 /// </summary>
@@ -27,4 +31,402 @@ public class WorldWarData : BaseData
         public string uid;
         public string role_name;
     }
+
+    #region 王城
+
+    //军团 troopList，武将 heroList（heroid -> NewTroopHeroInfo）
+    public NewTroopMain troop = new NewTroopMain();
+    //当前军团的征召信息
+    public ConscriptInfo con = new ConscriptInfo();
+    //征召返回
+    public ConscriptBack conBack = new ConscriptBack();
+    //科技 id -> ScienceInfo
+    public Dictionary<int, ScienceInfo> scienceList = new Dictionary<int, ScienceInfo>();
+    //自己的要塞
+    public FortInfo fort = new FortInfo();
+    //所在的城
+    public int city;
+    public string alliance_id = string.Empty;
+    //所看联盟，pos 是自己在其中的职位
+    public AllianceInfo allianceInfo = new AllianceInfo();
+    //各职位已有人数
+    public int position1;
+    public int position2;
+    public int position3;
+    public List<AllianceMemberInfo> memberList = new List<AllianceMemberInfo>();
+    public List<AllianceApplyInfo> allianceApplyList = new List<AllianceApplyInfo>();
+    public List<AllianceCityInfo> allianceCityList = new List<AllianceCityInfo>();
+    public List<AllianceCheckInfo> allianceList = new List<AllianceCheckInfo>();
+    public List<PlayerRankInfo> playerRankList = new List<PlayerRankInfo>();
+    public List<AllianceRankInfo> allianceRankList = new List<AllianceRankInfo>();
+    public List<ReportInfo> reportList = new List<ReportInfo>();
+    public ReportDetail reDetail;
+    public List<CityRankInfo> cityRankList = new List<CityRankInfo>();
+    public List<FInfoActionInfo> fInfoactionList = new List<FInfoActionInfo>();
+    public LoginInfo _loginInfo = new LoginInfo();
+    public List<LoginRewardInfo> loginRewardInfoList = new List<LoginRewardInfo>();
+    //第四类目标是否开放
+    public int target_open;
+    //有新内容的目标类型
+    public List<int> tipsList = new List<int>();
+    //登录奖励在 tipsList 里的类型
+    public int loginTip;
+
+    //0空闲，1征召中，2就绪，3出征，4驻守
+    public class NewTroopInfo
+    {
+        public int id;
+        public int state;
+        public int place;
+        public int leader;
+        public int speed;
+        public int power;
+        public int num;
+        public int max;
+        public int posmax;
+    }
+
+    public class NewTroopHeroInfo
+    {
+        public int heroid;
+        public int troopid;
+        //在军团中的位置，0 不在军团
+        public int pos;
+        public int num;
+        public int max;
+        //征召中的士兵数
+        public int conscript;
+        public int expire;
+        public int level;
+
+        public HeroInfo hInfo
+        {
+            get { return DataManager.Instance.hero.getHeroInfo(heroid); }
+        }
+    }
+
+    public class NewTroopMain
+    {
+        public List<NewTroopInfo> troopList = new List<NewTroopInfo>();
+        public Hashtable heroList = new Hashtable();
+        //征召时间减少的百分比
+        public int bonus;
+    }
+
+    public class ConscriptInfo
+    {
+        public int troopid;
+        //预备兵
+        public int rnum;
+        public int rmax;
+        public int rexpire;
+    }
+
+    public class ConscriptDetail
+    {
+        public int heroid;
+        public int num;
+        public int expire;
+        public int conscript;
+    }
+
+    public class ConscriptBack : ConscriptInfo
+    {
+        public int reserve;
+        public List<ConscriptDetail> conList = new List<ConscriptDetail>();
+    }
+
+    public class ScienceInfo
+    {
+        public int id;
+        public int level;
+        //升级完成的时间，0 不在升级
+        public int expire;
+    }
+
+    public class FortInfo
+    {
+        public int x;
+        public int y;
+        public int level;
+    }
+
+    //要塞驻军
+    public class FortTroopInfo
+    {
+        public int id;
+        public int num;
+        public int max;
+        public Hashtable heroList = new Hashtable();
+    }
+
+    public class PlayerRankInfo
+    {
+        public string uid;
+        public string role_name;
+        public string mod;
+        public int level;
+        public int power;
+        public int field_num;
+        public int fortress_num;
+        public int city;
+        public int rank;
+    }
+
+    public class AllianceRankInfo
+    {
+        public string id;
+        public string name;
+        public int rank;
+        public int level;
+        public int num;
+        public int city;
+        public int power;
+    }
+
+    public class ReportBase
+    {
+        public string id;
+        public string name;
+        public string alliance;
+        public string mod;
+        public string leader;
+        public int quality;
+        public int total;
+    }
+
+    public class ReportInfo
+    {
+        public int id;
+        public int type;
+        public int grab;
+        //0 攻方胜 1 守方胜 2 平局
+        public int win;
+        public int time;
+        public int count;
+        public int tileid;
+        public int x;
+        public int y;
+        public ReportBase attack;
+        public ReportBase defend;
+    }
+
+    public class ReportHero
+    {
+        public string mod;
+        public int wounded;
+        public int alive;
+        public int num;
+        public int level;
+    }
+
+    public class ReportTroop : ReportBase
+    {
+        public int weapon_type;
+        public int alive;
+        public List<ReportHero> heroList = new List<ReportHero>();
+    }
+
+    public class ReportDetail
+    {
+        public int id;
+        public int win;
+        public ReportTroop attack;
+        public ReportTroop defend;
+    }
+
+    public class AllianceInfo
+    {
+        public string id;
+        public string name;
+        public int level;
+        public int num;
+        public int max;
+        public int pos;
+    }
+
+    public class AllianceCityInfo
+    {
+        public string name;
+        public string country;
+        public int x;
+        public int y;
+        public int level;
+        //1-4
+        public int type;
+    }
+
+    public class AllianceCheckInfo
+    {
+        public string id;
+        public string name;
+        public string level;
+        public int num;
+        public int max;
+        //1 已申请
+        public int apply;
+        public int city;
+    }
+
+    public class AllianceApplyInfo
+    {
+        public string uid;
+        public string role_name;
+    }
+
+    //联盟职位，1 盟主；逍遥是没有职位的成员
+    public enum Wow3UnionMemberGroup
+    {
+        General = 2,
+        Carefree = 3,
+        Elite = 4,
+        Preparation = 5
+    }
+
+    public class CityRankInfo
+    {
+        public int rank;
+        public string name;
+        public int score;
+    }
+
+    public class FInfoActionInfo : CityRankInfo
+    {
+    }
+
+    public class LoginInfo
+    {
+        public int open;
+        public string end_time;
+    }
+
+    //每日登录奖励，state 0 未到 1 可领 2 已领
+    public class LoginRewardInfo
+    {
+        public int id;
+        public string reward;
+        public int state;
+    }
+
+    private List<T> readList<T>(JsonData data)
+    {
+        return json2info<List<T>>(data["list"]);
+    }
+
+    /// <summary>
+    /// The troops and their heroes: {bonus, troop: [NewTroopInfo], hero: [NewTroopHeroInfo]}.
+    /// </summary>
+    public void initNewTroopMain(JsonData data)
+    {
+        troop = new NewTroopMain();
+        troop.bonus = (int)data["bonus"];
+        troop.troopList = json2info<List<NewTroopInfo>>(data["troop"]);
+        foreach (NewTroopHeroInfo hero in json2info<List<NewTroopHeroInfo>>(data["hero"]))
+        {
+            troop.heroList[hero.heroid] = hero;
+        }
+    }
+
+    public void initConscriptInfo(JsonData data)
+    {
+        fill(con, data);
+    }
+
+    /// <summary>
+    /// {reserve, rnum, rmax, rexpire, list: [ConscriptDetail]}
+    /// </summary>
+    public void initConscriptBack(JsonData data)
+    {
+        conBack = new ConscriptBack();
+        fill(conBack, data);
+        conBack.conList = readList<ConscriptDetail>(data);
+    }
+
+    public void initScienceList(JsonData data)
+    {
+        scienceList = new Dictionary<int, ScienceInfo>();
+        foreach (ScienceInfo info in readList<ScienceInfo>(data))
+        {
+            scienceList[info.id] = info;
+        }
+    }
+
+    public void initPlayerRankList(JsonData data)
+    {
+        playerRankList = readList<PlayerRankInfo>(data);
+    }
+
+    public void initAllianceRankList(JsonData data)
+    {
+        allianceRankList = readList<AllianceRankInfo>(data);
+    }
+
+    public void initReportInfo(JsonData data)
+    {
+        reportList = readList<ReportInfo>(data);
+    }
+
+    public void initReportDetail(JsonData data)
+    {
+        reDetail = json2info<ReportDetail>(data);
+    }
+
+    public void initAllianceCityList(JsonData data)
+    {
+        allianceCityList = readList<AllianceCityInfo>(data);
+    }
+
+    public void initAllianceList(JsonData data)
+    {
+        allianceList = readList<AllianceCheckInfo>(data);
+    }
+
+    /// <summary>
+    /// An alliance: {info (with the viewer's pos), member: [AllianceMemberInfo], apply: [AllianceApplyInfo]}.
+    /// </summary>
+    public void initAllianceInfo(JsonData data)
+    {
+        allianceInfo = json2info<AllianceInfo>(data["info"]);
+        memberList = json2info<List<AllianceMemberInfo>>(data["member"]);
+        allianceApplyList = json2info<List<AllianceApplyInfo>>(data["apply"]);
+        countPositions();
+    }
+
+    /// <summary>
+    /// Counts the members in each of the three ranks with room for few.
+    /// </summary>
+    public void countPositions()
+    {
+        position1 = memberList.FindAll(m => m.pos == (int)Wow3UnionMemberGroup.General).Count;
+        position2 = memberList.FindAll(m => m.pos == (int)Wow3UnionMemberGroup.Preparation).Count;
+        position3 = memberList.FindAll(m => m.pos == (int)Wow3UnionMemberGroup.Elite).Count;
+    }
+
+    public int scienceLevel(int id)
+    {
+        ScienceInfo info;
+        return scienceList.TryGetValue(id, out info) ? info.level : 0;
+    }
+
+    public void initCityRnakList(JsonData data)
+    {
+        cityRankList = readList<CityRankInfo>(data);
+    }
+
+    public void initFInfoActionList(JsonData data)
+    {
+        fInfoactionList = readList<FInfoActionInfo>(data);
+    }
+
+    public void updateLoginRewardInfoList(JsonData data)
+    {
+        loginRewardInfoList = readList<LoginRewardInfo>(data);
+    }
+
+    public void deleteTipList(int type)
+    {
+        tipsList.Remove(type);
+    }
+
+    #endregion
 }

@@ -15,4 +15,15 @@ public class WorldWarPanel : BaseMonoBehaviour
     {
         show();
     }
+
+    //军团有空位时亮起
+    public MultiTipSign armyTip;
+
+    /// <summary>
+    /// Lights the targets badge while a target list has something new.
+    /// </summary>
+    public void checkTargetTips()
+    {
+        transform.Find("targetBtn/tipSign").GetComponent<TipSign>().show(Data.worldWar.tipsList.Count);
+    }
 }

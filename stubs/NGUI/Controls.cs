@@ -248,11 +248,26 @@ public class UIDragDropItem : MonoBehaviour
     protected virtual void OnDragDropRelease(GameObject surface) { }
     protected virtual void OnDragDropEnd() { }
 
-    /// <summary>Starts a drag of this item and releases it on surface (null for nothing).</summary>
+    /// <summary>Starts a drag of this item and releases it on surface (null for nothing); an item
+    /// whose OnDragStart refuses the drag is not released.</summary>
     public void Drop(GameObject surface)
     {
-        OnDragDropStart();
+        mDragging = false;
+        OnDragStart();
+        if (!mDragging) return;
+        mDragging = false;
         OnDragDropRelease(surface);
         OnDragDropEnd();
+    }
+
+    protected bool mDragging;
+
+    protected virtual void Awake() { }
+
+    /// <summary>The press turning into a drag: starts dragging the item.</summary>
+    protected virtual void OnDragStart()
+    {
+        mDragging = true;
+        OnDragDropStart();
     }
 }
