@@ -110,10 +110,12 @@ public class IndexMain : BaseMonoBehaviour
     }
 
     /// <summary>
-    /// Opens the science screen on a tab (1 to 3) with the frame on the science id.
+    /// Opens the science screen on a tab (1 to 3) with the frame on the tile of a science.
     /// </summary>
     public void skip2Wow3SciencePanel(int tab, int id)
     {
+        // Opened anew, so that the science screen asks for the tree and then jumps.
+        hideWow3MainPanel();
         Wow3SciencePanel science = loadPanel(ref wow3MainPanel, "Wow3MainPanel").sciencePanel;
         science.skipId = id;
         (tab == 1 ? science.tabBtn1 : tab == 2 ? science.tabBtn2 : science.tabBtn3).value = true;

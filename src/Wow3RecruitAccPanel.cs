@@ -53,14 +53,15 @@ public class Wow3RecruitAccPanel : BaseMonoBehaviour
             gameObject.SetActive(false);
             return;
         }
-        if (costPrepare == 0)
+        string list = string.Join(";", itemList.Where(item => item.num != 0).Select(item => item._troInfo.heroid + ":" + item.num));
+        if (list.Length == 0)
         {
             Tip.show(Manager.Language.GetString("Wow3RecruitPanel.recruitBtn.2"), 20);
             return;
         }
         JsonData data = new JsonData();
         data["troopid"] = armyPanel._info.id;
-        data["list"] = string.Join(";", itemList.Where(item => item.num != 0).Select(item => item._troInfo.heroid + ":" + item.num));
+        data["list"] = list;
         data["reserve"] = 1;
         Socket.Send(CMD.WorldWar_conscript, data);
     }
@@ -97,6 +98,7 @@ public class Wow3RecruitAccPanel : BaseMonoBehaviour
         {
             itemList[i].show(armyPanel.upInfoList[i]);
         }
+        costPrepare = itemList.Sum(item => item.num);
         prepareTxt.text = string.Format(Manager.Language.GetString("Wow3RecruitAccPanel.prepareTxt"), costPrepare, Data.worldWar.con.rnum);
     }
 }

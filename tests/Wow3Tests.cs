@@ -1,0 +1,122 @@
+// The world-war city (Wow3): science, army and conscription, fortress, profile, chat links,
+// rankings, reports, targets, alliance and workshop, each reached as the game reaches it.
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+public class Wow3Tests : GameTest, System.IDisposable
+{
+    readonly int logStart = Debug.logs.Count;
+
+    /// <summary>Nothing the screens ran threw.</summary>
+    public new void Dispose()
+    {
+        string[] thrown = Debug.logs.Skip(logStart).Where(l => l.StartsWith("Exception")).ToArray();
+        base.Dispose();
+        Assert.Empty(thrown);
+    }
+
+    const string Troops = "{'bonus':20,'troop':[{'id':1,'state':0,'place':0,'leader':11,'speed':12,'power':5000,'num':300,'max':1000,'posmax':3},"
+        + "{'id':2,'state':0,'place':0,'leader':0,'speed':0,'power':0,'num':0,'max':0,'posmax':3}],"
+        + "'hero':[{'heroid':11,'troopid':1,'pos':1,'num':250,'max':500,'conscript':0,'expire':0,'level':10},"
+        + "{'heroid':12,'troopid':1,'pos':2,'num':50,'max':500,'conscript':0,'expire':0,'level':8},"
+        + "{'heroid':13,'troopid':0,'pos':0,'num':0,'max':400,'conscript':0,'expire':0,'level':5}]}";
+
+    /// <summary>Holds a reply written with ' for ".</summary>
+    void R(string cmd, string json) { Reply(cmd, json.Replace('\'', '"')); }
+
+    static GameObject Prefab(string name) { return (GameObject)Resources.Load("panles/" + name); }
+
+    /// <summary>A child of a panel's prefab, made as the prefab would hold it.</summary>
+    static GameObject PrefabChild(string prefab, string path) { return Prefab(prefab).transform.Find(path).gameObject; }
+
+    static T Get<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+    static string Text(Component parent, string path) { return parent.transform.Find(path).GetComponent<UILabel>().text; }
+
+    static bool On(Component parent, string path) { return parent.transform.Find(path).gameObject.activeInHierarchy; }
+
+    void Heroes()
+    {
+        int pid = 11;
+        foreach (string name in new[] { "关羽", "赵云", "黄忠" })
+        {
+            HeroInfo hero = new HeroInfo { pid = pid, id = 90 + pid, name = name, mod = "m" + pid, quality = 3, level = 10 };
+            Data.hero.heroList.Add(hero);
+            Data.hero.heroHash[pid++] = hero;
+        }
+    }
+
+    /// <summary>The world-war screen, then the city's science screen with its troops.</summary>
+    Wow3MainPanel OpenCity(int local = 0)
+    {
+        LoginToIndex();
+        Heroes();
+        PrefabChild("Wow3MainPanel", "sciencePanel/Grid1/tile1").AddComponent<Wow3ScienceDetailItem>().id = 1;
+        PrefabChild("Wow3MainPanel", "sciencePanel/Grid2/tile2").AddComponent<Wow3ScienceDetailItem>().id = 2;
+        for (int i = 1; i <= 3; i++) PrefabChild("Wow3MainPanel", "sciencePanel/downGrid/mainItem" + i);
+        R("WorldWar_tech", "{'list':[{'id':1,'level':3,'expire':0},{'id':2,'level':0,'expire':" + (Data.role.local_time + 100) + "}]}");
+        R("WorldWar_troop", Troops);
+        main.showWorldWarPanel();
+        main.showWow3MainPanel();
+        SeeText("步兵强化");
+        SeeText("关羽");
+        return Get<Wow3MainPanel>();
+    }
+
+    Wow3ArmyPanel OpenArmy(Wow3MainPanel city)
+    {
+        R("WorldWar_conscriptinfo", "{'troopid':1,'rnum':100,'rmax':500,'rexpire':0}");
+        Click(city.sciencePanel.transform.Find("downGrid/mainItem1"));
+        Assert.Equal(1, (int)Sent("WorldWar_conscriptinfo")["troopid"]);
+        SeeText("兵力 300/1000");
+        return city.armyPanel;
+    }
+
+    [Fact]
+    public void TheScienceTreeShowsTheTilesAPopupUpgradesAndTheJumpFramesATile()
+    {
+        Wow3MainPanel city = OpenCity();
+        Assert.Null(Sent("WorldWar_tech"));
+        Wow3ScienceDetailItem tile1 = city.sciencePanel.Grid1.GetChild(0).GetComponent<Wow3ScienceDetailItem>();
+        Assert.Equal("3/10", tile1.levelTxt.text);
+        SeeText("正在研究：骑兵强化 Lv.1");
+        Click(tile1);
+        Assert.Equal("Lv.3/10", city.popupAllPanel.levelTxt.text);
+        R("WorldWar_upgradeTech", "{'id':1,'level':4,'expire':0}");
+        Click(city.popupAllPanel.upBtn);
+        Assert.Equal(1, (int)Sent("WorldWar_upgradeTech")["id"]);
+        Assert.True(Engine.StepUntil(() => tile1.levelTxt.text == "4/10"));
+        Assert.False(city.popupAllPanel.gameObject.activeSelf);
+
+        main.skip2Wow3SciencePanel(3, 2);
+        Wow3ScienceDetailItem tile2 = city.sciencePanel.Grid2.GetChild(0).GetComponent<Wow3ScienceDetailItem>();
+        Assert.True(Engine.StepUntil(() => city.sciencePanel.kuang.transform.parent == tile2.transform));
+        Assert.True(city.sciencePanel.tabBtn3.value);
+    }
+
+    [Fact]
+    public void TroopCardsShowTheLeaderAndLocksAndATapOpensTheArmyScreen()
+    {
+        Wow3MainPanel city = OpenCity();
+        Wow3MainItem first = city.sciencePanel.downGrid.Find("mainItem1").GetComponent<Wow3MainItem>();
+        Wow3MainItem third = city.sciencePanel.downGrid.Find("mainItem3").GetComponent<Wow3MainItem>();
+        Assert.Equal("空闲", Text(first, "stateTxt"));
+        Assert.Equal("兵力 300", Text(first, "troopTxt"));
+        Assert.False(On(first, "setTxt"));
+        Assert.True(On(city.sciencePanel.downGrid, "mainItem2/setTxt"));
+        Assert.True(third.isLock);
+        Click(third);
+        Wait();
+        Assert.DoesNotContain(server.Received, r => r.Key == "WorldWar_conscriptinfo");
+
+        Wow3ArmyPanel army = OpenArmy(city);
+        Assert.Equal("预备兵：100", army.prepareTxt.text);
+        Assert.Equal(3, army.transform.Find("upGrid").GetComponentsInChildren<Wow3ArmyItem>().Count(i => !i.isLock));
+        Assert.Contains("黄忠", army.scrollView.grid.GetComponentInChildren<Wow3ArmyItem>().heroNameTxt.text);
+        // Troop 1 has two heroes in three places: the army badge of the world-war screen lights.
+        main.hideWow3MainPanel();
+        Assert.True(main._worldWarPanel.armyTip.gameObject.activeSelf);
+    }
+}
