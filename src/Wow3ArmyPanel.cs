@@ -44,14 +44,6 @@ public class Wow3ArmyPanel : BaseMonoBehaviour
         UIEventListener.Get(accBtn).onClick = onClick;
     }
 
-    void OnEnable()
-    {
-        if (Socket)
-        {
-            Socket.addCallBack(CMD.WorldWar_sethero, onSetHero);
-        }
-    }
-
     void OnDisable()
     {
         if (Socket)
@@ -88,10 +80,12 @@ public class Wow3ArmyPanel : BaseMonoBehaviour
     }
 
     /// <summary>
-    /// Places the heroes of the troop by their pos, the others in the list by id.
+    /// Shows the troop _info; the moves are taken from here until the screen closes.
     /// </summary>
     public void show()
     {
+        Socket.addCallBack(CMD.WorldWar_sethero, onSetHero);
+        // The troop's heroes by their pos, the others in the list by id.
         upInfoList = new List<WorldWarData.NewTroopHeroInfo>();
         for (int i = 0; i < 5; i++)
         {

@@ -29,14 +29,6 @@ public class Wow3RecruitAccPanel : BaseMonoBehaviour
         UIEventListener.Get(closeBtn).onClick = onClick;
     }
 
-    void OnEnable()
-    {
-        if (Socket)
-        {
-            Socket.addCallBack(CMD.WorldWar_conscript, onConscript);
-        }
-    }
-
     void OnDisable()
     {
         if (Socket)
@@ -85,8 +77,12 @@ public class Wow3RecruitAccPanel : BaseMonoBehaviour
         armyPanel.showPanel();
     }
 
+    /// <summary>
+    /// Shows the troop of armyPanel; the hand-out is answered here until the screen closes.
+    /// </summary>
     public void show()
     {
+        Socket.addCallBack(CMD.WorldWar_conscript, onConscript);
         gameObject.SetActive(true);
         nowTime = Data.role.local_time;
         costPrepare = 0;

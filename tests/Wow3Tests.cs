@@ -14,7 +14,7 @@ public class Wow3Tests : GameTest, System.IDisposable
     {
         string[] thrown = Debug.logs.Skip(logStart).Where(l => l.StartsWith("Exception")).ToArray();
         base.Dispose();
-        Assert.Empty(thrown);
+        Assert.True(thrown.Length == 0, string.Join("\n", thrown));
     }
 
     const string Troops = "{'bonus':20,'troop':[{'id':1,'state':0,'place':0,'leader':11,'speed':12,'power':5000,'num':300,'max':1000,'posmax':3},"
@@ -30,6 +30,15 @@ public class Wow3Tests : GameTest, System.IDisposable
 
     /// <summary>A child of a panel's prefab, made as the prefab would hold it.</summary>
     static GameObject PrefabChild(string prefab, string path) { return Prefab(prefab).transform.Find(path).gameObject; }
+
+    int Count(string cmd) { return server.Received.Count(r => r.Key == cmd); }
+
+    /// <summary>The data of the command sent after the first before of its kind.</summary>
+    JsonData SentAfter(string cmd, int before)
+    {
+        Assert.True(Engine.StepUntil(() => Count(cmd) > before, 5), cmd + " was not sent again");
+        return Sent(cmd);
+    }
 
     static T Get<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
@@ -118,5 +127,39 @@ public class Wow3Tests : GameTest, System.IDisposable
         // Troop 1 has two heroes in three places: the army badge of the world-war screen lights.
         main.hideWow3MainPanel();
         Assert.True(main._worldWarPanel.armyTip.gameObject.activeSelf);
+    }
+
+    static Wow3ArmyItem Slot(Wow3ArmyPanel army, int pos) { return army.transform.Find("upGrid/item" + pos).GetComponent<Wow3ArmyItem>(); }
+
+    static GameObject Surface(Wow3ArmyItem item) { return item.transform.Find("DragContainer").gameObject; }
+
+    [Fact]
+    public void DraggingAHeroIntoASlotSetsItAndMovingOutMoreThan200SoldiersAsksFirst()
+    {
+        Wow3ArmyPanel army = OpenArmy(OpenCity());
+        Wow3ArmyItem reserve = army.scrollView.grid.GetComponentInChildren<Wow3ArmyItem>();
+        R("WorldWar_sethero", "{'troopid':1,'pos':3,'heroid':13}");
+        reserve.dragItem.Drop(Surface(Slot(army, 3)));
+        JsonData sent = Sent("WorldWar_sethero");
+        Assert.Equal(3, (int)sent["pos"]);
+        Assert.Equal(13, (int)sent["heroid"]);
+        Assert.True(Engine.StepUntil(() => Slot(army, 3).heroNameTxt.text.Contains("黄忠")));
+        Assert.Empty(army.downInfoList);
+
+        // A locked slot refuses at once.
+        int sets = Count("WorldWar_sethero");
+        Slot(army, 2).dragItem.Drop(Surface(Slot(army, 4)));
+        SeeText("该位置尚未解锁");
+
+        // Guan Yu leads 250 soldiers: taking him out asks before anything is sent.
+        R("WorldWar_sethero", "{'troopid':1,'pos':1,'heroid':0}");
+        Slot(army, 1).dragItem.Drop(army.transform.Find("listContainer").gameObject);
+        Wait();
+        Assert.Equal(sets, Count("WorldWar_sethero"));
+        Assert.Matches("关羽.*的士兵超过200名", Text(army.tipPanel, "descTxt"));
+        Click(army.tipPanel.transform.Find("okBtn"));
+        Assert.Equal(0, (int)SentAfter("WorldWar_sethero", sets)["heroid"]);
+        Assert.True(Engine.StepUntil(() => army.downInfoList.Count == 1 && Slot(army, 1).heroNameTxt.text == ""));
+        Assert.Equal(0, army._info.leader);
     }
 }
