@@ -101,7 +101,24 @@ public class IndexMain : BaseMonoBehaviour
 
     public void showWow3MainPanel()
     {
-        loadPanel(ref wow3MainPanel, "Wow3MainPanel").show();
+        loadWow3MainPanel().show();
+    }
+
+    /// <summary>
+    /// The city screen; the first time, the panels that it opens itself start closed.
+    /// </summary>
+    private Wow3MainPanel loadWow3MainPanel()
+    {
+        bool first = wow3MainPanel == null;
+        loadPanel(ref wow3MainPanel, "Wow3MainPanel");
+        if (first)
+        {
+            foreach (Component part in new Component[] { wow3MainPanel.armyPanel, wow3MainPanel.recruitPanel, wow3MainPanel.recruitAccPanel, wow3MainPanel.popupPanel, wow3MainPanel.popupAllPanel })
+            {
+                part.gameObject.SetActive(false);
+            }
+        }
+        return wow3MainPanel;
     }
 
     public void hideWow3MainPanel()
@@ -116,7 +133,7 @@ public class IndexMain : BaseMonoBehaviour
     {
         // Opened anew, so that the science screen asks for the tree and then jumps.
         hideWow3MainPanel();
-        Wow3SciencePanel science = loadPanel(ref wow3MainPanel, "Wow3MainPanel").sciencePanel;
+        Wow3SciencePanel science = loadWow3MainPanel().sciencePanel;
         science.skipId = id;
         (tab == 1 ? science.tabBtn1 : tab == 2 ? science.tabBtn2 : science.tabBtn3).value = true;
         wow3MainPanel.show();

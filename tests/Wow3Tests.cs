@@ -162,4 +162,60 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.True(Engine.StepUntil(() => army.downInfoList.Count == 1 && Slot(army, 1).heroNameTxt.text == ""));
         Assert.Equal(0, army._info.leader);
     }
+
+    [Fact]
+    public void ConscriptingSendsTheChosenCountsAndCostsAndRefusesNoneOrAFullTroop()
+    {
+        Wow3MainPanel city = OpenCity();
+        Wow3ArmyPanel army = OpenArmy(city);
+        Click(army.recruitBtn);
+        Wow3RecruitPanel recruit = city.recruitPanel;
+        Assert.Equal("预备兵：100", recruit.prepareTxt.text);
+        int before = Count("WorldWar_conscript");
+        Click(recruit.recruitBtn);
+        SeeText("请选择征召的士兵数量");
+        Assert.Equal(before, Count("WorldWar_conscript"));
+
+        recruit.itemList[1].slider.value = 0.5f;
+        Assert.Equal("675/41000", recruit.woodTxt.text);
+        Assert.Equal("225/23000", recruit.ironTxt.text);
+        R("WorldWar_conscript", "{'reserve':0,'rnum':100,'rmax':500,'rexpire':0,'list':[{'heroid':12,'num':50,'conscript':225,'expire':" + (Data.role.local_time + 300) + "}]}");
+        Click(recruit.recruitBtn);
+        JsonData sent = Sent("WorldWar_conscript");
+        Assert.Equal("12:225", (string)sent["list"]);
+        Assert.Equal(0, (int)sent["reserve"]);
+        Assert.True(Engine.StepUntil(() => !recruit.gameObject.activeSelf));
+        Assert.Equal(225, army.upInfoList[1].conscript);
+        Assert.Equal(1, army._info.state);
+
+        army._info.num = army._info.max;
+        Click(army.recruitBtn);
+        recruit.itemList[0].slider.value = 1;
+        Click(recruit.recruitBtn);
+        SeeText("部队兵力已满");
+    }
+
+    [Fact]
+    public void ReserveSoldiersGoToConscriptingHeroesAndShortenTheirConscription()
+    {
+        Wow3MainPanel city = OpenCity();
+        Wow3ArmyPanel army = OpenArmy(city);
+        army.upInfoList[1].conscript = 300;
+        army.upInfoList[1].expire = Data.role.local_time + 300;
+        Click(army.accBtn);
+        Wow3RecruitAccPanel acc = city.recruitAccPanel;
+        // 300 s left at 2 s × 80% a soldier needs 188 soldiers: the 100 in reserve all go.
+        Assert.Equal(100, acc.itemList[1].num);
+        Assert.Equal(0, acc.itemList[0].num);
+        Assert.Equal("已分配预备兵：100/100", acc.prepareTxt.text);
+        R("WorldWar_conscript", "{'reserve':1,'rnum':0,'rmax':500,'rexpire':0,'list':[{'heroid':12,'num':150,'conscript':200,'expire':" + (Data.role.local_time + 140) + "}]}");
+        Click(acc.okBtn);
+        JsonData sent = Sent("WorldWar_conscript");
+        Assert.Equal("12:100", (string)sent["list"]);
+        Assert.Equal(1, (int)sent["reserve"]);
+        SeeText("预备兵：0");
+        Assert.False(acc.gameObject.activeSelf);
+        Assert.Equal(150, army.upInfoList[1].num);
+        Assert.Equal("兵力 400/1000", army.troopTxt.text);
+    }
 }
