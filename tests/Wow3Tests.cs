@@ -218,4 +218,120 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal(150, army.upInfoList[1].num);
         Assert.Equal("兵力 400/1000", army.troopTxt.text);
     }
+
+    [Fact]
+    public void TheFortressUpgradeShowsNextLevelAndCostsAndIsSentOnlyWhenAffordable()
+    {
+        LoginToIndex();
+        Data.worldWar.fort = new WorldWarData.FortInfo { x = 30, y = 40, level = 2 };
+        main.showWow3FortressUpPanel();
+        Wow3FortressUpPanel panel = Get<Wow3FortressUpPanel>();
+        Assert.Equal("3000", Text(panel, "troopTxt/troopNextTxt"));
+        Assert.Equal("+15", Text(panel, "durTxt/durNextTxt"));
+        Assert.Equal("50000/[FF0000]41000[-]", Text(panel, "bg/wood/woodMsgTxt"));
+        Assert.Equal("01:00:00", Text(panel, "time/timeBg/timeTxt"));
+        Assert.False(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
+
+        Data.role.wood = 60000;
+        Data.role.rock = 40000;
+        main.showWow3FortressUpPanel();
+        Assert.True(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
+        Click(panel.transform.Find("upBtn"));
+        JsonData sent = Sent("WorldWar_upfortress");
+        Assert.Equal(30, (int)sent["x"]);
+        Assert.Equal(40, (int)sent["y"]);
+
+        Data.worldWar.fort.level = 4;
+        main.showWow3FortressUpPanel();
+        Assert.Equal("MAX", Text(panel, "troopTxt/troopNextTxt"));
+        Assert.False(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
+    }
+
+    [Fact]
+    public void AProfileShowsThePlayerAndAddsBlocksOrWritesToThem()
+    {
+        LoginToIndex();
+        R("WorldWar_role", "{'role_name':'张三','alliance':'龙骑','power':8000,'text':'你好','mod':'m1','quality':4,'city':2}");
+        main.showWow3InformationPanel("20002", 1);
+        Assert.Equal("20002", (string)Sent("WorldWar_role")["uid"]);
+        SeeText("所属国家：长安");
+        SeeText("战力：8000");
+        Wow3InformationPanel panel = Get<Wow3InformationPanel>();
+        R("WorldWar_setContact", "{}");
+        Click(panel.transform.Find("addBtn"));
+        Assert.Equal(1, (int)Sent("WorldWar_setContact")["type"]);
+        SeeText("已添加为联系人");
+        R("WorldWar_setBlack", "{}");
+        Click(panel.transform.Find("blackBtn"));
+        Assert.Equal("20002", (string)Sent("WorldWar_setBlack")["uid"]);
+        SeeText("已加入黑名单");
+        Click(panel.transform.Find("mailBtn"));
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.True(Get<Wow3EmailWritePanel>().gameObject.activeSelf);
+
+        main.showWow3InformationPanel("20003", 2);
+        Assert.False(On(panel, "addBtn"));
+        Assert.False(On(panel, "blackBtn"));
+    }
+
+    [Fact]
+    public void ChatLinksJumpToTheMapOrAskForTheReport()
+    {
+        LoginToIndex();
+        GameObject chat = new GameObject("chat");
+        chat.transform.SetParent(GameObject.Find("UI Root").transform);
+        Wow3MainChatScrollView view = chat.AddComponent<Wow3MainChatScrollView>();
+        GameObject row = view.addItem(new WorldWarChatData.WorldWarChatMsg { type = 1, server = "s1", city = 1, role_name = "张三", text = "[url=120,80]来这里[/url]" });
+        Wow3MainChatItem item = row.GetComponent<Wow3MainChatItem>();
+        Assert.Equal("[57FF72]s1.[洛阳][在野][-][EEC855]张三[-]", item.nameTxt.text);
+        Assert.Equal("channel1", item.typeSp.spriteName);
+        row.SendMessage("OnClick");
+        Assert.True(main._worldWarPanel.gameObject.activeSelf);
+
+        row = view.addItem(new WorldWarChatData.WorldWarChatMsg { type = 2, city = 2, alliance = "龙骑", role_name = "李四", text = "[url=report:5]战报[/url]" });
+        Assert.Equal("[57FF72][长安][龙骑][-][EEC855]李四[-]", row.GetComponent<Wow3MainChatItem>().nameTxt.text);
+        row.SendMessage("OnClick");
+        Assert.Equal(5, (int)Sent("WorldWar_viewReport")["id"]);
+        Assert.Equal(2, view.Length());
+        view.removeItemAtFirst();
+        Assert.Equal(1, view.Length());
+    }
+
+    [Fact]
+    public void RankingsShowPlayersAndAlliancesWithTheOwnRowOrTheWayToJoinOne()
+    {
+        LoginToIndex();
+        R("WorldWar_playerRank", "{'rank':0,'city':1,'fortress_num':2,'field_num':5,'power':8000,'list':["
+            + "{'uid':'2','role_name':'张三','mod':'m1','level':40,'power':90000,'field_num':9,'fortress_num':3,'city':2,'rank':1},"
+            + "{'uid':'3','role_name':'李四','mod':'m2','level':35,'power':70000,'field_num':7,'fortress_num':1,'city':1,'rank':4}]}");
+        main.showWow3RankingPanel();
+        SeeText("李四");
+        Wow3RankingPanel panel = Get<Wow3RankingPanel>();
+        Assert.Equal("未上榜", Text(panel, "Scroll View/myWow3RankItem/rankTxt"));
+        Assert.Equal("洛阳", Text(panel, "Scroll View/myWow3RankItem/ssTxt"));
+        Transform first = panel.list.grid.transform.GetChild(0), fourth = panel.list.grid.transform.GetChild(1);
+        Assert.Equal("rank1", first.Find("guanSign").GetComponent<UISprite>().spriteName);
+        Assert.False(On(first, "rankTxt"));
+        Assert.Equal("4", Text(fourth, "rankTxt"));
+        Click(fourth.Find("icon"));
+        Assert.Equal("3", (string)Sent("WorldWar_role")["uid"]);
+
+        string alliances = ",'list':[{'id':'a2','name':'虎豹','rank':1,'level':5,'num':40,'city':1,'power':120000},"
+            + "{'id':'a1','name':'龙骑','rank':2,'level':3,'num':20,'city':2,'power':90000}]}";
+        R("WorldWar_allianceRank", "{'rank':2,'name':'龙骑','num':20,'level':3,'city':2,'power':90000,'id':'a1'" + alliances);
+        Click(panel.transform.Find("btnGrid/tabBtn2"));
+        SeeText("虎豹");
+        Assert.False(On(panel.list1.grid.transform.GetChild(0), "yellowBox"));
+        Assert.True(On(panel.list1.grid.transform.GetChild(1), "yellowBox"));
+        Assert.Equal("长安", Text(panel, "Scroll View1/myWow3UnRankItem/theTxt"));
+
+        int asked = Count("WorldWar_allianceRank");
+        R("WorldWar_allianceRank", "{'rank':0,'name':'','num':0,'level':0,'city':0,'power':0,'id':''" + alliances);
+        Click(panel.transform.Find("btnGrid/tabBtn2"));
+        SentAfter("WorldWar_allianceRank", asked);
+        Assert.True(Engine.StepUntil(() => panel.myWow3ApplyItem.activeSelf));
+        Click(panel.applyBtn);
+        Sent("WorldWar_getAllianceList");
+        Assert.False(panel.gameObject.activeSelf);
+    }
 }
