@@ -334,4 +334,73 @@ public class Wow3Tests : GameTest, System.IDisposable
         Sent("WorldWar_getAllianceList");
         Assert.False(panel.gameObject.activeSelf);
     }
+
+    const string Reports = "{'list':["
+        + "{'id':7,'type':1,'grab':0,'win':0,'time':1765690000,'count':2,'tileid':1,'x':10,'y':20,"
+        + "'attack':{'id':'10001','name':'玩家一号','alliance':'','mod':'m1','leader':'关羽','quality':4,'total':300},"
+        + "'defend':{'id':'20002','name':'张三','alliance':'虎豹','mod':'m2','leader':'张飞','quality':3,'total':200}},"
+        + "{'id':8,'type':2,'grab':0,'win':0,'time':1765695000,'count':1,'tileid':101,'x':11,'y':21,"
+        + "'attack':{'id':'20002','name':'张三','alliance':'虎豹','mod':'m2','leader':'张飞','quality':3,'total':200},"
+        + "'defend':{'id':'10001','name':'玩家一号','alliance':'','mod':'m1','leader':'关羽','quality':4,'total':300}}]}";
+
+    Wow3ReportPanel OpenReports()
+    {
+        LoginToIndex();
+        R("WorldWar_getReportList", Reports);
+        main.showWow3ReportPanel();
+        SeeText("联盟要塞[FFFF00]Lv.1");
+        return Get<Wow3ReportPanel>();
+    }
+
+    static Transform[] Rows(DynamicScrollView view)
+    {
+        return view.grid.transform.Cast<Transform>().ToArray();
+    }
+
+    [Fact]
+    public void TheReportListSplitsAttacksAndDefencesAndADetailShowsBothSides()
+    {
+        Wow3ReportPanel panel = OpenReports();
+        Wow3ReportScrollView view = panel.transform.Find("scrollView").GetComponent<Wow3ReportScrollView>();
+        Transform attack = Rows(view)[0], defence = Rows(view)[1];
+        Assert.Equal("农田[FFFF00]Lv.1", Text(attack, "posTxt"));
+        Assert.Equal("winmark", attack.Find("resultSp").GetComponent<UISprite>().spriteName);
+        Assert.Equal("防守", Text(defence, "typeTxt"));
+        Assert.Equal("losemark", defence.Find("resultSp").GetComponent<UISprite>().spriteName);
+        Assert.Equal("兵力 200", Text(defence, "heroRight/numTxt"));
+        Click(panel.transform.Find("tabBtn3"));
+        Assert.Equal(8, Rows(view).Single().GetComponent<Wow3ReportItem>()._info.id);
+        Click(panel.transform.Find("tabBtn2"));
+        Assert.Equal(7, Rows(view).Single().GetComponent<Wow3ReportItem>()._info.id);
+
+        R("WorldWar_getReportInfo", "{'id':7,'win':0,'attack':{'id':'10001','name':'','leader':'关羽','quality':4,'alliance':'','weapon_type':1,'alive':80,'total':100,'mod':'m1',"
+            + "'heroList':[{'mod':'h1','wounded':15,'alive':80,'num':100,'level':3}]},"
+            + "'defend':{'id':'20002','name':'张三','leader':'张飞','quality':3,'alliance':'虎豹','weapon_type':2,'alive':0,'total':60,'mod':'m2','heroList':[]}}");
+        Click(Rows(view)[0].Find("lookBtn"));
+        Assert.Equal(7, (int)Sent("WorldWar_getReportInfo")["id"]);
+        SeeText("80/100");
+        Wow3ReportResultPanel result = panel.transform.Find("Wow3ReportResultPanel").GetComponent<Wow3ReportResultPanel>();
+        Assert.Equal("winmark", result.resultSp.spriteName);
+        Assert.Equal("15", Text(result.attackHero.transform.Find("scrollView/Grid").GetChild(0), "hurtTxt"));
+        Assert.Equal("无联盟", Text(result.attackHero, "allianceTxt"));
+        Assert.Equal(0f, result.defendHero.progressSp.fillAmount);
+    }
+
+    [Fact]
+    public void SharingAReportSendsItsLinkToTheChosenChannel()
+    {
+        Wow3ReportPanel panel = OpenReports();
+        Data.worldWar.city = 1;
+        R("WorldWar_getReportInfo", "{'id':7,'win':1,'attack':{'id':'10001','alive':0,'total':100,'heroList':[]},'defend':{'id':'20002','alive':50,'total':60,'heroList':[]}}");
+        Click(Rows(panel.transform.Find("scrollView").GetComponent<Wow3ReportScrollView>())[0].Find("lookBtn"));
+        Wow3ReportResultPanel result = null;
+        Assert.True(Engine.StepUntil(() => (result = Get<Wow3ReportResultPanel>()) != null && result.resultSp.spriteName == "losemark"));
+        R("WorldWar_shareReport", "{}");
+        Click(result.shareBtn2);
+        Assert.Equal(7, (int)Sent("WorldWar_shareReport")["id"]);
+        JsonData chat = Sent("WorldWar_chat");
+        Assert.Equal(2, (int)chat["type"]);
+        Assert.Equal("[url=report:7]【玩家一号】分享了洛阳农田(10,20)的战报[/url]", (string)chat["text"]);
+        SeeText("战报已分享");
+    }
 }
