@@ -403,4 +403,114 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal("[url=report:7]【玩家一号】分享了洛阳农田(10,20)的战报[/url]", (string)chat["text"]);
         SeeText("战报已分享");
     }
+
+    const string Menu = "menuBg/Scroll View/btnGrid/";
+
+    Wow3TargetPanel OpenTargets()
+    {
+        LoginToIndex();
+        main.showWorldWarPanel();
+        Data.worldWar.tipsList.AddRange(new[] { 1, 2, 5 });
+        Data.worldWar.loginTip = 5;
+        Data.worldWar._loginInfo.open = 1;
+        Data.worldWar._loginInfo.end_time = "2026-12-31";
+        Data.worldWar.updateLoginRewardInfoList(JsonMapper.ToObject("{'list':[{'id':1,'reward':'mizunotama:5','state':1},{'id':2,'reward':'hinotama:5','state':0}]}".Replace('\'', '"')));
+        for (int day = 1; day <= 2; day++) PrefabChild("Wow3TargetPanel", "loginRewardPanel/grid/day" + day);
+        R("WorldWar_getTargetList", "{'type':1,'rank':3,'list':[{'rank':1,'name':'张三','score':900},{'rank':2,'name':'李四','score':800}]}");
+        R("WorldWar_cityRankEvent", "{'end_time':'12-20 22:00','close_time':'12-21 22:00','list':[{'rank':1,'name':'龙骑','score':500},{'rank':4,'name':'虎豹','score':120}]}");
+        R("WorldWar_getFInfo", "{'score':120,'list':[{'rank':1,'name':'龙骑','score':3000},{'rank':2,'name':'虎豹','score':2000}]}");
+        main.showWow3TargetPanel();
+        SeeText("我的排名：3");
+        return Get<Wow3TargetPanel>();
+    }
+
+    [Fact]
+    public void TheTargetsHubShowsEachListWithItsBadgesAndTheRules()
+    {
+        Wow3TargetPanel panel = OpenTargets();
+        Assert.True(On(panel, Menu + "tabBtn1/Animation/tipNum"));
+        Assert.False(On(panel, Menu + "tabBtn13/Animation/tipNum"));
+        Assert.True(On(panel, Menu + "tabBtn4/Animation/tipNum"));
+        Assert.False(On(panel, Menu + "tabBtn14"));
+        SeeText("战力排行");
+        Assert.Equal("张三", Text(Rows(panel.wonderPanel.scrollView)[0], "nameTxt"));
+        R("WorldWar_getTargetList", "{'type':2,'rank':0,'list':[]}");
+        Click(panel.transform.Find(Menu + "tabBtn10"));
+        Assert.Equal(2, (int)Sent("WorldWar_getTargetList")["type"]);
+        Assert.False(On(panel, Menu + "tabBtn10/Animation/tipNum"));
+        Assert.True(Engine.StepUntil(() => panel.wonderPanel.titleTxt.text == "杀敌排行"));
+        Assert.Empty(Rows(panel.wonderPanel.scrollView));
+        Assert.Equal("未上榜", panel.wonderPanel.myRankTxt.text);
+        Click(panel.transform.Find(Menu + "tabBtn3"));
+        Assert.True(panel.ruleMsgPanel.gameObject.activeSelf);
+        Assert.False(panel.wonderPanel.gameObject.activeSelf);
+        Click(panel.transform.Find("returnBtn"));
+        Assert.True(main._worldWarPanel.gameObject.activeSelf);
+        Assert.True(main._worldWarPanel.transform.Find("targetBtn/tipSign").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheCitySiegeRankingShowsRanksScoresAndRewards()
+    {
+        Wow3TargetPanel panel = OpenTargets();
+        int asked = Count("WorldWar_cityRankEvent");
+        Click(panel.transform.Find(Menu + "tabBtn5"));
+        SentAfter("WorldWar_cityRankEvent", asked);
+        WowCityRankPanel rank = panel.cityRankPanel;
+        Assert.Equal("50积分", Text(rank, "excal1/Lv3GradeTxt "));
+        Assert.Equal("500积分", Text(rank, "excal1/Lv6GradeTxt"));
+        SeeText("结算时间：12-20 22:00");
+        Transform first = rank.transform.Find("Scroll View/Sprite/rank1Obj"), second = rank.transform.Find("Scroll View/Sprite (1)/rank2Obj");
+        Assert.True(On(first, "rankImg"));
+        Assert.Equal("x900", Text(first, "rewardNum"));
+        Assert.False(On(second, "rankImg"));
+        Assert.Equal("4", Text(second, "rankLabel"));
+        Assert.Equal("icon4", second.Find("rewardImg").GetComponent<UISprite>().spriteName);
+        Assert.Equal("x600", Text(second, "rewardNum"));
+        Assert.False(rank.transform.Find("Scroll View/Sprite (2)/rank3Obj").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ClaimingTheDailyLoginRewardRedrawsTheDaysAndClearsTheBadge()
+    {
+        Wow3TargetPanel panel = OpenTargets();
+        Click(panel.transform.Find(Menu + "tabBtn4"));
+        Assert.False(On(panel, Menu + "tabBtn4/Animation/tipNum"));
+        Wow3WonderItem day1 = panel.loginRewardPanel.grid.transform.Find("day1").GetComponent<Wow3WonderItem>();
+        Wow3WonderItem day2 = panel.loginRewardPanel.grid.transform.Find("day2").GetComponent<Wow3WonderItem>();
+        SeeText("活动结束时间：2026-12-31");
+        Assert.Equal("第1天", day1.dayTxt.text);
+        Assert.Equal("mizunotama", day1.itemBox.info.sysid);
+        Assert.False(day2.getBtn.activeSelf);
+        R("WorldWar_loginReward", "{'list':[{'id':1,'reward':'mizunotama:5','state':2},{'id':2,'reward':'hinotama:5','state':1}]}");
+        Click(day1.getBtn);
+        Assert.Equal(1, (int)Sent("WorldWar_loginReward")["id"]);
+        Assert.True(Engine.StepUntil(() => day1.gotSign.activeSelf));
+        Assert.False(day1.getBtn.activeSelf);
+        Assert.True(day2.getBtn.activeSelf);
+        Assert.DoesNotContain(5, Data.worldWar.tipsList);
+    }
+
+    [Fact]
+    public void TheSeasonShowsTheTopAlliancesTheirRewardsAndTheRules()
+    {
+        Wow3TargetPanel panel = OpenTargets();
+        int asked = Count("WorldWar_getFInfo");
+        Click(panel.transform.Find(Menu + "tabBtn6"));
+        SentAfter("WorldWar_getFInfo", asked);
+        WowSeasonPanel season = panel.SeasonPanel;
+        Transform first = season.transform.Find("bg/from/Sprite1/rank1Obj");
+        Assert.True(Engine.StepUntil(() => Text(first, "grade") == "3000"));
+        Assert.Equal("龙骑", Text(first, "unionName"));
+        Assert.Equal("wow_rune_accelerate", first.Find("Grid/ItemBox1").GetComponent<ItemBox>().info.sysid);
+        Assert.Equal(50, first.Find("Grid/ItemBox2").GetComponent<ItemBox>().info.num);
+        Assert.False(season.transform.Find("bg/from/Sprite3/rank3Obj").gameObject.activeSelf);
+        Assert.Equal("120", Text(season, "bg/from/Sprite6/rank6Obj/grade"));
+        Assert.Equal("第一赛季", Text(season, "titleTxt"));
+        Click(season.transform.Find("bg/detBtn"));
+        Assert.False(On(season, "bg"));
+        Assert.Equal("赛季中联盟占领城市获得积分，赛季结束时按积分排名发放奖励。", Text(season, "bg2/Scroll View/MsgTxt"));
+        Click(season.transform.Find("bg2/returnBtn"));
+        Assert.True(On(season, "bg"));
+    }
 }
