@@ -100,10 +100,10 @@ public class Wow3UnionMemberItem : BaseMonoBehaviour
             icon1.gameObject.SetActive(true);
             switch (info.pos)
             {
-                case 1: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt1"); icon1.name = 1 + "icon"; break;
-                case 2: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt2"); icon1.name = 2 + "icon"; break;
-                case 4: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt3"); icon1.name = 2 + "icon"; break;
-                case 5: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt4"); icon1.name = 2 + "icon"; break;
+                case 1: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt1"); icon1.spriteName = 1 + "icon"; break;
+                case 2: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt2"); icon1.spriteName = 2 + "icon"; break;
+                case 4: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt3"); icon1.spriteName = 2 + "icon"; break;
+                case 5: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt4"); icon1.spriteName = 2 + "icon"; break;
             }
         }
         else

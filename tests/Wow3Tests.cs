@@ -513,4 +513,193 @@ public class Wow3Tests : GameTest, System.IDisposable
         Click(season.transform.Find("bg2/returnBtn"));
         Assert.True(On(season, "bg"));
     }
+
+    static string Member(string uid, string name, int pos)
+    {
+        return "{'uid':'" + uid + "','role_name':'" + name + "','pos':" + pos + ",'power':9000,'exploit':10,'city':1,'point':100,'week_point':10,'x':5,'y':6,'server':'s1','mod':'m1'}";
+    }
+
+    Wow3UnionPanel OpenUnion(int pos = 1)
+    {
+        LoginToIndex();
+        main.showWorldWarPanel();
+        R("WorldWar_allianceInfo", "{'info':{'id':'a1','name':'龙骑','level':3,'num':3,'max':50,'pos':" + pos + "},'member':["
+            + Member("10001", "玩家一号", pos) + "," + Member("20002", "张三", 2) + "," + Member("30003", "李四", 3) + "],"
+            + "'apply':[{'uid':'40004','role_name':'王五'},{'uid':'50005','role_name':'赵六'}]}");
+        main.showWow3UnionPanel("");
+        Assert.Equal("", (string)Sent("WorldWar_allianceInfo")["id"]);
+        SeeText("3/50");
+        return Get<Wow3UnionPanel>();
+    }
+
+    [Fact]
+    public void TheAlliancesCitiesAreListedFilteredByTypeAndLeadToTheMap()
+    {
+        Wow3UnionPanel union = OpenUnion();
+        R("WorldWar_getAllianceCity", "{'list':[{'name':'洛阳','country':'魏','x':100,'y':200,'level':5,'type':4},{'name':'虎牢关','country':'魏','x':50,'y':60,'level':3,'type':1}]}");
+        Click(union.cityBtn);
+        Sent("WorldWar_getAllianceCity");
+        SeeText("总数:2");
+        Wow3Union0ccupyPanel cities = union.transform.Find("occupyPanel").GetComponent<Wow3Union0ccupyPanel>();
+        Click(cities.popupList.transform.Find("qualityType/Grid/selectListBtn103"));
+        SeeText("总数:1");
+        Transform pass = Rows(cities.scrollView).Single();
+        Assert.Equal("虎牢关", Text(pass, "nameTxt"));
+        Assert.Equal("关隘", Text(pass, "armyTxt"));
+        Assert.Equal("[u](50,60)[/u]", Text(pass, "posBtn/posTxt"));
+        main._worldWarPanel.gameObject.SetActive(false);
+        Click(pass.Find("posBtn"));
+        Assert.True(main._worldWarPanel.gameObject.activeSelf);
+        Click(cities.transform.Find("returnBtn"));
+        Assert.True(union.unionmain.activeSelf);
+        Assert.Equal("联盟", union.modulartitleTxt.text);
+    }
+
+    [Fact]
+    public void AlliancesAreBrowsedAppliedToWithdrawnAndSearched()
+    {
+        LoginToIndex();
+        R("WorldWar_getAllianceList", "{'expire':" + (Data.role.server_time + 100) + ",'list':[{'id':'a1','name':'龙骑','level':'3','num':20,'max':50,'apply':0,'city':1},"
+            + "{'id':'a2','name':'虎豹','level':'5','num':40,'max':50,'apply':1,'city':0}]}");
+        main.showWow3UnionApplyPanel();
+        SeeText("[u]龙骑");
+        SeeText("后可再次加入联盟");
+        Wow3UnionApplyPanel panel = Get<Wow3UnionApplyPanel>();
+        Wow3UnionApplyItem dragons = Rows(panel.scrollView)[0].GetComponent<Wow3UnionApplyItem>(), tigers = Rows(panel.scrollView)[1].GetComponent<Wow3UnionApplyItem>();
+        Assert.Equal("20/50", dragons.memberTxt.text);
+        Assert.Equal("洛阳", dragons.cityTxt.text);
+        Assert.True(tigers.cancelBtn.activeSelf);
+        R("WorldWar_apply", "{}");
+        Click(dragons.applyBtn);
+        JsonData sent = Sent("WorldWar_apply");
+        Assert.Equal(1, (int)sent["type"]);
+        Assert.Equal("a1", (string)sent["id"]);
+        Assert.True(Engine.StepUntil(() => dragons.cancelBtn.activeSelf && !dragons.applyBtn.activeSelf));
+        Click(tigers.cancelBtn);
+        Assert.True(Engine.StepUntil(() => tigers.applyBtn.activeSelf));
+        Assert.Equal(2, (int)Sent("WorldWar_apply")["type"]);
+        panel.inputTxt.text = "龙";
+        Click(panel.applyBtn);
+        Assert.Equal("龙", (string)Sent("WorldWar_apply2")["name"]);
+        Click(dragons.nameTxt);
+        Assert.Equal("a1", (string)Sent("WorldWar_allianceInfo")["id"]);
+    }
+
+    [Fact]
+    public void CreatingAnAllianceCutsTheNameAndOpensTheNewAlliance()
+    {
+        LoginToIndex();
+        main.showWow3UnionApplyPanel();
+        Wow3UnionApplyPanel panel = Get<Wow3UnionApplyPanel>();
+        Click(panel.createBtn);
+        Wow3UnionBuildPanel build = panel.buildPanel;
+        build.inputTxt.value = "龙骑天下第一盟";
+        build.inputTxt.Submit();
+        R("WorldWar_createAlliance", "{}");
+        Click(build.orangeBtn);
+        Assert.Equal("龙骑天下第一", (string)Sent("WorldWar_createAlliance")["name"]);
+        Assert.Equal("", (string)Sent("WorldWar_allianceInfo")["id"]);
+        Assert.Equal("龙骑天下第一", Data.worldWar.alliance_id);
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.True(Get<Wow3UnionPanel>().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LeadersAcceptOrRejectJoinRequestsThatOthersDoNotSee()
+    {
+        Wow3UnionPanel union = OpenUnion();
+        Click(union.applyBtn);
+        Wow3UnionApplyDetailPanel requests = union.transform.Find("applyPanel").GetComponent<Wow3UnionApplyDetailPanel>();
+        SeeText("王五申请加入联盟");
+        R("WorldWar_agree", "{'uid':'40004'}");
+        Click(Rows(requests.scrollView)[0].GetComponent<Wow3UnionApplyDetailItem>().okBtn);
+        Assert.Equal("40004", (string)Sent("WorldWar_agree")["uid"]);
+        Assert.True(Engine.StepUntil(() => Rows(requests.scrollView).Length == 1));
+        Wow3UnionApplyDetailItem last = Rows(requests.scrollView)[0].GetComponent<Wow3UnionApplyDetailItem>();
+        Assert.Equal("赵六申请加入联盟", last.nameTxt.text);
+        R("WorldWar_reject", "{'uid':'50005'}");
+        Click(last.cancelBtn);
+        Assert.Equal("50005", (string)Sent("WorldWar_reject")["uid"]);
+        Assert.True(Engine.StepUntil(() => Rows(requests.scrollView).Length == 0));
+        Click(requests.returnBtn);
+        Assert.True(union.unionmain.activeSelf);
+
+        R("WorldWar_allianceInfo", "{'info':{'id':'a2','name':'虎豹','level':1,'num':1,'max':50,'pos':3},'member':[],'apply':[]}");
+        main.showWow3UnionPanel("a2");
+        SeeText("1/50");
+        Assert.False(union.applyBtn.activeSelf);
+    }
+
+    static Wow3UnionMemberItem MemberRow(Wow3UnionPanel union, string name)
+    {
+        return union.GetComponentsInChildren<Wow3UnionMemberItem>().First(m => m._info != null && m._info.role_name == name);
+    }
+
+    [Fact]
+    public void TheLeaderChangesAMembersRankOrExpelsThemAfterConfirming()
+    {
+        Wow3UnionPanel union = OpenUnion();
+        Click(union.memberBtn);
+        SeeText("李四");
+        Assert.False(MemberRow(union, "玩家一号").opreateBtn.activeSelf);
+        Assert.Equal("将军", Text(MemberRow(union, "张三"), "icon1/iconTxt"));
+        Assert.Equal("2icon", MemberRow(union, "张三").transform.Find("icon1").GetComponent<UISprite>().spriteName);
+        Click(MemberRow(union, "李四").opreateBtn);
+        Wow3UnionEditPanel edit = union.GetComponentInChildren<Wow3UnionEditPanel>();
+        Assert.Equal("管理成员：李四", edit.descTxt.text);
+        Assert.Equal("(1/1)", edit.num1.text);
+        Assert.Equal("(0/2)", edit.num3.text);
+        Assert.False(edit.box6.gameObject.activeSelf);
+        edit.box3.value = true;
+        R("WorldWar_op", "{'type':1,'pos':4,'uid':'30003'}");
+        Click(edit.okBtn);
+        JsonData sent = Sent("WorldWar_op");
+        Assert.Equal(4, (int)sent["pos"]);
+        Assert.Equal("30003", (string)sent["uid"]);
+        Assert.True(Engine.StepUntil(() => Text(MemberRow(union, "李四"), "icon1/iconTxt") == "精英"));
+        Assert.Equal(1, Data.worldWar.position3);
+
+        Click(MemberRow(union, "李四").opreateBtn);
+        edit.box3.value = false;
+        edit.box4.value = true;
+        int before = Count("WorldWar_op");
+        R("WorldWar_op", "{'type':3,'uid':'30003'}");
+        Click(edit.okBtn);
+        Dialog dialog = Get<Dialog>();
+        Click(dialog.okBtn);
+        Assert.Equal(3, (int)SentAfter("WorldWar_op", before)["type"]);
+        Assert.True(Engine.StepUntil(() => Data.worldWar.memberList.Count == 2));
+        SeeText("张三");
+        Assert.DoesNotContain(union.GetComponentsInChildren<Wow3UnionMemberItem>(), m => m._info != null && m._info.role_name == "李四");
+    }
+
+    [Fact]
+    public void LeadershipIsHandedOverOnlyAfterTypingTheCodeAndAMemberIsFoundOnTheMap()
+    {
+        Wow3UnionPanel union = OpenUnion();
+        Click(union.memberBtn);
+        SeeText("李四");
+        Click(MemberRow(union, "李四").opreateBtn);
+        Wow3UnionEditPanel edit = union.GetComponentInChildren<Wow3UnionEditPanel>();
+        edit.box5.value = true;
+        Click(edit.okBtn);
+        Assert.True(edit.Wow3UnionTransferPanel.activeSelf);
+        edit.inputTxt.value = "7";
+        Click(edit.orangeBtn);
+        SeeText("输入错误，请输入8确认转让");
+        Assert.Equal(0, Count("WorldWar_op"));
+        edit.inputTxt.value = "8";
+        R("WorldWar_op", "{'type':2,'uid':'30003'}");
+        Click(edit.orangeBtn);
+        Assert.Equal(2, (int)Sent("WorldWar_op")["type"]);
+        Assert.True(Engine.StepUntil(() => Text(MemberRow(union, "李四"), "icon1/iconTxt") == "盟主"));
+        Assert.Equal("1icon", MemberRow(union, "李四").transform.Find("icon1").GetComponent<UISprite>().spriteName);
+        Assert.Equal(3, Data.worldWar.allianceInfo.pos);
+        Assert.False(MemberRow(union, "张三").opreateBtn.activeSelf);
+
+        main._worldWarPanel.gameObject.SetActive(false);
+        Click(MemberRow(union, "张三").goBtn);
+        Assert.False(union.gameObject.activeSelf);
+        Assert.True(main._worldWarPanel.gameObject.activeSelf);
+    }
 }
