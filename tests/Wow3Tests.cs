@@ -702,4 +702,71 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.False(union.gameObject.activeSelf);
         Assert.True(main._worldWarPanel.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void TheWorkshopShowsItsSlotsCraftsSpeedsUpCollectsAndLeadsToTheScience()
+    {
+        LoginToIndex();
+        main.showWorldWarPanel();
+        Data.role.mizunotama = 12;
+        Wow3WorkshopPanel shop = Prefab("Wow3WorkshopPanel").AddComponent<Wow3WorkshopPanel>();
+        shop.items = Enumerable.Range(1, 4).Select(i => PrefabChild("Wow3WorkshopPanel", "item" + i).AddComponent<Wow3WorkshopItem>()).ToList();
+        shop.hasTxts = Enumerable.Range(1, 4).Select(i => PrefabChild("Wow3WorkshopPanel", "has" + i).AddComponent<UILabel>()).ToArray();
+        R("WorldWar_tech", "{'list':[{'id':20,'level':1,'expire':0}]}");
+        R("WorldWar_workshop", "{'max':2,'list':[{'slot':1,'type':1,'done':0,'expire':" + (Data.role.local_time + 600) + "}]}");
+        main.showWorkShopPanel();
+        Sent("WorldWar_workshop");
+        shop = Get<Wow3WorkshopPanel>();
+        Wow3WorkshopItem[] items = shop.items.ToArray();
+        Assert.True(Engine.StepUntil(() => items[0].making.activeSelf));
+        Assert.Equal("加速60分钟", items[0].accelerteTxt.text);
+        Assert.Equal("点击打造符文", items[1].timeTxt.text);
+        Assert.True(items[1].addBtn.gameObject.activeSelf);
+        Assert.Equal("研究符文工坊解锁第3个打造位", Text(items[2].lockGo.transform, "lockTxt"));
+        Assert.Equal("12", shop.hasTxts[0].text);
+        UIEventListener.Get(shop.mizunotama).onPress(shop.mizunotama, true);
+        Assert.Equal("水之魂\n打造水之符文的材料", UITooltip.current);
+
+        R("WorldWar_makeRune", "{'slot':2,'type':2,'expire':" + (Data.role.local_time + 900) + "}");
+        Click(items[1].addBtn);
+        Click(items[1].wow3WorkshopFormula.transform.Find("typeBtn2"));
+        JsonData sent = Sent("WorldWar_makeRune");
+        Assert.Equal(2, (int)sent["slot"]);
+        Assert.Equal(2, (int)sent["type"]);
+        Assert.True(Engine.StepUntil(() => items[1].making.activeSelf && !items[1].addBtn.gameObject.activeSelf));
+
+        R("WorldWar_speedRune", "{'slot':1,'done':1,'expire':0}");
+        Click(items[0].accelerateBtn);
+        DiamondsDialog dialog = Get<DiamondsDialog>();
+        Assert.Equal("花费50钻石加速打造？", dialog.descTxt.text);
+        Click(dialog.okBtn);
+        Assert.Equal(1, (int)Sent("WorldWar_speedRune")["gold"]);
+        SeeText("加速成功");
+        Assert.True(Engine.StepUntil(() => items[0].makeEnd.activeSelf));
+        R("WorldWar_pickRune", "{'slot':1}");
+        Click(items[0].makeEnd);
+        Assert.Equal(1, (int)Sent("WorldWar_pickRune")["slot"]);
+        Assert.True(Engine.StepUntil(() => items[0].addBtn.gameObject.activeSelf && !items[0].makeEnd.activeSelf));
+
+        int asked = Count("WorldWar_tech");
+        Click(items[2].lockGo);
+        Click(Get<Dialog>().okBtn);
+        SentAfter("WorldWar_tech", asked);
+        Assert.False(shop.gameObject.activeSelf);
+        Assert.True(Get<Wow3MainPanel>().sciencePanel.tabBtn3.value);
+    }
+
+    [Fact]
+    public void TheFriendsListShowsEachContact()
+    {
+        LoginToIndex();
+        GameObject friends = new GameObject("friends");
+        friends.transform.SetParent(GameObject.Find("UI Root").transform);
+        Wow3UnFirenScrollView view = friends.AddComponent<Wow3UnFirenScrollView>();
+        Engine.Step();
+        GameObject row = view.addItem(new WorldWarData.GetContactInfo { uid = "20002", role_name = "张三" });
+        Assert.True(row.activeInHierarchy);
+        Assert.False(view.itemObject.activeSelf);
+        Assert.Equal("张三", row.GetComponent<Wow3firendItem>().nameTxt.text);
+    }
 }
