@@ -17,11 +17,8 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.True(thrown.Length == 0, string.Join("\n", thrown));
     }
 
-    const string Troops = "{'bonus':20,'troop':[{'id':1,'state':0,'place':0,'leader':11,'speed':12,'power':5000,'num':300,'max':1000,'posmax':3},"
-        + "{'id':2,'state':0,'place':0,'leader':0,'speed':0,'power':0,'num':0,'max':0,'posmax':3}],"
-        + "'hero':[{'heroid':11,'troopid':1,'pos':1,'num':250,'max':500,'conscript':0,'expire':0,'level':10},"
-        + "{'heroid':12,'troopid':1,'pos':2,'num':50,'max':500,'conscript':0,'expire':0,'level':8},"
-        + "{'heroid':13,'troopid':0,'pos':0,'num':0,'max':400,'conscript':0,'expire':0,'level':5}]}";
+    const string Troops = "{'bonus':20,'troop':[{'id':1,'leader':11,'power':5000,'num':300,'max':1000,'posmax':3},{'id':2,'posmax':3}],"
+        + "'hero':[{'heroid':11,'troopid':1,'pos':1,'num':250,'max':500},{'heroid':12,'troopid':1,'pos':2,'num':50,'max':500},{'heroid':13,'max':400}]}";
 
     /// <summary>Holds a reply written with ' for ".</summary>
     void R(string cmd, string json) { Reply(cmd, json.Replace('\'', '"')); }
@@ -58,14 +55,14 @@ public class Wow3Tests : GameTest, System.IDisposable
     }
 
     /// <summary>The world-war screen, then the city's science screen with its troops.</summary>
-    Wow3MainPanel OpenCity(int local = 0)
+    Wow3MainPanel OpenCity()
     {
         LoginToIndex();
         Heroes();
         PrefabChild("Wow3MainPanel", "sciencePanel/Grid1/tile1").AddComponent<Wow3ScienceDetailItem>().id = 1;
         PrefabChild("Wow3MainPanel", "sciencePanel/Grid2/tile2").AddComponent<Wow3ScienceDetailItem>().id = 2;
         for (int i = 1; i <= 3; i++) PrefabChild("Wow3MainPanel", "sciencePanel/downGrid/mainItem" + i);
-        R("WorldWar_tech", "{'list':[{'id':1,'level':3,'expire':0},{'id':2,'level':0,'expire':" + (Data.role.local_time + 100) + "}]}");
+        R("WorldWar_tech", "{'list':[{'id':1,'level':3},{'id':2,'expire':" + (Data.role.local_time + 100) + "}]}");
         R("WorldWar_troop", Troops);
         main.showWorldWarPanel();
         main.showWow3MainPanel();
@@ -76,7 +73,7 @@ public class Wow3Tests : GameTest, System.IDisposable
 
     Wow3ArmyPanel OpenArmy(Wow3MainPanel city)
     {
-        R("WorldWar_conscriptinfo", "{'troopid':1,'rnum':100,'rmax':500,'rexpire':0}");
+        R("WorldWar_conscriptinfo", "{'troopid':1,'rnum':100}");
         Click(city.sciencePanel.transform.Find("downGrid/mainItem1"));
         Assert.Equal(1, (int)Sent("WorldWar_conscriptinfo")["troopid"]);
         SeeText("兵力 300/1000");
@@ -93,7 +90,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         SeeText("正在研究：骑兵强化 Lv.1");
         Click(tile1);
         Assert.Equal("Lv.3/10", city.popupAllPanel.levelTxt.text);
-        R("WorldWar_upgradeTech", "{'id':1,'level':4,'expire':0}");
+        R("WorldWar_upgradeTech", "{'id':1,'level':4}");
         Click(city.popupAllPanel.upBtn);
         Assert.Equal(1, (int)Sent("WorldWar_upgradeTech")["id"]);
         Assert.True(Engine.StepUntil(() => tile1.levelTxt.text == "4/10"));
@@ -179,7 +176,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         recruit.itemList[1].slider.value = 0.5f;
         Assert.Equal("675/41000", recruit.woodTxt.text);
         Assert.Equal("225/23000", recruit.ironTxt.text);
-        R("WorldWar_conscript", "{'reserve':0,'rnum':100,'rmax':500,'rexpire':0,'list':[{'heroid':12,'num':50,'conscript':225,'expire':" + (Data.role.local_time + 300) + "}]}");
+        R("WorldWar_conscript", "{'reserve':0,'rnum':100,'list':[{'heroid':12,'num':50,'conscript':225,'expire':" + (Data.role.local_time + 300) + "}]}");
         Click(recruit.recruitBtn);
         JsonData sent = Sent("WorldWar_conscript");
         Assert.Equal("12:225", (string)sent["list"]);
@@ -208,7 +205,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal(100, acc.itemList[1].num);
         Assert.Equal(0, acc.itemList[0].num);
         Assert.Equal("已分配预备兵：100/100", acc.prepareTxt.text);
-        R("WorldWar_conscript", "{'reserve':1,'rnum':0,'rmax':500,'rexpire':0,'list':[{'heroid':12,'num':150,'conscript':200,'expire':" + (Data.role.local_time + 140) + "}]}");
+        R("WorldWar_conscript", "{'reserve':1,'rnum':0,'list':[{'heroid':12,'num':150,'conscript':200,'expire':" + (Data.role.local_time + 140) + "}]}");
         Click(acc.okBtn);
         JsonData sent = Sent("WorldWar_conscript");
         Assert.Equal("12:100", (string)sent["list"]);
@@ -302,8 +299,7 @@ public class Wow3Tests : GameTest, System.IDisposable
     {
         LoginToIndex();
         R("WorldWar_playerRank", "{'rank':0,'city':1,'fortress_num':2,'field_num':5,'power':8000,'list':["
-            + "{'uid':'2','role_name':'张三','mod':'m1','level':40,'power':90000,'field_num':9,'fortress_num':3,'city':2,'rank':1},"
-            + "{'uid':'3','role_name':'李四','mod':'m2','level':35,'power':70000,'field_num':7,'fortress_num':1,'city':1,'rank':4}]}");
+            + "{'uid':'2','role_name':'张三','city':2,'rank':1},{'uid':'3','role_name':'李四','city':1,'rank':4}]}");
         main.showWow3RankingPanel();
         SeeText("李四");
         Wow3RankingPanel panel = Get<Wow3RankingPanel>();
@@ -316,8 +312,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         Click(fourth.Find("icon"));
         Assert.Equal("3", (string)Sent("WorldWar_role")["uid"]);
 
-        string alliances = ",'list':[{'id':'a2','name':'虎豹','rank':1,'level':5,'num':40,'city':1,'power':120000},"
-            + "{'id':'a1','name':'龙骑','rank':2,'level':3,'num':20,'city':2,'power':90000}]}";
+        string alliances = ",'list':[{'id':'a2','name':'虎豹','rank':1,'city':1},{'id':'a1','name':'龙骑','rank':2,'city':2}]}";
         R("WorldWar_allianceRank", "{'rank':2,'name':'龙骑','num':20,'level':3,'city':2,'power':90000,'id':'a1'" + alliances);
         Click(panel.transform.Find("btnGrid/tabBtn2"));
         SeeText("虎豹");
@@ -326,7 +321,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal("长安", Text(panel, "Scroll View1/myWow3UnRankItem/theTxt"));
 
         int asked = Count("WorldWar_allianceRank");
-        R("WorldWar_allianceRank", "{'rank':0,'name':'','num':0,'level':0,'city':0,'power':0,'id':''" + alliances);
+        R("WorldWar_allianceRank", "{'rank':0,'name':''" + alliances);
         Click(panel.transform.Find("btnGrid/tabBtn2"));
         SentAfter("WorldWar_allianceRank", asked);
         Assert.True(Engine.StepUntil(() => panel.myWow3ApplyItem.activeSelf));
@@ -335,13 +330,9 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.False(panel.gameObject.activeSelf);
     }
 
-    const string Reports = "{'list':["
-        + "{'id':7,'type':1,'grab':0,'win':0,'time':1765690000,'count':2,'tileid':1,'x':10,'y':20,"
-        + "'attack':{'id':'10001','name':'玩家一号','alliance':'','mod':'m1','leader':'关羽','quality':4,'total':300},"
-        + "'defend':{'id':'20002','name':'张三','alliance':'虎豹','mod':'m2','leader':'张飞','quality':3,'total':200}},"
-        + "{'id':8,'type':2,'grab':0,'win':0,'time':1765695000,'count':1,'tileid':101,'x':11,'y':21,"
-        + "'attack':{'id':'20002','name':'张三','alliance':'虎豹','mod':'m2','leader':'张飞','quality':3,'total':200},"
-        + "'defend':{'id':'10001','name':'玩家一号','alliance':'','mod':'m1','leader':'关羽','quality':4,'total':300}}]}";
+    const string Me = "{'id':'10001','leader':'关羽','total':300}", Zhang = "{'id':'20002','name':'张三','alliance':'虎豹','total':200}";
+    const string Reports = "{'list':[{'id':7,'type':1,'tileid':1,'x':10,'y':20,'attack':" + Me + ",'defend':" + Zhang + "},"
+        + "{'id':8,'type':2,'tileid':101,'attack':" + Zhang + ",'defend':" + Me + "}]}";
 
     Wow3ReportPanel OpenReports()
     {
@@ -373,9 +364,8 @@ public class Wow3Tests : GameTest, System.IDisposable
         Click(panel.transform.Find("tabBtn2"));
         Assert.Equal(7, Rows(view).Single().GetComponent<Wow3ReportItem>()._info.id);
 
-        R("WorldWar_getReportInfo", "{'id':7,'win':0,'attack':{'id':'10001','name':'','leader':'关羽','quality':4,'alliance':'','weapon_type':1,'alive':80,'total':100,'mod':'m1',"
-            + "'heroList':[{'mod':'h1','wounded':15,'alive':80,'num':100,'level':3}]},"
-            + "'defend':{'id':'20002','name':'张三','leader':'张飞','quality':3,'alliance':'虎豹','weapon_type':2,'alive':0,'total':60,'mod':'m2','heroList':[]}}");
+        R("WorldWar_getReportInfo", "{'id':7,'attack':{'id':'10001','alive':80,'total':100,'heroList':[{'wounded':15,'alive':80,'num':100}]},"
+            + "'defend':{'id':'20002','name':'张三','alive':0,'total':60}}");
         Click(Rows(view)[0].Find("lookBtn"));
         Assert.Equal(7, (int)Sent("WorldWar_getReportInfo")["id"]);
         SeeText("80/100");
@@ -391,7 +381,7 @@ public class Wow3Tests : GameTest, System.IDisposable
     {
         Wow3ReportPanel panel = OpenReports();
         Data.worldWar.city = 1;
-        R("WorldWar_getReportInfo", "{'id':7,'win':1,'attack':{'id':'10001','alive':0,'total':100,'heroList':[]},'defend':{'id':'20002','alive':50,'total':60,'heroList':[]}}");
+        R("WorldWar_getReportInfo", "{'id':7,'win':1,'attack':{'id':'10001','total':100},'defend':{'id':'20002','total':60}}");
         Click(Rows(panel.transform.Find("scrollView").GetComponent<Wow3ReportScrollView>())[0].Find("lookBtn"));
         Wow3ReportResultPanel result = null;
         Assert.True(Engine.StepUntil(() => (result = Get<Wow3ReportResultPanel>()) != null && result.resultSp.spriteName == "losemark"));
@@ -435,8 +425,9 @@ public class Wow3Tests : GameTest, System.IDisposable
         SeeText("战力排行");
         Assert.Equal("张三", Text(Rows(panel.wonderPanel.scrollView)[0], "nameTxt"));
         R("WorldWar_getTargetList", "{'type':2,'rank':0,'list':[]}");
+        int asked = Count("WorldWar_getTargetList");
         Click(panel.transform.Find(Menu + "tabBtn10"));
-        Assert.Equal(2, (int)Sent("WorldWar_getTargetList")["type"]);
+        Assert.Equal(2, (int)SentAfter("WorldWar_getTargetList", asked)["type"]);
         Assert.False(On(panel, Menu + "tabBtn10/Animation/tipNum"));
         Assert.True(Engine.StepUntil(() => panel.wonderPanel.titleTxt.text == "杀敌排行"));
         Assert.Empty(Rows(panel.wonderPanel.scrollView));
@@ -718,8 +709,8 @@ public class Wow3Tests : GameTest, System.IDisposable
         Sent("WorldWar_workshop");
         shop = Get<Wow3WorkshopPanel>();
         Wow3WorkshopItem[] items = shop.items.ToArray();
-        Assert.True(Engine.StepUntil(() => items[0].making.activeSelf));
-        Assert.Equal("加速60分钟", items[0].accelerteTxt.text);
+        Assert.True(Engine.StepUntil(() => items[0].accelerteTxt.text == "加速60分钟"));
+        Assert.True(items[0].making.activeSelf);
         Assert.Equal("点击打造符文", items[1].timeTxt.text);
         Assert.True(items[1].addBtn.gameObject.activeSelf);
         Assert.Equal("研究符文工坊解锁第3个打造位", Text(items[2].lockGo.transform, "lockTxt"));
