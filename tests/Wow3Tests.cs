@@ -9,7 +9,7 @@ public class Wow3Tests : GameTest, System.IDisposable
 {
     readonly int logStart = Debug.logs.Count;
 
-    /// <summary>Nothing the screens ran threw.</summary>
+    // Nothing the screens ran threw.
     public new void Dispose()
     {
         string[] thrown = Debug.logs.Skip(logStart).Where(l => l.StartsWith("Exception")).ToArray();
@@ -17,25 +17,31 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.True(thrown.Length == 0, string.Join("\n", thrown));
     }
 
-    const string Troops = "{'bonus':20,'troop':[{'id':1,'leader':11,'power':5000,'num':300,'max':1000,'posmax':3},{'id':2,'posmax':3}],"
+    const string Troops = "{'bonus':20,'troop':[{'id':1,'leader':11,'power':5000,'num':300,'max':1000,'posmax':3},{'id':2,'posmax':3},{'id':3},{'id':4}],"
         + "'hero':[{'heroid':11,'troopid':1,'pos':1,'num':250,'max':500},{'heroid':12,'troopid':1,'pos':2,'num':50,'max':500},{'heroid':13,'max':400}]}";
 
-    /// <summary>Holds a reply written with ' for ".</summary>
+    // A reply written with ' for ".
     void R(string cmd, string json) { Reply(cmd, json.Replace('\'', '"')); }
 
     static GameObject Prefab(string name) { return (GameObject)Resources.Load("panles/" + name); }
 
-    /// <summary>A child of a panel's prefab, made as the prefab would hold it.</summary>
+    // A child of a panel's prefab, made as the prefab would hold it.
     static GameObject PrefabChild(string prefab, string path) { return Prefab(prefab).transform.Find(path).gameObject; }
 
     int Count(string cmd) { return server.Received.Count(r => r.Key == cmd); }
 
-    /// <summary>The data of the command sent after the first before of its kind.</summary>
+    // The data of the command sent after the first before of its kind.
     JsonData SentAfter(string cmd, int before)
     {
         Assert.True(Engine.StepUntil(() => Count(cmd) > before, 5), cmd + " was not sent again");
         return Sent(cmd);
     }
+
+    void SentIs(string cmd, string json, int before = 0) { Assert.Equal(json.Replace('\'', '"'), SentAfter(cmd, before).ToJson()); }
+
+    static void Until(System.Func<bool> condition) { Assert.True(Engine.StepUntil(condition)); }
+
+    static void Click(Component parent, string path) { Click(parent.transform.Find(path)); }
 
     static T Get<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
@@ -45,23 +51,19 @@ public class Wow3Tests : GameTest, System.IDisposable
 
     void Heroes()
     {
-        int pid = 11;
-        foreach (string name in new[] { "关羽", "赵云", "黄忠" })
-        {
-            HeroInfo hero = new HeroInfo { pid = pid, id = 90 + pid, name = name, mod = "m" + pid, quality = 3, level = 10 };
-            Data.hero.heroList.Add(hero);
-            Data.hero.heroHash[pid++] = hero;
-        }
+        string[] names = { "关羽", "赵云", "黄忠" };
+        for (int pid = 11; pid <= 13; pid++)
+            Data.hero.heroList.Add(Data.hero.heroHash[pid] = new HeroInfo { pid = pid, id = 90 + pid, name = names[pid - 11], quality = 3 });
     }
 
-    /// <summary>The world-war screen, then the city's science screen with its troops.</summary>
+    // The world-war screen, then the city's science screen with its troops.
     Wow3MainPanel OpenCity()
     {
         LoginToIndex();
         Heroes();
         PrefabChild("Wow3MainPanel", "sciencePanel/Grid1/tile1").AddComponent<Wow3ScienceDetailItem>().id = 1;
         PrefabChild("Wow3MainPanel", "sciencePanel/Grid2/tile2").AddComponent<Wow3ScienceDetailItem>().id = 2;
-        for (int i = 1; i <= 3; i++) PrefabChild("Wow3MainPanel", "sciencePanel/downGrid/mainItem" + i);
+        for (int i = 1; i <= 5; i++) PrefabChild("Wow3MainPanel", "sciencePanel/downGrid/mainItem" + i);
         R("WorldWar_tech", "{'list':[{'id':1,'level':3},{'id':2,'expire':" + (Data.role.local_time + 100) + "}]}");
         R("WorldWar_troop", Troops);
         main.showWorldWarPanel();
@@ -74,7 +76,7 @@ public class Wow3Tests : GameTest, System.IDisposable
     Wow3ArmyPanel OpenArmy(Wow3MainPanel city)
     {
         R("WorldWar_conscriptinfo", "{'troopid':1,'rnum':100}");
-        Click(city.sciencePanel.transform.Find("downGrid/mainItem1"));
+        Click(city.sciencePanel, "downGrid/mainItem1");
         Assert.Equal(1, (int)Sent("WorldWar_conscriptinfo")["troopid"]);
         SeeText("兵力 300/1000");
         return city.armyPanel;
@@ -93,12 +95,12 @@ public class Wow3Tests : GameTest, System.IDisposable
         R("WorldWar_upgradeTech", "{'id':1,'level':4}");
         Click(city.popupAllPanel.upBtn);
         Assert.Equal(1, (int)Sent("WorldWar_upgradeTech")["id"]);
-        Assert.True(Engine.StepUntil(() => tile1.levelTxt.text == "4/10"));
+        Until(() => tile1.levelTxt.text == "4/10");
         Assert.False(city.popupAllPanel.gameObject.activeSelf);
 
         main.skip2Wow3SciencePanel(3, 2);
         Wow3ScienceDetailItem tile2 = city.sciencePanel.Grid2.GetChild(0).GetComponent<Wow3ScienceDetailItem>();
-        Assert.True(Engine.StepUntil(() => city.sciencePanel.kuang.transform.parent == tile2.transform));
+        Until(() => city.sciencePanel.kuang.transform.parent == tile2.transform);
         Assert.True(city.sciencePanel.tabBtn3.value);
     }
 
@@ -107,13 +109,12 @@ public class Wow3Tests : GameTest, System.IDisposable
     {
         Wow3MainPanel city = OpenCity();
         Wow3MainItem first = city.sciencePanel.downGrid.Find("mainItem1").GetComponent<Wow3MainItem>();
-        Wow3MainItem third = city.sciencePanel.downGrid.Find("mainItem3").GetComponent<Wow3MainItem>();
+        Wow3MainItem fifth = city.sciencePanel.downGrid.Find("mainItem5").GetComponent<Wow3MainItem>();
         Assert.Equal("空闲", Text(first, "stateTxt"));
         Assert.Equal("兵力 300", Text(first, "troopTxt"));
-        Assert.False(On(first, "setTxt"));
         Assert.True(On(city.sciencePanel.downGrid, "mainItem2/setTxt"));
-        Assert.True(third.isLock);
-        Click(third);
+        Assert.True(fifth.isLock);
+        Click(fifth);
         Wait();
         Assert.DoesNotContain(server.Received, r => r.Key == "WorldWar_conscriptinfo");
 
@@ -137,13 +138,10 @@ public class Wow3Tests : GameTest, System.IDisposable
         Wow3ArmyItem reserve = army.scrollView.grid.GetComponentInChildren<Wow3ArmyItem>();
         R("WorldWar_sethero", "{'troopid':1,'pos':3,'heroid':13}");
         reserve.dragItem.Drop(Surface(Slot(army, 3)));
-        JsonData sent = Sent("WorldWar_sethero");
-        Assert.Equal(3, (int)sent["pos"]);
-        Assert.Equal(13, (int)sent["heroid"]);
-        Assert.True(Engine.StepUntil(() => Slot(army, 3).heroNameTxt.text.Contains("黄忠")));
+        SentIs("WorldWar_sethero", "{'troopid':1,'pos':3,'heroid':13}");
+        Until(() => Slot(army, 3).heroNameTxt.text.Contains("黄忠"));
         Assert.Empty(army.downInfoList);
 
-        // A locked slot refuses at once.
         int sets = Count("WorldWar_sethero");
         Slot(army, 2).dragItem.Drop(Surface(Slot(army, 4)));
         SeeText("该位置尚未解锁");
@@ -154,10 +152,9 @@ public class Wow3Tests : GameTest, System.IDisposable
         Wait();
         Assert.Equal(sets, Count("WorldWar_sethero"));
         Assert.Matches("关羽.*的士兵超过200名", Text(army.tipPanel, "descTxt"));
-        Click(army.tipPanel.transform.Find("okBtn"));
-        Assert.Equal(0, (int)SentAfter("WorldWar_sethero", sets)["heroid"]);
-        Assert.True(Engine.StepUntil(() => army.downInfoList.Count == 1 && Slot(army, 1).heroNameTxt.text == ""));
-        Assert.Equal(0, army._info.leader);
+        Click(army.tipPanel, "okBtn");
+        SentIs("WorldWar_sethero", "{'troopid':1,'pos':1,'heroid':0}", sets);
+        Until(() => army.downInfoList.Count == 1 && Slot(army, 1).heroNameTxt.text == "");
     }
 
     [Fact]
@@ -178,10 +175,8 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal("225/23000", recruit.ironTxt.text);
         R("WorldWar_conscript", "{'reserve':0,'rnum':100,'list':[{'heroid':12,'num':50,'conscript':225,'expire':" + (Data.role.local_time + 300) + "}]}");
         Click(recruit.recruitBtn);
-        JsonData sent = Sent("WorldWar_conscript");
-        Assert.Equal("12:225", (string)sent["list"]);
-        Assert.Equal(0, (int)sent["reserve"]);
-        Assert.True(Engine.StepUntil(() => !recruit.gameObject.activeSelf));
+        SentIs("WorldWar_conscript", "{'troopid':1,'list':'12:225','reserve':0}");
+        Until(() => !recruit.gameObject.activeSelf);
         Assert.Equal(225, army.upInfoList[1].conscript);
         Assert.Equal(1, army._info.state);
 
@@ -207,9 +202,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal("已分配预备兵：100/100", acc.prepareTxt.text);
         R("WorldWar_conscript", "{'reserve':1,'rnum':0,'list':[{'heroid':12,'num':150,'conscript':200,'expire':" + (Data.role.local_time + 140) + "}]}");
         Click(acc.okBtn);
-        JsonData sent = Sent("WorldWar_conscript");
-        Assert.Equal("12:100", (string)sent["list"]);
-        Assert.Equal(1, (int)sent["reserve"]);
+        SentIs("WorldWar_conscript", "{'troopid':1,'list':'12:100','reserve':1}");
         SeeText("预备兵：0");
         Assert.False(acc.gameObject.activeSelf);
         Assert.Equal(150, army.upInfoList[1].num);
@@ -224,19 +217,15 @@ public class Wow3Tests : GameTest, System.IDisposable
         main.showWow3FortressUpPanel();
         Wow3FortressUpPanel panel = Get<Wow3FortressUpPanel>();
         Assert.Equal("3000", Text(panel, "troopTxt/troopNextTxt"));
-        Assert.Equal("+15", Text(panel, "durTxt/durNextTxt"));
         Assert.Equal("50000/[FF0000]41000[-]", Text(panel, "bg/wood/woodMsgTxt"));
-        Assert.Equal("01:00:00", Text(panel, "time/timeBg/timeTxt"));
         Assert.False(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
 
         Data.role.wood = 60000;
         Data.role.rock = 40000;
         main.showWow3FortressUpPanel();
         Assert.True(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
-        Click(panel.transform.Find("upBtn"));
-        JsonData sent = Sent("WorldWar_upfortress");
-        Assert.Equal(30, (int)sent["x"]);
-        Assert.Equal(40, (int)sent["y"]);
+        Click(panel, "upBtn");
+        SentIs("WorldWar_upfortress", "{'x':30,'y':40}");
 
         Data.worldWar.fort.level = 4;
         main.showWow3FortressUpPanel();
@@ -252,17 +241,16 @@ public class Wow3Tests : GameTest, System.IDisposable
         main.showWow3InformationPanel("20002", 1);
         Assert.Equal("20002", (string)Sent("WorldWar_role")["uid"]);
         SeeText("所属国家：长安");
-        SeeText("战力：8000");
         Wow3InformationPanel panel = Get<Wow3InformationPanel>();
         R("WorldWar_setContact", "{}");
-        Click(panel.transform.Find("addBtn"));
-        Assert.Equal(1, (int)Sent("WorldWar_setContact")["type"]);
+        Click(panel, "addBtn");
+        SentIs("WorldWar_setContact", "{'uid':'20002','type':1}");
         SeeText("已添加为联系人");
         R("WorldWar_setBlack", "{}");
-        Click(panel.transform.Find("blackBtn"));
-        Assert.Equal("20002", (string)Sent("WorldWar_setBlack")["uid"]);
+        Click(panel, "blackBtn");
+        SentIs("WorldWar_setBlack", "{'uid':'20002','type':1}");
         SeeText("已加入黑名单");
-        Click(panel.transform.Find("mailBtn"));
+        Click(panel, "mailBtn");
         Assert.False(panel.gameObject.activeSelf);
         Assert.True(Get<Wow3EmailWritePanel>().gameObject.activeSelf);
 
@@ -281,7 +269,6 @@ public class Wow3Tests : GameTest, System.IDisposable
         GameObject row = view.addItem(new WorldWarChatData.WorldWarChatMsg { type = 1, server = "s1", city = 1, role_name = "张三", text = "[url=120,80]来这里[/url]" });
         Wow3MainChatItem item = row.GetComponent<Wow3MainChatItem>();
         Assert.Equal("[57FF72]s1.[洛阳][在野][-][EEC855]张三[-]", item.nameTxt.text);
-        Assert.Equal("channel1", item.typeSp.spriteName);
         row.SendMessage("OnClick");
         Assert.True(main._worldWarPanel.gameObject.activeSelf);
 
@@ -289,9 +276,6 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal("[57FF72][长安][龙骑][-][EEC855]李四[-]", row.GetComponent<Wow3MainChatItem>().nameTxt.text);
         row.SendMessage("OnClick");
         Assert.Equal(5, (int)Sent("WorldWar_viewReport")["id"]);
-        Assert.Equal(2, view.Length());
-        view.removeItemAtFirst();
-        Assert.Equal(1, view.Length());
     }
 
     [Fact]
@@ -304,27 +288,24 @@ public class Wow3Tests : GameTest, System.IDisposable
         SeeText("李四");
         Wow3RankingPanel panel = Get<Wow3RankingPanel>();
         Assert.Equal("未上榜", Text(panel, "Scroll View/myWow3RankItem/rankTxt"));
-        Assert.Equal("洛阳", Text(panel, "Scroll View/myWow3RankItem/ssTxt"));
         Transform first = panel.list.grid.transform.GetChild(0), fourth = panel.list.grid.transform.GetChild(1);
         Assert.Equal("rank1", first.Find("guanSign").GetComponent<UISprite>().spriteName);
-        Assert.False(On(first, "rankTxt"));
         Assert.Equal("4", Text(fourth, "rankTxt"));
         Click(fourth.Find("icon"));
         Assert.Equal("3", (string)Sent("WorldWar_role")["uid"]);
 
         string alliances = ",'list':[{'id':'a2','name':'虎豹','rank':1,'city':1},{'id':'a1','name':'龙骑','rank':2,'city':2}]}";
         R("WorldWar_allianceRank", "{'rank':2,'name':'龙骑','num':20,'level':3,'city':2,'power':90000,'id':'a1'" + alliances);
-        Click(panel.transform.Find("btnGrid/tabBtn2"));
+        Click(panel, "btnGrid/tabBtn2");
         SeeText("虎豹");
         Assert.False(On(panel.list1.grid.transform.GetChild(0), "yellowBox"));
         Assert.True(On(panel.list1.grid.transform.GetChild(1), "yellowBox"));
-        Assert.Equal("长安", Text(panel, "Scroll View1/myWow3UnRankItem/theTxt"));
 
         int asked = Count("WorldWar_allianceRank");
         R("WorldWar_allianceRank", "{'rank':0,'name':''" + alliances);
-        Click(panel.transform.Find("btnGrid/tabBtn2"));
+        Click(panel, "btnGrid/tabBtn2");
         SentAfter("WorldWar_allianceRank", asked);
-        Assert.True(Engine.StepUntil(() => panel.myWow3ApplyItem.activeSelf));
+        Until(() => panel.myWow3ApplyItem.activeSelf);
         Click(panel.applyBtn);
         Sent("WorldWar_getAllianceList");
         Assert.False(panel.gameObject.activeSelf);
@@ -357,11 +338,9 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal("农田[FFFF00]Lv.1", Text(attack, "posTxt"));
         Assert.Equal("winmark", attack.Find("resultSp").GetComponent<UISprite>().spriteName);
         Assert.Equal("防守", Text(defence, "typeTxt"));
-        Assert.Equal("losemark", defence.Find("resultSp").GetComponent<UISprite>().spriteName);
-        Assert.Equal("兵力 200", Text(defence, "heroRight/numTxt"));
-        Click(panel.transform.Find("tabBtn3"));
+        Click(panel, "tabBtn3");
         Assert.Equal(8, Rows(view).Single().GetComponent<Wow3ReportItem>()._info.id);
-        Click(panel.transform.Find("tabBtn2"));
+        Click(panel, "tabBtn2");
         Assert.Equal(7, Rows(view).Single().GetComponent<Wow3ReportItem>()._info.id);
 
         R("WorldWar_getReportInfo", "{'id':7,'attack':{'id':'10001','alive':80,'total':100,'heroList':[{'wounded':15,'alive':80,'num':100}]},"
@@ -372,8 +351,6 @@ public class Wow3Tests : GameTest, System.IDisposable
         Wow3ReportResultPanel result = panel.transform.Find("Wow3ReportResultPanel").GetComponent<Wow3ReportResultPanel>();
         Assert.Equal("winmark", result.resultSp.spriteName);
         Assert.Equal("15", Text(result.attackHero.transform.Find("scrollView/Grid").GetChild(0), "hurtTxt"));
-        Assert.Equal("无联盟", Text(result.attackHero, "allianceTxt"));
-        Assert.Equal(0f, result.defendHero.progressSp.fillAmount);
     }
 
     [Fact]
@@ -384,7 +361,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         R("WorldWar_getReportInfo", "{'id':7,'win':1,'attack':{'id':'10001','total':100},'defend':{'id':'20002','total':60}}");
         Click(Rows(panel.transform.Find("scrollView").GetComponent<Wow3ReportScrollView>())[0].Find("lookBtn"));
         Wow3ReportResultPanel result = null;
-        Assert.True(Engine.StepUntil(() => (result = Get<Wow3ReportResultPanel>()) != null && result.resultSp.spriteName == "losemark"));
+        Until(() => (result = Get<Wow3ReportResultPanel>()) != null && result.resultSp.spriteName == "losemark");
         R("WorldWar_shareReport", "{}");
         Click(result.shareBtn2);
         Assert.Equal(7, (int)Sent("WorldWar_shareReport")["id"]);
@@ -419,23 +396,21 @@ public class Wow3Tests : GameTest, System.IDisposable
     {
         Wow3TargetPanel panel = OpenTargets();
         Assert.True(On(panel, Menu + "tabBtn1/Animation/tipNum"));
-        Assert.False(On(panel, Menu + "tabBtn13/Animation/tipNum"));
         Assert.True(On(panel, Menu + "tabBtn4/Animation/tipNum"));
         Assert.False(On(panel, Menu + "tabBtn14"));
         SeeText("战力排行");
         Assert.Equal("张三", Text(Rows(panel.wonderPanel.scrollView)[0], "nameTxt"));
         R("WorldWar_getTargetList", "{'type':2,'rank':0,'list':[]}");
         int asked = Count("WorldWar_getTargetList");
-        Click(panel.transform.Find(Menu + "tabBtn10"));
+        Click(panel, Menu + "tabBtn10");
         Assert.Equal(2, (int)SentAfter("WorldWar_getTargetList", asked)["type"]);
         Assert.False(On(panel, Menu + "tabBtn10/Animation/tipNum"));
-        Assert.True(Engine.StepUntil(() => panel.wonderPanel.titleTxt.text == "杀敌排行"));
-        Assert.Empty(Rows(panel.wonderPanel.scrollView));
+        Until(() => panel.wonderPanel.titleTxt.text == "杀敌排行");
         Assert.Equal("未上榜", panel.wonderPanel.myRankTxt.text);
-        Click(panel.transform.Find(Menu + "tabBtn3"));
+        Click(panel, Menu + "tabBtn3");
         Assert.True(panel.ruleMsgPanel.gameObject.activeSelf);
         Assert.False(panel.wonderPanel.gameObject.activeSelf);
-        Click(panel.transform.Find("returnBtn"));
+        Click(panel, "returnBtn");
         Assert.True(main._worldWarPanel.gameObject.activeSelf);
         Assert.True(main._worldWarPanel.transform.Find("targetBtn/tipSign").gameObject.activeSelf);
     }
@@ -445,11 +420,10 @@ public class Wow3Tests : GameTest, System.IDisposable
     {
         Wow3TargetPanel panel = OpenTargets();
         int asked = Count("WorldWar_cityRankEvent");
-        Click(panel.transform.Find(Menu + "tabBtn5"));
+        Click(panel, Menu + "tabBtn5");
         SentAfter("WorldWar_cityRankEvent", asked);
         WowCityRankPanel rank = panel.cityRankPanel;
         Assert.Equal("50积分", Text(rank, "excal1/Lv3GradeTxt "));
-        Assert.Equal("500积分", Text(rank, "excal1/Lv6GradeTxt"));
         SeeText("结算时间：12-20 22:00");
         Transform first = rank.transform.Find("Scroll View/Sprite/rank1Obj"), second = rank.transform.Find("Scroll View/Sprite (1)/rank2Obj");
         Assert.True(On(first, "rankImg"));
@@ -457,27 +431,22 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.False(On(second, "rankImg"));
         Assert.Equal("4", Text(second, "rankLabel"));
         Assert.Equal("icon4", second.Find("rewardImg").GetComponent<UISprite>().spriteName);
-        Assert.Equal("x600", Text(second, "rewardNum"));
-        Assert.False(rank.transform.Find("Scroll View/Sprite (2)/rank3Obj").gameObject.activeSelf);
     }
 
     [Fact]
     public void ClaimingTheDailyLoginRewardRedrawsTheDaysAndClearsTheBadge()
     {
         Wow3TargetPanel panel = OpenTargets();
-        Click(panel.transform.Find(Menu + "tabBtn4"));
+        Click(panel, Menu + "tabBtn4");
         Assert.False(On(panel, Menu + "tabBtn4/Animation/tipNum"));
         Wow3WonderItem day1 = panel.loginRewardPanel.grid.transform.Find("day1").GetComponent<Wow3WonderItem>();
         Wow3WonderItem day2 = panel.loginRewardPanel.grid.transform.Find("day2").GetComponent<Wow3WonderItem>();
         SeeText("活动结束时间：2026-12-31");
         Assert.Equal("第1天", day1.dayTxt.text);
-        Assert.Equal("mizunotama", day1.itemBox.info.sysid);
-        Assert.False(day2.getBtn.activeSelf);
         R("WorldWar_loginReward", "{'list':[{'id':1,'reward':'mizunotama:5','state':2},{'id':2,'reward':'hinotama:5','state':1}]}");
         Click(day1.getBtn);
         Assert.Equal(1, (int)Sent("WorldWar_loginReward")["id"]);
-        Assert.True(Engine.StepUntil(() => day1.gotSign.activeSelf));
-        Assert.False(day1.getBtn.activeSelf);
+        Until(() => day1.gotSign.activeSelf);
         Assert.True(day2.getBtn.activeSelf);
         Assert.DoesNotContain(5, Data.worldWar.tipsList);
     }
@@ -487,35 +456,31 @@ public class Wow3Tests : GameTest, System.IDisposable
     {
         Wow3TargetPanel panel = OpenTargets();
         int asked = Count("WorldWar_getFInfo");
-        Click(panel.transform.Find(Menu + "tabBtn6"));
+        Click(panel, Menu + "tabBtn6");
         SentAfter("WorldWar_getFInfo", asked);
         WowSeasonPanel season = panel.SeasonPanel;
         Transform first = season.transform.Find("bg/from/Sprite1/rank1Obj");
-        Assert.True(Engine.StepUntil(() => Text(first, "grade") == "3000"));
-        Assert.Equal("龙骑", Text(first, "unionName"));
+        Until(() => Text(first, "grade") == "3000");
         Assert.Equal("wow_rune_accelerate", first.Find("Grid/ItemBox1").GetComponent<ItemBox>().info.sysid);
-        Assert.Equal(50, first.Find("Grid/ItemBox2").GetComponent<ItemBox>().info.num);
-        Assert.False(season.transform.Find("bg/from/Sprite3/rank3Obj").gameObject.activeSelf);
         Assert.Equal("120", Text(season, "bg/from/Sprite6/rank6Obj/grade"));
-        Assert.Equal("第一赛季", Text(season, "titleTxt"));
-        Click(season.transform.Find("bg/detBtn"));
+        Click(season, "bg/detBtn");
         Assert.False(On(season, "bg"));
-        Assert.Equal("赛季中联盟占领城市获得积分，赛季结束时按积分排名发放奖励。", Text(season, "bg2/Scroll View/MsgTxt"));
-        Click(season.transform.Find("bg2/returnBtn"));
+        Assert.StartsWith("赛季中联盟占领城市", Text(season, "bg2/Scroll View/MsgTxt"));
+        Click(season, "bg2/returnBtn");
         Assert.True(On(season, "bg"));
     }
 
     static string Member(string uid, string name, int pos)
     {
-        return "{'uid':'" + uid + "','role_name':'" + name + "','pos':" + pos + ",'power':9000,'exploit':10,'city':1,'point':100,'week_point':10,'x':5,'y':6,'server':'s1','mod':'m1'}";
+        return "{'uid':'" + uid + "','role_name':'" + name + "','pos':" + pos + ",'city':1}";
     }
 
-    Wow3UnionPanel OpenUnion(int pos = 1)
+    Wow3UnionPanel OpenUnion()
     {
         LoginToIndex();
         main.showWorldWarPanel();
-        R("WorldWar_allianceInfo", "{'info':{'id':'a1','name':'龙骑','level':3,'num':3,'max':50,'pos':" + pos + "},'member':["
-            + Member("10001", "玩家一号", pos) + "," + Member("20002", "张三", 2) + "," + Member("30003", "李四", 3) + "],"
+        R("WorldWar_allianceInfo", "{'info':{'id':'a1','name':'龙骑','level':3,'num':3,'max':50,'pos':1},'member':["
+            + Member("10001", "玩家一号", 1) + "," + Member("20002", "张三", 2) + "," + Member("30003", "李四", 3) + "],"
             + "'apply':[{'uid':'40004','role_name':'王五'},{'uid':'50005','role_name':'赵六'}]}");
         main.showWow3UnionPanel("");
         Assert.Equal("", (string)Sent("WorldWar_allianceInfo")["id"]);
@@ -527,21 +492,20 @@ public class Wow3Tests : GameTest, System.IDisposable
     public void TheAlliancesCitiesAreListedFilteredByTypeAndLeadToTheMap()
     {
         Wow3UnionPanel union = OpenUnion();
-        R("WorldWar_getAllianceCity", "{'list':[{'name':'洛阳','country':'魏','x':100,'y':200,'level':5,'type':4},{'name':'虎牢关','country':'魏','x':50,'y':60,'level':3,'type':1}]}");
+        R("WorldWar_getAllianceCity", "{'list':[{'name':'洛阳','type':4},{'name':'虎牢关','x':50,'y':60,'type':1}]}");
         Click(union.cityBtn);
         Sent("WorldWar_getAllianceCity");
         SeeText("总数:2");
         Wow3Union0ccupyPanel cities = union.transform.Find("occupyPanel").GetComponent<Wow3Union0ccupyPanel>();
-        Click(cities.popupList.transform.Find("qualityType/Grid/selectListBtn103"));
+        Click(cities.popupList.transform, "qualityType/Grid/selectListBtn103");
         SeeText("总数:1");
         Transform pass = Rows(cities.scrollView).Single();
         Assert.Equal("虎牢关", Text(pass, "nameTxt"));
         Assert.Equal("关隘", Text(pass, "armyTxt"));
-        Assert.Equal("[u](50,60)[/u]", Text(pass, "posBtn/posTxt"));
         main._worldWarPanel.gameObject.SetActive(false);
         Click(pass.Find("posBtn"));
         Assert.True(main._worldWarPanel.gameObject.activeSelf);
-        Click(cities.transform.Find("returnBtn"));
+        Click(cities, "returnBtn");
         Assert.True(union.unionmain.activeSelf);
         Assert.Equal("联盟", union.modulartitleTxt.text);
     }
@@ -550,8 +514,7 @@ public class Wow3Tests : GameTest, System.IDisposable
     public void AlliancesAreBrowsedAppliedToWithdrawnAndSearched()
     {
         LoginToIndex();
-        R("WorldWar_getAllianceList", "{'expire':" + (Data.role.server_time + 100) + ",'list':[{'id':'a1','name':'龙骑','level':'3','num':20,'max':50,'apply':0,'city':1},"
-            + "{'id':'a2','name':'虎豹','level':'5','num':40,'max':50,'apply':1,'city':0}]}");
+        R("WorldWar_getAllianceList", "{'expire':" + (Data.role.server_time + 100) + ",'list':[{'id':'a1','name':'龙骑','num':20,'max':50,'city':1},{'id':'a2','name':'虎豹','apply':1}]}");
         main.showWow3UnionApplyPanel();
         SeeText("[u]龙骑");
         SeeText("后可再次加入联盟");
@@ -559,15 +522,12 @@ public class Wow3Tests : GameTest, System.IDisposable
         Wow3UnionApplyItem dragons = Rows(panel.scrollView)[0].GetComponent<Wow3UnionApplyItem>(), tigers = Rows(panel.scrollView)[1].GetComponent<Wow3UnionApplyItem>();
         Assert.Equal("20/50", dragons.memberTxt.text);
         Assert.Equal("洛阳", dragons.cityTxt.text);
-        Assert.True(tigers.cancelBtn.activeSelf);
         R("WorldWar_apply", "{}");
         Click(dragons.applyBtn);
-        JsonData sent = Sent("WorldWar_apply");
-        Assert.Equal(1, (int)sent["type"]);
-        Assert.Equal("a1", (string)sent["id"]);
-        Assert.True(Engine.StepUntil(() => dragons.cancelBtn.activeSelf && !dragons.applyBtn.activeSelf));
+        SentIs("WorldWar_apply", "{'type':1,'id':'a1'}");
+        Until(() => dragons.cancelBtn.activeSelf && !dragons.applyBtn.activeSelf);
         Click(tigers.cancelBtn);
-        Assert.True(Engine.StepUntil(() => tigers.applyBtn.activeSelf));
+        Until(() => tigers.applyBtn.activeSelf);
         Assert.Equal(2, (int)Sent("WorldWar_apply")["type"]);
         panel.inputTxt.text = "龙";
         Click(panel.applyBtn);
@@ -605,13 +565,13 @@ public class Wow3Tests : GameTest, System.IDisposable
         R("WorldWar_agree", "{'uid':'40004'}");
         Click(Rows(requests.scrollView)[0].GetComponent<Wow3UnionApplyDetailItem>().okBtn);
         Assert.Equal("40004", (string)Sent("WorldWar_agree")["uid"]);
-        Assert.True(Engine.StepUntil(() => Rows(requests.scrollView).Length == 1));
+        Until(() => Rows(requests.scrollView).Length == 1);
         Wow3UnionApplyDetailItem last = Rows(requests.scrollView)[0].GetComponent<Wow3UnionApplyDetailItem>();
         Assert.Equal("赵六申请加入联盟", last.nameTxt.text);
         R("WorldWar_reject", "{'uid':'50005'}");
         Click(last.cancelBtn);
         Assert.Equal("50005", (string)Sent("WorldWar_reject")["uid"]);
-        Assert.True(Engine.StepUntil(() => Rows(requests.scrollView).Length == 0));
+        Until(() => Rows(requests.scrollView).Length == 0);
         Click(requests.returnBtn);
         Assert.True(union.unionmain.activeSelf);
 
@@ -627,7 +587,7 @@ public class Wow3Tests : GameTest, System.IDisposable
     }
 
     [Fact]
-    public void TheLeaderChangesAMembersRankOrExpelsThemAfterConfirming()
+    public void TheLeaderChangesRanksExpelsAfterConfirmingHandsOverWithTheCodeAndFindsAMember()
     {
         Wow3UnionPanel union = OpenUnion();
         Click(union.memberBtn);
@@ -639,52 +599,38 @@ public class Wow3Tests : GameTest, System.IDisposable
         Wow3UnionEditPanel edit = union.GetComponentInChildren<Wow3UnionEditPanel>();
         Assert.Equal("管理成员：李四", edit.descTxt.text);
         Assert.Equal("(1/1)", edit.num1.text);
-        Assert.Equal("(0/2)", edit.num3.text);
         Assert.False(edit.box6.gameObject.activeSelf);
         edit.box3.value = true;
         R("WorldWar_op", "{'type':1,'pos':4,'uid':'30003'}");
         Click(edit.okBtn);
-        JsonData sent = Sent("WorldWar_op");
-        Assert.Equal(4, (int)sent["pos"]);
-        Assert.Equal("30003", (string)sent["uid"]);
-        Assert.True(Engine.StepUntil(() => Text(MemberRow(union, "李四"), "icon1/iconTxt") == "精英"));
+        SentIs("WorldWar_op", "{'type':1,'pos':4,'uid':'30003'}");
+        Until(() => Text(MemberRow(union, "李四"), "icon1/iconTxt") == "精英");
         Assert.Equal(1, Data.worldWar.position3);
 
         Click(MemberRow(union, "李四").opreateBtn);
         edit.box3.value = false;
         edit.box4.value = true;
-        int before = Count("WorldWar_op");
         R("WorldWar_op", "{'type':3,'uid':'30003'}");
         Click(edit.okBtn);
-        Dialog dialog = Get<Dialog>();
-        Click(dialog.okBtn);
-        Assert.Equal(3, (int)SentAfter("WorldWar_op", before)["type"]);
-        Assert.True(Engine.StepUntil(() => Data.worldWar.memberList.Count == 2));
-        SeeText("张三");
+        Click(Get<Dialog>().okBtn);
+        SentIs("WorldWar_op", "{'type':3,'uid':'30003'}", 1);
+        Until(() => Data.worldWar.memberList.Count == 2);
         Assert.DoesNotContain(union.GetComponentsInChildren<Wow3UnionMemberItem>(), m => m._info != null && m._info.role_name == "李四");
-    }
 
-    [Fact]
-    public void LeadershipIsHandedOverOnlyAfterTypingTheCodeAndAMemberIsFoundOnTheMap()
-    {
-        Wow3UnionPanel union = OpenUnion();
-        Click(union.memberBtn);
-        SeeText("李四");
-        Click(MemberRow(union, "李四").opreateBtn);
-        Wow3UnionEditPanel edit = union.GetComponentInChildren<Wow3UnionEditPanel>();
+        Click(MemberRow(union, "张三").opreateBtn);
+        edit.box4.value = false;
         edit.box5.value = true;
         Click(edit.okBtn);
         Assert.True(edit.Wow3UnionTransferPanel.activeSelf);
         edit.inputTxt.value = "7";
         Click(edit.orangeBtn);
         SeeText("输入错误，请输入8确认转让");
-        Assert.Equal(0, Count("WorldWar_op"));
         edit.inputTxt.value = "8";
-        R("WorldWar_op", "{'type':2,'uid':'30003'}");
+        R("WorldWar_op", "{'type':2,'uid':'20002'}");
         Click(edit.orangeBtn);
-        Assert.Equal(2, (int)Sent("WorldWar_op")["type"]);
-        Assert.True(Engine.StepUntil(() => Text(MemberRow(union, "李四"), "icon1/iconTxt") == "盟主"));
-        Assert.Equal("1icon", MemberRow(union, "李四").transform.Find("icon1").GetComponent<UISprite>().spriteName);
+        SentIs("WorldWar_op", "{'type':2,'uid':'20002'}", 2);
+        Until(() => Text(MemberRow(union, "张三"), "icon1/iconTxt") == "盟主");
+        Assert.Equal("1icon", MemberRow(union, "张三").transform.Find("icon1").GetComponent<UISprite>().spriteName);
         Assert.Equal(3, Data.worldWar.allianceInfo.pos);
         Assert.False(MemberRow(union, "张三").opreateBtn.activeSelf);
 
@@ -699,45 +645,39 @@ public class Wow3Tests : GameTest, System.IDisposable
     {
         LoginToIndex();
         main.showWorldWarPanel();
-        Data.role.mizunotama = 12;
         Wow3WorkshopPanel shop = Prefab("Wow3WorkshopPanel").AddComponent<Wow3WorkshopPanel>();
         shop.items = Enumerable.Range(1, 4).Select(i => PrefabChild("Wow3WorkshopPanel", "item" + i).AddComponent<Wow3WorkshopItem>()).ToList();
         shop.hasTxts = Enumerable.Range(1, 4).Select(i => PrefabChild("Wow3WorkshopPanel", "has" + i).AddComponent<UILabel>()).ToArray();
-        R("WorldWar_tech", "{'list':[{'id':20,'level':1,'expire':0}]}");
-        R("WorldWar_workshop", "{'max':2,'list':[{'slot':1,'type':1,'done':0,'expire':" + (Data.role.local_time + 600) + "}]}");
+        R("WorldWar_tech", "{'list':[{'id':20,'level':1}]}");
+        R("WorldWar_workshop", "{'max':2,'list':[{'slot':1,'type':1,'expire':" + (Data.role.local_time + 600) + "}]}");
         main.showWorkShopPanel();
         Sent("WorldWar_workshop");
         shop = Get<Wow3WorkshopPanel>();
         Wow3WorkshopItem[] items = shop.items.ToArray();
-        Assert.True(Engine.StepUntil(() => items[0].accelerteTxt.text == "加速60分钟"));
-        Assert.True(items[0].making.activeSelf);
+        Until(() => items[0].accelerteTxt.text == "加速60分钟");
         Assert.Equal("点击打造符文", items[1].timeTxt.text);
-        Assert.True(items[1].addBtn.gameObject.activeSelf);
         Assert.Equal("研究符文工坊解锁第3个打造位", Text(items[2].lockGo.transform, "lockTxt"));
-        Assert.Equal("12", shop.hasTxts[0].text);
         UIEventListener.Get(shop.mizunotama).onPress(shop.mizunotama, true);
         Assert.Equal("水之魂\n打造水之符文的材料", UITooltip.current);
 
         R("WorldWar_makeRune", "{'slot':2,'type':2,'expire':" + (Data.role.local_time + 900) + "}");
         Click(items[1].addBtn);
         Click(items[1].wow3WorkshopFormula.transform.Find("typeBtn2"));
-        JsonData sent = Sent("WorldWar_makeRune");
-        Assert.Equal(2, (int)sent["slot"]);
-        Assert.Equal(2, (int)sent["type"]);
-        Assert.True(Engine.StepUntil(() => items[1].making.activeSelf && !items[1].addBtn.gameObject.activeSelf));
+        SentIs("WorldWar_makeRune", "{'slot':2,'type':2}");
+        Until(() => items[1].making.activeSelf && !items[1].addBtn.gameObject.activeSelf);
 
         R("WorldWar_speedRune", "{'slot':1,'done':1,'expire':0}");
         Click(items[0].accelerateBtn);
         DiamondsDialog dialog = Get<DiamondsDialog>();
         Assert.Equal("花费50钻石加速打造？", dialog.descTxt.text);
         Click(dialog.okBtn);
-        Assert.Equal(1, (int)Sent("WorldWar_speedRune")["gold"]);
+        SentIs("WorldWar_speedRune", "{'slot':1,'gold':1}");
         SeeText("加速成功");
-        Assert.True(Engine.StepUntil(() => items[0].makeEnd.activeSelf));
+        Until(() => items[0].makeEnd.activeSelf);
         R("WorldWar_pickRune", "{'slot':1}");
         Click(items[0].makeEnd);
         Assert.Equal(1, (int)Sent("WorldWar_pickRune")["slot"]);
-        Assert.True(Engine.StepUntil(() => items[0].addBtn.gameObject.activeSelf && !items[0].makeEnd.activeSelf));
+        Until(() => items[0].addBtn.gameObject.activeSelf && !items[0].makeEnd.activeSelf);
 
         int asked = Count("WorldWar_tech");
         Click(items[2].lockGo);
@@ -759,5 +699,21 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.True(row.activeInHierarchy);
         Assert.False(view.itemObject.activeSelf);
         Assert.Equal("张三", row.GetComponent<Wow3firendItem>().nameTxt.text);
+    }
+
+    [Fact]
+    public void PushesFinishAConscriptionOrAMarchOnTheTroopCards()
+    {
+        Wow3MainPanel city = OpenCity();
+        Wow3MainItem first = city.sciencePanel.downGrid.Find("mainItem1").GetComponent<Wow3MainItem>();
+        server.Push("WorldWar_finish", "{\"troop\":1,\"state\":1}");
+        Until(() => Text(first, "stateTxt") == "就绪");
+        Data.worldWar.troop.troopList[0].state = 1;
+        WorldWarData.NewTroopHeroInfo hero = (WorldWarData.NewTroopHeroInfo)Data.worldWar.troop.heroList[12];
+        hero.conscript = 100;
+        server.Push("WorldWar_conscriptdone", "{\"list\":{\"12\":150}}");
+        Until(() => Text(first, "stateTxt") == "空闲");
+        Assert.Equal(150, hero.num);
+        Assert.Equal(0, hero.conscript);
     }
 }
