@@ -33,6 +33,12 @@ public class CacheData
 
     #region 活动
 
+    public CacheWrap<act_meal> ActMealList;
+    public CacheWrap<act_neko> ActNekoList;
+    public CacheWrap<act_neko_price> ActNekoPriceList;
+    public CacheWrap<pay_info> PayInfo;
+    public CacheWrap<red_packet> RedPacketList;
+
     #endregion
 
     #region 英雄
@@ -40,6 +46,12 @@ public class CacheData
     #endregion
 
     #region 世界战地图
+
+    public CacheWrap<wow_troop_info> WowTroopInfoList;
+    public CacheWrap<wow_troop_multi> WowTroopMultiList;
+    public CacheWrap<wow_personal_building_info> WowPersonalBuildingInfoList;
+    public CacheWrap<wow_city_map> WowCityMapList;
+    public CacheWrap<wow_alliance_building_info> WowAllianceBuildingInfoList;
 
     #endregion
 
@@ -49,9 +61,6 @@ public class CacheData
 
     #region 王城
 
-    public CacheWrap<wow_city_map> WowCityMapList;
-    public CacheWrap<wow_alliance_building_info> WowAllianceBuildingInfoList;
-    public CacheWrap<wow_personal_building_info> WowPersonalBuildingInfoList;
     public CacheWrap<wow_fortress_level> WowFortressLevelList;
     public CacheWrap<wow_city_science> WowCityScienceList;
     public CacheWrap<wow_city_science_level> WowCityScienceLevelList;
@@ -62,6 +71,14 @@ public class CacheData
     #endregion
 
     #region 公会与冒险
+
+    public CacheWrap<guide> GuideList;
+    public CacheWrap<guide_trigger> GuideTriggerList;
+    public CacheWrap<kingwar_card> KingwarCardList;
+    public CacheWrap<union_war_land> UnionWarLandList;
+    public CacheWrap<union_war_land_reward> UnionWarLandRewardList;
+    public CacheWrap<union_war_rank_reward> UnionWarRankRewardList;
+    public CacheWrap<main> mainList;
 
     #endregion
 

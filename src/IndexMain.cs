@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +12,15 @@ public class IndexMain : BaseMonoBehaviour
     void Awake()
     {
         main = this;
+    }
+
+    /// <summary>
+    /// The stage opens on the main menu under the top resource bar.
+    /// </summary>
+    new public void Start()
+    {
+        showIndexPanel();
+        showTopPanel();
     }
 
     void OnDestroy()
@@ -49,6 +59,121 @@ public class IndexMain : BaseMonoBehaviour
 
     #region 活动
 
+    private ActFestivalPanel actFestivalPanel;
+    private ActGoldPanel actGoldPanel;
+    private MagicGirlPanel magicGirlPanel;
+    private FortuneCatPanel fortuneCatPanel;
+    private MealPanel mealPanel;
+    private FirstDayPanel firstDayPanel;
+    private InputKeyPanel inputKeyPanel;
+    private ActRedPanel actRedPanel;
+    private ActHeroLimitPanel actHeroLimitPanel;
+    private RechargePanel rechargePanel;
+    private AwardGivePanel _awardGivePanel;
+    private DiamondMovie _diamond;
+    private CommonResPanel topPanel;
+
+    public void showActFestivalPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref actFestivalPanel, "ActFestivalPanel");
+    }
+
+    public void hideActFestivalPanel()
+    {
+        hidePanel(actFestivalPanel);
+    }
+
+    public void showActGoldPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref actGoldPanel, "ActGoldPanel");
+    }
+
+    public void hideActGoldPanel()
+    {
+        hidePanel(actGoldPanel);
+    }
+
+    public void showMagicGirlPanel()
+    {
+        indexPanel.gameObject.SetActive(false);
+        loadPanel(ref magicGirlPanel, "MagicGirlPanel");
+    }
+
+    public void hideMagicGirlPanel()
+    {
+        hidePanel(magicGirlPanel);
+    }
+
+    public void showFortuneCatPanel()
+    {
+        loadPanel(ref fortuneCatPanel, "FortuneCatPanel");
+    }
+
+    public void showMealPanel()
+    {
+        loadPanel(ref mealPanel, "MealPanel");
+    }
+
+    public void showFirstDayPanel()
+    {
+        loadPanel(ref firstDayPanel, "FirstDayPanel");
+    }
+
+    public void showInputKeyPanel()
+    {
+        loadPanel(ref inputKeyPanel, "InputKeyPanel").show();
+        Socket.Send(CMD.ActGift_getinfo);
+    }
+
+    public void showActRedPanel()
+    {
+        loadPanel(ref actRedPanel, "ActRedPanel");
+    }
+
+    public void showActHeroLimitPanel()
+    {
+        loadPanel(ref actHeroLimitPanel, "ActHeroLimitPanel");
+    }
+
+    public void showRechargePanel()
+    {
+        loadPanel(ref rechargePanel, "RechargePanel").show();
+    }
+
+    public void showTopPanel()
+    {
+        loadPanel(ref topPanel, "CommonResPanel");
+    }
+
+    //顶部资源条
+    public CommonResPanel TopPanel
+    {
+        get { return topPanel != null ? topPanel : loadPanel(ref topPanel, "CommonResPanel"); }
+    }
+
+    public AwardGivePanel awardGivePanel
+    {
+        get { return loadPanel(ref _awardGivePanel, "AwardGivePanel"); }
+    }
+
+    public DiamondMovie diamond
+    {
+        get { return loadPanel(ref _diamond, "DiamondMovie"); }
+    }
+
+    //网络状态与电量
+    public UISprite netState
+    {
+        get { return transform.Find("netState").GetComponent<UISprite>(); }
+    }
+
+    public UISprite powerLine
+    {
+        get { return transform.Find("powerLine").GetComponent<UISprite>(); }
+    }
+
     #endregion
 
     #region 英雄
@@ -74,6 +199,19 @@ public class IndexMain : BaseMonoBehaviour
         loadPanel(ref worldWarPanel, "WorldWarPanel").showPos(x, y);
     }
 
+    private Wow3ChatPanel wow3ChatPanel;
+    private Wow3BattlePanel wow3BattlePanel;
+
+    public void showWow3ChatPanel(Wow3MainUpPanel upPanel, string text)
+    {
+        loadPanel(ref wow3ChatPanel, "Wow3ChatPanel").show(upPanel, text);
+    }
+
+    public void showWow3BattlePanel(WorldWarData.TileInfo info, wow_personal_building_info resInfo, int type)
+    {
+        loadPanel(ref wow3BattlePanel, "Wow3BattlePanel").show(info, resInfo, type);
+    }
+
     #endregion
 
     #region 世界战社交
@@ -83,6 +221,140 @@ public class IndexMain : BaseMonoBehaviour
     public void showWow3EmailWritePanel(string name, string uid)
     {
         loadPanel(ref wow3EmailWritePanel, "Wow3EmailWritePanel").showServerInfo(name, uid, 1);
+    }
+
+    private Wow3EmailContactsPanel wow3EmailContactsPanel;
+
+    /// <summary>
+    /// The mail panel with the contact list over it: a tapped contact becomes the addressee.
+    /// </summary>
+    public void showWow3EmailContactsPanel(List<WorldWarData.GetContactInfo> contacts)
+    {
+        Wow3EmailWritePanel writePanel = loadPanel(ref wow3EmailWritePanel, "Wow3EmailWritePanel");
+        loadPanel(ref wow3EmailContactsPanel, "Wow3EmailContactsPanel").show(contacts, writePanel);
+    }
+
+    private PlayerInfoPanel playerInfoPanel;
+
+    public void showPlayerInfoPanel(string uid)
+    {
+        loadPanel(ref playerInfoPanel, "PlayerInfoPanel").show(uid);
+    }
+
+    private WorldWarMarriagePanel worldWarMarriagePanel;
+
+    /// <summary>
+    /// The marriage board asks for its list when it opens and shows the reply.
+    /// </summary>
+    public void showWorldWarMarriagePanel()
+    {
+        loadPanel(ref worldWarMarriagePanel, "WorldWarMarriagePanel");
+    }
+
+    private WorldWarDiplomacyPanel worldWarDiplomacyPanel;
+
+    /// <summary>
+    /// type 1 the member list, 2 diplomacy.
+    /// </summary>
+    public void showWorldWarDiplomacyPanel(int type)
+    {
+        loadPanel(ref worldWarDiplomacyPanel, "WorldWarDiplomacyPanel").show(type);
+    }
+
+    private WorldWarRankPanel worldWarRankPanel;
+
+    /// <summary>
+    /// type 1 to 4: the ranking tab.
+    /// </summary>
+    public void showWorldWarRankPanel(int type)
+    {
+        loadPanel(ref worldWarRankPanel, "WorldWarRankPanel").show(type);
+    }
+
+    private WorldWarGenPanel worldWarGenPanel;
+    private WorldWarDetailsPanel worldWarDetailsPanel;
+    private WorldWarDetresourcesPanel worldWarDetresourcesPanel;
+    private WorldWarDetdefendPanel worldWarDetdefendPanel;
+    private WorldWarDetdselfPanel worldWarDetdselfPanel;
+    private WorldWarDetenemyPanel worldWarDetenemyPanel;
+    private WorldWarDetprivatePanel worldWarDetprivatePanel;
+    private WorldWarWritePanel worldWarWritePanel;
+
+    public void showWorldWarGenPanel()
+    {
+        loadPanel(ref worldWarGenPanel, "WorldWarGenPanel");
+    }
+
+    public void showWorldWarDetailsPanel()
+    {
+        loadPanel(ref worldWarDetailsPanel, "WorldWarDetailsPanel");
+    }
+
+    public void showWorldWarDetresourcesPanel()
+    {
+        loadPanel(ref worldWarDetresourcesPanel, "WorldWarDetresourcesPanel");
+    }
+
+    public void showWorldWarDetdefendPanel()
+    {
+        loadPanel(ref worldWarDetdefendPanel, "WorldWarDetdefendPanel");
+    }
+
+    public void showWorldWarDetdselfPanel()
+    {
+        loadPanel(ref worldWarDetdselfPanel, "WorldWarDetdselfPanel");
+    }
+
+    public void showWorldWarDetenemyPanel()
+    {
+        loadPanel(ref worldWarDetenemyPanel, "WorldWarDetenemyPanel");
+    }
+
+    public void showWorldWarDetprivatePanel()
+    {
+        loadPanel(ref worldWarDetprivatePanel, "WorldWarDetprivatePanel");
+    }
+
+    public void showWorldWarWritePanel()
+    {
+        loadPanel(ref worldWarWritePanel, "WorldWarWritePanel");
+    }
+
+    private WorldWarDeclarationPanel worldWarDeclarationPanel;
+    private WorldWarCollectresPanel worldWarCollectresPanel;
+    private WorldWarMilitaryPanel worldWarMilitaryPanel;
+    private WorldWarRecallPanel worldWarRecallPanel;
+    private WorldWarSpyPanel worldWarSpyPanel;
+    private WorldWarTroopPanel worldWarTroopPanel;
+
+    public void showWorldWarDeclarationPanel()
+    {
+        loadPanel(ref worldWarDeclarationPanel, "WorldWarDeclarationPanel");
+    }
+
+    public void showWorldWarCollectresPanel()
+    {
+        loadPanel(ref worldWarCollectresPanel, "WorldWarCollectresPanel");
+    }
+
+    public void showWorldWarMilitaryPanel()
+    {
+        loadPanel(ref worldWarMilitaryPanel, "WorldWarMilitaryPanel");
+    }
+
+    public void showWorldWarRecallPanel()
+    {
+        loadPanel(ref worldWarRecallPanel, "WorldWarRecallPanel");
+    }
+
+    public void showWorldWarSpyPanel()
+    {
+        loadPanel(ref worldWarSpyPanel, "WorldWarSpyPanel");
+    }
+
+    public void showWorldWarTroopPanel()
+    {
+        loadPanel(ref worldWarTroopPanel, "WorldWarTroopPanel");
     }
 
     #endregion
@@ -195,6 +467,101 @@ public class IndexMain : BaseMonoBehaviour
     #endregion
 
     #region 公会与冒险
+
+    private GuideManager guideManager;
+    private ChatPanel _chatPanel;
+    private AdventurePanel adventurePanel;
+    private KnightPanel knightPanel;
+    private KnightDuelPanel knightDuelPanel;
+    private KnightWarPanel knightWarPanel;
+    private LandWarAwardPanel landWarAwardPanel;
+    private WorldPanel worldPanel;
+
+    /// <summary>
+    /// The tutorial guide's overlay; it hides itself until a guide step shows.
+    /// </summary>
+    public GuideManager gameGuide
+    {
+        get
+        {
+            if (guideManager == null)
+            {
+                guideManager = ToolKit.loadPrefab<GuideManager>("panles/GuideManager", transform, "GuideManager");
+            }
+            return guideManager;
+        }
+    }
+
+    public ChatPanel chatPanel
+    {
+        get { return _chatPanel != null ? _chatPanel : loadPanel(ref _chatPanel, "ChatPanel"); }
+    }
+
+    /// <summary>
+    /// The adventure screen, loaded hidden the first time it is asked for.
+    /// </summary>
+    public AdventurePanel adventrue
+    {
+        get
+        {
+            if (adventurePanel == null)
+            {
+                loadPanel(ref adventurePanel, "AdventurePanel").gameObject.SetActive(false);
+            }
+            return adventurePanel;
+        }
+    }
+
+    /// <summary>
+    /// A guide shows only while the main screen is up.
+    /// </summary>
+    public bool canShowGuide()
+    {
+        return indexPanel.gameObject.activeInHierarchy;
+    }
+
+    /// <summary>
+    /// Hides the hero that stands on the main screen.
+    /// </summary>
+    public void hideHero()
+    {
+        indexPanel.transform.Find("hero").gameObject.SetActive(false);
+    }
+
+    public void showKnightPanel()
+    {
+        loadPanel(ref knightPanel, "KnightPanel");
+    }
+
+    public void showKnightDuelPanel()
+    {
+        loadPanel(ref knightDuelPanel, "KnightDuelPanel");
+    }
+
+    public void hideKnightDuelPanel()
+    {
+        hidePanel(knightDuelPanel);
+    }
+
+    public void showKnightWarPanel()
+    {
+        loadPanel(ref knightWarPanel, "KnightWarPanel").showFirstPanel();
+    }
+
+    public void hideKnightWarPanel()
+    {
+        hidePanel(knightWarPanel);
+    }
+
+    public void showLandWarAwardPanel()
+    {
+        loadPanel(ref landWarAwardPanel, "LandWarAwardPanel");
+    }
+
+    public void showWorldPanel()
+    {
+        loadPanel(ref worldPanel, "WorldPanel");
+    }
 
     #endregion
 }

@@ -9,14 +9,10 @@ public static class Res
     }
 
     /// <summary>
-    /// Shows the head of the model mod on the sprite, sized to the picture when pixelPerfect.
+    /// A head by its mod: role is true for a player's head, false for a hero's.
     /// </summary>
-    public static void showHeadIcon(UISprite icon, string mod, bool pixelPerfect)
+    public static void showHeadIcon(UISprite icon, string mod, bool role)
     {
         icon.spriteName = mod;
-        if (pixelPerfect)
-        {
-            icon.MakePixelPerfect();
-        }
     }
 }

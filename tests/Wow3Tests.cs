@@ -30,14 +30,7 @@ public class Wow3Tests : GameTest, System.IDisposable
 
     int Count(string cmd) { return server.Received.Count(r => r.Key == cmd); }
 
-    // The data of the command sent after the first before of its kind.
-    JsonData SentAfter(string cmd, int before)
-    {
-        Assert.True(Engine.StepUntil(() => Count(cmd) > before, 5), cmd + " was not sent again");
-        return Sent(cmd);
-    }
-
-    void SentIs(string cmd, string json, int before = 0) { Assert.Equal(json.Replace('\'', '"'), SentAfter(cmd, before).ToJson()); }
+    void SentIs(string cmd, string json) { Assert.Equal(json.Replace('\'', '"'), Sent(cmd).ToJson()); }
 
     static void Until(System.Func<bool> condition) { Assert.True(Engine.StepUntil(condition)); }
 
@@ -153,7 +146,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal(sets, Count("WorldWar_sethero"));
         Assert.Matches("关羽.*的士兵超过200名", Text(army.tipPanel, "descTxt"));
         Click(army.tipPanel, "okBtn");
-        SentIs("WorldWar_sethero", "{'troopid':1,'pos':1,'heroid':0}", sets);
+        SentIs("WorldWar_sethero", "{'troopid':1,'pos':1,'heroid':0}");
         Until(() => army.downInfoList.Count == 1 && Slot(army, 1).heroNameTxt.text == "");
     }
 
@@ -297,14 +290,14 @@ public class Wow3Tests : GameTest, System.IDisposable
         string alliances = ",'list':[{'id':'a2','name':'虎豹','rank':1,'city':1},{'id':'a1','name':'龙骑','rank':2,'city':2}]}";
         R("WorldWar_allianceRank", "{'rank':2,'name':'龙骑','num':20,'level':3,'city':2,'power':90000,'id':'a1'" + alliances);
         Click(panel, "btnGrid/tabBtn2");
+        Sent("WorldWar_allianceRank");
         SeeText("虎豹");
         Assert.False(On(panel.list1.grid.transform.GetChild(0), "yellowBox"));
         Assert.True(On(panel.list1.grid.transform.GetChild(1), "yellowBox"));
 
-        int asked = Count("WorldWar_allianceRank");
         R("WorldWar_allianceRank", "{'rank':0,'name':''" + alliances);
         Click(panel, "btnGrid/tabBtn2");
-        SentAfter("WorldWar_allianceRank", asked);
+        Sent("WorldWar_allianceRank");
         Until(() => panel.myWow3ApplyItem.activeSelf);
         Click(panel.applyBtn);
         Sent("WorldWar_getAllianceList");
@@ -387,6 +380,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         R("WorldWar_cityRankEvent", "{'end_time':'12-20 22:00','close_time':'12-21 22:00','list':[{'rank':1,'name':'龙骑','score':500},{'rank':4,'name':'虎豹','score':120}]}");
         R("WorldWar_getFInfo", "{'score':120,'list':[{'rank':1,'name':'龙骑','score':3000},{'rank':2,'name':'虎豹','score':2000}]}");
         main.showWow3TargetPanel();
+        Assert.Equal(1, (int)Sent("WorldWar_getTargetList")["type"]);
         SeeText("我的排名：3");
         return Get<Wow3TargetPanel>();
     }
@@ -401,9 +395,8 @@ public class Wow3Tests : GameTest, System.IDisposable
         SeeText("战力排行");
         Assert.Equal("张三", Text(Rows(panel.wonderPanel.scrollView)[0], "nameTxt"));
         R("WorldWar_getTargetList", "{'type':2,'rank':0,'list':[]}");
-        int asked = Count("WorldWar_getTargetList");
         Click(panel, Menu + "tabBtn10");
-        Assert.Equal(2, (int)SentAfter("WorldWar_getTargetList", asked)["type"]);
+        Assert.Equal(2, (int)Sent("WorldWar_getTargetList")["type"]);
         Assert.False(On(panel, Menu + "tabBtn10/Animation/tipNum"));
         Until(() => panel.wonderPanel.titleTxt.text == "杀敌排行");
         Assert.Equal("未上榜", panel.wonderPanel.myRankTxt.text);
@@ -419,9 +412,9 @@ public class Wow3Tests : GameTest, System.IDisposable
     public void TheCitySiegeRankingShowsRanksScoresAndRewards()
     {
         Wow3TargetPanel panel = OpenTargets();
-        int asked = Count("WorldWar_cityRankEvent");
+        Sent("WorldWar_cityRankEvent");
         Click(panel, Menu + "tabBtn5");
-        SentAfter("WorldWar_cityRankEvent", asked);
+        Sent("WorldWar_cityRankEvent");
         WowCityRankPanel rank = panel.cityRankPanel;
         Assert.Equal("50积分", Text(rank, "excal1/Lv3GradeTxt "));
         SeeText("结算时间：12-20 22:00");
@@ -455,9 +448,9 @@ public class Wow3Tests : GameTest, System.IDisposable
     public void TheSeasonShowsTheTopAlliancesTheirRewardsAndTheRules()
     {
         Wow3TargetPanel panel = OpenTargets();
-        int asked = Count("WorldWar_getFInfo");
+        Sent("WorldWar_getFInfo");
         Click(panel, Menu + "tabBtn6");
-        SentAfter("WorldWar_getFInfo", asked);
+        Sent("WorldWar_getFInfo");
         WowSeasonPanel season = panel.SeasonPanel;
         Transform first = season.transform.Find("bg/from/Sprite1/rank1Obj");
         Until(() => Text(first, "grade") == "3000");
@@ -613,7 +606,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         R("WorldWar_op", "{'type':3,'uid':'30003'}");
         Click(edit.okBtn);
         Click(Get<Dialog>().okBtn);
-        SentIs("WorldWar_op", "{'type':3,'uid':'30003'}", 1);
+        SentIs("WorldWar_op", "{'type':3,'uid':'30003'}");
         Until(() => Data.worldWar.memberList.Count == 2);
         Assert.DoesNotContain(union.GetComponentsInChildren<Wow3UnionMemberItem>(), m => m._info != null && m._info.role_name == "李四");
 
@@ -628,7 +621,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         edit.inputTxt.value = "8";
         R("WorldWar_op", "{'type':2,'uid':'20002'}");
         Click(edit.orangeBtn);
-        SentIs("WorldWar_op", "{'type':2,'uid':'20002'}", 2);
+        SentIs("WorldWar_op", "{'type':2,'uid':'20002'}");
         Until(() => Text(MemberRow(union, "张三"), "icon1/iconTxt") == "盟主");
         Assert.Equal("1icon", MemberRow(union, "张三").transform.Find("icon1").GetComponent<UISprite>().spriteName);
         Assert.Equal(3, Data.worldWar.allianceInfo.pos);
@@ -651,6 +644,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         R("WorldWar_tech", "{'list':[{'id':20,'level':1}]}");
         R("WorldWar_workshop", "{'max':2,'list':[{'slot':1,'type':1,'expire':" + (Data.role.local_time + 600) + "}]}");
         main.showWorkShopPanel();
+        Assert.Null(Sent("WorldWar_tech"));
         Sent("WorldWar_workshop");
         shop = Get<Wow3WorkshopPanel>();
         Wow3WorkshopItem[] items = shop.items.ToArray();
@@ -679,10 +673,9 @@ public class Wow3Tests : GameTest, System.IDisposable
         Assert.Equal(1, (int)Sent("WorldWar_pickRune")["slot"]);
         Until(() => items[0].addBtn.gameObject.activeSelf && !items[0].makeEnd.activeSelf);
 
-        int asked = Count("WorldWar_tech");
         Click(items[2].lockGo);
         Click(Get<Dialog>().okBtn);
-        SentAfter("WorldWar_tech", asked);
+        Sent("WorldWar_tech");
         Assert.False(shop.gameObject.activeSelf);
         Assert.True(Get<Wow3MainPanel>().sciencePanel.tabBtn3.value);
     }
