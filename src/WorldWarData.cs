@@ -308,11 +308,6 @@ public class WorldWarData : BaseData
         public int state;
     }
 
-    private List<T> readList<T>(JsonData data)
-    {
-        return json2info<List<T>>(data["list"]);
-    }
-
     /// <summary>
     /// The troops and their heroes: {bonus, troop: [NewTroopInfo], hero: [NewTroopHeroInfo]}.
     /// </summary>
@@ -320,8 +315,8 @@ public class WorldWarData : BaseData
     {
         troop = new NewTroopMain();
         troop.bonus = (int)data["bonus"];
-        troop.troopList = json2info<List<NewTroopInfo>>(data["troop"]);
-        foreach (NewTroopHeroInfo hero in json2info<List<NewTroopHeroInfo>>(data["hero"]))
+        troop.troopList = json2list<NewTroopInfo>(data, "troop");
+        foreach (NewTroopHeroInfo hero in json2list<NewTroopHeroInfo>(data, "hero"))
         {
             troop.heroList[hero.heroid] = hero;
         }
@@ -339,13 +334,13 @@ public class WorldWarData : BaseData
     {
         conBack = new ConscriptBack();
         fill(conBack, data);
-        conBack.conList = readList<ConscriptDetail>(data);
+        conBack.conList = json2list<ConscriptDetail>(data, "list");
     }
 
     public void initScienceList(JsonData data)
     {
         scienceList = new Dictionary<int, ScienceInfo>();
-        foreach (ScienceInfo info in readList<ScienceInfo>(data))
+        foreach (ScienceInfo info in json2list<ScienceInfo>(data, "list"))
         {
             scienceList[info.id] = info;
         }
@@ -353,17 +348,17 @@ public class WorldWarData : BaseData
 
     public void initPlayerRankList(JsonData data)
     {
-        playerRankList = readList<PlayerRankInfo>(data);
+        playerRankList = json2list<PlayerRankInfo>(data, "list");
     }
 
     public void initAllianceRankList(JsonData data)
     {
-        allianceRankList = readList<AllianceRankInfo>(data);
+        allianceRankList = json2list<AllianceRankInfo>(data, "list");
     }
 
     public void initReportInfo(JsonData data)
     {
-        reportList = readList<ReportInfo>(data);
+        reportList = json2list<ReportInfo>(data, "list");
     }
 
     public void initReportDetail(JsonData data)
@@ -373,12 +368,12 @@ public class WorldWarData : BaseData
 
     public void initAllianceCityList(JsonData data)
     {
-        allianceCityList = readList<AllianceCityInfo>(data);
+        allianceCityList = json2list<AllianceCityInfo>(data, "list");
     }
 
     public void initAllianceList(JsonData data)
     {
-        allianceList = readList<AllianceCheckInfo>(data);
+        allianceList = json2list<AllianceCheckInfo>(data, "list");
     }
 
     /// <summary>
@@ -387,8 +382,8 @@ public class WorldWarData : BaseData
     public void initAllianceInfo(JsonData data)
     {
         allianceInfo = json2info<AllianceInfo>(data["info"]);
-        memberList = json2info<List<AllianceMemberInfo>>(data["member"]);
-        allianceApplyList = json2info<List<AllianceApplyInfo>>(data["apply"]);
+        memberList = json2list<AllianceMemberInfo>(data, "member");
+        allianceApplyList = json2list<AllianceApplyInfo>(data, "apply");
         countPositions();
     }
 
@@ -410,17 +405,17 @@ public class WorldWarData : BaseData
 
     public void initCityRnakList(JsonData data)
     {
-        cityRankList = readList<CityRankInfo>(data);
+        cityRankList = json2list<CityRankInfo>(data, "list");
     }
 
     public void initFInfoActionList(JsonData data)
     {
-        fInfoactionList = readList<FInfoActionInfo>(data);
+        fInfoactionList = json2list<FInfoActionInfo>(data, "list");
     }
 
     public void updateLoginRewardInfoList(JsonData data)
     {
-        loginRewardInfoList = readList<LoginRewardInfo>(data);
+        loginRewardInfoList = json2list<LoginRewardInfo>(data, "list");
     }
 
     public void deleteTipList(int type)

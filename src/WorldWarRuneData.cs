@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using LitJson;
 
 public class WorldWarRuneData : BaseData
@@ -23,7 +22,7 @@ public class WorldWarRuneData : BaseData
     /// </summary>
     public void InitWorkShop(JsonData data)
     {
-        workShopList = new ArrayList(json2info<List<WorkShopInfo>>(data["list"]));
+        workShopList = new ArrayList(json2list<WorkShopInfo>(data, "list"));
     }
 
     #endregion
