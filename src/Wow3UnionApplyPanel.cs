@@ -148,9 +148,8 @@ public class Wow3UnionApplyPanel : BaseMonoBehaviour
 
     public void reduceTime()
     {
-        // The text uses local_time, while visibility is decided by server_time below.
         cdTxt.text = string.Format(Manager.Language.GetString("Wow3UnionApplyPanel.cdTxt"), StringUtil.timeFormat(cdtime-Data.role.local_time, true, false));
-        if (cdtime - Data.role.server_time <= 0)
+        if (cdtime - Data.role.local_time <= 0)
         {
             cdTxt.gameObject.SetActive(false);
         }

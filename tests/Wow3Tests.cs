@@ -507,10 +507,12 @@ public class Wow3Tests : GameTest, System.IDisposable
     public void AlliancesAreBrowsedAppliedToWithdrawnAndSearched()
     {
         LoginToIndex();
-        R("WorldWar_getAllianceList", "{'expire':" + (Data.role.server_time + 100) + ",'list':[{'id':'a1','name':'龙骑','num':20,'max':50,'city':1},{'id':'a2','name':'虎豹','apply':1}]}");
+        R("WorldWar_getAllianceList", "{'expire':" + (Data.role.local_time + 2) + ",'list':[{'id':'a1','name':'龙骑','num':20,'max':50,'city':1},{'id':'a2','name':'虎豹','apply':1}]}");
         main.showWow3UnionApplyPanel();
         SeeText("[u]龙骑");
         SeeText("后可再次加入联盟");
+        // The rejoin cooldown ends on the role's clock.
+        Until(() => !Get<Wow3UnionApplyPanel>().transform.Find("cdTxt").gameObject.activeSelf);
         Wow3UnionApplyPanel panel = Get<Wow3UnionApplyPanel>();
         Wow3UnionApplyItem dragons = Rows(panel.scrollView)[0].GetComponent<Wow3UnionApplyItem>(), tigers = Rows(panel.scrollView)[1].GetComponent<Wow3UnionApplyItem>();
         Assert.Equal("20/50", dragons.memberTxt.text);
