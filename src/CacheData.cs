@@ -98,6 +98,13 @@ public class CacheData
 
     #region 王城
 
+    public CacheWrap<wow_fortress_level> WowFortressLevelList;
+    public CacheWrap<wow_city_science> WowCityScienceList;
+    public CacheWrap<wow_city_science_level> WowCityScienceLevelList;
+    public CacheWrap<wow_siege_rank_reward> WowSiegeRankReward;
+    public CacheWrap<wow_season_rank_reward> wowseasonrankrewardList;
+    public CacheWrap<wow_season_desc> wowseasondescList;
+
     #endregion
 
     #region 公会与冒险

@@ -332,8 +332,6 @@ public class IndexMain : BaseMonoBehaviour
 
     private Wow3ChatPanel wow3ChatPanel;
     private Wow3BattlePanel wow3BattlePanel;
-    private Transform wow3MainPanel;
-    private Transform wow3InformationPanel;
 
     public void showWow3ChatPanel(Wow3MainUpPanel upPanel, string text)
     {
@@ -343,16 +341,6 @@ public class IndexMain : BaseMonoBehaviour
     public void showWow3BattlePanel(WorldWarData.TileInfo info, wow_personal_building_info resInfo, int type)
     {
         loadPanel(ref wow3BattlePanel, "Wow3BattlePanel").show(info, resInfo, type);
-    }
-
-    public void showWow3MainPanel()
-    {
-        loadPanel(ref wow3MainPanel, "Wow3MainPanel");
-    }
-
-    public void showWow3InformationPanel(string uid, int type)
-    {
-        loadPanel(ref wow3InformationPanel, "Wow3InformationPanel");
     }
 
     #endregion
@@ -503,6 +491,109 @@ public class IndexMain : BaseMonoBehaviour
     #endregion
 
     #region 王城
+
+    private Wow3MainPanel wow3MainPanel;
+    private Wow3InformationPanel wow3InformationPanel;
+    private Wow3UnionApplyPanel wow3UnionApplyPanel;
+    private Wow3UnionPanel wow3UnionPanel;
+    private Wow3WorkshopPanel workShopPanel;
+    private Wow3TargetPanel wow3TargetPanel;
+    private Wow3RankingPanel wow3RankingPanel;
+    private Wow3ReportPanel wow3ReportPanel;
+    private Wow3FortressUpPanel wow3FortressUpPanel;
+
+    public void showWow3MainPanel()
+    {
+        loadWow3MainPanel().show();
+    }
+
+    /// <summary>
+    /// The city screen; the first time, the panels that it opens itself start closed.
+    /// </summary>
+    private Wow3MainPanel loadWow3MainPanel()
+    {
+        bool first = wow3MainPanel == null;
+        loadPanel(ref wow3MainPanel, "Wow3MainPanel");
+        if (first)
+        {
+            foreach (Component part in new Component[] { wow3MainPanel.armyPanel, wow3MainPanel.recruitPanel, wow3MainPanel.recruitAccPanel, wow3MainPanel.popupPanel, wow3MainPanel.popupAllPanel })
+            {
+                part.gameObject.SetActive(false);
+            }
+        }
+        return wow3MainPanel;
+    }
+
+    public void hideWow3MainPanel()
+    {
+        hidePanel(wow3MainPanel);
+    }
+
+    /// <summary>
+    /// Opens the science screen on a tab (1 to 3) with the frame on the tile of a science.
+    /// </summary>
+    public void skip2Wow3SciencePanel(int tab, int id)
+    {
+        // Opened anew, so that the science screen asks for the tree and then jumps.
+        hideWow3MainPanel();
+        Wow3SciencePanel science = loadWow3MainPanel().sciencePanel;
+        science.skipId = id;
+        (tab == 1 ? science.tabBtn1 : tab == 2 ? science.tabBtn2 : science.tabBtn3).value = true;
+        wow3MainPanel.show();
+    }
+
+    public void showWow3InformationPanel(string uid, int type)
+    {
+        loadPanel(ref wow3InformationPanel, "Wow3InformationPanel").show(uid, type);
+    }
+
+    public void showWow3UnionApplyPanel()
+    {
+        loadPanel(ref wow3UnionApplyPanel, "Wow3UnionApplyPanel");
+    }
+
+    /// <summary>
+    /// Opens an alliance by id; an empty id is the player's own.
+    /// </summary>
+    public void showWow3UnionPanel(string id)
+    {
+        loadPanel(ref wow3UnionPanel, "Wow3UnionPanel").show(id);
+    }
+
+    public void hideWow3UnionPanel()
+    {
+        hidePanel(wow3UnionPanel);
+    }
+
+    public void showWorkShopPanel()
+    {
+        loadPanel(ref workShopPanel, "Wow3WorkshopPanel").show();
+    }
+
+    public void hideWorkShopPanel()
+    {
+        hidePanel(workShopPanel);
+    }
+
+    public void showWow3TargetPanel()
+    {
+        loadPanel(ref wow3TargetPanel, "Wow3TargetPanel").show(worldWarPanel);
+    }
+
+    public void showWow3RankingPanel()
+    {
+        loadPanel(ref wow3RankingPanel, "Wow3RankingPanel").show();
+    }
+
+    public void showWow3ReportPanel()
+    {
+        loadPanel(ref wow3ReportPanel, "Wow3ReportPanel");
+    }
+
+    public void showWow3FortressUpPanel()
+    {
+        loadPanel(ref wow3FortressUpPanel, "Wow3FortressUpPanel").show();
+    }
 
     #endregion
 

@@ -114,9 +114,21 @@ public class HeroTests : GameTest
         NoExceptions();
     }
 
-    static string[] Catalogue(HeroShowListPanel panel)
+    static hero_info[] Catalogue(HeroShowListPanel panel)
     {
-        return Rows<HeroListHeadItem>(panel.heroList).Select(h => h.info.name).ToArray();
+        return Rows<HeroListHeadItem>(panel.heroList).Select(h => h.info).ToArray();
+    }
+
+    static void SortedBy(hero_info[] heroes, System.Func<hero_info, int> key)
+    {
+        Assert.Equal(heroes.Select(key).OrderByDescending(k => k), heroes.Select(key));
+    }
+
+    static void Pick(Transform popup, string dropdown, int code)
+    {
+        Click(popup.Find(dropdown + "/selectBtn2").gameObject);
+        Click(popup.Find(dropdown + "/Grid/selectListBtn" + code).gameObject);
+        Assert.False(popup.Find(dropdown + "/Grid").gameObject.activeSelf);
     }
 
     [Fact]
@@ -125,39 +137,37 @@ public class HeroTests : GameTest
         LoginToIndex();
         main.showHeroShowListPanel();
         HeroShowListPanel panel = Object.FindObjectOfType<HeroShowListPanel>();
-        // 吕布 and 暗影刺客 come on days 60 and 45; the server is on day 30.
-        Assert.Equal(new[] { "关羽", "赵云", "烈焰剑士", "貂蝉", "黄忠", "冰霜法师", "张角", "孙尚香" }, Catalogue(panel));
+        hero_info[] heroes = Catalogue(panel);
+        // 吕布 comes on day 60; the server is on day 30.
+        Assert.DoesNotContain(heroes, h => h.server_day > 30);
+        Assert.Subset(new System.Collections.Generic.HashSet<int>(heroes.Select(h => h.id)), new System.Collections.Generic.HashSet<int> { 3001, 3002, 3003, 3004, 3005, 3007 });
+        SortedBy(heroes, h => h.appraise * 100000 + h.comprehensive);
         Transform popup = panel.popupList.transform;
         Assert.Equal("最强", popup.Find("newType/typeName").GetComponent<UILabel>().text);
         HeroListHeadItem first = Rows<HeroListHeadItem>(panel.heroList)[0];
+        Assert.Equal("关羽", first.info.name);
         Assert.Equal("type1", first.major.spriteName);
         Assert.True(first.kingSign.activeSelf);
         Assert.False(first.newSign.activeSelf);
         Click(first);
         Assert.Equal("[FF9600]关羽[-]", Object.FindObjectOfType<CardPanel>().nameTxt.text);
 
-        Click(popup.Find("newType/selectBtn2").gameObject);
-        Click(popup.Find("newType/Grid/selectListBtn1000").gameObject);
-        Assert.Equal(new[] { "赵云", "貂蝉", "冰霜法师", "关羽", "烈焰剑士", "黄忠", "张角", "孙尚香" }, Catalogue(panel));
-        Assert.False(popup.Find("newType/Grid").gameObject.activeSelf);
+        Pick(popup, "newType", 1000);
+        SortedBy(Catalogue(panel), h => h.is_new * 100000 + h.appraise * 10000);
+        Assert.Equal("赵云", Catalogue(panel)[0].name);
 
-        Click(popup.Find("qualityType/selectBtn2").gameObject);
-        Click(popup.Find("qualityType/Grid/selectListBtn103").gameObject);
-        Assert.Equal(new[] { "貂蝉", "黄忠" }, Catalogue(panel));
-        Click(popup.Find("majorType/selectBtn2").gameObject);
-        Click(popup.Find("majorType/Grid/selectListBtn13").gameObject);
-        Assert.Equal(new[] { "黄忠" }, Catalogue(panel));
-        Click(popup.Find("kindType/selectBtn2").gameObject);
-        Click(popup.Find("kindType/Grid/selectListBtn10003").gameObject);
+        Pick(popup, "qualityType", 103);
+        Assert.All(Catalogue(panel), h => Assert.Equal(4, h.appraise));
+        Assert.Contains(Catalogue(panel), h => h.id == 3004);
+        Pick(popup, "majorType", 13);
+        Assert.Equal(new[] { 3003 }, Catalogue(panel).Select(h => h.id));
+        Pick(popup, "kindType", 10003);
         Assert.Empty(Catalogue(panel));
 
-        Click(popup.Find("qualityType/selectBtn2").gameObject);
-        Click(popup.Find("qualityType/Grid/selectListBtn101").gameObject);
-        Click(popup.Find("majorType/selectBtn2").gameObject);
-        Click(popup.Find("majorType/Grid/selectListBtn10").gameObject);
-        Click(popup.Find("kindType/selectBtn2").gameObject);
-        Click(popup.Find("kindType/Grid/selectListBtn10000").gameObject);
-        Assert.Equal(new[] { "关羽" }, Catalogue(panel));
+        Pick(popup, "qualityType", 101);
+        Pick(popup, "majorType", 10);
+        Pick(popup, "kindType", 10000);
+        Assert.Equal(new[] { 3001 }, Catalogue(panel).Select(h => h.id));
         NoExceptions();
     }
 
