@@ -530,7 +530,7 @@ public class KnightDuelPanel : BaseMonoBehaviour
 	{
 		if (string.IsNullOrEmpty(value))
 		{
-            value = Manager.Language.GetString("KnightDuelPanel.value ");
+            value = Manager.Language.GetString("KnightDuelPanel.value");
 		}
 		return value;
 	}
