@@ -8,18 +8,9 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class ActivityTests : GameTest, IDisposable
+public class ActivityTests : GameTest
 {
     const int T = 1765700000;
-
-    public new void Dispose()
-    {
-        string[] thrown = Debug.logs.Where(l => l.StartsWith("Exception:")).ToArray();
-        base.Dispose();
-        Assert.True(thrown.Length == 0, string.Join("\n", thrown));
-    }
-
-    static string J(string json) { return json.Replace('\'', '"'); }
 
     /// <summary>Logs in with more role fields and a bag.</summary>
     void Login(string role = null, string bag = null)

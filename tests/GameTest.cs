@@ -31,11 +31,18 @@ public abstract class GameTest : IDisposable
         Stages.Register(server.HttpUrl);
     }
 
+    /// <summary>Fails the test when anything the game ran threw or logged an error (the engine
+    /// logs and goes on, as Unity does).</summary>
     public void Dispose()
     {
+        string[] thrown = Debug.logs.Where(l => l.StartsWith("Exception:") || l.StartsWith("Error:")).ToArray();
         Engine.Reset();
         server.Dispose();
+        Assert.True(thrown.Length == 0, string.Join("\n", thrown));
     }
+
+    /// <summary>JSON written with ' for ".</summary>
+    protected static string J(string json) { return json.Replace('\'', '"'); }
 
     /// <summary>The login reply: versions and the role.</summary>
     protected const string RoleLogins = "{\"version\":1,\"client\":0,\"server_id\":\"1\",\"client_url\":\"\",\"role\":{\"uid\":\"10001\",\"role_name\":\"玩家一号\",\"mod\":\"1001\",\"level\":30,\"server_id\":1,\"server_day\":30,\"server_time\":1765700000,\"coin\":125000,\"gold\":880,\"ticket\":35,\"food\":52000,\"wood\":41000,\"iron\":23000,\"rock\":16000,\"union_pos\":2}}";

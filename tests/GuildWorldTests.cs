@@ -15,18 +15,17 @@ public class GuildWorldTests : GameTest
 
     static bool Shown(Component root, string path) { return root.transform.Find(path).gameObject.activeInHierarchy; }
 
-    static string Q(string json) { return json.Replace('\'', '"'); }
 
     // ---- guild tournament ----
 
     static string Match(string left, string right, int win, string combatid, int self = 0)
     {
-        return Q("{'left':'" + left + "','right':'" + right + "','done':1,'win':" + win + ",'combatid':'" + combatid + "','self':" + self + "}");
+        return J("{'left':'" + left + "','right':'" + right + "','done':1,'win':" + win + ",'combatid':'" + combatid + "','self':" + self + "}");
     }
 
     static string Tournament(string members, string race5 = "", int agree = 1)
     {
-        return Q("{'state':0,'last':'烈焰军团','next_time':1765703600,'reward':1,'agree':" + agree + ",'race5':'" + race5 + "',")
+        return J("{'state':0,'last':'烈焰军团','next_time':1765703600,'reward':1,'agree':" + agree + ",'race5':'" + race5 + "',")
             + "\"race1\":[" + Match("青龙", "白虎", 0, "c1", 1) + "," + Match("朱雀", "玄武", 1, "") + "],"
             + "\"race2\":[" + Match("青龙", "玄武", 1, "c2") + "],"
             + "\"race4\":[" + Match("玄武", "麒麟", 1, "c4") + "],"
@@ -87,7 +86,7 @@ public class GuildWorldTests : GameTest
         Assert.True(Engine.StepUntil(() => Text(duel, "bg/Sprite/Grid/MemberBtn9/nameTxt") == "[C800FF]关羽[-]"));
 
         // the rewards: the glow goes, the tiers list with the guild's own marked, and it is taken
-        Reply("UnionRace_getrewardlist", Q("{'rank':3,'fetch':1,'list':[{'start_rank':1,'end_rank':1,'res':'gold:500'},{'start_rank':2,'end_rank':4,'res':'gold:100;coin:2000'}]}"));
+        Reply("UnionRace_getrewardlist", J("{'rank':3,'fetch':1,'list':[{'start_rank':1,'end_rank':1,'res':'gold:500'},{'start_rank':2,'end_rank':4,'res':'gold:100;coin:2000'}]}"));
         Reply("UnionRace_reward", "{}");
         Click(duel.boxBtn);
         Assert.False(duel.roundLight.activeSelf);
@@ -133,11 +132,11 @@ public class GuildWorldTests : GameTest
 
     static string Member(string uid, int pos, string name, int online, int ago)
     {
-        return Q("{'uid':'" + uid + "','mod':'m" + uid + "','pos':" + pos + ",'role_name':'" + name + "','quality':5,'level':58,'cpi':1234567,'online':"
+        return J("{'uid':'" + uid + "','mod':'m" + uid + "','pos':" + pos + ",'role_name':'" + name + "','quality':5,'level':58,'cpi':1234567,'online':"
             + online + ",'time':" + (1765700000 - ago) + "}");
     }
 
-    static readonly string Guild = Q("{'notice':'今晚八点集合','group':'QQ群：10086','check':2,'members':[")
+    static readonly string Guild = J("{'notice':'今晚八点集合','group':'QQ群：10086','check':2,'members':[")
         + Member("20001", 1, "赵云", 1, 0) + "," + Member("20002", 4, "马超", 0, 30 * 60) + ","
         + Member("20003", 2, "黄忠", 0, 5 * 3600) + "," + Member("20004", 3, "魏延", 0, 3 * 86400) + "]}";
 
@@ -211,14 +210,14 @@ public class GuildWorldTests : GameTest
     // sixteen contestants: the player first (unless watching), a vacant seat at 6, "选手9" at 10
     static string KingRace(string cards, bool inWar = true, string extra = "")
     {
-        var members = Enumerable.Range(0, 16).Select(i => i == 5 ? "{\"uid\":\"\"}" : Q("{'uid':'" + (i == 0 && inWar ? "10001" : "u" + i)
+        var members = Enumerable.Range(0, 16).Select(i => i == 5 ? "{\"uid\":\"\"}" : J("{'uid':'" + (i == 0 && inWar ? "10001" : "u" + i)
             + "','role_name':'" + (i == 0 && inWar ? "玩家一号" : "选手" + i) + "','quality':3,'mod':'10" + i + "','server':'S1','union_short':'龙','good':0,'bad':0,'died':" + (i == 1 ? 1 : 0) + "}"));
         string first = inWar ? "10001" : "u0";
-        return Q("{'step':4,'areaid':2,'star':3,'name':'铁矿山','agree':1,'round':5,'cards':" + cards + ",'events':[{'id':7,'cid':3},{'id':8,'cid':1}],")
+        return J("{'step':4,'areaid':2,'star':3,'name':'铁矿山','agree':1,'round':5,'cards':" + cards + ",'events':[{'id':7,'cid':3},{'id':8,'cid':1}],")
             + "\"members\":[" + string.Join(",", members) + "],"
-            + Q("'race1':[{'uid':'" + first + "','winner':0,'combatid':'r10'},{'uid':'','winner':0,'combatid':''}],")
-            + Q("'race3':[{'uid':'" + first + "','winner':0,'combatid':'r30'},{'uid':'u9','winner':1,'combatid':'r31'}],")
-            + Q("'race4':[{'uid':'u9','winner':1,'combatid':'r40'}]" + extra + "}");
+            + J("'race1':[{'uid':'" + first + "','winner':0,'combatid':'r10'},{'uid':'','winner':0,'combatid':''}],")
+            + J("'race3':[{'uid':'" + first + "','winner':0,'combatid':'r30'},{'uid':'u9','winner':1,'combatid':'r31'}],")
+            + J("'race4':[{'uid':'u9','winner':1,'combatid':'r40'}]" + extra + "}");
     }
 
     KnightWarPanel OpenKingWar()
@@ -269,7 +268,7 @@ public class GuildWorldTests : GameTest
         Assert.Equal("r10", (string)Sent("Arena_combatlog")["id"]);
 
         // the ranking rewards are fetched once, then shown from what was kept
-        Reply("KingWar_getLandRes", Q("{'1':[{'start_rank':1,'end_rank':1,'res':'gold:300'},{'start_rank':2,'end_rank':8,'res':'gold:100'}],'2':[{'start_rank':1,'end_rank':1,'res':'gold:900'}]}"));
+        Reply("KingWar_getLandRes", J("{'1':[{'start_rank':1,'end_rank':1,'res':'gold:300'},{'start_rank':2,'end_rank':8,'res':'gold:100'}],'2':[{'start_rank':1,'end_rank':1,'res':'gold:900'}]}"));
         Click(duel.rankRewardBtn);
         Sent("KingWar_getLandRes");
         Transform tiers = duel.rewardPanel.scrollView.grid.transform;
@@ -298,7 +297,7 @@ public class GuildWorldTests : GameTest
         Click(rival);
         Click(rival.transform.Find("menu/atkBtn"));
         Assert.Equal("对选手9使用卡牌：诅咒：目标战力降低10%", duel.cardOKPanel.descTxt.text);
-        Reply("KingWar_card", Q("{'cards':[2],'uid':'u9','good':0,'bad':1,'evid':7,'cardid':1}"));
+        Reply("KingWar_card", J("{'cards':[2],'uid':'u9','good':0,'bad':1,'evid':7,'cardid':1}"));
         Click(duel.cardOKPanel.okBtn);
         JsonData played = Sent("KingWar_card");
         Assert.Equal(new object[] { 1, "u9", 1 }, new object[] { (int)played["type"], (string)played["uid"], (int)played["cardid"] });
@@ -311,7 +310,7 @@ public class GuildWorldTests : GameTest
         Assert.Equal(new[] { "8:1" }, Events(duel));
 
         // an event: its reward is taken
-        Reply("KingWar_event", Q("{'id':8,'cid':1,'res':'coin:100;food:50','fetch':0}"));
+        Reply("KingWar_event", J("{'id':8,'cid':1,'res':'coin:100;food:50','fetch':0}"));
         Reply("KingWar_fetchEventRes", "{}");
         Click(duel.grid.transform.Find("8:1"));
         JsonData asked = Sent("KingWar_event");

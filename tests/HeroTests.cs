@@ -48,11 +48,6 @@ public class HeroTests : GameTest
         Assert.Equal(new[] { "[FF9600]关羽[-]", "[FF9600]赵云[-]", "[C800FF]黄忠[-]", "[00A2FF]张角[-]" }, Rows<HerolistItem>(panel.awakelist.scroll).Select(r => r.nameTxt.text));
     }
 
-    static void NoExceptions()
-    {
-        Assert.DoesNotContain(Debug.logs, l => l.StartsWith("Exception") || l.StartsWith("Error"));
-    }
-
     [Fact]
     public void DevelopmentRowsShowEachHeroAndEnableWhatTheBagAllows()
     {
@@ -74,7 +69,6 @@ public class HeroTests : GameTest
         HerosPanel hub = Object.FindObjectOfType<HerosPanel>();
         Assert.True(hub.panel2.activeSelf);
         Assert.False(hub.panel1.activeSelf);
-        NoExceptions();
     }
 
     static HeroUpItem Slot(Component panel, int pos)
@@ -111,7 +105,6 @@ public class HeroTests : GameTest
         Assert.Equal("解雇[00A2FF]张角[-]？", formation.firePanel.nameTxt.text);
         Assert.Single(Rows<HeroHeadItem>(formation.list));
         Assert.Single(server.Received.Where(r => r.Key == "RoleTeam_sethero"));
-        NoExceptions();
     }
 
     static hero_info[] Catalogue(HeroShowListPanel panel)
@@ -168,7 +161,6 @@ public class HeroTests : GameTest
         Pick(popup, "majorType", 10);
         Pick(popup, "kindType", 10000);
         Assert.Equal(new[] { 3001 }, Catalogue(panel).Select(h => h.id));
-        NoExceptions();
     }
 
     static string Text(Component panel, string path)
@@ -194,7 +186,6 @@ public class HeroTests : GameTest
         Assert.Equal("class5", card.transform.Find("items-/FormationItem2/classSign").GetComponent<UISprite>().spriteName);
         Assert.Equal("虚位以待", Text(card, "items-/FormationItem3/heroNameTxt"));
         Assert.True(card.transform.Find("items-/FormationItem3/noneSign").gameObject.activeSelf);
-        NoExceptions();
     }
 
     [Fact]
@@ -208,7 +199,6 @@ public class HeroTests : GameTest
         Assert.True(popup.winStar.gameObject.activeSelf);
         Click(popup.black);
         Assert.False(popup.gameObject.activeSelf);
-        NoExceptions();
     }
 
     static void AddRune(int id, string sysid, int enchant, int upgrade, int heroid)
@@ -271,7 +261,6 @@ public class HeroTests : GameTest
         Assert.Equal("确定分解选中的0个符文？可获得附魔石×0", dialog.descTxt.text);
         Click(dialog.okBtn);
         Assert.Equal("", (string)Sent("WorldWar_resolveRune")["id"]);
-        NoExceptions();
     }
 
     [Fact]
@@ -306,7 +295,6 @@ public class HeroTests : GameTest
         Assert.Equal("[00A2FF]火之符文[-]  +2", panel.runeMsgPanel.nameTxt.text);
         Click(rows[1].btnOpt);
         Assert.Equal("需要同名符文2个，可用1个", panel.runeDevSelPanel.needTxt.text);
-        NoExceptions();
     }
 
     [Fact]
@@ -339,7 +327,6 @@ public class HeroTests : GameTest
         Click(hub.returnBtn);
         Assert.False(hub.gameObject.activeSelf);
         Assert.True(main.indexPanel.gameObject.activeSelf);
-        NoExceptions();
     }
 
     [Fact]
@@ -362,7 +349,6 @@ public class HeroTests : GameTest
         HeroUpItem[] list = Rows<HeroUpItem>(formation.list);
         Assert.Equal(new[] { "关羽", "赵云", "黄忠", "张角" }, list.Select(r => r.info.name));
         Assert.DoesNotContain(list, r => r.select.activeSelf);
-        NoExceptions();
     }
 
     [Fact]
@@ -406,7 +392,6 @@ public class HeroTests : GameTest
         Click(down.Find("levelUp/upBtn").gameObject);
         Assert.Equal(1, (int)Sent("Gem_up")["heroid"]);
         Assert.True(Engine.StepUntil(() => Text(down, "treasureSp/levelTxt") == "Lv.2"));
-        NoExceptions();
     }
 
     // Class 1 wears the iron sword and helmet (set bonus 1), class 2 the armour; the black iron
@@ -461,7 +446,6 @@ public class HeroTests : GameTest
         Assert.Equal("经验加成：0%", panel.equipWelfareBonusTxt.text);
         Click(panel.mergyBtn);
         Assert.Equal("装备合成", Object.FindObjectOfType<MergePanel>().title.text);
-        NoExceptions();
     }
 
     [Fact]
@@ -509,7 +493,6 @@ public class HeroTests : GameTest
         Assert.Equal("weapon", (string)off["pos"]);
         Assert.True(Engine.StepUntil(() => !panel.equip1.transform.Find("box").gameObject.activeSelf));
         Assert.True(Engine.StepUntil(() => panel.cpiTxt.text == "200"));
-        NoExceptions();
     }
 
     [Fact]
@@ -537,7 +520,6 @@ public class HeroTests : GameTest
         Sent("RoleTeam_takeoff2");
         Assert.True(Engine.StepUntil(() => panel.equipWelfareBonusTxt.text == "经验加成：5%"));
         Assert.False(panel.equipAwardPanel.gameObject.activeSelf);
-        NoExceptions();
     }
 
     [Fact]
@@ -561,6 +543,5 @@ public class HeroTests : GameTest
         Assert.False(gem.transform.Find("bg/HeroGemItem1").GetComponent<HeroGemItem>().select.activeSelf);
         Assert.False(down.gameObject.activeSelf);
         Assert.True(gem.transform.Find("downBg/hasBtn").gameObject.activeSelf);
-        NoExceptions();
     }
 }

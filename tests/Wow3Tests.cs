@@ -5,23 +5,12 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-public class Wow3Tests : GameTest, System.IDisposable
+public class Wow3Tests : GameTest
 {
-    readonly int logStart = Debug.logs.Count;
-
-    // Nothing the screens ran threw.
-    public new void Dispose()
-    {
-        string[] thrown = Debug.logs.Skip(logStart).Where(l => l.StartsWith("Exception")).ToArray();
-        base.Dispose();
-        Assert.True(thrown.Length == 0, string.Join("\n", thrown));
-    }
-
     const string Troops = "{'bonus':20,'troop':[{'id':1,'leader':11,'power':5000,'num':300,'max':1000,'posmax':3},{'id':2,'posmax':3},{'id':3},{'id':4}],"
         + "'hero':[{'heroid':11,'troopid':1,'pos':1,'num':250,'max':500},{'heroid':12,'troopid':1,'pos':2,'num':50,'max':500},{'heroid':13,'max':400}]}";
 
-    // A reply written with ' for ".
-    void R(string cmd, string json) { Reply(cmd, json.Replace('\'', '"')); }
+    void R(string cmd, string json) { Reply(cmd, J(json)); }
 
     static GameObject Prefab(string name) { return (GameObject)Resources.Load("panles/" + name); }
 
@@ -30,7 +19,7 @@ public class Wow3Tests : GameTest, System.IDisposable
 
     int Count(string cmd) { return server.Received.Count(r => r.Key == cmd); }
 
-    void SentIs(string cmd, string json) { Assert.Equal(json.Replace('\'', '"'), Sent(cmd).ToJson()); }
+    void SentIs(string cmd, string json) { Assert.Equal(J(json), Sent(cmd).ToJson()); }
 
     static void Until(System.Func<bool> condition) { Assert.True(Engine.StepUntil(condition)); }
 
@@ -374,7 +363,7 @@ public class Wow3Tests : GameTest, System.IDisposable
         Data.worldWar.loginTip = 5;
         Data.worldWar._loginInfo.open = 1;
         Data.worldWar._loginInfo.end_time = "2026-12-31";
-        Data.worldWar.updateLoginRewardInfoList(JsonMapper.ToObject("{'list':[{'id':1,'reward':'mizunotama:5','state':1},{'id':2,'reward':'hinotama:5','state':0}]}".Replace('\'', '"')));
+        Data.worldWar.updateLoginRewardInfoList(JsonMapper.ToObject(J("{'list':[{'id':1,'reward':'mizunotama:5','state':1},{'id':2,'reward':'hinotama:5','state':0}]}")));
         for (int day = 1; day <= 2; day++) PrefabChild("Wow3TargetPanel", "loginRewardPanel/grid/day" + day);
         R("WorldWar_getTargetList", "{'type':1,'rank':3,'list':[{'rank':1,'name':'张三','score':900},{'rank':2,'name':'李四','score':800}]}");
         R("WorldWar_cityRankEvent", "{'end_time':'12-20 22:00','close_time':'12-21 22:00','list':[{'rank':1,'name':'龙骑','score':500},{'rank':4,'name':'虎豹','score':120}]}");
