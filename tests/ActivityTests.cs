@@ -32,8 +32,6 @@ public class ActivityTests : GameTest
 
     static GameObject Go(Component c, string path) { return c.transform.Find(path).gameObject; }
 
-    static string Text(Component c, string path) { return Go(c, path).GetComponent<UILabel>().text; }
-
     static T Open<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
     /// <summary>Opens a screen and waits for its text.</summary>

@@ -80,6 +80,12 @@ public abstract class GameTest : IDisposable
 
     protected static void Click(Component c) { Click(c.gameObject); }
 
+    /// <summary>The text of the label at path under c.</summary>
+    protected static string Text(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }
+
+    /// <summary>Whether the object at path under c is on screen.</summary>
+    protected static bool Shown(Component c, string path) { return c.transform.Find(path).gameObject.activeInHierarchy; }
+
     /// <summary>The active object of that name (or path ending), or null.</summary>
     protected static GameObject Find(string name) { return GameObject.Find(name); }
 

@@ -11,11 +11,6 @@ public class GuildWorldTests : GameTest
 
     static T Panel<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
-    static string Text(Component root, string path) { return root.transform.Find(path).GetComponent<UILabel>().text; }
-
-    static bool Shown(Component root, string path) { return root.transform.Find(path).gameObject.activeInHierarchy; }
-
-
     // ---- guild tournament ----
 
     static string Match(string left, string right, int win, string combatid, int self = 0)

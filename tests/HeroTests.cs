@@ -163,11 +163,6 @@ public class HeroTests : GameTest
         Assert.Equal(new[] { 3001 }, Catalogue(panel).Select(h => h.id));
     }
 
-    static string Text(Component panel, string path)
-    {
-        return panel.transform.Find(path).GetComponent<UILabel>().text;
-    }
-
     [Fact]
     public void ShareCardShowsTheAccountTheMastersTypeTheBestHeroAndTheFormation()
     {

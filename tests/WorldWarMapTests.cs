@@ -39,10 +39,6 @@ public class WorldWarMapTests : GameTest
         return ww.mapMenu.transform;
     }
 
-    static string Text(Transform t, string path) { return t.Find(path).GetComponent<UILabel>().text; }
-
-    static bool Shown(Transform t, string path) { return t.Find(path).gameObject.activeSelf; }
-
     readonly System.Collections.Generic.Dictionary<string, int> seen = new System.Collections.Generic.Dictionary<string, int>();
 
     int Sends(string cmd) { return server.Received.Count(r => r.Key == cmd); }

@@ -27,8 +27,6 @@ public class Wow3Tests : GameTest
 
     static T Get<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
-    static string Text(Component parent, string path) { return parent.transform.Find(path).GetComponent<UILabel>().text; }
-
     static bool On(Component parent, string path) { return parent.transform.Find(path).gameObject.activeInHierarchy; }
 
     void Heroes()
