@@ -53,15 +53,7 @@ public class KnightData : BaseData
     {
         marryData = new MarryData();
         fill(marryData, data);
-        if (data.ContainsKey("list"))
-        {
-            foreach (JsonData row in data["list"])
-            {
-                MarryInfo info = new MarryInfo();
-                fill(info, row);
-                marryData.mList.Add(info);
-            }
-        }
+        marryData.mList = json2list<MarryInfo>(data, "list");
         num = marryData.mList.Count;
     }
 
