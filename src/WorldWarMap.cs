@@ -12,6 +12,18 @@ public class WorldWarMap : BaseMonoBehaviour
     //"x|y" -> WorldWarFloor
     private Dictionary<string, WorldWarFloor> floorList = new Dictionary<string, WorldWarFloor>();
 
+    //屏幕中央的地块
+    public WorldWarData.Pos center = new WorldWarData.Pos();
+
+    /// <summary>
+    /// Centres the map on the tile at x, y.
+    /// </summary>
+    public void moveTo(int x, int y)
+    {
+        center.x = x;
+        center.y = y;
+    }
+
     /// <summary>
     /// The floor of the tile at x, y, made the first time it is asked for.
     /// </summary>

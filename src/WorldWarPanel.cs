@@ -43,6 +43,7 @@ public class WorldWarPanel : BaseMonoBehaviour
     public void showPos(int x, int y)
     {
         show();
+        map.moveTo(x, y);
     }
 
     /// <summary>

@@ -251,6 +251,7 @@ public class Wow3Tests : GameTest
         Assert.Equal("[57FF72]s1.[洛阳][在野][-][EEC855]张三[-]", item.nameTxt.text);
         row.SendMessage("OnClick");
         Assert.True(main._worldWarPanel.gameObject.activeSelf);
+        Assert.Equal(new[] { 120, 80 }, new[] { main._worldWarPanel.map.center.x, main._worldWarPanel.map.center.y });
 
         row = view.addItem(new WorldWarChatData.WorldWarChatMsg { type = 2, city = 2, alliance = "龙骑", role_name = "李四", text = "[url=report:5]战报[/url]" });
         Assert.Equal("[57FF72][长安][龙骑][-][EEC855]李四[-]", row.GetComponent<Wow3MainChatItem>().nameTxt.text);
