@@ -628,15 +628,12 @@ public class Wow3Tests : GameTest
     {
         LoginToIndex();
         main.showWorldWarPanel();
-        Wow3WorkshopPanel shop = Prefab("Wow3WorkshopPanel").AddComponent<Wow3WorkshopPanel>();
-        shop.items = Enumerable.Range(1, 4).Select(i => PrefabChild("Wow3WorkshopPanel", "item" + i).AddComponent<Wow3WorkshopItem>()).ToList();
-        shop.hasTxts = Enumerable.Range(1, 4).Select(i => PrefabChild("Wow3WorkshopPanel", "has" + i).AddComponent<UILabel>()).ToArray();
         R("WorldWar_tech", "{'list':[{'id':20,'level':1}]}");
         R("WorldWar_workshop", "{'max':2,'list':[{'slot':1,'type':1,'expire':" + (Data.role.local_time + 600) + "}]}");
         main.showWorkShopPanel();
         Assert.Null(Sent("WorldWar_tech"));
         Sent("WorldWar_workshop");
-        shop = Get<Wow3WorkshopPanel>();
+        Wow3WorkshopPanel shop = Get<Wow3WorkshopPanel>();
         Wow3WorkshopItem[] items = shop.items.ToArray();
         Until(() => items[0].accelerteTxt.text == "加速60分钟");
         Assert.Equal("点击打造符文", items[1].timeTxt.text);

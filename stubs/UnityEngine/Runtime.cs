@@ -29,8 +29,9 @@ namespace UnityEngine
         public override string ToString() { return text; }
     }
 
-    // Prefabs are not written: a path gives a blank GameObject named after its last part, or a text
-    // asset when data/ ships a file of that name (.json or .txt).
+    // Prefabs are not written: a path gives a text asset when data/ ships a file of that name (.json
+    // or .txt), the prefab built from its layout when data/prefabs/ ships one (see Layout), else a
+    // blank GameObject named after its last part.
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -48,6 +49,8 @@ namespace UnityEngine
                 if (File.Exists(file)) return cache[path] = new TextAsset(File.ReadAllText(file)) { name = name };
             }
             var go = new GameObject(name) { isAsset = true };
+            string layout = Path.Combine(dataPath, "prefabs", path + ".json");
+            if (File.Exists(layout)) Layout.Build(go, File.ReadAllText(layout));
             return cache[path] = go;
         }
 
