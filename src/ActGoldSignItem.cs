@@ -151,8 +151,8 @@ public class ActGoldSignItem : BaseMonoBehaviour {
 				default:
 						break;
 				} 
-				// All boxes are hidden before filling, so a reused row shows none of its earlier
-				// rewards.
+				// All boxes and their class badges are hidden before filling, so a reused row shows
+				// none of its earlier rewards; a hero reward shows its badge again.
 				for (int i = 0; i < boxList.Count; i ++) {
 						boxList[i].gameObject.SetActive(false);
 						classList[i].gameObject.SetActive(false);
@@ -165,6 +165,7 @@ public class ActGoldSignItem : BaseMonoBehaviour {
 								boxList[i].gameObject.SetActive(true);
 								if (itemList[i].baseInfo.type == ItemInfo.TypeHero) {
 										classList[i].spriteName = string.Format("class{0}", itemList[i].baseInfo.appraise);
+										classList[i].gameObject.SetActive(true);
 								}
 						}
 				}

@@ -46,6 +46,7 @@ public class CMD
     public readonly string KingWar_getEmperorRaceInfo = "KingWar_getEmperorRaceInfo";
     public readonly string KingWar_getLandRes = "KingWar_getLandRes";
     public readonly string KingWar_getRaceInfo = "KingWar_getRaceInfo";
+    public readonly string KingWar_getinfo = "KingWar_getinfo";
     public readonly string Notice_getinfo = "Notice_getinfo";
     public readonly string RoleExplore_getlist = "RoleExplore_getlist";
     public readonly string RoleExplore_start = "RoleExplore_start";

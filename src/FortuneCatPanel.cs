@@ -95,7 +95,7 @@ public class FortuneCatPanel : BaseMonoBehaviour
             //升级了
             var catInfo = (act_neko)Cache.ActNekoList[Data.activity.actCat.level - 1];
             if (catInfo == null)
-                catInfo = (act_neko)Cache.ActNekoList[Cache.ActNekoList.Count - 1];
+                catInfo = (act_neko)Cache.ActNekoList[Cache.ActNekoList.Count];
             var res = ResInfo.str2info(catInfo.level_up_reward);
             levelUpPanel.show(Data.activity.actCat.level, res.num);
         }
@@ -154,7 +154,7 @@ public class FortuneCatPanel : BaseMonoBehaviour
         // the current level; the last row is the fallback.
         var d = (act_neko)Cache.ActNekoList[Data.activity.actCat.level];
         if (d == null)
-            d = (act_neko)Cache.ActNekoList[Cache.ActNekoList.Count - 1];
+            d = (act_neko)Cache.ActNekoList[Cache.ActNekoList.Count];
         var now = ResInfo.str2info(d.coin);
         var next = ResInfo.str2info(d.level_up_reward);
         nowTxt.text = "x" + StringUtil.formatCount(now.num);

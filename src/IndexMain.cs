@@ -606,6 +606,7 @@ public class IndexMain : BaseMonoBehaviour
     private KnightDuelPanel knightDuelPanel;
     private KnightWarPanel knightWarPanel;
     private LandWarAwardPanel landWarAwardPanel;
+    private LandWarAwardItem2 landWarAwardItem2;
     private WorldPanel worldPanel;
 
     /// <summary>
@@ -687,6 +688,14 @@ public class IndexMain : BaseMonoBehaviour
     public void showLandWarAwardPanel()
     {
         loadPanel(ref landWarAwardPanel, "LandWarAwardPanel");
+    }
+
+    /// <summary>
+    /// The reward card of the land given: its name, stars and today's rewards.
+    /// </summary>
+    public void showLandWarAwardItem2(union_war_land land)
+    {
+        loadPanel(ref landWarAwardItem2, "LandWarAwardItem2").show(land);
     }
 
     public void showWorldPanel()

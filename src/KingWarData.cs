@@ -113,6 +113,16 @@ public class KingWarData : BaseData
         }
     }
 
+    /// <summary>
+    /// Reads the sign-up state: the areas open for sign-up ("areas"), when sign-up closes
+    /// (apply_end_time) and whether the guild has signed up (check).
+    /// </summary>
+    public void initInfo(JsonData data)
+    {
+        fill(this, data);
+        area.areaInfoList = json2list<AreaInfo>(data, "areas");
+    }
+
     public void initLandRes(JsonData data)
     {
         landres = data;

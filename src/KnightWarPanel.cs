@@ -1,3 +1,4 @@
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -22,6 +23,31 @@ public class KnightWarPanel : BaseMonoBehaviour
         UIEventListener.Get(transform.Find("firstPanel/closeBtn").gameObject).onClick = onClick;
         UIEventListener.Get(transform.Find("landPanel/duelBtn").gameObject).onClick = onClick;
         UIEventListener.Get(transform.Find("landPanel/backBtn").gameObject).onClick = onClick;
+    }
+
+    /// <summary>
+    /// Each opening asks for the sign-up state (areas, closing time, whether signed up).
+    /// </summary>
+    void OnEnable()
+    {
+        if (Socket)
+        {
+            Socket.addCallBack(CMD.KingWar_getinfo, onInfo);
+            Socket.Send(CMD.KingWar_getinfo);
+        }
+    }
+
+    void OnDisable()
+    {
+        if (Socket)
+        {
+            Socket.removeCallBack(CMD.KingWar_getinfo, onInfo);
+        }
+    }
+
+    void onInfo(JsonData msg)
+    {
+        Data.kingwar.initInfo(msg["data"]);
     }
 
     /// <summary>

@@ -26,6 +26,7 @@ public class LandWarAwardPanel : BaseMonoBehaviour {
 
 	void onRank(JsonData msg){
         rank = (int)msg["data"]["rank"];
+        Data.landWar.initInfo(msg["data"]);
 		show ();
 	}
 	

@@ -60,6 +60,11 @@ public class WorldWarRankPanel : BaseMonoBehaviour
 		selectList = new List<GameObject>(){
 			selectSign1,selectSign2,selectSign3,selectSign4,
 		};
+		UIEventListener.Get(closeBtn).onClick = OnClick;
+		UIEventListener.Get(bottomItem1).onClick = OnClick;
+		UIEventListener.Get(bottomItem2).onClick = OnClick;
+		UIEventListener.Get(bottomItem3).onClick = OnClick;
+		UIEventListener.Get(bottomItem4).onClick = OnClick;
 	}
 	void OnClick(GameObject go)
 	{

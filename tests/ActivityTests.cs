@@ -1,6 +1,5 @@
-// The activity screens, reached from the Index stage as a person reaches them. Where a screen's code
-// looks its slots up by name (calendar days, reward boxes, log lines, wish slots), the test lays the
-// slots out on the screen's prefab, as the prefab holds them.
+// The activity screens, reached from the Index stage as a person reaches them; the slots that their
+// code looks up by name come from the prefabs' layouts in data/prefabs/.
 using System;
 using System.Linq;
 using LitJson;
@@ -20,12 +19,6 @@ public class ActivityTests : GameTest
         if (bag != null) login = login.Substring(0, login.Length - 1) + ",\"bag\":" + J(bag) + "}";
         server.SetReply("Role_logins", login);
         LoginToIndex();
-    }
-
-    static void Slots(string prefab, string path, string format, int n)
-    {
-        Transform parent = ((GameObject)Resources.Load("panles/" + prefab)).transform.Find(path);
-        for (int i = 1; i <= n; i++) parent.Find(string.Format(format, i));
     }
 
     new void Reply(string cmd, string json) { base.Reply(cmd, J(json)); }
@@ -74,10 +67,6 @@ public class ActivityTests : GameTest
 
     ActFestivalPanel OpenFestival(string role = "'act_festival':1")
     {
-        Slots("ActFestivalPanel", "calendarPanel/Grid", "item ({0})", 10);
-        Slots("ActFestivalPanel", "calendarPanel/awardPanel/awGrid", "ItemBox{0}", 3);
-        for (int g = 1; g <= 4; g++) Slots("ActFestivalPanel", "giftPanel/item" + g + "/Grid" + g, "ItemBox{0}", 2);
-        Slots("ActFestivalPanel", "prayPanel/tipsGrid", "tipTxt{0}", 4);
         Login(role, "{'pray_ticket':3,'clover':12}");
         Reply("ActFestival_getinfo", "{'title':'冬至祈福','desc':'祈福得好礼','start_time':'12-20','end_time':'12-31'}");
         return Show<ActFestivalPanel>(main.showActFestivalPanel, "冬至祈福");
@@ -113,10 +102,10 @@ public class ActivityTests : GameTest
         Assert.True(hub.mainPanel.activeSelf);
         Assert.False(Go(hub, "mainPanel/gifBtn/tipNum").activeSelf);
 
-        int asked = Count("ActFestival_prayinfo");
+        Assert.Equal(0, Count("ActFestival_prayinfo"));
         Click(Go(hub, "mainPanel/prayBtn"));
         Assert.True(hub.prayPanel.gameObject.activeSelf);
-        Sent("ActFestival_prayinfo", asked + 1);
+        Sent("ActFestival_prayinfo", 1);
         Click(Go(hub.prayPanel, "closeBtn"));
         Click(Go(hub, "mainPanel/closeBtn"));
         Assert.False(hub.gameObject.activeSelf);
@@ -235,10 +224,6 @@ public class ActivityTests : GameTest
 
     ActGoldPanel OpenGold()
     {
-        Slots("ActGoldPanel", "signPanel/scrollView/itemObject/Grid", "ItemBox{0}", 5);
-        Slots("ActGoldPanel", "wishPanel/items", "item{0}", 10);
-        Slots("ActGoldPanel", "wishPanel/Grid1", "Sprite{0}", 6);
-        Slots("ActGoldPanel", "wishPanel/Grid2", "Sprite{0}", 6);
         Login("'act_goldsign':12");
         string wishes = string.Join(",", Enumerable.Range(1, 10).Select(i => "{'id':" + i + ",'done':0,'res':'diamond:" + i * 10 + "'}"));
         Reply("ActGoldSign_getinfo", "{'kind':1,'start_time':" + (T - 86400) + ",'end_time':" + (T + 2 * 86400) + ",'signList':["
@@ -283,6 +268,7 @@ public class ActivityTests : GameTest
         Assert.Equal(new[] { "4001", "2002", "1003", "3004" }, Rows<ActGoldSignItem>(gold.signPanel.scrollView).Select(r => r.name));
         Assert.True(day(3).getBtn.activeSelf);
         Assert.Equal("class14", Go(day(3), "Grid/ItemBox2/class").GetComponent<UISprite>().spriteName);
+        Assert.True(Go(day(3), "Grid/ItemBox2/class").activeSelf && !Go(day(3), "Grid/ItemBox1/class").activeSelf);
         Assert.True(day(2).signBtn.activeSelf);
         Assert.True(day(4).unTxt.activeSelf);
 
@@ -417,10 +403,16 @@ public class ActivityTests : GameTest
     }
 
     [Fact]
-    public void LuckyCatPaidKnocksPastThePriceTableCostTheLastPrice()
+    public void LuckyCatPastItsTablesReadsTheLastRows()
     {
-        FortuneCatPanel cat = OpenCat("{'level':1,'num':8,'exp':4,'crit':1}");
+        FortuneCatPanel cat = OpenCat("{'level':6,'num':8,'exp':4,'crit':1}");
         Assert.Equal("消耗80钻石", cat.freeTxt.text);
+        Assert.Equal("x5000", cat.nowTxt.text);
+        Reply("ActNeko_knock", "{'level':7,'num':9,'exp':0,'crit':1}");
+        Click(cat.dagu);
+        Confirm("确定花费80钻石敲鼓一次吗？");
+        Until(() => cat.levelUpPanel.tipTxt.text == "7", "no level-up popup");
+        Assert.Equal("25000", cat.levelUpPanel.moneyTxt.text);
     }
 
     [Fact]
@@ -540,6 +532,7 @@ public class ActivityTests : GameTest
         MagicGirlPanel girl = OpenGirl(T - 100, T + 3600, T + 7200);
         SeeText("每次购买增加5点神力");
         SeeText("神力：0");
+        Assert.False(girl.endSign.activeSelf);
         Assert.Equal("50000", girl.magicGirlItem1.cpiTxt.text);
         Assert.True(girl.magicGirlItem1.pillageBtn1.isEnabled);
         Assert.False(girl.magicGirlItem2.pillageBtn1.isEnabled);

@@ -7,8 +7,6 @@ using Xunit;
 
 public class GuildWorldTests : GameTest
 {
-    static GameObject Prefab(string name) { return (GameObject)Resources.Load("panles/" + name); }
-
     static T Panel<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
     // ---- guild tournament ----
@@ -147,9 +145,6 @@ public class GuildWorldTests : GameTest
     [Fact]
     public void TheGuildNoticeGroupAndApprovalAreEditedAndSaved()
     {
-        // the approval toggles are one group in the prefab
-        foreach (string t in new[] { "toggle1", "toggle2", "toggle3" })
-            Prefab("KnightPanel").transform.Find("KnightEditPanel/" + t).gameObject.AddComponent<UIToggle>().group = 7;
         KnightPanel guild = OpenGuild();
         Click(guild.editBtn);
         KnightEditPanel edit = Panel<KnightEditPanel>();
@@ -215,17 +210,22 @@ public class GuildWorldTests : GameTest
             + J("'race4':[{'uid':'u9','winner':1,'combatid':'r40'}]" + extra + "}");
     }
 
-    KnightWarPanel OpenKingWar()
+    /// <summary>Opens the king war, whose sign-up state (two areas, closing in `left` seconds) comes
+    /// with the opening.</summary>
+    KnightWarPanel OpenKingWar(int check = 0, int left = 90)
     {
         LoginToIndex();
+        int end = Data.role.local_time + left;
+        Reply("KingWar_getinfo", J("{'areas':[{'areaid':1,'name':'东部赛区'},{'areaid':2,'name':'西部赛区'}],'apply_end_time':" + end + ",'check':" + check + "}"));
         main.showKnightWarPanel();
+        Sent("KingWar_getinfo");
+        Assert.True(Engine.StepUntil(() => Data.kingwar.apply_end_time == end));
         return Panel<KnightWarPanel>();
     }
 
     KnightWarDuelPanel OpenLandBracket(string race)
     {
-        KnightWarPanel war = OpenKingWar();
-        Data.kingwar.check = 1;
+        KnightWarPanel war = OpenKingWar(1);
         Reply("KingWar_getRaceInfo", race);
         Click(war.transform.Find("firstPanel/landBtn"));
         Click(war.transform.Find("landPanel/duelBtn"));
@@ -373,12 +373,7 @@ public class GuildWorldTests : GameTest
     [Fact]
     public void TheSignUpListsTheAreasCountsDownAndSigningUpOpensTheLand()
     {
-        for (int i = 1; i <= 3; i++)
-            Prefab("KnightWarPanel").transform.Find("signPanel/items/item" + i);
         KnightWarPanel war = OpenKingWar();
-        Data.kingwar.area.areaInfoList.Add(new KingWarData.AreaInfo { areaid = 1, name = "东部赛区" });
-        Data.kingwar.area.areaInfoList.Add(new KingWarData.AreaInfo { areaid = 2, name = "西部赛区" });
-        Data.kingwar.apply_end_time = Data.role.local_time + 90;
         Click(war.transform.Find("firstPanel/landBtn"));
         KnightWarSignPanel sign = Panel<KnightWarSignPanel>();
         KnightWarSignItem second = sign.items.Find("item2").GetComponent<KnightWarSignItem>();
@@ -398,8 +393,7 @@ public class GuildWorldTests : GameTest
     [Fact]
     public void AfterTheCloseTheSignUpSaysSoAndItsCloseButtonGoesBack()
     {
-        KnightWarPanel war = OpenKingWar();
-        Data.kingwar.apply_end_time = Data.role.local_time - 1;
+        KnightWarPanel war = OpenKingWar(0, -1);
         Click(war.transform.Find("firstPanel/landBtn"));
         KnightWarSignPanel sign = Panel<KnightWarSignPanel>();
         Assert.Equal("报名已截止", sign.timeTxt.text);
@@ -435,7 +429,7 @@ public class GuildWorldTests : GameTest
         Assert.False(panel.gameObject.activeSelf);
 
         // a cross-server zone gets the cross-server rewards
-        Data.landWar.zone = 1;
+        Reply("UnionWar_roleranks", "{\"rank\":5,\"zone\":1}");
         main.showLandWarAwardPanel();
         Assert.True(Engine.StepUntil(() => rows.childCount == 4 && Text(rows.GetChild(0), "itemBox1/countTxt") == "800"));
     }
@@ -443,13 +437,9 @@ public class GuildWorldTests : GameTest
     [Fact]
     public void ALandsRewardCardShowsItsNameStarsAndTodaysRewards()
     {
-        for (int i = 1; i <= 5; i++)
-            Prefab("LandWarAwardItem2").transform.Find("star/stars/s" + i);
-        for (int i = 1; i <= 4; i++)
-            Prefab("LandWarAwardItem2").transform.Find("Grid/ItemBox" + i);
         LoginToIndex();
-        LandWarAwardItem2 card = ToolKit.loadPrefab<LandWarAwardItem2>("panles/LandWarAwardItem2", main.transform, "land");
-        card.show(Cache.UnionWarLandList[1]);
+        main.showLandWarAwardItem2(Cache.UnionWarLandList[1]);
+        LandWarAwardItem2 card = Panel<LandWarAwardItem2>();
         Assert.Equal("铁矿山", Text(card, "nameTxt"));
         Assert.Equal("mine1", card.transform.Find("icon").GetComponent<UISprite>().spriteName);
         Assert.Equal(3, card.transform.Find("star/stars").childCount);
@@ -457,10 +447,22 @@ public class GuildWorldTests : GameTest
         Assert.Equal("10000", Text(card.Grid, "ItemBox1/countTxt"));
         Assert.False(Shown(card.Grid, "ItemBox4"));
 
-        card.show(Cache.UnionWarLandList[2]);
+        main.showLandWarAwardItem2(Cache.UnionWarLandList[2]);
         Assert.Equal(1, card.transform.Find("star/stars").childCount);
         Assert.Equal("food", card.Grid.Find("ItemBox1").GetComponent<ItemBox>().info.sysid);
         Assert.False(Shown(card.Grid, "ItemBox2"));
+    }
+
+    [Fact]
+    public void TheRankingsSwitchTabAndClose()
+    {
+        LoginToIndex();
+        main.showWorldWarRankPanel(1);
+        WorldWarRankPanel ranks = Panel<WorldWarRankPanel>();
+        Click(ranks.transform.Find("ScrollView2/bottomGrid/bottomItem2"));
+        Assert.True(Shown(ranks, "ScrollView2/bottomGrid/bottomItem2/selectSign") && !Shown(ranks, "ScrollView2/bottomGrid/bottomItem1/selectSign"));
+        Click(ranks.transform.Find("closeBtn"));
+        Assert.False(ranks.gameObject.activeSelf);
     }
 
     // ---- adventure world map ----
