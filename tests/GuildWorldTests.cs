@@ -378,6 +378,7 @@ public class GuildWorldTests : GameTest
         KnightWarSignPanel sign = Panel<KnightWarSignPanel>();
         KnightWarSignItem second = sign.items.Find("item2").GetComponent<KnightWarSignItem>();
         Assert.Equal("西部赛区", second.nameTxt.text);
+        Assert.False(sign.transform.Find("signItem").gameObject.activeSelf);
         Assert.Equal("Division2", second.icon.spriteName);
         Assert.Equal("00:01:30", sign.timeTxt.text);
         Assert.True(Engine.StepUntil(() => sign.timeTxt.text == "00:01:29"));
