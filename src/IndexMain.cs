@@ -359,10 +359,10 @@ public class IndexMain : BaseMonoBehaviour
     /// <summary>
     /// The mail panel with the contact list over it: a tapped contact becomes the addressee.
     /// </summary>
-    public void showWow3EmailContactsPanel(List<WorldWarData.GetContactInfo> contacts)
+    public void showWow3EmailContactsPanel()
     {
         Wow3EmailWritePanel writePanel = loadPanel(ref wow3EmailWritePanel, "Wow3EmailWritePanel");
-        loadPanel(ref wow3EmailContactsPanel, "Wow3EmailContactsPanel").show(contacts, writePanel);
+        loadPanel(ref wow3EmailContactsPanel, "Wow3EmailContactsPanel").show(Data.worldWar.contactList, writePanel);
     }
 
     private PlayerInfoPanel playerInfoPanel;
@@ -585,9 +585,9 @@ public class IndexMain : BaseMonoBehaviour
         loadPanel(ref wow3RankingPanel, "Wow3RankingPanel").show();
     }
 
-    public void showWow3ReportPanel()
+    public Wow3ReportPanel showWow3ReportPanel()
     {
-        loadPanel(ref wow3ReportPanel, "Wow3ReportPanel");
+        return loadPanel(ref wow3ReportPanel, "Wow3ReportPanel");
     }
 
     public void showWow3FortressUpPanel()

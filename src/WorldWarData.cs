@@ -438,6 +438,11 @@ public class WorldWarData : BaseData
         public int place;
     }
 
+    //出征部队 WarListInfo
+    public List<WarListInfo> warList = new List<WarListInfo>();
+    //联系人 GetContactInfo
+    public List<GetContactInfo> contactList = new List<GetContactInfo>();
+
     #endregion
 
     #region 世界战地图

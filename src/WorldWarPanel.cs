@@ -11,6 +11,8 @@ public class WorldWarPanel : BaseMonoBehaviour
     public Wow3MainUpPanel upPanel;
     public Wow3FortressPanel fortressPanel;
     public WorldWarMarkScrollView markScrollView;
+    public WorldWarTroopScrollView troopScrollView;
+    public Wow3UnFirenScrollView friendScrollView;
 
     private WorldWarCastlePanel castlePanel;
     private WorldWarOtherPanel otherPanel;
@@ -35,6 +37,8 @@ public class WorldWarPanel : BaseMonoBehaviour
     {
         gameObject.SetActive(true);
         resPanel.show();
+        showTroopList();
+        showFriendList();
     }
 
     /// <summary>
@@ -65,6 +69,32 @@ public class WorldWarPanel : BaseMonoBehaviour
             markScrollView.addItem(info);
         }
         markScrollView.Reposition();
+    }
+
+    /// <summary>
+    /// Lists the marching troops.
+    /// </summary>
+    public void showTroopList()
+    {
+        troopScrollView.removeItems();
+        foreach (WorldWarData.WarListInfo info in Data.worldWar.warList)
+        {
+            troopScrollView.addItem(info);
+        }
+        troopScrollView.Reposition();
+    }
+
+    /// <summary>
+    /// Lists the contacts.
+    /// </summary>
+    public void showFriendList()
+    {
+        friendScrollView.removeItems();
+        foreach (WorldWarData.GetContactInfo info in Data.worldWar.contactList)
+        {
+            friendScrollView.addItem(info);
+        }
+        friendScrollView.Reposition();
     }
 
     public void showCastlePanel(WorldWarData.TileInfo info)

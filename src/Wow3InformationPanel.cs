@@ -100,6 +100,7 @@ public class Wow3InformationPanel : BaseMonoBehaviour
     }
     void onAdd(JsonData msg)
     {
+        Data.worldWar.contactList.Add(new WorldWarData.GetContactInfo { uid = eid, role_name = gpnameTxt.text });
         Tip.show(Manager.Language.GetString("Wow3ChatAddContact.text"), 20);
     }
 

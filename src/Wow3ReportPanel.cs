@@ -152,6 +152,12 @@ public class Wow3ReportPanel : BaseMonoBehaviour {
 	/// <param name="msg">Message.</param>
 	private void onReportDetail(JsonData msg) {
 		Data.worldWar.initReportDetail(msg["data"]);
+		showResult();
+	}
+	/// <summary>
+	/// Shows the detail of the report in Data.worldWar.reDetail.
+	/// </summary>
+	public void showResult() {
 		// The result panel is created once on the first detail reply and reused after that.
 		if (_resultPanel == null) {
 			_resultPanel = ToolKit.loadPrefab<Wow3ReportResultPanel>("panles/Wow3ReportResultPanel", transform, "Wow3ReportResultPanel");

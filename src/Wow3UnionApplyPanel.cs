@@ -87,6 +87,7 @@ public class Wow3UnionApplyPanel : BaseMonoBehaviour
 		if (Socket) 
 		{
             Socket.addCallBack(CMD.WorldWar_getAllianceList, onAllianceListBack);
+            Socket.addCallBack(CMD.WorldWar_apply2, onAllianceListBack);
             Socket.addCallBack(CMD.WorldWar_apply, onApply);
             Socket.addCallBack(CMD.WorldWar_createAlliance, onCreate);
             Socket.Send(CMD.WorldWar_getAllianceList);
@@ -97,6 +98,7 @@ public class Wow3UnionApplyPanel : BaseMonoBehaviour
 		if (Socket) 
 		{
 			Socket.removeCallBack(CMD.WorldWar_getAllianceList, onAllianceListBack);
+			Socket.removeCallBack(CMD.WorldWar_apply2, onAllianceListBack);
             Socket.removeCallBack(CMD.WorldWar_apply, onApply);
             Socket.removeCallBack(CMD.WorldWar_createAlliance, onCreate);
 		}

@@ -65,6 +65,8 @@ public class WorldWarSocialTests : GameTest
         Assert.Equal("暂无伴侣", Label(OnBoard("Sprite/nameTxt")).text);
         Assert.Equal("已额外增加2个征婚名额，最多可增加5个", Label(OnBoard("descriptionTxt")).text);
         Assert.Equal(1, Data.knight.marryData.state);
+        Assert.False(OnBoard("marryPanel").gameObject.activeSelf);
+        Assert.False(OnBoard("buyringPanel").gameObject.activeSelf);
 
         WorldWarMarriageItem mine = Row(7);
         Assert.Equal("[00A2FF]玩家一号[-]", Label(mine.transform.Find("nameTxt1")).text);
@@ -154,9 +156,6 @@ public class WorldWarSocialTests : GameTest
     {
         OpenBoard(Board.Replace("\"state\":1,\"spouse\"", "\"state\":0,\"spouse\""), "{\"ring_forever\":2}");
         WorldWarMarryPanel marry = Panel<WorldWarMarryPanel>("WorldWarMarriagePanel/marryPanel");
-        Click(Child(marry, "closeBtn"));
-        Assert.False(marry.gameObject.activeSelf);
-
         Click(OnBoard("AppBtn").gameObject);
         Assert.True(marry.gameObject.activeSelf);
         Assert.Equal("拥有永恒之戒：2", Label(marry.transform.Find("consumeTxt")).text);
@@ -180,7 +179,6 @@ public class WorldWarSocialTests : GameTest
     {
         OpenBoard(Board.Replace("\"state\":1,\"spouse\"", "\"state\":" + state + ",\"spouse\""), bag);
         WorldWarMarryPanel marry = Panel<WorldWarMarryPanel>("WorldWarMarriagePanel/marryPanel");
-        Click(Child(marry, "cancelBtn"));
         Click(OnBoard("AppBtn").gameObject);
         SeeText(tip);
         Assert.False(marry.gameObject.activeSelf);
@@ -226,14 +224,25 @@ public class WorldWarSocialTests : GameTest
     }
 
     [Fact]
-    public void PickingAContactAddressesTheMailAndClosesTheList()
+    public void ContactsAddedFromProfilesShowAsFriendsAndInTheMailPickerWhichAddressesTheMail()
     {
         LoginToIndex();
-        main.showWow3EmailContactsPanel(new List<WorldWarData.GetContactInfo>
+        foreach (string[] contact in new[] { new[] { "20002", "小红" }, new[] { "30003", "阿明" } })
         {
-            new WorldWarData.GetContactInfo { uid = "20002", role_name = "小红" },
-            new WorldWarData.GetContactInfo { uid = "30003", role_name = "阿明" },
-        });
+            Reply("WorldWar_role", "{\"role_name\":\"" + contact[1] + "\",\"alliance\":\"\",\"power\":1,\"text\":\"\",\"mod\":\"m1\",\"quality\":1,\"city\":1}");
+            main.showWow3InformationPanel(contact[0], 1);
+            Assert.True(Engine.StepUntil(() => Label(main.transform.Find("Wow3InformationPanel/gpnameTxt")).text == contact[1], 5));
+            Reply("WorldWar_setContact", "{}");
+            Press("Wow3InformationPanel", "addBtn", true);
+            Assert.True(Engine.StepUntil(() => Data.worldWar.contactList.Any(c => c.uid == contact[0]), 5));
+        }
+        main.showWorldWarPanel();
+        Wow3UnFirenScrollView friends = main._worldWarPanel.friendScrollView;
+        Engine.Step();
+        Assert.Equal(new[] { "小红", "阿明" }, friends.grid.GetComponentsInChildren<Wow3firendItem>().Select(r => r.nameTxt.text));
+        Assert.False(friends.itemObject.activeSelf);
+
+        main.showWow3EmailContactsPanel();
         SeeText("小红");
         ContactsScrollItem[] rows = main.transform.Find("Wow3EmailContactsPanel/ScrollView/grid").GetComponentsInChildren<ContactsScrollItem>();
         Assert.Equal(new[] { "小红", "阿明" }, rows.Select(r => r.nameTxt.text));
@@ -260,13 +269,13 @@ public class WorldWarSocialTests : GameTest
     [Fact]
     public void TroopRowsShowTheLeaderAndTheMarchState()
     {
+        Reply("RoleHero_getHeros", "{\"heros\":[{\"pid\":11,\"id\":101,\"name\":\"赵云\",\"quality\":3},{\"pid\":12,\"id\":102,\"name\":\"关羽\",\"quality\":3}]}");
         LoginToIndex();
-        Data.hero.heroList.Add(new HeroInfo { pid = 11, name = "赵云" });
-        Data.hero.heroList.Add(new HeroInfo { pid = 12, name = "关羽" });
-        main.showWorldWarTroopPanel();
-        WorldWarTroopPanel troops = Panel<WorldWarTroopPanel>("WorldWarTroopPanel");
-        WorldWarTroopScrollView list = new GameObject("ScrollView").AddComponent<WorldWarTroopScrollView>();
-        list.transform.SetParent(troops.transform, false);
+        main.showHerosShowPanel();
+        Assert.True(Engine.StepUntil(() => Data.hero.Init, 5));
+        main.showWorldWarPanel();
+        WorldWarTroopScrollView list = main._worldWarPanel.troopScrollView;
+        Assert.False(list.itemObject.activeSelf);
 
         string[] icons = { "Garrison", "rapid march", "attack a city", "rapid march", "hoarding1x", "Garrison" };
         for (int state = 0; state < icons.Length; state++)
@@ -278,6 +287,7 @@ public class WorldWarSocialTests : GameTest
         WorldWarTroopItem other = list.addItem(new WorldWarData.WarListInfo { leader = 12, state = 2 }).GetComponent<WorldWarTroopItem>();
         Assert.Equal("关羽", Label(other.transform.Find("nameTxt")).text);
 
+        main.showWorldWarTroopPanel();
         Press("WorldWarTroopPanel", "closeBtn", false);
     }
 

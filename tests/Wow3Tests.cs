@@ -29,11 +29,12 @@ public class Wow3Tests : GameTest
 
     static bool On(Component parent, string path) { return parent.transform.Find(path).gameObject.activeInHierarchy; }
 
+    // The heroes come as the heroes screen asks for them.
     void Heroes()
     {
-        string[] names = { "关羽", "赵云", "黄忠" };
-        for (int pid = 11; pid <= 13; pid++)
-            Data.hero.heroList.Add(Data.hero.heroHash[pid] = new HeroInfo { pid = pid, id = 90 + pid, name = names[pid - 11], quality = 3 });
+        R("RoleHero_getHeros", "{'heros':[{'pid':11,'id':101,'name':'关羽','quality':3},{'pid':12,'id':102,'name':'赵云','quality':3},{'pid':13,'id':103,'name':'黄忠','quality':3}]}");
+        main.showHerosShowPanel();
+        Until(() => Data.hero.Init);
     }
 
     // The world-war screen, then the city's science screen with its troops.
@@ -41,9 +42,6 @@ public class Wow3Tests : GameTest
     {
         LoginToIndex();
         Heroes();
-        PrefabChild("Wow3MainPanel", "sciencePanel/Grid1/tile1").AddComponent<Wow3ScienceDetailItem>().id = 1;
-        PrefabChild("Wow3MainPanel", "sciencePanel/Grid2/tile2").AddComponent<Wow3ScienceDetailItem>().id = 2;
-        for (int i = 1; i <= 5; i++) PrefabChild("Wow3MainPanel", "sciencePanel/downGrid/mainItem" + i);
         R("WorldWar_tech", "{'list':[{'id':1,'level':3},{'id':2,'expire':" + (Data.role.local_time + 100) + "}]}");
         R("WorldWar_troop", Troops);
         main.showWorldWarPanel();
@@ -78,9 +76,9 @@ public class Wow3Tests : GameTest
         Until(() => tile1.levelTxt.text == "4/10");
         Assert.False(city.popupAllPanel.gameObject.activeSelf);
 
-        main.skip2Wow3SciencePanel(3, 2);
-        Wow3ScienceDetailItem tile2 = city.sciencePanel.Grid2.GetChild(0).GetComponent<Wow3ScienceDetailItem>();
-        Until(() => city.sciencePanel.kuang.transform.parent == tile2.transform);
+        main.skip2Wow3SciencePanel(3, 20);
+        Wow3ScienceDetailItem workshop = city.sciencePanel.Grid5.GetChild(0).GetComponent<Wow3ScienceDetailItem>();
+        Until(() => city.sciencePanel.kuang.transform.parent == workshop.transform);
         Assert.True(city.sciencePanel.tabBtn3.value);
     }
 
@@ -243,20 +241,27 @@ public class Wow3Tests : GameTest
     public void ChatLinksJumpToTheMapOrAskForTheReport()
     {
         LoginToIndex();
-        GameObject chat = new GameObject("chat");
-        chat.transform.SetParent(GameObject.Find("UI Root").transform);
-        Wow3MainChatScrollView view = chat.AddComponent<Wow3MainChatScrollView>();
-        GameObject row = view.addItem(new WorldWarChatData.WorldWarChatMsg { type = 1, server = "s1", city = 1, role_name = "张三", text = "[url=120,80]来这里[/url]" });
-        Wow3MainChatItem item = row.GetComponent<Wow3MainChatItem>();
-        Assert.Equal("[57FF72]s1.[洛阳][在野][-][EEC855]张三[-]", item.nameTxt.text);
+        main.showWow3ChatPanel(null, "");
+        Transform lines = Get<Wow3ChatPanel>().scrollView.table.transform;
+        server.Push("WorldWar_chat", J("{'type':1,'server':'s1','city':1,'role_name':'张三','text':'[url=120,80]来这里[/url]'}"));
+        Until(() => lines.childCount == 1);
+        GameObject row = lines.GetChild(0).gameObject;
+        Assert.Equal("[57FF72]s1.[洛阳][在野][-][EEC855]张三[-]", row.GetComponent<Wow3MainChatItem>().nameTxt.text);
         row.SendMessage("OnClick");
         Assert.True(main._worldWarPanel.gameObject.activeSelf);
         Assert.Equal(new[] { 120, 80 }, new[] { main._worldWarPanel.map.center.x, main._worldWarPanel.map.center.y });
 
-        row = view.addItem(new WorldWarChatData.WorldWarChatMsg { type = 2, city = 2, alliance = "龙骑", role_name = "李四", text = "[url=report:5]战报[/url]" });
+        server.Push("WorldWar_chat", J("{'type':2,'city':2,'alliance':'龙骑','role_name':'李四','text':'[url=report:5]战报[/url]'}"));
+        Until(() => lines.childCount == 2);
+        row = lines.GetChild(1).gameObject;
         Assert.Equal("[57FF72][长安][龙骑][-][EEC855]李四[-]", row.GetComponent<Wow3MainChatItem>().nameTxt.text);
+        R("WorldWar_getReportList", Reports);
+        R("WorldWar_viewReport", "{'id':5,'win':0,'attack':{'id':'10001','total':100},'defend':{'id':'20002','total':60}}");
         row.SendMessage("OnClick");
         Assert.Equal(5, (int)Sent("WorldWar_viewReport")["id"]);
+        Wow3ReportResultPanel result = null;
+        Until(() => (result = Get<Wow3ReportResultPanel>()) != null && result.resultSp.spriteName == "winmark");
+        Assert.Equal(5, Data.worldWar.reDetail.id);
     }
 
     [Fact]
@@ -512,11 +517,13 @@ public class Wow3Tests : GameTest
         Click(tigers.cancelBtn);
         Until(() => tigers.applyBtn.activeSelf);
         Assert.Equal(2, (int)Sent("WorldWar_apply")["type"]);
-        panel.inputTxt.text = "龙";
-        Click(panel.applyBtn);
-        Assert.Equal("龙", (string)Sent("WorldWar_apply2")["name"]);
         Click(dragons.nameTxt);
         Assert.Equal("a1", (string)Sent("WorldWar_allianceInfo")["id"]);
+        panel.inputTxt.text = "虎";
+        R("WorldWar_apply2", "{'list':[{'id':'a2','name':'虎豹','num':8,'max':50,'city':2}]}");
+        Click(panel.applyBtn);
+        Assert.Equal("虎", (string)Sent("WorldWar_apply2")["name"]);
+        Until(() => Rows(panel.scrollView).Length == 1 && Rows(panel.scrollView)[0].GetComponent<Wow3UnionApplyItem>().memberTxt.text == "8/50");
     }
 
     [Fact]
@@ -668,29 +675,16 @@ public class Wow3Tests : GameTest
     }
 
     [Fact]
-    public void TheFriendsListShowsEachContact()
-    {
-        LoginToIndex();
-        GameObject friends = new GameObject("friends");
-        friends.transform.SetParent(GameObject.Find("UI Root").transform);
-        Wow3UnFirenScrollView view = friends.AddComponent<Wow3UnFirenScrollView>();
-        Engine.Step();
-        GameObject row = view.addItem(new WorldWarData.GetContactInfo { uid = "20002", role_name = "张三" });
-        Assert.True(row.activeInHierarchy);
-        Assert.False(view.itemObject.activeSelf);
-        Assert.Equal("张三", row.GetComponent<Wow3firendItem>().nameTxt.text);
-    }
-
-    [Fact]
     public void PushesFinishAConscriptionOrAMarchOnTheTroopCards()
     {
         Wow3MainPanel city = OpenCity();
         Wow3MainItem first = city.sciencePanel.downGrid.Find("mainItem1").GetComponent<Wow3MainItem>();
         server.Push("WorldWar_finish", "{\"troop\":1,\"state\":1}");
         Until(() => Text(first, "stateTxt") == "就绪");
-        Data.worldWar.troop.troopList[0].state = 1;
+        // Troop 1 conscripting with hero 12: the last conscription done frees it.
+        server.Push("WorldWar_troop", J(Troops.Replace("'id':1,", "'id':1,'state':1,").Replace("'pos':2,", "'pos':2,'conscript':100,")));
+        Until(() => Text(first, "stateTxt") != "就绪");
         WorldWarData.NewTroopHeroInfo hero = (WorldWarData.NewTroopHeroInfo)Data.worldWar.troop.heroList[12];
-        hero.conscript = 100;
         server.Push("WorldWar_conscriptdone", "{\"list\":{\"12\":150}}");
         Until(() => Text(first, "stateTxt") == "空闲");
         Assert.Equal(150, hero.num);
