@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using LitJson;
 
 /// <summary>
 /// All the player's data, one object for each part of the game.
@@ -64,6 +65,26 @@ public class DataManager : BaseData
         serverAllList = new ArrayList();
         serverSelfList = new ArrayList();
         diamondsTips = new HashSet<DiamondsTip>();
+    }
+
+    /// <summary>
+    /// Applies what a reply carries for the player: "role", the role's changed fields, and "bag",
+    /// item counts by sysid.
+    /// </summary>
+    public void update(JsonData data)
+    {
+        if (data == null || !data.IsObject)
+        {
+            return;
+        }
+        if (data.ContainsKey("role"))
+        {
+            role.initData(data);
+        }
+        else if (data.ContainsKey("bag"))
+        {
+            bag.initData(data["bag"]);
+        }
     }
 
     /// <summary>

@@ -212,6 +212,8 @@ public class GameSocket : MonoBehaviour
             Tip.Instance.show(UnitySingleton<GameManager>.Instance.Language.getError(code));
             return;
         }
+        //角色和背包的变化先记下，回调看到的是新值
+        DataManager.Instance.update(msg.ContainsKey("data") ? msg["data"] : null);
         Queue<Action<JsonData>> queue;
         if (once.TryGetValue(cmd, out queue) && queue.Count > 0)
         {

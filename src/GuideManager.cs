@@ -455,6 +455,8 @@ public class GuideManager : BaseMonoBehaviour
 				btnList[info.id] = info;
 			}
 		}
+		// A step that waits for its button shows once the button is bound.
+		checkGuide();
 	}
 
 	public void bind(GameObject btn, int guideId, Vector2 deff = default(Vector2), GuideManager.Dir dir = GuideManager.Dir.UP, bool noClick = false)

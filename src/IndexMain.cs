@@ -15,16 +15,24 @@ public class IndexMain : BaseMonoBehaviour
     }
 
     /// <summary>
-    /// The stage opens on the main menu under the top resource bar.
+    /// The stage opens on the main menu under the top resource bar, and the guide that the role's
+    /// level triggers starts, now and at each new level.
     /// </summary>
     new public void Start()
     {
         showIndexPanel();
         showTopPanel();
+        Data.role.bind("level", onLevel, true);
+    }
+
+    private void onLevel(object level)
+    {
+        gameGuide.checkShow("level" + level);
     }
 
     void OnDestroy()
     {
+        Data.role.unbind("level", onLevel);
         if (main == this)
         {
             main = null;

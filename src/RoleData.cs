@@ -9,7 +9,6 @@ public class RoleData : BaseData
     public string role_name = string.Empty;
     public string mod = string.Empty;
     public int icon;
-    public int level;
     public int cpi;
     public int fight_max;
     public bool isGm;
@@ -48,6 +47,7 @@ public class RoleData : BaseData
     private long _coin;
     private int _gold;
     private int _ticket;
+    private int _level;
 
     public long coin
     {
@@ -65,6 +65,20 @@ public class RoleData : BaseData
     {
         get { return _ticket; }
         set { _ticket = value; notify("ticket", value); }
+    }
+
+    //等级变了才通知，新手引导按等级触发
+    public int level
+    {
+        get { return _level; }
+        set
+        {
+            if (_level != value)
+            {
+                _level = value;
+                notify("level", value);
+            }
+        }
     }
 
     /// <summary>

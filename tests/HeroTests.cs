@@ -539,4 +539,53 @@ public class HeroTests : GameTest
         Assert.False(down.gameObject.activeSelf);
         Assert.True(gem.transform.Find("downBg/hasBtn").gameObject.activeSelf);
     }
+    // ---- the guide ----
+
+    [Fact]
+    public void AtLevel15TheEquipmentGuidePointsAtTheSlotThenTheFirstRowsEquipButtonAndSkipEndsIt()
+    {
+        Reply("Role_logins", Role.Replace("\"level\":30", "\"level\":15"));
+        EquipPanel panel = OpenEquipment();
+        GuideManager guide = main.gameGuide;
+        Assert.True(guide.gameObject.activeSelf && guide.isGuide && guide.black.activeSelf && guide.arrow.activeSelf);
+        Assert.Equal("英雄可以穿戴装备，点击武器栏位。", guide.msgBox.descTxt.text);
+
+        Click(guide.transform.Find("equip1"));
+        Assert.True(panel.selectPanel.gameObject.activeSelf);
+        Assert.Equal("选一件武器装备上，战力马上提升！", guide.msgBox.descTxt.text);
+        Reply("RoleTeam_takeon2", Team(1, 503));
+        Click(guide.transform.Find("equipBtn"));
+        Assert.Equal(503, (int)Sent("RoleTeam_takeon2")["itemid"]);
+        Assert.Equal("装备完成，点击返回主界面。", guide.msgBox.descTxt.text);
+        Assert.True(guide.transform.Find("backBtn").gameObject.activeSelf && guide.arrow.activeSelf);
+
+        Click(guide.skip);
+        Assert.False(guide.gameObject.activeSelf || guide.isGuide);
+    }
+
+    [Fact]
+    public void AReplyThatRaisesTheLevelTo12StartsTheHeroesHubGuideWhichWaitsForTheHubAndEndsOnReturn()
+    {
+        Reply("Role_logins", Role.Replace("\"level\":30", "\"level\":11"));
+        LoginToIndex();
+        GuideManager guide = main.gameGuide;
+        Assert.False(guide.isGuide);
+        Reply("RoleHero_getHeros", Heros.Replace("]}", "],\"role\":{\"level\":12}}"));
+        main.showHerosPanel(0);
+        HerosPanel hub = null;
+        Assert.True(Engine.StepUntil(() => (hub = Object.FindObjectOfType<HerosPanel>()) != null));
+        Assert.Equal(12, Data.role.level);
+        Assert.True(guide.gameObject.activeSelf && guide.arrow.activeSelf);
+        Assert.Equal("点击这里，用经验卡提升英雄的等级。", guide.msgBox.descTxt.text);
+
+        Click(guide.transform.Find("btn2"));
+        Assert.True(hub.panel2.activeSelf);
+        Assert.Equal("选中英雄，放入经验卡，英雄就会升级。", guide.msgBox.descTxt.text);
+        Assert.False(guide.arrow.activeSelf);
+        Click(guide.black);
+        Assert.Equal("升级完成，点击返回主界面。", guide.msgBox.descTxt.text);
+        Click(guide.transform.Find("returnBtn"));
+        Assert.False(hub.gameObject.activeSelf);
+        Assert.False(guide.gameObject.activeSelf || guide.isGuide);
+    }
 }
