@@ -411,9 +411,13 @@ public class ActivityTests : GameTest
         Assert.Equal("消耗20钻石", cat.freeTxt.text);
         Assert.True(cat.zuan.activeSelf);
         Assert.Equal(0, Data.role.act_neko);
+        // the paid knock's reply carries the gold left, and the top bar follows it
+        Reply("ActNeko_knock", "{'level':2,'num':4,'exp':1,'crit':1,'role':{'gold':860}}");
         Click(cat.dagu);
         Confirm("确定花费20钻石敲鼓一次吗？");
         Sent("ActNeko_knock", 2);
+        Until(() => Text(Open<CommonResPanel>(), "goldTxt") == "860", "the top bar kept its gold");
+        Assert.Equal(860, Data.role.gold);
     }
 
     [Fact]

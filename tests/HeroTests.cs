@@ -377,11 +377,13 @@ public class HeroTests : GameTest
         UIEventListener.Get(introduce).onPress(introduce, true);
         Assert.Equal("刀类天赐武器，加持后提升攻击与生命\n已加持属性：\n[00ff00]攻击+100 [-]\n[00ff00]生命+500 [-]", UITooltip.current);
 
-        Reply("Gem_wake", Heros.Replace("\"gem_cpi\":800,\"gem_wake\":1", "\"gem_cpi\":950,\"gem_wake\":2"));
+        // the reply carries the spirits left after the 4 spent
+        Reply("Gem_wake", Heros.Replace("\"gem_cpi\":800,\"gem_wake\":1", "\"gem_cpi\":950,\"gem_wake\":2").Replace("]}", "],\"bag\":{\"sp_awake_stone\":1}}"));
         Click(down.Find("awake/awakeBtn").gameObject);
         Assert.Equal(1, (int)Sent("Gem_wake")["heroid"]);
         Assert.True(Engine.StepUntil(() => Text(down, "treasureSp/nameTxt") == "[FF0000]青龙偃月刀[-]+2"));
         Assert.Equal("950", Text(down, "treasureSp/cpiTxt"));
+        Assert.Equal("[ff0000]1/6[-]", down.Find("awake/aItemBox1").GetComponent<ItemBox>().countTxt.text);
 
         Reply("Gem_up", Heros.Replace("\"gem_level\":1", "\"gem_level\":2"));
         Click(down.Find("levelUp/upBtn").gameObject);

@@ -540,12 +540,13 @@ public class WorldWarMapTests : GameTest
         Assert.True(Shown(shield, "unTxt") && !Shown(shield, "progress"));
 
         FreezeClock();
-        Reply("WorldWar_shield", "{\"expire\":14400}");
+        Reply("WorldWar_shield", "{\"expire\":14400,\"bag\":{\"shield_8h\":1}}");
         Click(shield.Find("startBtn"));
         Assert.Equal("shield_8h", (string)Next("WorldWar_shield")["itemid"]);
         Assert.True(Engine.StepUntil(() => Shown(shield, "progress"), 5));
         Assert.Equal("效果结束时间      04:00:00", Text(shield, "progress/Label"));
         Assert.Equal(0.5f, shield.Find("progress").GetComponent<UIProgressBar>().value, 3);
+        Assert.Equal("剩余数量:1", Text(shield, "item/numTxt"));
 
         Click(shield.Find("startBtn"));
         Wait();

@@ -161,12 +161,13 @@ public class WorldWarSocialTests : GameTest
         Assert.True(marry.gameObject.activeSelf);
         Assert.Equal("拥有永恒之戒：2", Label(marry.transform.Find("consumeTxt")).text);
 
-        Reply("Union_buyring", "{}");
+        Reply("Union_buyring", "{\"bag\":{\"ring_forever\":3}}");
         Click(Child(marry, "addBtn"));
         Dialog dialog = Object.FindObjectOfType<Dialog>();
         Assert.Equal("是否花费500钻石购买一枚永恒之戒？", dialog.descTxt.text);
         Click(dialog.okBtn);
         Sent("Union_buyring");
+        Assert.True(Engine.StepUntil(() => Label(marry.transform.Find("consumeTxt")).text == "拥有永恒之戒：3", 5));
 
         Click(Child(marry, "okBtn"));
         Sent("Union_match");
