@@ -532,8 +532,8 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void UsingAShieldSendsTheItemAndShowsTheTimeLeft()
     {
+        Reply("Role_logins", RoleLogins.Replace("\"role\":", "\"bag\":{\"shield_8h\":2},\"role\":"));
         OpenWorldWar();
-        Data.bag.initData(JsonMapper.ToObject("{\"shield_8h\":2}"));
         var shield = Show<WorldWarShieldPanel>(ww.showShieldPanel);
         Assert.Equal("8小时保护罩", Text(shield, "item/nameTxt"));
         Assert.Equal("剩余数量:2", Text(shield, "item/numTxt"));
