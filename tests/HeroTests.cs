@@ -377,11 +377,13 @@ public class HeroTests : GameTest
         UIEventListener.Get(introduce).onPress(introduce, true);
         Assert.Equal("刀类天赐武器，加持后提升攻击与生命\n已加持属性：\n[00ff00]攻击+100 [-]\n[00ff00]生命+500 [-]", UITooltip.current);
 
-        Reply("Gem_wake", Heros.Replace("\"gem_cpi\":800,\"gem_wake\":1", "\"gem_cpi\":950,\"gem_wake\":2"));
+        // the reply carries the spirits left after the 4 spent
+        Reply("Gem_wake", Heros.Replace("\"gem_cpi\":800,\"gem_wake\":1", "\"gem_cpi\":950,\"gem_wake\":2").Replace("]}", "],\"bag\":{\"sp_awake_stone\":1}}"));
         Click(down.Find("awake/awakeBtn").gameObject);
         Assert.Equal(1, (int)Sent("Gem_wake")["heroid"]);
         Assert.True(Engine.StepUntil(() => Text(down, "treasureSp/nameTxt") == "[FF0000]青龙偃月刀[-]+2"));
         Assert.Equal("950", Text(down, "treasureSp/cpiTxt"));
+        Assert.Equal("[ff0000]1/6[-]", down.Find("awake/aItemBox1").GetComponent<ItemBox>().countTxt.text);
 
         Reply("Gem_up", Heros.Replace("\"gem_level\":1", "\"gem_level\":2"));
         Click(down.Find("levelUp/upBtn").gameObject);
@@ -538,5 +540,54 @@ public class HeroTests : GameTest
         Assert.False(gem.transform.Find("bg/HeroGemItem1").GetComponent<HeroGemItem>().select.activeSelf);
         Assert.False(down.gameObject.activeSelf);
         Assert.True(gem.transform.Find("downBg/hasBtn").gameObject.activeSelf);
+    }
+    // ---- the guide ----
+
+    [Fact]
+    public void AtLevel15TheEquipmentGuidePointsAtTheSlotThenTheFirstRowsEquipButtonAndSkipEndsIt()
+    {
+        Reply("Role_logins", Role.Replace("\"level\":30", "\"level\":15"));
+        EquipPanel panel = OpenEquipment();
+        GuideManager guide = main.gameGuide;
+        Assert.True(guide.gameObject.activeSelf && guide.isGuide && guide.black.activeSelf && guide.arrow.activeSelf);
+        Assert.Equal("英雄可以穿戴装备，点击武器栏位。", guide.msgBox.descTxt.text);
+
+        Click(guide.transform.Find("equip1"));
+        Assert.True(panel.selectPanel.gameObject.activeSelf);
+        Assert.Equal("选一件武器装备上，战力马上提升！", guide.msgBox.descTxt.text);
+        Reply("RoleTeam_takeon2", Team(1, 503));
+        Click(guide.transform.Find("equipBtn"));
+        Assert.Equal(503, (int)Sent("RoleTeam_takeon2")["itemid"]);
+        Assert.Equal("装备完成，点击返回主界面。", guide.msgBox.descTxt.text);
+        Assert.True(guide.transform.Find("backBtn").gameObject.activeSelf && guide.arrow.activeSelf);
+
+        Click(guide.skip);
+        Assert.False(guide.gameObject.activeSelf || guide.isGuide);
+    }
+
+    [Fact]
+    public void AReplyThatRaisesTheLevelTo12StartsTheHeroesHubGuideWhichWaitsForTheHubAndEndsOnReturn()
+    {
+        Reply("Role_logins", Role.Replace("\"level\":30", "\"level\":11"));
+        LoginToIndex();
+        GuideManager guide = main.gameGuide;
+        Assert.False(guide.isGuide);
+        Reply("RoleHero_getHeros", Heros.Replace("]}", "],\"role\":{\"level\":12}}"));
+        main.showHerosPanel(0);
+        HerosPanel hub = null;
+        Assert.True(Engine.StepUntil(() => (hub = Object.FindObjectOfType<HerosPanel>()) != null));
+        Assert.Equal(12, Data.role.level);
+        Assert.True(guide.gameObject.activeSelf && guide.arrow.activeSelf);
+        Assert.Equal("点击这里，用经验卡提升英雄的等级。", guide.msgBox.descTxt.text);
+
+        Click(guide.transform.Find("btn2"));
+        Assert.True(hub.panel2.activeSelf);
+        Assert.Equal("选中英雄，放入经验卡，英雄就会升级。", guide.msgBox.descTxt.text);
+        Assert.False(guide.arrow.activeSelf);
+        Click(guide.black);
+        Assert.Equal("升级完成，点击返回主界面。", guide.msgBox.descTxt.text);
+        Click(guide.transform.Find("returnBtn"));
+        Assert.False(hub.gameObject.activeSelf);
+        Assert.False(guide.gameObject.activeSelf || guide.isGuide);
     }
 }
