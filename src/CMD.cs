@@ -47,6 +47,7 @@ public class CMD
     public readonly string KingWar_getLandRes = "KingWar_getLandRes";
     public readonly string KingWar_getRaceInfo = "KingWar_getRaceInfo";
     public readonly string Notice_getinfo = "Notice_getinfo";
+    public readonly string RoleExplore_getinfo = "RoleExplore_getinfo";
     public readonly string RoleExplore_getlist = "RoleExplore_getlist";
     public readonly string RoleExplore_start = "RoleExplore_start";
     public readonly string RoleHero_getHeros = "RoleHero_getHeros";
@@ -96,6 +97,7 @@ public class CMD
     public readonly string WorldWar_getReportInfo = "WorldWar_getReportInfo";
     public readonly string WorldWar_getReportList = "WorldWar_getReportList";
     public readonly string WorldWar_getTargetList = "WorldWar_getTargetList";
+    public readonly string WorldWar_getRuneList = "WorldWar_getRuneList";
     public readonly string WorldWar_giveup = "WorldWar_giveup";
     public readonly string WorldWar_loginReward = "WorldWar_loginReward";
     public readonly string WorldWar_makeRune = "WorldWar_makeRune";

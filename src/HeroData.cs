@@ -69,6 +69,52 @@ public class HeroData : BaseData
             }
         }
         Init = true;
+        checkTips();
+    }
+
+    /// <summary>
+    /// Whether the bag holds any experience card (a development row's exp button).
+    /// </summary>
+    public bool hasExpCard()
+    {
+        BagData bag = DataManager.Instance.bag;
+        return bag.getItemCount("exp_hero_card_1") > 0 || bag.getItemCount("exp_hero_card_2") > 0 || bag.getItemCount("exp_hero_card_3") > 0;
+    }
+
+    /// <summary>
+    /// Whether the bag holds the cards of the hero's next upgrade (a development row's upgrade
+    /// button); with no next level there is none.
+    /// </summary>
+    public bool canUpgrade(HeroInfo info)
+    {
+        hero_upgrade next = Cache.getUpgradeByQuality(info.quality, info.upgrade_level + 1);
+        return next != null && DataManager.Instance.bag.getItemCount(info.baseInfo.hero_card) >= next.card_num;
+    }
+
+    /// <summary>
+    /// Whether the hero has a next awakening step and the bag holds the stones that its quality
+    /// asks for (what a development row reads for its awaken button).
+    /// </summary>
+    public bool canAwake(HeroInfo info)
+    {
+        ItemInfo req = ResInfo.str2item(Cache.HeroAwakeAppraiseList[info.quality].req);
+        return Cache.HeroAwakeList[info.wake_id + 1] != null && DataManager.Instance.bag.getItemCount(req.sysid) >= req.num;
+    }
+
+    /// <summary>
+    /// The badges of the exp, awakening and evolution tabs: the heroes whose development row can
+    /// take that step with what the bag holds (the master's row has no upgrade button).
+    /// </summary>
+    public void checkTips()
+    {
+        BagData bag = DataManager.Instance.bag;
+        bag.foodTip = stoneTip = evolutionTip = 0;
+        foreach (HeroInfo info in heroList)
+        {
+            bag.foodTip += hasExpCard() ? 1 : 0;
+            stoneTip += canAwake(info) ? 1 : 0;
+            evolutionTip += info.master != 1 && canUpgrade(info) ? 1 : 0;
+        }
     }
 
     /// <summary>

@@ -99,12 +99,10 @@ public class HerolistItem : BaseMonoBehaviour
 		selfBtn.gameObject.SetActive(info.master == 1);
 		upBtn.gameObject.SetActive(!selfBtn.gameObject.activeSelf);
 		selfBtn.isEnabled = false;
-		long itemCount = Data.bag.getItemCount(info.baseInfo.hero_card);
 		// Reads the cost of the next upgrade level. When no entry exists, upgrade stays disabled.
-		hero_upgrade upgradeByQuality = Cache.getUpgradeByQuality(info.quality, info.upgrade_level + 1);
-		upBtn.isEnabled = (upgradeByQuality != null && itemCount >= upgradeByQuality.card_num);
+		upBtn.isEnabled = Data.hero.canUpgrade(info);
 		// Experience is allowed if any of the three experience cards is held.
-		expBtn.isEnabled = (Data.bag.getItemCount("exp_hero_card_1") > 0 || Data.bag.getItemCount("exp_hero_card_2") > 0 || Data.bag.getItemCount("exp_hero_card_3") > 0);
+		expBtn.isEnabled = Data.hero.hasExpCard();
 		// Reads the next awakening step and the quality's appraise entry; the parsed item is not
 		// used afterwards in this method.
 		hero_awake hero_awake2 = (hero_awake)Cache.HeroAwakeList[_info.wake_id + 1];

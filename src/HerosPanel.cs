@@ -71,6 +71,7 @@ public class HerosPanel : BaseMonoBehaviour
 	void Awake()
 	{
 		InitPanel ();
+		InitDefaultUIlabel ();
 		UIEventListener.Get (returnBtn).onClick = ButtonClick;
 		UIEventListener.Get (btn1).onClick = ButtonClick;
 		UIEventListener.Get (btn2).onClick = ButtonClick;
@@ -142,6 +143,10 @@ public class HerosPanel : BaseMonoBehaviour
 			main.hideHerosPanel();
 			main.showIndexPanel();
 		} 
+		else if (go == btn1) 
+		{
+			show (0);
+        } 
 		else if (go == btn2) 
 		{
 			show (1);
@@ -178,9 +183,9 @@ public class HerosPanel : BaseMonoBehaviour
 		// Does nothing until hero data has been loaded.
 		if(!Data.hero.Init)
 		{return;}
-		// Badges are recalculated on every switch. The formation badge shows fightList.Count minus
-		// fight_max.
-		tip1.show(Data.hero.fightList.Count- Data.role.fight_max,true);
+		// Badges are recalculated on every switch. The formation badge shows the free team slots,
+		// fight_max minus fightList.Count.
+		tip1.show(Data.role.fight_max- Data.hero.fightList.Count,true);
 		tip2.show(Data.bag.foodTip,true);
 		tip3.show(Data.hero.stoneTip,true);
 		tip4.show(Data.hero.evolutionTip,true);

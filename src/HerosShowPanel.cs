@@ -48,6 +48,8 @@ public class HerosShowPanel : BaseMonoBehaviour
 	void Awake()
 	{
 		UIEventListener.Get(returnBtn).onClick = ButtonClick;
+		UIEventListener.Get(awakeBtn).onClick = ButtonClick;
+		UIEventListener.Get(formationBtn).onClick = ButtonClick;
 	}
 
 	void ButtonClick(GameObject go)
@@ -68,7 +70,15 @@ public class HerosShowPanel : BaseMonoBehaviour
     }
 
 	void showFormation()
-	{}
+	{
+		awakelist.gameObject.SetActive(false);
+		formation.gameObject.SetActive(true);
+		formation.show();
+	}
 	void showAwake()
-	{}
+	{
+		formation.gameObject.SetActive(false);
+		awakelist.gameObject.SetActive(true);
+		awakelist.show();
+	}
 }

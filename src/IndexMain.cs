@@ -31,9 +31,42 @@ public class IndexMain : BaseMonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The main menu; the screens whose back button comes here close, so that they ask again
+    /// when next opened.
+    /// </summary>
     public void showIndexPanel()
     {
+        foreach (Component screen in new Component[] { herosShowPanel, equipPanel, worldPanel })
+        {
+            hidePanel(screen);
+        }
         indexPanel.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Whether what a screen needs has come; when not, asks for it with cmd and shows the screen
+    /// once read comes back with it.
+    /// </summary>
+    private bool fetched(bool known, string cmd, System.Action<LitJson.JsonData> read, System.Action show)
+    {
+        if (!known)
+        {
+            Socket.Send(cmd, null, msg =>
+            {
+                read(msg);
+                show();
+            });
+        }
+        return known;
+    }
+
+    /// <summary>
+    /// Whether the heroes have come; when not, fetches them and then runs show.
+    /// </summary>
+    public bool herosLoaded(System.Action show)
+    {
+        return fetched(Data.hero.Init, CMD.RoleHero_getHeros, onHeros, show);
     }
 
     /// <summary>
@@ -196,13 +229,8 @@ public class IndexMain : BaseMonoBehaviour
     /// </summary>
     public void showHerosPanel(int tab)
     {
-        if (!Data.hero.Init)
+        if (!herosLoaded(() => showHerosPanel(tab)))
         {
-            Socket.Send(CMD.RoleHero_getHeros, null, msg =>
-            {
-                onHeros(msg);
-                showHerosPanel(tab);
-            });
             return;
         }
         if (herosPanel == null)
@@ -256,7 +284,10 @@ public class IndexMain : BaseMonoBehaviour
 
     public void showHeroSharePanel()
     {
-        loadPanel(ref heroSharePanel, "HeroSharePanel").initData();
+        if (herosLoaded(showHeroSharePanel))
+        {
+            loadPanel(ref heroSharePanel, "HeroSharePanel").initData();
+        }
     }
 
     public void showHeroSkillSuccessPanel(int skillLevel)
@@ -269,7 +300,8 @@ public class IndexMain : BaseMonoBehaviour
     /// </summary>
     public void showRunePanel(int tab)
     {
-        loadPanel(ref runePanel, "RunePanel").show(tab);
+        // The runes are asked for each time the screen opens.
+        fetched(false, CMD.WorldWar_getRuneList, msg => Data.worldwarrune.initRuneList(msg["data"]), () => loadPanel(ref runePanel, "RunePanel").show(tab));
     }
 
     public void showCardPanel(HeroInfo info)
@@ -689,9 +721,15 @@ public class IndexMain : BaseMonoBehaviour
         loadPanel(ref landWarAwardPanel, "LandWarAwardPanel");
     }
 
+    /// <summary>
+    /// The world map; the adventure's state is fetched first while it is not known.
+    /// </summary>
     public void showWorldPanel()
     {
-        loadPanel(ref worldPanel, "WorldPanel");
+        if (fetched(Data.adventure.Init, CMD.RoleExplore_getinfo, msg => Data.adventure.changeCurrent(msg["data"]), showWorldPanel))
+        {
+            loadPanel(ref worldPanel, "WorldPanel");
+        }
     }
 
     #endregion

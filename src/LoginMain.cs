@@ -150,7 +150,11 @@ public class LoginMain : BaseMonoBehaviour
         }
         else if (go == reportBtn.gameObject)
         {
-            Socket.Send(CMD.Notice_getinfo, null);
+            // Before entering, the notice is asked of the shown server.
+            if (Socket.isConnected || serverSelect.connect())
+            {
+                Socket.Send(CMD.Notice_getinfo, null);
+            }
         }
         else if (loginBtn.gameObject == go)
         {

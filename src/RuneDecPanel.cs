@@ -142,8 +142,9 @@ public class RuneDecPanel : BaseMonoBehaviour {
 
     void OnRefreshRune(JsonData msg)
     {
-        int runeid = (int)msg["data"]["id"];
-        // After a breakdown the list is rebuilt; with a filter active this reapplies it.
+        // The reply names the runes broken down, one id or the list sent ("12,40"); they leave
+        // the list, which is rebuilt; with a filter active this reapplies it.
+        Data.worldwarrune.removeRunes(msg["data"]["id"].ToString());
         show();
     }
 

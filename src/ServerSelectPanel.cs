@@ -67,6 +67,19 @@ public class ServerSelectPanel : BaseMonoBehaviour
         listGrid.Reposition();
     }
 
+    /// <summary>
+    /// Connects the socket to the shown server; a tip says so when it can't.
+    /// </summary>
+    public bool connect()
+    {
+        if (!Socket.connect(_info.server))
+        {
+            Tip.show(Manager.Language.GetString("ServerSelectPanel.connectFail"));
+            return false;
+        }
+        return true;
+    }
+
     private void enter()
     {
         if (_info.open == "3")
@@ -74,9 +87,8 @@ public class ServerSelectPanel : BaseMonoBehaviour
             Tip.show(Manager.Language.GetString("ServerSelectPanel.closed"));
             return;
         }
-        if (!Socket.connect(_info.server))
+        if (!connect())
         {
-            Tip.show(Manager.Language.GetString("ServerSelectPanel.connectFail"));
             return;
         }
         Socket.Send(CMD.Role_version);

@@ -87,19 +87,29 @@ public class WorldWarPanel : BaseMonoBehaviour
         loadPanel(ref removePanel).showInfo(pos);
     }
 
+    // Heal, recruit and leave read the master hero: the heroes are fetched first when none have come.
     public void showCurePanel()
     {
-        loadPanel(ref curePanel).show();
+        if (main.herosLoaded(showCurePanel))
+        {
+            loadPanel(ref curePanel).show();
+        }
     }
 
     public void showRecruitPanel()
     {
-        loadPanel(ref recruitPanel).show();
+        if (main.herosLoaded(showRecruitPanel))
+        {
+            loadPanel(ref recruitPanel).show();
+        }
     }
 
     public void showRestPanel()
     {
-        loadPanel(ref restPanel).show();
+        if (main.herosLoaded(showRestPanel))
+        {
+            loadPanel(ref restPanel).show();
+        }
     }
 
     public void showShieldPanel()

@@ -50,6 +50,32 @@ public class WorldWarRuneData : BaseData
         public bool decSelect;
     }
 
+    /// <summary>
+    /// The player's runes: {list: [RuneInfo]}.
+    /// </summary>
+    public void initRuneList(JsonData data)
+    {
+        runeList = new ArrayList(json2list<RuneInfo>(data, "list"));
+    }
+
+    /// <summary>
+    /// Drops the runes broken down, ids as the breakdown names them ("12,40").
+    /// </summary>
+    public void removeRunes(string ids)
+    {
+        foreach (string id in StringUtil.Split(ids, ","))
+        {
+            foreach (RuneInfo info in runeList)
+            {
+                if (info.id.ToString() == id)
+                {
+                    runeList.Remove(info);
+                    break;
+                }
+            }
+        }
+    }
+
     public UnityEngine.Vector3 GetIconLocalPos(int shape)
     {
         return shape >= 0 && shape < iconPos.Length ? iconPos[shape] : UnityEngine.Vector3.zero;

@@ -469,8 +469,10 @@ public class GuildWorldTests : GameTest
     public void TheWorldMapShowsTheOpenedAreasAMapsStarsAndEntersAMap()
     {
         LoginToIndex();
-        Data.adventure.changeCurrent(JsonMapper.ToObject("{\"id\":2001,\"openid\":2002}"));
+        Reply("RoleExplore_getinfo", "{\"id\":2001,\"openid\":2002}");
         main.showWorldPanel();
+        Sent("RoleExplore_getinfo");
+        Assert.True(Engine.StepUntil(() => Panel<WorldPanel>() != null, 5));
         WorldPanel world = Panel<WorldPanel>();
         GameObject[] areas = Enumerable.Range(1, 3).Select(i => (GameObject)world.maps[i]).ToArray();
         Assert.Equal(new[] { true, true, false }, areas.Select(a => a.activeSelf));
@@ -506,11 +508,15 @@ public class GuildWorldTests : GameTest
         Assert.True(Engine.StepUntil(() => Data.adventure.id == 1002));
         Assert.Equal("幽暗沼泽", main.adventrue.nameTxt.text);
         Assert.True(main.adventrue.gameObject.activeSelf);
+        Assert.False(world.gameObject.activeSelf);
 
-        // the map being explored only closes the page
+        // the map being explored only closes the page; the state is known now, so none is asked for
+        main.showWorldPanel();
+        Click(areas[0]);
         Click(items[1]);
         Assert.False(select.gameObject.activeSelf);
         Assert.Single(server.Received, r => r.Key == "RoleExplore_start");
+        Assert.Single(server.Received, r => r.Key == "RoleExplore_getinfo");
     }
 
     // ---- guide ----

@@ -14,7 +14,7 @@ public class HeroTests : GameTest
 
     const string Role = "{\"version\":1,\"client\":0,\"server_id\":\"1\",\"client_url\":\"\",\"role\":{\"uid\":\"10001\",\"role_name\":\"玩家一号\",\"mod\":\"1001\",\"icon\":3,"
         + "\"level\":30,\"fight_max\":3,\"cpi\":12700,\"share2\":1,\"server_name\":\"一区\",\"server_day\":30,\"server_time\":1765700000,\"reg_time\":1760000000,\"coin\":125000},"
-        + "\"bag\":{\"hero_card_3002\":20,\"exp_hero_card_2\":1,\"sp_awake_stone\":5,\"sp_awake_jade\":1,\"sp_material_1\":1,\"enchant_stone\":7}}";
+        + "\"bag\":{\"hero_card_3002\":20,\"awake_stone\":8,\"exp_hero_card_2\":1,\"sp_awake_stone\":5,\"sp_awake_jade\":1,\"sp_material_1\":1,\"enchant_stone\":7}}";
 
     public HeroTests()
     {
@@ -46,6 +46,14 @@ public class HeroTests : GameTest
         Assert.Equal("关羽", Data.hero.master.name);
         Assert.Equal(1, Data.hero.bestHero.pid);
         Assert.Equal(new[] { "[FF9600]关羽[-]", "[FF9600]赵云[-]", "[C800FF]黄忠[-]", "[00A2FF]张角[-]" }, Rows<HerolistItem>(panel.awakelist.scroll).Select(r => r.nameTxt.text));
+
+        // back to the menu closes the screen, and going in again asks again
+        Sent("RoleHero_getHeros");
+        Click(panel.returnBtn);
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.True(main.indexPanel.gameObject.activeSelf);
+        main.showHerosShowPanel();
+        Sent("RoleHero_getHeros");
     }
 
     [Fact]
@@ -80,9 +88,8 @@ public class HeroTests : GameTest
     public void OldFormationTakesAHeadIntoASlotAndGivesItBackFromALockedSlotOrDismissal()
     {
         HerosShowPanel panel = OpenHeroes();
-        panel.awakelist.gameObject.SetActive(false);
-        panel.gameObject.SetActive(false);
-        main.showHerosShowPanel();
+        Click(panel.formationBtn);
+        Assert.False(panel.awakelist.gameObject.activeSelf);
         FormationPanel formation = panel.formation;
         Assert.True(Engine.StepUntil(() => Rows<HeroHeadItem>(formation.list).Length == 2), "the heads never showed");
         Assert.Equal("[FF9600]关羽[-]+1", Slot(formation, 1).heroNameTxt.text);
@@ -104,7 +111,11 @@ public class HeroTests : GameTest
         Assert.True(formation.firePanel.gameObject.activeSelf);
         Assert.Equal("解雇[00A2FF]张角[-]？", formation.firePanel.nameTxt.text);
         Assert.Single(Rows<HeroHeadItem>(formation.list));
-        Assert.Single(server.Received.Where(r => r.Key == "RoleTeam_sethero"));
+        Assert.Single(server.Received, r => r.Key == "RoleTeam_sethero");
+
+        Click(panel.awakeBtn);
+        Assert.False(formation.gameObject.activeSelf);
+        Assert.Equal(4, Rows<HerolistItem>(panel.awakelist.scroll).Length);
     }
 
     static hero_info[] Catalogue(HeroShowListPanel panel)
@@ -166,9 +177,11 @@ public class HeroTests : GameTest
     [Fact]
     public void ShareCardShowsTheAccountTheMastersTypeTheBestHeroAndTheFormation()
     {
-        OpenHeroes();
+        LoginToIndex();
         main.showHeroSharePanel();
-        HeroSharePanel card = Object.FindObjectOfType<HeroSharePanel>();
+        Sent("RoleHero_getHeros");
+        HeroSharePanel card = null;
+        Assert.True(Engine.StepUntil(() => (card = Object.FindObjectOfType<HeroSharePanel>()) != null), "the card never opened");
         System.DateTime reg = System.DateTimeOffset.FromUnixTimeSeconds(1760000000).LocalDateTime;
         Assert.Equal(reg.Year + "年" + reg.Month + "月" + reg.Day + "日", Text(card, "timeTxt"));
         Assert.Equal("一区", Text(card, "channelTxt"));
@@ -196,18 +209,18 @@ public class HeroTests : GameTest
         Assert.False(popup.gameObject.activeSelf);
     }
 
-    static void AddRune(int id, string sysid, int enchant, int upgrade, int heroid)
+    /// <summary>Opens the rune screen on a tab, answering its list: two fire runes and a water
+    /// rune lie in the bag; 关羽 wears a gold rune.</summary>
+    T OpenRunes<T>(int tab) where T : Component
     {
-        DataManager.Instance.worldwarrune.runeList.Add(new WorldWarRuneData.RuneInfo { id = id, sysid = sysid, enchant = enchant, upgrade = upgrade, heroid = heroid });
-    }
-
-    /// <summary>Two fire runes and a water rune lie in the bag; 关羽 wears a gold rune.</summary>
-    void AddRunes()
-    {
-        AddRune(11, "rune_101", 1, 0, 0);
-        AddRune(12, "rune_101", 0, 2, 0);
-        AddRune(13, "rune_102", 4, 5, 1);
-        AddRune(14, "rune_201", 0, 1, 0);
+        Reply("WorldWar_getRuneList", J("{'list':[{'id':11,'sysid':'rune_101','enchant':1},{'id':12,'sysid':'rune_101','upgrade':2},"
+            + "{'id':13,'sysid':'rune_102','enchant':4,'upgrade':5,'heroid':1},{'id':14,'sysid':'rune_201','upgrade':1}]}"));
+        main.showRunePanel(tab);
+        Sent("WorldWar_getRuneList");
+        T panel = null;
+        Assert.True(Engine.StepUntil(() => (panel = Object.FindObjectOfType<T>()) != null), "the runes never came");
+        Engine.Step();
+        return panel;
     }
 
     static LoopScrollView DecList()
@@ -219,12 +232,9 @@ public class HeroTests : GameTest
     public void RuneBreakdownPreviewsThePickedRunesStonesAndBreaksThemDownOnConfirm()
     {
         LoginToIndex();
-        AddRunes();
         Reply("WorldWar_resolveRes", "{\"res\":\"enchant_stone:6\"}");
         Reply("WorldWar_resolveRune", "{\"id\":14}");
-        main.showRunePanel(1);
-        RuneDecPanel panel = Object.FindObjectOfType<RuneDecPanel>();
-        Engine.Step();
+        RuneDecPanel panel = OpenRunes<RuneDecPanel>(1);
         RuneDecItem[] cells = Rows<RuneDecItem>(panel.list);
         Assert.Equal(new[] { 11, 12, 14 }, cells.Select(c => c._info.id));
         Assert.Equal("[00A2FF]火之符文[-]", cells[0].runeNameTxt.text);
@@ -249,6 +259,7 @@ public class HeroTests : GameTest
         Click(dialog.okBtn);
         Assert.Equal("14", (string)Sent("WorldWar_resolveRune")["id"]);
         Assert.True(Engine.StepUntil(() => panel.enchant_stoneTxt.text == "0"));
+        Assert.Equal(new[] { 11, 12 }, Rows<RuneDecItem>(panel.list).Select(c => c._info.id));
 
         // The list that comes back has nothing picked: confirming now breaks nothing down again.
         Click(panel.btnDec);
@@ -262,9 +273,7 @@ public class HeroTests : GameTest
     public void RuneUpgradeRowsShowLevelBonusesAndOwnedAgainstNeededRunes()
     {
         OpenHeroes();
-        AddRunes();
-        main.showRunePanel(0);
-        RuneDevPanel panel = Object.FindObjectOfType<RuneDevPanel>();
+        RuneDevPanel panel = OpenRunes<RuneDevPanel>(0);
         // In the prefab the hero's name sits in a box of its own, which a row hides when no hero
         // wears its rune.
         panel.itemObject.runeHeroNameTxt.transform.SetParent(panel.itemObject.transform.Find("heroBox"), false);
@@ -296,17 +305,21 @@ public class HeroTests : GameTest
     public void HeroesHubShowsTheTabsTheRoleLevelOpensWithTheirBadgesAndClearsATabsBadgeOnIt()
     {
         LoginToIndex();
-        Data.bag.foodTip = 3;
         main.showHerosPanel(0);
         Sent("RoleHero_getHeros");
         HerosPanel hub = null;
         Assert.True(Engine.StepUntil(() => (hub = Object.FindObjectOfType<HerosPanel>()) != null));
+        Assert.Equal("英雄", Text(hub, "title"));
+        Assert.Equal("布阵", Text(hub.btn1.transform, "Animation/highLight/Label"));
+        Assert.Equal("天赐武器", Text(hub.btn5.transform, "Animation/gray/Label"));
         // Level 30 opens all but the special weapons (level 40).
         Assert.Equal(new[] { true, true, true, true, false }, new[] { hub.btn1, hub.btn2, hub.btn3, hub.btn4, hub.btn5 }.Select(b => b.activeSelf));
         Assert.True(hub.panel1.activeSelf);
         Assert.False(hub.panel5.activeSelf);
         Assert.False(hub.tip1.gameObject.activeSelf);
-        Assert.Equal("3", hub.tip2.numTxt.text);
+        // Every row can take exp (an exp card is held); 黄忠 and 张角 have their awakening stones;
+        // 赵云 has the cards of an upgrade (the master has no upgrade button).
+        Assert.Equal(new[] { "4", "2", "1" }, new[] { hub.tip2, hub.tip3, hub.tip4 }.Select(t => t.numTxt.text));
         Assert.True(hub.tip2.gameObject.activeSelf);
         // 赵云's weapon can take its first awakening with what the bag holds.
         Assert.Equal(1, Data.hero.gemTip);
@@ -318,6 +331,11 @@ public class HeroTests : GameTest
         Assert.False(hub.panel1.activeSelf);
         Assert.False(hub.tip2.gameObject.activeSelf);
         Assert.Equal(0, Data.bag.foodTip);
+        // One of the three team slots is free.
+        Assert.Equal("1", hub.tip1.numTxt.text);
+        Click(hub.btn1);
+        Assert.True(hub.panel1.activeSelf);
+        Assert.False(hub.panel2.activeSelf || hub.tip1.gameObject.activeSelf);
 
         Click(hub.returnBtn);
         Assert.False(hub.gameObject.activeSelf);

@@ -129,9 +129,10 @@ public class LoginTests : GameTest
     {
         Reply("Notice_getinfo", "{\"list\":[{\"title\":\"更新公告\",\"tag\":\"1\",\"content\":\"修复问题\",\"time\":1},{\"title\":\"活动\",\"tag\":\"2\",\"content\":\"活动开启\",\"time\":2}]}");
         LoginMain login = OpenLogin();
-        Click(Find("enterBtn"));
+        // before entering: the notice is asked of the shown server
         Click(login.reportBtn);
         Sent("Notice_getinfo");
+        Assert.DoesNotContain(server.Received, r => r.Key == "Role_logins");
         Assert.True(Engine.StepUntil(() => Object.FindObjectOfType<NoticePanel>() != null));
         NoticePanel notice = Object.FindObjectOfType<NoticePanel>();
         Assert.Equal(2, notice.btnGrid.transform.childCount);

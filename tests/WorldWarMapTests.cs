@@ -10,11 +10,12 @@ public class WorldWarMapTests : GameTest
 
     WorldWarPanel OpenWorldWar()
     {
+        // heal, recruit and leave fetch the heroes for the master's troop kind
+        Reply("RoleHero_getHeros", "{\"heros\":[{\"pid\":1,\"id\":1001,\"quality\":5,\"master\":1}]}");
         LoginToIndex();
         main.showWorldWarPanel();
         Engine.Step();
         ww = main._worldWarPanel;
-        Data.hero.master = new HeroInfo { id = 1001 };
         // the menu's prefab carries a WorldWarMenuItem on each of its seven info rows
         for (int i = 1; i <= 7; i++)
             ww.mapMenu.transform.Find("tipDown/Grid/ring" + i).GetComponent<WorldWarMenuItem>();
@@ -76,6 +77,7 @@ public class WorldWarMapTests : GameTest
     static Transform Show<T>(System.Action open) where T : Object
     {
         open();
+        Assert.True(Engine.StepUntil(() => Open<T>() != null, 5), typeof(T).Name + " never opened");
         return (Open<T>() as Component).transform;
     }
 
