@@ -459,6 +459,12 @@ public class HeroTests : GameTest
         Assert.Equal("经验加成：0%", panel.equipWelfareBonusTxt.text);
         Click(panel.mergyBtn);
         Assert.Equal("装备合成", Object.FindObjectOfType<MergePanel>().title.text);
+
+        // back closes the screen; opening it again asks again
+        Click(panel.backBtn);
+        Assert.False(panel.gameObject.activeSelf);
+        main.showEquipPanel();
+        Sent("RoleTeam_getinfo");
     }
 
     [Fact]
