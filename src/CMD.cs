@@ -96,6 +96,7 @@ public class CMD
     public readonly string WorldWar_getReportInfo = "WorldWar_getReportInfo";
     public readonly string WorldWar_getReportList = "WorldWar_getReportList";
     public readonly string WorldWar_getTargetList = "WorldWar_getTargetList";
+    public readonly string WorldWar_getinfo = "WorldWar_getinfo";
     public readonly string WorldWar_giveup = "WorldWar_giveup";
     public readonly string WorldWar_loginReward = "WorldWar_loginReward";
     public readonly string WorldWar_makeRune = "WorldWar_makeRune";

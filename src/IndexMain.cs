@@ -320,8 +320,15 @@ public class IndexMain : BaseMonoBehaviour
         get { return worldWarPanel; }
     }
 
+    /// <summary>
+    /// The world-war screen; its troops need the heroes, fetched first when none have come yet.
+    /// </summary>
     public void showWorldWarPanel()
     {
+        if (!Data.hero.Init)
+        {
+            Socket.Send(CMD.RoleHero_getHeros, null, onHeros);
+        }
         loadPanel(ref worldWarPanel, "WorldWarPanel").show();
     }
 

@@ -44,6 +44,8 @@ public class WorldWarData : BaseData
     public Dictionary<int, ScienceInfo> scienceList = new Dictionary<int, ScienceInfo>();
     //自己的要塞
     public FortInfo fort = new FortInfo();
+    //所看要塞的驻军
+    public FortTroopInfo fortTroop;
     //所在的城
     public int city;
     public string alliance_id = string.Empty;
@@ -322,6 +324,20 @@ public class WorldWarData : BaseData
         }
     }
 
+    /// <summary>
+    /// One's own fortress: {id, uid, x, y, level, num, max, hero: [NewTroopHeroInfo]}.
+    /// </summary>
+    public void initFortTroopInfo(JsonData data)
+    {
+        fill(fort, data);
+        fortTroop = new FortTroopInfo();
+        fill(fortTroop, data);
+        foreach (NewTroopHeroInfo hero in json2list<NewTroopHeroInfo>(data, "hero"))
+        {
+            fortTroop.heroList[hero.heroid] = hero;
+        }
+    }
+
     public void initConscriptInfo(JsonData data)
     {
         fill(con, data);
@@ -505,12 +521,24 @@ public class WorldWarData : BaseData
         public CityInfo city;
         //"状态-时间"
         public string showCD;
+        public int build;
     }
 
     //行军中的部队
     public class moveInfo
     {
+        public int x;
+        public int y;
         public string role_name;
+    }
+
+    //地图上画出的一格：地块、地形（wow_personal_building_info）、要塞等级和显示信息（build 是 wow_city_map）
+    public class MapTileInfo
+    {
+        public TileInfo tile = new TileInfo();
+        public int res;
+        public int level;
+        public PosInfo pos;
     }
 
     //书签
@@ -567,8 +595,67 @@ public class WorldWarData : BaseData
     //"x|y" -> MarkInfo
     public Dictionary<string, MarkInfo> markList = new Dictionary<string, MarkInfo>();
     public Pos mainCityPos = new Pos();
+    public List<MapTileInfo> tileList = new List<MapTileInfo>();
+    public List<moveInfo> moveList = new List<moveInfo>();
+    public List<WarListInfo> warList = new List<WarListInfo>();
+    public List<GetContactInfo> contactList = new List<GetContactInfo>();
     //世界战道具 ItemInfo
     public List<ItemInfo> itemList = new List<ItemInfo>();
+
+    /// <summary>
+    /// The world-war state: {city, fort, main_city, mark, troop: {available, wound, fight},
+    /// war, target_open, login: {open, end_time}, login_reward, tips, login_tip, contact, tile, move}.
+    /// </summary>
+    public void initWorldWarInfo(JsonData data)
+    {
+        city = (int)data["city"];
+        fort = json2info<FortInfo>(data["fort"]);
+        mainCityPos = json2info<Pos>(data["main_city"]);
+        initMarkList(data, "mark");
+        troopAllInfo.availableList = json2list<TroopInfo>(data["troop"], "available");
+        troopAllInfo.woundList = json2list<TroopInfo>(data["troop"], "wound");
+        troopAllInfo.fightList = json2list<TroopInfo>(data["troop"], "fight");
+        warList = json2list<WarListInfo>(data, "war");
+        target_open = (int)data["target_open"];
+        _loginInfo = json2info<LoginInfo>(data["login"]);
+        loginRewardInfoList = json2list<LoginRewardInfo>(data, "login_reward");
+        tipsList = json2list<int>(data, "tips");
+        loginTip = (int)data["login_tip"];
+        contactList = json2list<GetContactInfo>(data, "contact");
+        initTileList(data, "tile");
+        moveList = json2list<moveInfo>(data, "move");
+    }
+
+    /// <summary>
+    /// The bookmarks under key: [MarkInfo], keyed "x|y".
+    /// </summary>
+    public void initMarkList(JsonData data, string key)
+    {
+        markList = new Dictionary<string, MarkInfo>();
+        foreach (MarkInfo info in json2list<MarkInfo>(data, key))
+        {
+            markList[info.x + "|" + info.y] = info;
+        }
+    }
+
+    /// <summary>
+    /// The tiles under key: each a TileInfo with res, level and pos (PosInfo).
+    /// </summary>
+    public void initTileList(JsonData data, string key)
+    {
+        tileList = new List<MapTileInfo>();
+        for (int i = 0; data.ContainsKey(key) && i < data[key].Count; i++)
+        {
+            JsonData item = data[key][i];
+            MapTileInfo info = json2info<MapTileInfo>(item);
+            fill(info.tile, item);
+            if (info.pos != null && info.pos.build != 0)
+            {
+                info.pos.buildInfo = Cache.WowCityMapList[info.pos.build] as wow_city_map;
+            }
+            tileList.Add(info);
+        }
+    }
 
     /// <summary>
     /// Lists the items that have a world-war page, with the count the bag holds of each.

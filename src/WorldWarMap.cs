@@ -41,6 +41,32 @@ public class WorldWarMap : BaseMonoBehaviour
         return floor;
     }
 
+    /// <summary>
+    /// Puts a marker on the floor of each city, building and fortress of the state, and of each
+    /// marching army.
+    /// </summary>
+    public void showTiles()
+    {
+        foreach (WorldWarData.MapTileInfo info in Data.worldWar.tileList)
+        {
+            WorldWarFloor floor = getFloorTran(info.tile.x, info.tile.y);
+            floor.tileInfo = info.tile;
+            floor.resType = info.res;
+            if (info.tile.type == 7)
+            {
+                floor.city.showFortress(info.tile.name, info.level);
+            }
+            else if (info.pos != null)
+            {
+                floor.show(info.pos);
+            }
+        }
+        foreach (WorldWarData.moveInfo move in Data.worldWar.moveList)
+        {
+            getFloorTran(move.x, move.y).city.show(move);
+        }
+    }
+
     public void hideWarInfo()
     {
         warInfo.SetActive(false);

@@ -1,3 +1,4 @@
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -21,6 +22,7 @@ public class WorldWarPanel : BaseMonoBehaviour
     private WorldWarRestPanel restPanel;
     private WorldWarShieldPanel shieldPanel;
     private WorldWarMarchPanel marchPanel;
+    private Wow3FortDetailPanel fortDetailPanel;
 
     protected override void Awake()
     {
@@ -31,10 +33,64 @@ public class WorldWarPanel : BaseMonoBehaviour
         fortressPanel.gameObject.SetActive(false);
     }
 
+    public void OnEnable()
+    {
+        if (Socket)
+        {
+            Socket.addCallBack(CMD.WorldWar_getinfo, OnInfo);
+            Socket.addCallBack(CMD.WorldWar_mark, OnMark);
+            Socket.addCallBack(CMD.WorldWar_fortressInfo, OnFortressInfo);
+        }
+    }
+
+    public void OnDisable()
+    {
+        if (Socket)
+        {
+            Socket.removeCallBack(CMD.WorldWar_getinfo, OnInfo);
+            Socket.removeCallBack(CMD.WorldWar_mark, OnMark);
+            Socket.removeCallBack(CMD.WorldWar_fortressInfo, OnFortressInfo);
+        }
+    }
+
+    /// <summary>
+    /// Opens the screen and asks for its state.
+    /// </summary>
     public void show()
     {
         gameObject.SetActive(true);
         resPanel.show();
+        Socket.Send(CMD.WorldWar_getinfo);
+    }
+
+    private void OnInfo(JsonData msg)
+    {
+        Data.worldWar.initWorldWarInfo(msg["data"]);
+        map.showTiles();
+        checkTargetTips();
+    }
+
+    /// <summary>
+    /// The mark reply holds the bookmarks as they are now.
+    /// </summary>
+    private void OnMark(JsonData msg)
+    {
+        Data.worldWar.initMarkList(msg["data"], "list");
+        showMarkList();
+    }
+
+    /// <summary>
+    /// One's own fortress opens its garrison.
+    /// </summary>
+    private void OnFortressInfo(JsonData msg)
+    {
+        if ((string)msg["data"]["uid"] != Data.role.uid)
+        {
+            return;
+        }
+        Data.worldWar.initFortTroopInfo(msg["data"]);
+        loadPanel(ref fortDetailPanel)._info = Data.worldWar.fortTroop;
+        fortDetailPanel.showPanel();
     }
 
     /// <summary>

@@ -87,10 +87,6 @@ public class Wow3RecruitAccItem : BaseMonoBehaviour {
 		noneSign = transform.Find ("bg/noneSign").gameObject;
 		noneSign.GetComponent<UILabel> ().text = Manager.Language.GetString ("Wow3RecruitItem.noneSign");//--------多语言处理用
 		wow_troop_conscription_per = (setting_info)Cache.SettingInfo ["wow_troop_conscription_per"];
-		// Seconds per troop, reduced by the percentage bonus. With a setting of 10 and a bonus of
-		// 20, this is 10 * 0.8 = 8 seconds. It is read once, so a later bonus change is not picked
-		// up.
-		perTime = (float)System.Convert.ToDouble (wow_troop_conscription_per.value) * ((100f - Data.worldWar.troop.bonus) / 100f);  /// 每个兵需要的时间
 		EventDelegate.Add (slider.onChange, DragEvent);
 
 		initAwake = true;
@@ -176,6 +172,9 @@ public class Wow3RecruitAccItem : BaseMonoBehaviour {
 	/// <param name="troInfo">Tro info.</param>
 	public void show(WorldWarData.NewTroopHeroInfo troInfo) {
 		_troInfo = troInfo;
+		// Seconds per troop, reduced by the percentage bonus. With a setting of 10 and a bonus of
+		// 20, this is 10 * 0.8 = 8 seconds. It is read on each show, after the troop reply.
+		perTime = (float)System.Convert.ToDouble (wow_troop_conscription_per.value) * ((100f - Data.worldWar.troop.bonus) / 100f);  /// 每个兵需要的时间
 		infobg.SetActive (true);
 		noneSign.SetActive (false);
 

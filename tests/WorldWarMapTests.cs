@@ -8,16 +8,36 @@ public class WorldWarMapTests : GameTest
 {
     WorldWarPanel ww;
 
-    WorldWarPanel OpenWorldWar()
+    /// <summary>The world-war state: the city, fort, marks, the troops ("available", "wound",
+    /// "fight" lists), the targets and login rewards, and the tiles and marches of the map.</summary>
+    public static string State(string troop = "", string more = "")
+    {
+        return J("{'city':1,'fort':{'x':7,'y':7,'level':2},'main_city':{'x':10,'y':10},'mark':[],'troop':{" + troop + "},'war':[],"
+            + "'target_open':0,'login':{'open':1,'end_time':'2026-12-31'},'tips':[1,2,5],'login_tip':5,'contact':[],"
+            + "'tile':[{'x':10,'y':10,'type':1,'uid':'10001','role_name':'玩家一号','city':1,'res':4,'pos':{'type':'1','city':{'uname':'玩家一号'}}},"
+            + "{'x':2,'y':2,'type':3,'uid':'20002','role_name':'某人','res':1,'pos':{'type':'3','build':2}},"
+            + "{'x':7,'y':7,'type':7,'uid':'10001','name':'铁壁','fortress_id':88,'level':3,'res':1},"
+            + "{'x':8,'y':8,'type':4,'id':1,'uid':'20002','alliance_id':'9','alliance':'蜀国','step':2,'total':5,'res':1,"
+            + "'hurt_rank':[{'role_name':'敌将','value':300}],'power_rank':[{'role_name':'副将','value':120},{'role_name':'敌将','value':90}]}],"
+            + "'move':[{'x':3,'y':3,'role_name':'敌将'}]" + more + "}");
+    }
+
+    /// <summary>Troops of a kind as level, count pairs.</summary>
+    static string Troops(string kind, params int[] levelNum)
+    {
+        return "'" + kind + "':[" + string.Join(",", Enumerable.Range(0, levelNum.Length / 2).Select(i => "{'id':" + levelNum[2 * i] + ",'num':" + levelNum[2 * i + 1] + "}")) + "]";
+    }
+
+    /// <summary>Opens the world-war screen from the start: the heroes and the state come as replies.</summary>
+    WorldWarPanel OpenWorldWar(string troop = "")
     {
         LoginToIndex();
+        Reply("RoleHero_getHeros", J("{'heros':[{'pid':1,'id':1001,'name':'主公','master':1}]}"));
+        Reply("WorldWar_getinfo", State(troop));
         main.showWorldWarPanel();
-        Engine.Step();
+        Sent("WorldWar_getinfo");
+        Assert.True(Engine.StepUntil(() => Data.hero.Init && Data.worldWar.city == 1, 5));
         ww = main._worldWarPanel;
-        Data.hero.master = new HeroInfo { id = 1001 };
-        // the menu's prefab carries a WorldWarMenuItem on each of its seven info rows
-        for (int i = 1; i <= 7; i++)
-            ww.mapMenu.transform.Find("tipDown/Grid/ring" + i).GetComponent<WorldWarMenuItem>();
         return ww;
     }
 
@@ -60,13 +80,6 @@ public class WorldWarMapTests : GameTest
         Assert.True(Engine.StepUntil(() => Open<Dialog>() != null, 5), "no dialog");
         Click(Open<Dialog>().okBtn);
         Engine.Step();
-    }
-
-    static void SetTroops(System.Collections.Generic.List<WorldWarData.TroopInfo> list, params int[] levelNum)
-    {
-        list.Clear();
-        for (int i = 0; i < levelNum.Length; i += 2)
-            list.Add(new WorldWarData.TroopInfo { id = levelNum[i], num = levelNum[i + 1] });
     }
 
     /// <summary>The role's clock ticks only once started, so at 0 the countdowns stand still.</summary>
@@ -223,27 +236,30 @@ public class WorldWarMapTests : GameTest
         OpenWorldWar();
         var menu = TapTile("{\"x\":3,\"y\":4,\"type\":2}", 1);
         Assert.Equal("标记", Text(menu, "mBtn1/btnTxt1"));
+        Reply("WorldWar_mark", J("{'list':[{'x':3,'y':4,'name':'好地方'},{'x':7,'y':8,'name':'铁矿'}]}"));
         Click(menu.Find("mBtn1"));
         var sent = Next("WorldWar_mark");
         Assert.Equal(1, (int)sent["op"]);
         Assert.Equal(3, (int)sent["x"]);
+        System.Func<WorldWarMarkItem[]> rows = () => ww.markScrollView.GetComponentsInChildren<WorldWarMarkItem>();
+        Assert.True(Engine.StepUntil(() => rows().Length == 2, 5));
+        Assert.Equal("(7.8)", Text(rows()[1].transform, "posTxt"));
+        Assert.Equal("铁矿", Text(rows()[1].transform, "nameTxt"));
 
-        Data.worldWar.markList["3|4"] = new WorldWarData.MarkInfo { x = 3, y = 4, name = "好地方" };
-        Data.worldWar.markList["7|8"] = new WorldWarData.MarkInfo { x = 7, y = 8, name = "铁矿" };
         TapTile("{\"x\":3,\"y\":4,\"type\":2}", 1);
         Assert.Equal("取消", Text(menu, "mBtn1/btnTxt1"));
+        Reply("WorldWar_mark", J("{'list':[{'x':7,'y':8,'name':'铁矿'}]}"));
         Click(menu.Find("mBtn1"));
         Assert.Equal(2, (int)Next("WorldWar_mark")["op"]);
+        Assert.True(Engine.StepUntil(() => rows().Length == 1, 5));
 
-        ww.showMarkList();
-        var rows = ww.markScrollView.GetComponentsInChildren<WorldWarMarkItem>();
-        Assert.Equal(2, rows.Length);
-        Assert.Equal("(7.8)", Text(rows[1].transform, "posTxt"));
-        Assert.Equal("铁矿", Text(rows[1].transform, "nameTxt"));
-        Click(rows[1].transform.Find("deletBtn"));
+        Reply("WorldWar_mark", J("{'list':[]}"));
+        Click(rows()[0].transform.Find("deletBtn"));
         sent = Next("WorldWar_mark");
         Assert.Equal(2, (int)sent["op"]);
         Assert.Equal(8, (int)sent["y"]);
+        Assert.True(Engine.StepUntil(() => rows().Length == 0, 5));
+        Assert.Empty(Data.worldWar.markList);
     }
 
     // ---- 3. give up ----
@@ -275,7 +291,6 @@ public class WorldWarMapTests : GameTest
         Confirm();
         Assert.Equal(4, (int)Next("WorldWar_giveup")["y"]);
 
-        Data.worldWar.mainCityPos = Pos(10, 10);
         Assert.False(Shown(TapTile("{\"x\":11,\"y\":9,\"type\":3,\"uid\":\"10001\"}", 1), "mBtn3"));
         Assert.True(Shown(TapTile("{\"x\":12,\"y\":9,\"type\":3,\"uid\":\"10001\"}", 1), "mBtn3"));
     }
@@ -283,30 +298,50 @@ public class WorldWarMapTests : GameTest
     // ---- 4. map markers ----
 
     [Fact]
-    public void TheMapDrawsCitiesBuildingsMarchingArmiesAndFortresses()
+    public void TheMapMarksTheStatesCitiesBuildingsMarchesAndFortressesAndATapOpensThatTile()
     {
         OpenWorldWar();
-        var city = ww.map.getFloorTran(1, 1);
-        city.show(new WorldWarData.PosInfo { type = "1", city = new WorldWarData.CityInfo { uname = "玩家一号" } });
-        Assert.Equal("mainCity", city.city.GetComponent<UISprite>().spriteName);
-        Assert.Equal("玩家一号", Text(city.city.transform, "nameTxt"));
+        WorldCity Marker(int x, int y) => ww.map.getFloorTran(x, y).city;
+        Assert.Equal("mainCity", Marker(10, 10).GetComponent<UISprite>().spriteName);
+        Assert.Equal("玩家一号", Text(Marker(10, 10), "nameTxt"));
+        Assert.Equal("smallCity", Marker(2, 2).GetComponent<UISprite>().spriteName);
+        Assert.Equal(UIBasicSprite.Flip.Horizontally, Marker(2, 2).GetComponent<UISprite>().flip);
+        Assert.Equal("长安", Text(Marker(2, 2), "nameTxt"));
+        Assert.Equal("敌将", Text(Marker(3, 3), "nameTxt"));
+        Assert.Equal("Fortress", Marker(7, 7).GetComponent<UISprite>().spriteName);
+        Assert.True(Shown(Marker(7, 7), "levelTxt"));
+        Assert.Equal("3", Text(Marker(7, 7), "levelTxt"));
 
-        var building = ww.map.getFloorTran(2, 2);
-        building.show(new WorldWarData.PosInfo { type = "3", buildInfo = Cache.WowCityMapList[2] });
-        Assert.Equal("smallCity", building.city.GetComponent<UISprite>().spriteName);
-        Assert.Equal(UIBasicSprite.Flip.Horizontally, building.city.GetComponent<UISprite>().flip);
-        Assert.Equal("长安", Text(building.city.transform, "nameTxt"));
-        Assert.Same(building, ww.map.getFloorTran(2, 2));
+        // a held alliance building lists its ranks
+        Click(ww.map.getFloorTran(8, 8));
+        var tip = ww.mapMenu.transform.Find("tipcheckpointDown");
+        Assert.Equal("(8,8)", Text(ww.mapMenu, "topTip/posTxt"));
+        Assert.Equal("[FFCE52]1.[-]敌将   [FFCE52]灭敌[-] 300", Text(tip, "own/Grid1/hurtTxt1"));
+        Assert.Equal("[FFCE52]2.[-]敌将   [FFCE52]攻城[-] 90", Text(tip, "own/Grid2/powerTxt2"));
+        Assert.False(Shown(tip, "own/Grid1/hurtTxt2"));
+        Click(ww.map.getFloorTran(2, 2));
+        Assert.Equal("某人城外", Text(ww.mapMenu, "topTip/resTxt"));
+        Assert.Equal("某人", Text(ww.mapMenu, "tipDown/Grid/ring1/getTxt"));
+    }
 
-        var march = ww.map.getFloorTran(3, 3).city;
-        march.show(new WorldWarData.moveInfo { role_name = "敌将" });
-        Assert.Equal("敌将", Text(march.transform, "nameTxt"));
-
-        var fortress = ww.map.getFloorTran(4, 4).city;
-        fortress.showFortress("铁壁", 3);
-        Assert.Equal("Fortress", fortress.GetComponent<UISprite>().spriteName);
-        Assert.True(Shown(fortress.transform, "levelTxt"));
-        Assert.Equal("3", Text(fortress.transform, "levelTxt"));
+    [Fact]
+    public void OnesOwnFortressInfoOpensItsGarrisonWhoseRecruitConscriptsForTheFortress()
+    {
+        OpenWorldWar();
+        Reply("WorldWar_fortressInfo", J("{'id':88,'uid':'10001','x':7,'y':7,'level':3,'num':100,'max':500,'hero':[{'heroid':1,'num':100,'max':500}]}"));
+        Click(ww.map.getFloorTran(7, 7));
+        Click(ww.mapMenu.transform.Find("fBtn"));
+        Assert.Equal(88, (int)Next("WorldWar_fortressInfo")["id"]);
+        Wow3FortDetailPanel fort = null;
+        Assert.True(Engine.StepUntil(() => (fort = Open<Wow3FortDetailPanel>()) != null, 5));
+        Assert.Equal("100/500", fort.numTxt.text);
+        Assert.Equal(3, Data.worldWar.fort.level);
+        Click(fort.recruitBtn);
+        var recruit = Open<Wow3RecruitPanel>();
+        Assert.Same(fort, recruit.fortPanel);
+        recruit.itemList[0].slider.value = 0.5f;
+        Click(recruit.recruitBtn);
+        Assert.Equal(88, (int)Next("WorldWar_conscript")["troopid"]);
     }
 
     // ---- 5. castle, other's tile, own tile ----
@@ -358,8 +393,7 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void HealingTotalsCostAndTimeSendsTheChosenCountsAndCountsDown()
     {
-        OpenWorldWar();
-        SetTroops(Data.worldWar.troopAllInfo.woundList, 1, 100, 2, 50);
+        OpenWorldWar(Troops("wound", 1, 100, 2, 50));
         var cure = Show<WorldWarCurePanel>(ww.showCurePanel);
         Assert.Equal("150", Text(cure, "numTxt1"));
         var sliders = cure.GetComponentsInChildren<WorldWarArmySlider>();
@@ -384,8 +418,7 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void HealingRefusesNothingChosenOverTheLimitAndWhileHealingAndSkipsAnUnchosenFirstRow()
     {
-        OpenWorldWar();
-        SetTroops(Data.worldWar.troopAllInfo.woundList, 1, 2000, 2, 50);
+        OpenWorldWar(Troops("wound", 1, 2000, 2, 50));
         var cure = Show<WorldWarCurePanel>(ww.showCurePanel);
         var sliders = cure.GetComponentsInChildren<WorldWarArmySlider>();
         Click(cure.Find("cureBtn"));
@@ -398,10 +431,11 @@ public class WorldWarMapTests : GameTest
         sliders[0].slider.value = 0f;
         sliders[1].slider.value = 1f;
         Click(cure.Find("cureBtn"));
+        Reply("WorldWar_cure", "{\"list\":{\"2\":50},\"expire\":" + (Data.role.local_time + 600) + "}");
         Confirm();
         Assert.Equal("2:50", (string)Next("WorldWar_cure")["data"]);
 
-        Data.worldWar.troopAllInfo.cureInfo = new WorldWarData.CureInfo { cureList = new System.Collections.Generic.List<WorldWarData.TroopInfo>(), expire = 1 };
+        Assert.True(Engine.StepUntil(() => Shown(cure, "cureNumTxt"), 5));
         sliders[1].slider.value = 0.5f;
         Click(cure.Find("cureBtn"));
         SeeText("治疗中");
@@ -412,11 +446,7 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void RecruitingPricesTheChosenLevelAndCountSendsItAndCountsDown()
     {
-        OpenWorldWar();
-        var troops = Data.worldWar.troopAllInfo;
-        SetTroops(troops.availableList, 1, 10, 4, 10);
-        SetTroops(troops.fightList, 2, 5);
-        SetTroops(troops.woundList, 1, 5);
+        OpenWorldWar(Troops("available", 1, 10, 4, 10) + "," + Troops("fight", 2, 5) + "," + Troops("wound", 1, 5));
         var recruit = Show<WorldWarRecruitPanel>(ww.showRecruitPanel);
         var popup = recruit.Find("popupList").GetComponent<UIPopupList>();
         Assert.Equal(new[] { "Lv1枪兵", "Lv2枪兵", "Lv3枪兵" }, popup.items);
@@ -445,8 +475,7 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void RecruitingIsBarredOverTheTroopCapAndWithNoCount()
     {
-        OpenWorldWar();
-        SetTroops(Data.worldWar.troopAllInfo.availableList, 1, 4600);
+        OpenWorldWar(Troops("available", 1, 4600));
         var recruit = Show<WorldWarRecruitPanel>(ww.showRecruitPanel);
         var slider = recruit.Find("sliderItem").GetComponent<WorldWarArmySlider>().slider;
         Click(recruit.Find("recruitBtn"));
@@ -462,8 +491,7 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void DismissingFromARowSendsItsLevelAndCountAndTheReplyRedrawsTheList()
     {
-        OpenWorldWar();
-        SetTroops(Data.worldWar.troopAllInfo.availableList, 1, 10, 3, 40);
+        OpenWorldWar(Troops("available", 1, 10, 3, 40));
         var recruit = Show<WorldWarRecruitPanel>(ww.showRecruitPanel);
         var row = recruit.Find("ScrollView1").GetComponentsInChildren<WorldWarRecruitItem>()[1];
         row.GetComponentInChildren<WorldWarArmySlider>().slider.value = 0.25f;
@@ -481,8 +509,7 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void SendingTroopsOnLeaveAndCancellingIt()
     {
-        OpenWorldWar();
-        SetTroops(Data.worldWar.troopAllInfo.availableList, 1, 100, 2, 50);
+        OpenWorldWar(Troops("available", 1, 100, 2, 50));
         var rest = Show<WorldWarRestPanel>(ww.showRestPanel);
         Assert.Equal("08:00:00", Text(rest, "timeTxt"));
         Assert.Equal("00:00:00", Text(rest, "restTimeTxt"));
@@ -518,8 +545,7 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void LeaveOverTheCapIsRefused()
     {
-        OpenWorldWar();
-        SetTroops(Data.worldWar.troopAllInfo.availableList, 1, 3000);
+        OpenWorldWar(Troops("available", 1, 3000));
         var rest = Show<WorldWarRestPanel>(ww.showRestPanel);
         rest.GetComponentInChildren<WorldWarArmySlider>().slider.value = 0.7f;
         Click(rest.Find("restBtn"));
