@@ -29,15 +29,15 @@ public class Wow3Tests : GameTest
 
     static bool On(Component parent, string path) { return parent.transform.Find(path).gameObject.activeInHierarchy; }
 
+    // The heroes, as the world-war screen fetches them, and its state.
     void Heroes()
     {
-        string[] names = { "关羽", "赵云", "黄忠" };
-        for (int pid = 11; pid <= 13; pid++)
-            Data.hero.heroList.Add(Data.hero.heroHash[pid] = new HeroInfo { pid = pid, id = 90 + pid, name = names[pid - 11], quality = 3 });
+        R("RoleHero_getHeros", "{'heros':[{'pid':11,'id':101,'name':'关羽','quality':3},{'pid':12,'id':102,'name':'赵云','quality':3},{'pid':13,'id':103,'name':'黄忠','quality':3}]}");
+        Reply("WorldWar_getinfo", WorldWarMapTests.State());
     }
 
     // The world-war screen, then the city's science screen with its troops.
-    Wow3MainPanel OpenCity()
+    Wow3MainPanel OpenCity(int conscript12 = 0)
     {
         LoginToIndex();
         Heroes();
@@ -45,7 +45,7 @@ public class Wow3Tests : GameTest
         PrefabChild("Wow3MainPanel", "sciencePanel/Grid2/tile2").AddComponent<Wow3ScienceDetailItem>().id = 2;
         for (int i = 1; i <= 5; i++) PrefabChild("Wow3MainPanel", "sciencePanel/downGrid/mainItem" + i);
         R("WorldWar_tech", "{'list':[{'id':1,'level':3},{'id':2,'expire':" + (Data.role.local_time + 100) + "}]}");
-        R("WorldWar_troop", Troops);
+        R("WorldWar_troop", Troops.Replace("'pos':2,", "'pos':2,'conscript':" + conscript12 + ",'expire':" + (Data.role.local_time + conscript12) + ","));
         main.showWorldWarPanel();
         main.showWow3MainPanel();
         SeeText("步兵强化");
@@ -170,16 +170,16 @@ public class Wow3Tests : GameTest
     [Fact]
     public void ReserveSoldiersGoToConscriptingHeroesAndShortenTheirConscription()
     {
-        Wow3MainPanel city = OpenCity();
+        Wow3MainPanel city = OpenCity(300);
         Wow3ArmyPanel army = OpenArmy(city);
-        army.upInfoList[1].conscript = 300;
-        army.upInfoList[1].expire = Data.role.local_time + 300;
         Click(army.accBtn);
         Wow3RecruitAccPanel acc = city.recruitAccPanel;
         // 300 s left at 2 s × 80% a soldier needs 188 soldiers: the 100 in reserve all go.
         Assert.Equal(100, acc.itemList[1].num);
         Assert.Equal(0, acc.itemList[0].num);
         Assert.Equal("已分配预备兵：100/100", acc.prepareTxt.text);
+        // with the troop's 20 % the 100 take 160 s of the 300
+        Assert.Equal("00:02:20", Text(acc.itemList[1], "infobg/time2Txt"));
         R("WorldWar_conscript", "{'reserve':1,'rnum':0,'list':[{'heroid':12,'num':150,'conscript':200,'expire':" + (Data.role.local_time + 140) + "}]}");
         Click(acc.okBtn);
         SentIs("WorldWar_conscript", "{'troopid':1,'list':'12:100','reserve':1}");
@@ -193,7 +193,9 @@ public class Wow3Tests : GameTest
     public void TheFortressUpgradeShowsNextLevelAndCostsAndIsSentOnlyWhenAffordable()
     {
         LoginToIndex();
-        Data.worldWar.fort = new WorldWarData.FortInfo { x = 30, y = 40, level = 2 };
+        Reply("WorldWar_getinfo", WorldWarMapTests.State());
+        main.showWorldWarPanel();
+        Until(() => Data.worldWar.fort.level == 2);
         main.showWow3FortressUpPanel();
         Wow3FortressUpPanel panel = Get<Wow3FortressUpPanel>();
         Assert.Equal("3000", Text(panel, "troopTxt/troopNextTxt"));
@@ -205,9 +207,11 @@ public class Wow3Tests : GameTest
         main.showWow3FortressUpPanel();
         Assert.True(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
         Click(panel, "upBtn");
-        SentIs("WorldWar_upfortress", "{'x':30,'y':40}");
+        SentIs("WorldWar_upfortress", "{'x':7,'y':7}");
 
-        Data.worldWar.fort.level = 4;
+        Reply("WorldWar_getinfo", WorldWarMapTests.State().Replace("\"level\":2}", "\"level\":4}"));
+        main.showWorldWarPanel();
+        Until(() => Data.worldWar.fort.level == 4);
         main.showWow3FortressUpPanel();
         Assert.Equal("MAX", Text(panel, "troopTxt/troopNextTxt"));
         Assert.False(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
@@ -299,6 +303,8 @@ public class Wow3Tests : GameTest
     Wow3ReportPanel OpenReports()
     {
         LoginToIndex();
+        Reply("WorldWar_getinfo", WorldWarMapTests.State());
+        main.showWorldWarPanel();
         R("WorldWar_getReportList", Reports);
         main.showWow3ReportPanel();
         SeeText("联盟要塞[FFFF00]Lv.1");
@@ -338,7 +344,6 @@ public class Wow3Tests : GameTest
     public void SharingAReportSendsItsLinkToTheChosenChannel()
     {
         Wow3ReportPanel panel = OpenReports();
-        Data.worldWar.city = 1;
         R("WorldWar_getReportInfo", "{'id':7,'win':1,'attack':{'id':'10001','total':100},'defend':{'id':'20002','total':60}}");
         Click(Rows(panel.transform.Find("scrollView").GetComponent<Wow3ReportScrollView>())[0].Find("lookBtn"));
         Wow3ReportResultPanel result = null;
@@ -354,16 +359,18 @@ public class Wow3Tests : GameTest
 
     const string Menu = "menuBg/Scroll View/btnGrid/";
 
+    // The seven days of login rewards, the first two in the given states.
+    static string Days(int first, int second)
+    {
+        return "[" + string.Join(",", Enumerable.Range(1, 7).Select(d => "{'id':" + d + ",'reward':'mizunotama:5','state':" + (d == 1 ? first : d == 2 ? second : 0) + "}")) + "]";
+    }
+
     Wow3TargetPanel OpenTargets()
     {
         LoginToIndex();
+        Reply("WorldWar_getinfo", WorldWarMapTests.State("", ",'login_reward':" + Days(1, 0)));
         main.showWorldWarPanel();
-        Data.worldWar.tipsList.AddRange(new[] { 1, 2, 5 });
-        Data.worldWar.loginTip = 5;
-        Data.worldWar._loginInfo.open = 1;
-        Data.worldWar._loginInfo.end_time = "2026-12-31";
-        Data.worldWar.updateLoginRewardInfoList(JsonMapper.ToObject(J("{'list':[{'id':1,'reward':'mizunotama:5','state':1},{'id':2,'reward':'hinotama:5','state':0}]}")));
-        for (int day = 1; day <= 2; day++) PrefabChild("Wow3TargetPanel", "loginRewardPanel/grid/day" + day);
+        Until(() => Data.worldWar.loginTip == 5);
         R("WorldWar_getTargetList", "{'type':1,'rank':3,'list':[{'rank':1,'name':'张三','score':900},{'rank':2,'name':'李四','score':800}]}");
         R("WorldWar_cityRankEvent", "{'end_time':'12-20 22:00','close_time':'12-21 22:00','list':[{'rank':1,'name':'龙骑','score':500},{'rank':4,'name':'虎豹','score':120}]}");
         R("WorldWar_getFInfo", "{'score':120,'list':[{'rank':1,'name':'龙骑','score':3000},{'rank':2,'name':'虎豹','score':2000}]}");
@@ -424,7 +431,7 @@ public class Wow3Tests : GameTest
         Wow3WonderItem day2 = panel.loginRewardPanel.grid.transform.Find("day2").GetComponent<Wow3WonderItem>();
         SeeText("活动结束时间：2026-12-31");
         Assert.Equal("第1天", day1.dayTxt.text);
-        R("WorldWar_loginReward", "{'list':[{'id':1,'reward':'mizunotama:5','state':2},{'id':2,'reward':'hinotama:5','state':1}]}");
+        R("WorldWar_loginReward", "{'list':" + Days(2, 1) + "}");
         Click(day1.getBtn);
         Assert.Equal(1, (int)Sent("WorldWar_loginReward")["id"]);
         Until(() => day1.gotSign.activeSelf);
