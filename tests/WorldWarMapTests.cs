@@ -16,6 +16,7 @@ public class WorldWarMapTests : GameTest
             + "'target_open':0,'login':{'open':1,'end_time':'2026-12-31'},'tips':[1,2,5],'login_tip':5,'contact':[],"
             + "'tile':[{'x':10,'y':10,'type':1,'uid':'10001','role_name':'玩家一号','city':1,'res':4,'pos':{'type':'1','city':{'uname':'玩家一号'}}},"
             + "{'x':2,'y':2,'type':3,'uid':'20002','role_name':'某人','res':1,'pos':{'type':'3','build':2}},"
+            + "{'x':6,'y':6,'type':2,'uid':'10001','res':2,'pos':{'type':'2','city':{'uname':'玩家一号'},'showCD':'2-1765700100'}},"
             + "{'x':7,'y':7,'type':7,'uid':'10001','name':'铁壁','fortress_id':88,'level':3,'res':1},"
             + "{'x':8,'y':8,'type':4,'id':1,'uid':'20002','alliance_id':'9','alliance':'蜀国','step':2,'total':5,'res':1,"
             + "'hurt_rank':[{'role_name':'敌将','value':300}],'power_rank':[{'role_name':'副将','value':120},{'role_name':'敌将','value':90}]}],"
@@ -155,8 +156,7 @@ public class WorldWarMapTests : GameTest
         Assert.Equal(5, ww.fortressPanel.tileInfo.x);
 
         // a resource whose floor is building (state 2) offers no build
-        ww.map.getFloorTran(6, 6).posInfo = new WorldWarData.PosInfo { showCD = "2-1765700100" };
-        TapTile("{\"x\":6,\"y\":6,\"type\":2,\"uid\":\"10001\"}", 2);
+        Click(ww.map.getFloorTran(6, 6));
         Assert.False(Shown(menu, "mBtn4"));
 
         TapTile("{\"x\":7,\"y\":7,\"type\":7,\"uid\":\"10001\",\"name\":\"铁壁\",\"fortress_id\":88}", 1);

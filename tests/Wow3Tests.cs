@@ -178,8 +178,9 @@ public class Wow3Tests : GameTest
         Assert.Equal(100, acc.itemList[1].num);
         Assert.Equal(0, acc.itemList[0].num);
         Assert.Equal("已分配预备兵：100/100", acc.prepareTxt.text);
-        // with the troop's 20 % the 100 take 160 s of the 300
-        Assert.Equal("00:02:20", Text(acc.itemList[1], "infobg/time2Txt"));
+        // with the troop's 20 % the 100 take 160 s off the time left
+        System.TimeSpan Time(string label) => System.TimeSpan.Parse(Text(acc.itemList[1], "infobg/" + label));
+        Assert.Equal(160, (Time("time1Txt") - Time("time2Txt")).TotalSeconds);
         R("WorldWar_conscript", "{'reserve':1,'rnum':0,'list':[{'heroid':12,'num':150,'conscript':200,'expire':" + (Data.role.local_time + 140) + "}]}");
         Click(acc.okBtn);
         SentIs("WorldWar_conscript", "{'troopid':1,'list':'12:100','reserve':1}");
@@ -368,7 +369,7 @@ public class Wow3Tests : GameTest
     Wow3TargetPanel OpenTargets()
     {
         LoginToIndex();
-        Reply("WorldWar_getinfo", WorldWarMapTests.State("", ",'login_reward':" + Days(1, 0)));
+        Reply("WorldWar_getinfo", WorldWarMapTests.State("", ",'login_reward':" + Days(1, 0)).Replace("\"target_open\":0", "\"target_open\":1"));
         main.showWorldWarPanel();
         Until(() => Data.worldWar.loginTip == 5);
         R("WorldWar_getTargetList", "{'type':1,'rank':3,'list':[{'rank':1,'name':'张三','score':900},{'rank':2,'name':'李四','score':800}]}");
@@ -386,7 +387,8 @@ public class Wow3Tests : GameTest
         Wow3TargetPanel panel = OpenTargets();
         Assert.True(On(panel, Menu + "tabBtn1/Animation/tipNum"));
         Assert.True(On(panel, Menu + "tabBtn4/Animation/tipNum"));
-        Assert.False(On(panel, Menu + "tabBtn14"));
+        Assert.True(On(panel, Menu + "tabBtn4") && On(panel, Menu + "tabBtn14"));
+        Assert.False(On(panel, Menu + "tabBtn14/Animation/tipNum"));
         SeeText("战力排行");
         Assert.Equal("张三", Text(Rows(panel.wonderPanel.scrollView)[0], "nameTxt"));
         R("WorldWar_getTargetList", "{'type':2,'rank':0,'list':[]}");
