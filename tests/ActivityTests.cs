@@ -243,6 +243,7 @@ public class ActivityTests : GameTest
         string before = gold.timeTxt2.text;
         Until(() => gold.timeTxt2.text != before, "the countdown does not tick");
         Assert.True(gold.signPanel.gameObject.activeSelf);
+        Assert.False(gold.luxPanel.gameObject.activeSelf || gold.wishPanel.gameObject.activeSelf || gold.exchangePanel.gameObject.activeSelf);
         Assert.True(gold.tipNum2.gameObject.activeSelf);
         Assert.Equal(8, Data.role.act_goldsign);
 
@@ -383,6 +384,7 @@ public class ActivityTests : GameTest
         Assert.Equal("x5000", cat.nextTxt.text);
         Assert.Equal(0.4f, cat.lineBar.fillAmount, 3);
         Assert.Equal(1, Data.role.act_neko);
+        Assert.False(cat.levelUpPanel.gameObject.activeSelf);
 
         Reply("ActNeko_knock", "{'level':2,'num':3,'exp':0,'crit':3}");
         Click(cat.dagu);
@@ -532,7 +534,7 @@ public class ActivityTests : GameTest
         MagicGirlPanel girl = OpenGirl(T - 100, T + 3600, T + 7200);
         SeeText("每次购买增加5点神力");
         SeeText("神力：0");
-        Assert.False(girl.endSign.activeSelf);
+        Assert.False(girl.endSign.activeSelf || girl.buyPanel.gameObject.activeSelf || girl.awardPanel.gameObject.activeSelf);
         Assert.Equal("50000", girl.magicGirlItem1.cpiTxt.text);
         Assert.True(girl.magicGirlItem1.pillageBtn1.isEnabled);
         Assert.False(girl.magicGirlItem2.pillageBtn1.isEnabled);

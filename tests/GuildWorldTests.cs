@@ -480,6 +480,7 @@ public class GuildWorldTests : GameTest
         Assert.Equal(new[] { false, true }, areas.Take(2).Select(a => a.transform.Find("fight").gameObject.activeSelf));
         Assert.Equal(new[] { "(Lv.1 ~ Lv.10)", "(Lv.20 ~ Lv.30)" }, areas.Take(2).Select(a => Text(a.transform, "levelTxt")));
 
+        Assert.False(world.selectPanel.gameObject.activeSelf);
         Reply("RoleExplore_getlist", "{\"list\":{\"2001\":3,\"2002\":1}}");
         Click(areas[1]);
         Assert.Equal(2, (int)Sent("RoleExplore_getlist")["areaid"]);

@@ -494,12 +494,12 @@ public class HeroTests : GameTest
     public void SetBonusShowsTheClassAndAllClassesRatesAndPopsUpOnlyWhenAChangeRaisesIt()
     {
         EquipPanel panel = OpenEquipment();
+        Assert.False(panel.selectPanel.gameObject.activeSelf || panel.equipWelfarePanel.gameObject.activeSelf || panel.equipAwardPanel.gameObject.activeSelf);
         Click(panel.equipWelfareBtn);
         Assert.Equal("穿戴3件装备", panel.equipWelfarePanel.descTxt.text);
         Assert.Equal("本职业经验加成：5%", panel.equipWelfarePanel.rateTxt.text);
         Assert.Equal("全部职业经验加成：5%", panel.equipWelfarePanel.totalTxt.text);
         Click(panel.equipWelfarePanel.closeBtn);
-        Click(panel.equipAwardPanel.closeBtn);
 
         Reply("RoleTeam_takeon2", Team(2, 503));
         Click(panel.equip1);
