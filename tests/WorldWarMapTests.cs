@@ -10,7 +10,7 @@ public class WorldWarMapTests : GameTest
 
     /// <summary>The world-war state: the city, fort, marks, the troops ("available", "wound",
     /// "fight" lists), the targets and login rewards, and the tiles and marches of the map.</summary>
-    public static string State(string troop = "", string more = "")
+    public static string State(string troop = "", string more = "", string tiles = "")
     {
         return J("{'city':1,'fort':{'x':7,'y':7,'level':2},'main_city':{'x':10,'y':10},'mark':[],'troop':{" + troop + "},'war':[],"
             + "'target_open':0,'login':{'open':1,'end_time':'2026-12-31'},'tips':[1,2,5],'login_tip':5,'contact':[],"
@@ -19,7 +19,7 @@ public class WorldWarMapTests : GameTest
             + "{'x':6,'y':6,'type':2,'uid':'10001','res':2,'pos':{'type':'2','city':{'uname':'玩家一号'},'showCD':'2-1765700100'}},"
             + "{'x':7,'y':7,'type':7,'uid':'10001','name':'铁壁','fortress_id':88,'level':3,'res':1},"
             + "{'x':8,'y':8,'type':4,'id':1,'uid':'20002','alliance_id':'9','alliance':'蜀国','step':2,'total':5,'res':1,"
-            + "'hurt_rank':[{'role_name':'敌将','value':300}],'power_rank':[{'role_name':'副将','value':120},{'role_name':'敌将','value':90}]}],"
+            + "'hurt_rank':[{'role_name':'敌将','value':300}],'power_rank':[{'role_name':'副将','value':120},{'role_name':'敌将','value':90}]}" + (tiles == "" ? "" : "," + tiles) + "],"
             + "'move':[{'x':3,'y':3,'role_name':'敌将'}]" + more + "}");
     }
 
@@ -29,12 +29,12 @@ public class WorldWarMapTests : GameTest
         return "'" + kind + "':[" + string.Join(",", Enumerable.Range(0, levelNum.Length / 2).Select(i => "{'id':" + levelNum[2 * i] + ",'num':" + levelNum[2 * i + 1] + "}")) + "]";
     }
 
-    /// <summary>Opens the world-war screen from the start: the heroes and the state come as replies.</summary>
-    WorldWarPanel OpenWorldWar(string troop = "")
+    /// <summary>Opens the world-war screen from the start: the heroes and the state (with more tiles) come as replies.</summary>
+    WorldWarPanel OpenWorldWar(string troop = "", string tiles = "")
     {
         LoginToIndex();
         Reply("RoleHero_getHeros", J("{'heros':[{'pid':1,'id':1001,'name':'主公','quality':5,'master':1}]}"));
-        Reply("WorldWar_getinfo", State(troop));
+        Reply("WorldWar_getinfo", State(troop, "", tiles));
         main.showWorldWarPanel();
         Sent("WorldWar_getinfo");
         Assert.True(Engine.StepUntil(() => Data.hero.Init && Data.worldWar.city == 1, 5));
@@ -49,13 +49,10 @@ public class WorldWarMapTests : GameTest
         return tile;
     }
 
-    static WorldWarData.Pos Pos(int x, int y) { return new WorldWarData.Pos { x = x, y = y }; }
-
-    /// <summary>Taps the tile at x, y and gives the menu.</summary>
-    Transform TapTile(string json, int resType)
+    /// <summary>Taps the floor at x, y as a touch does and gives the tile menu.</summary>
+    Transform Tap(int x, int y)
     {
-        var tile = Tile(json);
-        ww.showMenu(Pos(tile.x, tile.y), tile, resType);
+        Click(ww.map.getFloorTran(x, y));
         Engine.Step();
         return ww.mapMenu.transform;
     }
@@ -83,8 +80,21 @@ public class WorldWarMapTests : GameTest
         Engine.Step();
     }
 
-    /// <summary>The role's clock ticks only once started, so at 0 the countdowns stand still.</summary>
-    void FreezeClock() { Data.role.local_time = 0; }
+    /// <summary>The login reply's server_time, where the role's clock starts; it runs a second a second.</summary>
+    const int ServerTime = 1765700000;
+
+    int Now { get { return Data.role.local_time; } }
+
+    /// <summary>Steps until the label at path shows text with the time left until the moment by the
+    /// role's clock put in.</summary>
+    void SeeLeft(Transform panel, string path, string text, int moment, string format = @"hh\:mm\:ss")
+    {
+        System.Func<bool> shown = () => Text(panel, path) == string.Format(text, System.TimeSpan.FromSeconds(moment - Now).ToString(format));
+        Assert.True(shown() || Engine.StepUntil(shown, 5), Text(panel, path) + " at " + Now);
+    }
+
+    /// <summary>The login reply carries the bag.</summary>
+    void LoginBag(string bag) { Reply("Role_logins", RoleLogins.Replace("\"role\":", "\"bag\":" + bag + ",\"role\":")); }
 
     /// <summary>Opens a panel of the screen and gives it.</summary>
     static Transform Show<T>(System.Action open) where T : Object
@@ -99,8 +109,8 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void TappingAnEnemyResourceShowsItsOwnerYieldAndAttackWhichOpensTheBattleAsType12()
     {
-        OpenWorldWar();
-        var menu = TapTile("{\"x\":3,\"y\":4,\"type\":2,\"uid\":\"20002\",\"role_name\":\"敌将\",\"alliance\":\"蜀国\",\"alliance_id\":\"9\",\"durable\":50,\"durable_max\":100}", 1);
+        OpenWorldWar(tiles: "{'x':3,'y':4,'type':2,'uid':'20002','role_name':'敌将','alliance':'蜀国','alliance_id':'9','durable':50,'durable_max':100,'res':1}");
+        var menu = Tap(3, 4);
 
         Assert.Equal("农田 [ffff00]Lv1[-]", Text(menu, "topTip/resTxt"));
         Assert.Equal("(3,4)", Text(menu, "topTip/posTxt"));
@@ -124,20 +134,22 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void TheAttackTypeFollowsTheTile()
     {
-        OpenWorldWar();
-        int Attack(string json, int resType)
+        // another's city, an unheld and a held alliance building, an empty and a held gate, one's own resource
+        OpenWorldWar(tiles: "{'x':1,'y':1,'type':1,'uid':'20002','res':4},{'x':1,'y':2,'type':4,'id':1,'res':1},"
+            + "{'x':1,'y':3,'type':5,'id':1,'uid':'20002','alliance_id':'9','res':1},{'x':1,'y':4,'type':8,'id':2,'res':1},"
+            + "{'x':1,'y':5,'type':8,'id':2,'uid':'20002','res':1},{'x':1,'y':6,'type':2,'uid':'10001','res':1}");
+        int Attack(int y)
         {
-            Click(TapTile(json, resType).Find("mBtn5"));
+            Click(Tap(1, y).Find("mBtn5"));
             return Open<Wow3BattlePanel>().type;
         }
-        // another's city, an unheld and a held alliance building, an empty and a held gate
-        Assert.Equal(1, Attack("{\"x\":1,\"y\":1,\"type\":1,\"uid\":\"20002\"}", 4));
-        Assert.Equal(2, Attack("{\"x\":1,\"y\":2,\"type\":4,\"id\":1}", 1));
-        Assert.Equal(12, Attack("{\"x\":1,\"y\":3,\"type\":5,\"id\":1,\"uid\":\"20002\",\"alliance_id\":\"9\"}", 1));
-        Assert.Equal(2, Attack("{\"x\":1,\"y\":4,\"type\":8,\"id\":2}", 1));
-        Assert.Equal(12, Attack("{\"x\":1,\"y\":5,\"type\":8,\"id\":2,\"uid\":\"20002\"}", 1));
+        Assert.Equal(1, Attack(1));
+        Assert.Equal(2, Attack(2));
+        Assert.Equal(12, Attack(3));
+        Assert.Equal(2, Attack(4));
+        Assert.Equal(12, Attack(5));
         // one's own resource is defended (type 5)
-        var menu = TapTile("{\"x\":1,\"y\":6,\"type\":2,\"uid\":\"10001\"}", 1);
+        var menu = Tap(1, 6);
         Assert.Equal("迎击", Text(menu, "mBtn5/btnTxt5"));
         Click(menu.Find("mBtn5"));
         Assert.Equal(5, Open<Wow3BattlePanel>().type);
@@ -146,33 +158,29 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void OwnTilesOfferGarrisonFarmBuildMoveCityAndFortressInfo()
     {
-        OpenWorldWar();
-        var menu = TapTile("{\"x\":5,\"y\":5,\"type\":2,\"uid\":\"10001\"}", 2);
+        OpenWorldWar(tiles: "{'x':5,'y':5,'type':2,'uid':'10001','res':2}");
+        var menu = Tap(5, 5);
         Assert.True(Shown(menu, "mBtn7") && Shown(menu, "mBtn4"));
         Click(menu.Find("mBtn7"));
         Assert.Equal(6, Open<Wow3BattlePanel>().type);
-        TapTile("{\"x\":5,\"y\":5,\"type\":2,\"uid\":\"10001\"}", 2);
-        Click(menu.Find("mBtn4"));
+        Click(Tap(5, 5).Find("mBtn4"));
         Assert.True(ww.fortressPanel.gameObject.activeInHierarchy);
         Assert.Equal(5, ww.fortressPanel.tileInfo.x);
 
         // a resource whose floor is building (state 2) offers no build
-        Click(ww.map.getFloorTran(6, 6));
-        Assert.False(Shown(menu, "mBtn4"));
+        Assert.False(Shown(Tap(6, 6), "mBtn4"));
 
-        TapTile("{\"x\":7,\"y\":7,\"type\":7,\"uid\":\"10001\",\"name\":\"铁壁\",\"fortress_id\":88}", 1);
+        Tap(7, 7);
         Assert.Equal("铁壁", Text(menu, "topTip/resTxt"));
         Assert.True(Shown(menu, "mBtn6") && Shown(menu, "mBtn8") && Shown(menu, "fBtn"));
         Click(menu.Find("fBtn"));
         Assert.Equal(88, (int)Next("WorldWar_fortressInfo")["id"]);
-        TapTile("{\"x\":7,\"y\":7,\"type\":7,\"uid\":\"10001\"}", 1);
-        Click(menu.Find("mBtn8"));
+        Click(Tap(7, 7).Find("mBtn8"));
         Assert.Equal(10, Open<Wow3BattlePanel>().type);
-        TapTile("{\"x\":7,\"y\":7,\"type\":7,\"uid\":\"10001\"}", 1);
-        Click(menu.Find("mBtn6"));
+        Click(Tap(7, 7).Find("mBtn6"));
         Assert.Equal(16, Open<Wow3BattlePanel>().type);
 
-        TapTile("{\"x\":9,\"y\":9,\"type\":1,\"uid\":\"10001\",\"role_name\":\"玩家一号\",\"city\":1}", 4);
+        Tap(10, 10);
         Assert.Equal("玩家一号", Text(menu, "topTip/resTxt"));
         Assert.Equal("洛阳", Text(menu, "topTip/nameTxt"));
         Click(menu.Find("cityBtn"));
@@ -182,26 +190,25 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void ShareAndWriteOpenTheChatWithTheTileLinkAndTheOwnersProfile()
     {
-        OpenWorldWar();
-        var menu = TapTile("{\"x\":12,\"y\":34,\"type\":1,\"uid\":\"20002\",\"role_name\":\"敌将\"}", 4);
-        Click(menu.Find("mBtn2"));
+        OpenWorldWar(tiles: "{'x':12,'y':34,'type':1,'uid':'20002','role_name':'敌将','res':4}");
+        Click(Tap(12, 34).Find("mBtn2"));
         Assert.Equal("[url=12,34][u]坐标(12,34[/u]) [/url]", Open<Wow3ChatPanel>().input.value);
-        TapTile("{\"x\":12,\"y\":34,\"type\":1,\"uid\":\"20002\",\"role_name\":\"敌将\"}", 4);
-        Click(menu.Find("tipDown/emailBtn"));
+        Click(Tap(12, 34).Find("tipDown/emailBtn"));
         Assert.True(Find("Wow3InformationPanel") != null);
     }
 
     [Fact]
     public void OutskirtsOfAnyOwnerListNoYieldAndABlockedTileHidesEveryAction()
     {
-        OpenWorldWar();
-        foreach (string uid in new[] { "10001", "20002" })
+        // one's own outskirts at 2,4 beside another's at 2,2; a blocked mountain at 2,3
+        OpenWorldWar(tiles: "{'x':2,'y':4,'type':3,'uid':'10001','role_name':'某人','res':1},{'x':2,'y':3,'type':2,'res':10}");
+        foreach (int y in new[] { 4, 2 })
         {
-            var menu = TapTile("{\"x\":2,\"y\":2,\"type\":3,\"uid\":\"" + uid + "\",\"role_name\":\"某人\"}", 1);
+            var menu = Tap(2, y);
             Assert.Equal("某人城外", Text(menu, "topTip/resTxt"));
             Assert.False(Shown(menu, "tipDown/Grid/ring2"));
         }
-        var blocked = TapTile("{\"x\":2,\"y\":3,\"type\":2}", 10);
+        var blocked = Tap(2, 3);
         Assert.Equal("山脉 [ffff00]Lv0[-](已封锁)", Text(blocked, "topTip/resTxt"));
         Assert.DoesNotContain(new[] { "mBtn1", "mBtn2", "mBtn3", "mBtn4", "mBtn5", "mBtn6", "cityBtn" }, b => Shown(blocked, b));
     }
@@ -209,21 +216,18 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void AnAllianceBuildingShowsItsFirstCaptureRewardsOrItsHolderWithTheDefendersRevival()
     {
-        OpenWorldWar();
-        FreezeClock();
-        var menu = TapTile("{\"x\":8,\"y\":8,\"type\":4,\"id\":1,\"step\":2,\"total\":5,\"revive_expire\":90}", 1);
-        var tip = menu.Find("tipcheckpointDown");
-        Assert.True(tip.gameObject.activeSelf && !Shown(menu, "tipDown"));
+        // unheld at 8,9 with its defenders reviving; the state's 8,8 is held
+        OpenWorldWar(tiles: "{'x':8,'y':9,'type':4,'id':1,'step':2,'total':5,'revive_expire':" + (ServerTime + 600) + ",'res':1}");
+        var tip = Tap(8, 9).Find("tipcheckpointDown");
+        Assert.True(tip.gameObject.activeSelf && !Shown(ww.mapMenu, "tipDown"));
         Assert.Equal("[ffff00]守军强度[-] Lv3(2/5)", Text(tip, "unOcc/ring2/ringTxt2"));
-        Assert.Equal("守军复活倒计时[FF0000]01:30", Text(tip, "recureTxt"));
+        SeeLeft(tip, "recureTxt", "守军复活倒计时[FF0000]{0}", ServerTime + 600, @"mm\:ss");
         Assert.Equal("20", Text(tip, "unOcc/Grid1/ring1/getTxt1"));
         Assert.Equal("50", Text(tip, "unOcc/Grid1/ring2/getTxt2"));
         Assert.Equal("200/h", Text(tip, "unOcc/Grid3/ring1/getTxt11"));
 
         // held, with no revival running: the defenders stand full
-        Data.role.local_time = 100;
-        TapTile("{\"x\":8,\"y\":8,\"type\":4,\"id\":1,\"uid\":\"20002\",\"alliance_id\":\"9\",\"alliance\":\"蜀国\",\"step\":2,\"total\":5,"
-            + "\"hurt_rank\":[],\"power_rank\":[]}", 1);
+        Tap(8, 8);
         Assert.True(Shown(tip, "own") && !Shown(tip, "unOcc") && !Shown(tip, "recureTxt"));
         Assert.Equal("蜀国", Text(tip, "own/ring1/ownTxt1"));
         Assert.Equal("[ffff00]守军强度[-] Lv3(5/5)", Text(tip, "own/ring2/ownTxt2"));
@@ -234,8 +238,8 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void MarkingATileSendsOp1AndAMarkedTileIsUnmarkedListedAndDeleted()
     {
-        OpenWorldWar();
-        var menu = TapTile("{\"x\":3,\"y\":4,\"type\":2}", 1);
+        OpenWorldWar(tiles: "{'x':3,'y':4,'type':2,'res':1}");
+        var menu = Tap(3, 4);
         Assert.Equal("标记", Text(menu, "mBtn1/btnTxt1"));
         Reply("WorldWar_mark", J("{'list':[{'x':3,'y':4,'name':'好地方'},{'x':7,'y':8,'name':'铁矿'}]}"));
         Click(menu.Find("mBtn1"));
@@ -247,7 +251,7 @@ public class WorldWarMapTests : GameTest
         Assert.Equal("(7.8)", Text(rows()[1].transform, "posTxt"));
         Assert.Equal("铁矿", Text(rows()[1].transform, "nameTxt"));
 
-        TapTile("{\"x\":3,\"y\":4,\"type\":2}", 1);
+        Tap(3, 4);
         Assert.Equal("取消", Text(menu, "mBtn1/btnTxt1"));
         Reply("WorldWar_mark", J("{'list':[{'x':7,'y':8,'name':'铁矿'}]}"));
         Click(menu.Find("mBtn1"));
@@ -268,13 +272,14 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void GivingUpAResourceSendsType1AtOnceAndAPendingGiveUpIsCancelledWithType2()
     {
-        OpenWorldWar();
-        var menu = TapTile("{\"x\":3,\"y\":4,\"type\":2,\"uid\":\"10001\"}", 1);
+        // 3,5 has a give-up pending
+        OpenWorldWar(tiles: "{'x':3,'y':4,'type':2,'uid':'10001','res':1},{'x':3,'y':5,'type':2,'uid':'10001','giveup':" + (ServerTime + 500) + ",'res':1}");
+        var menu = Tap(3, 4);
         Assert.Equal("放弃", Text(menu, "mBtn3/btnTxt3"));
         Click(menu.Find("mBtn3"));
         Assert.Equal(1, (int)Next("WorldWar_giveup")["type"]);
 
-        menu = TapTile("{\"x\":3,\"y\":4,\"type\":2,\"uid\":\"10001\",\"giveup\":1765700500}", 1);
+        Tap(3, 5);
         Assert.Equal("取消", Text(menu, "mBtn3/btnTxt3"));
         Click(menu.Find("mBtn3"));
         Assert.Equal(2, (int)Next("WorldWar_giveup")["type"]);
@@ -283,17 +288,17 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void GivingUpAFortressAsksFirstAndTheOutskirtsNextToTheMainCityCannotBeGivenUp()
     {
-        OpenWorldWar();
-        var menu = TapTile("{\"x\":3,\"y\":4,\"type\":7,\"uid\":\"10001\"}", 1);
-        Click(menu.Find("mBtn3"));
+        // the main city is at 10,10
+        OpenWorldWar(tiles: "{'x':3,'y':4,'type':7,'uid':'10001','res':1},{'x':11,'y':9,'type':3,'uid':'10001','res':1},{'x':12,'y':9,'type':3,'uid':'10001','res':1}");
+        Click(Tap(3, 4).Find("mBtn3"));
         Wait();
         Assert.Equal(0, Sends("WorldWar_giveup"));
         Assert.Equal("确定要放弃(3,4)的领地吗？", Open<Dialog>().descTxt.text);
         Confirm();
         Assert.Equal(4, (int)Next("WorldWar_giveup")["y"]);
 
-        Assert.False(Shown(TapTile("{\"x\":11,\"y\":9,\"type\":3,\"uid\":\"10001\"}", 1), "mBtn3"));
-        Assert.True(Shown(TapTile("{\"x\":12,\"y\":9,\"type\":3,\"uid\":\"10001\"}", 1), "mBtn3"));
+        Assert.False(Shown(Tap(11, 9), "mBtn3"));
+        Assert.True(Shown(Tap(12, 9), "mBtn3"));
     }
 
     // ---- 4. map markers ----
@@ -314,13 +319,12 @@ public class WorldWarMapTests : GameTest
         Assert.Equal("3", Text(Marker(7, 7), "levelTxt"));
 
         // a held alliance building lists its ranks
-        Click(ww.map.getFloorTran(8, 8));
-        var tip = ww.mapMenu.transform.Find("tipcheckpointDown");
+        var tip = Tap(8, 8).Find("tipcheckpointDown");
         Assert.Equal("(8,8)", Text(ww.mapMenu, "topTip/posTxt"));
         Assert.Equal("[FFCE52]1.[-]敌将   [FFCE52]灭敌[-] 300", Text(tip, "own/Grid1/hurtTxt1"));
         Assert.Equal("[FFCE52]2.[-]敌将   [FFCE52]攻城[-] 90", Text(tip, "own/Grid2/powerTxt2"));
         Assert.False(Shown(tip, "own/Grid1/hurtTxt2"));
-        Click(ww.map.getFloorTran(2, 2));
+        Tap(2, 2);
         Assert.Equal("某人城外", Text(ww.mapMenu, "topTip/resTxt"));
         Assert.Equal("某人", Text(ww.mapMenu, "tipDown/Grid/ring1/getTxt"));
     }
@@ -330,8 +334,7 @@ public class WorldWarMapTests : GameTest
     {
         OpenWorldWar();
         Reply("WorldWar_fortressInfo", J("{'id':88,'uid':'10001','x':7,'y':7,'level':3,'num':100,'max':500,'hero':[{'heroid':1,'num':100,'max':500}]}"));
-        Click(ww.map.getFloorTran(7, 7));
-        Click(ww.mapMenu.transform.Find("fBtn"));
+        Click(Tap(7, 7).Find("fBtn"));
         Assert.Equal(88, (int)Next("WorldWar_fortressInfo")["id"]);
         Wow3FortDetailPanel fort = null;
         Assert.True(Engine.StepUntil(() => (fort = Open<Wow3FortDetailPanel>()) != null, 5));
@@ -408,12 +411,12 @@ public class WorldWarMapTests : GameTest
 
         Click(cure.Find("cureBtn"));
         Assert.Equal("确定将 Lv.1枪兵: 50; Lv.2枪兵: 25 治疗吗?", Open<Dialog>().descTxt.text);
-        FreezeClock();
-        Reply("WorldWar_cure", "{\"list\":{\"1\":50,\"2\":25},\"expire\":241}");
+        int expire = Now + 241;
+        Reply("WorldWar_cure", "{\"list\":{\"1\":50,\"2\":25},\"expire\":" + expire + "}");
         Confirm();
         Assert.Equal("1:50;2:25", (string)Next("WorldWar_cure")["data"]);
         Assert.True(Engine.StepUntil(() => Text(cure, "cureNumTxt") == "75", 5));
-        Assert.Equal("00:04:00", Text(cure, "cureTimeTxt"));
+        SeeLeft(cure, "cureTimeTxt", "{0}", expire - 1);
     }
 
     [Fact]
@@ -432,7 +435,7 @@ public class WorldWarMapTests : GameTest
         sliders[0].slider.value = 0f;
         sliders[1].slider.value = 1f;
         Click(cure.Find("cureBtn"));
-        Reply("WorldWar_cure", "{\"list\":{\"2\":50},\"expire\":" + (Data.role.local_time + 600) + "}");
+        Reply("WorldWar_cure", "{\"list\":{\"2\":50},\"expire\":" + (Now + 600) + "}");
         Confirm();
         Assert.Equal("2:50", (string)Next("WorldWar_cure")["data"]);
 
@@ -462,15 +465,15 @@ public class WorldWarMapTests : GameTest
         Assert.Equal("0/999", Text(recruit, "upGrid/resourceTxt3"));
         Assert.Equal("00:10:00", Text(recruit, "timeTxt"));
         Click(recruit.Find("recruitBtn"));
-        FreezeClock();
-        Reply("WorldWar_recruit", "{\"expire\":601}");
+        int expire = Now + 601;
+        Reply("WorldWar_recruit", "{\"expire\":" + expire + "}");
         Confirm();
         var sent = Next("WorldWar_recruit");
         Assert.Equal(2, (int)sent["id"]);
         Assert.Equal(50, (int)sent["num"]);
         Assert.True(Engine.StepUntil(() => Shown(recruit, "flashBtn"), 5));
         Assert.False(Shown(recruit, "recruitBtn"));
-        Assert.Equal("00:10:00", Text(recruit, "recruitTimeTxt"));
+        SeeLeft(recruit, "recruitTimeTxt", "{0}", expire - 1);
     }
 
     [Fact]
@@ -521,15 +524,15 @@ public class WorldWarMapTests : GameTest
         rest.GetComponentsInChildren<WorldWarArmySlider>()[1].slider.value = 1f;
         Assert.Equal("50/2000", Text(rest, "numTxt"));
         Click(rest.Find("restBtn"));
-        FreezeClock();
-        Reply("WorldWar_vacation", "{\"type\":1,\"list\":{\"2\":50},\"expire\":3601,\"troop\":{\"1\":100}}");
+        int expire = Now + 7201;
+        Reply("WorldWar_vacation", "{\"type\":1,\"list\":{\"2\":50},\"expire\":" + expire + ",\"troop\":{\"1\":100}}");
         Confirm();
         var sent = Next("WorldWar_vacation");
         Assert.Equal(1, (int)sent["type"]);
         Assert.Equal("2:50", (string)sent["data"]);
         Assert.True(Engine.StepUntil(() => Shown(rest, "cancelBtn"), 5));
         Assert.Equal("50", Text(rest, "restNumTxt"));
-        Assert.Equal("01:00:00", Text(rest, "restTimeTxt"));
+        SeeLeft(rest, "restTimeTxt", "{0}", expire - 1);
         Assert.Single(rest.GetComponentsInChildren<WorldWarArmySlider>());
 
         Click(rest.Find("cancelBtn"));
@@ -559,19 +562,19 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void UsingAShieldSendsTheItemAndShowsTheTimeLeft()
     {
-        Reply("Role_logins", RoleLogins.Replace("\"role\":", "\"bag\":{\"shield_8h\":2},\"role\":"));
+        LoginBag("{\"shield_8h\":2}");
         OpenWorldWar();
         var shield = Show<WorldWarShieldPanel>(ww.showShieldPanel);
         Assert.Equal("8小时保护罩", Text(shield, "item/nameTxt"));
         Assert.Equal("剩余数量:2", Text(shield, "item/numTxt"));
         Assert.True(Shown(shield, "unTxt") && !Shown(shield, "progress"));
 
-        FreezeClock();
-        Reply("WorldWar_shield", "{\"expire\":14400,\"bag\":{\"shield_8h\":1}}");
+        int expire = Now + 14400;
+        Reply("WorldWar_shield", "{\"expire\":" + expire + ",\"bag\":{\"shield_8h\":1}}");
         Click(shield.Find("startBtn"));
         Assert.Equal("shield_8h", (string)Next("WorldWar_shield")["itemid"]);
         Assert.True(Engine.StepUntil(() => Shown(shield, "progress"), 5));
-        Assert.Equal("效果结束时间      04:00:00", Text(shield, "progress/Label"));
+        SeeLeft(shield, "progress/Label", "效果结束时间      {0}", expire);
         Assert.Equal(0.5f, shield.Find("progress").GetComponent<UIProgressBar>().value, 3);
         Assert.Equal("剩余数量:1", Text(shield, "item/numTxt"));
 
@@ -585,8 +588,8 @@ public class WorldWarMapTests : GameTest
     [Fact]
     public void TheSpeedUpListShowsPage2ItemsWithTheirCounts()
     {
+        LoginBag("{\"speed_5m\":3}");
         OpenWorldWar();
-        Data.bag.initData(JsonMapper.ToObject("{\"speed_5m\":3}"));
         Click(Show<WorldWarCurePanel>(ww.showCurePanel).Find("flashBtn"));
         Engine.Step();
         var rows = Open<WorldWarStatePanel>().GetComponentsInChildren<WorldWarMarchItem>();
