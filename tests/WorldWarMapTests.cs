@@ -9,7 +9,7 @@ public class WorldWarMapTests : GameTest
     WorldWarPanel ww;
 
     /// <summary>The world-war state: the city, fort, marks, the troops ("available", "wound",
-    /// "fight" lists), the targets and login rewards, and the tiles and marches of the map.</summary>
+    /// "fight" lists), the targets and login rewards, and the tiles (and the given ones) and marches of the map.</summary>
     public static string State(string troop = "", string more = "", string tiles = "")
     {
         return J("{'city':1,'fort':{'x':7,'y':7,'level':2},'main_city':{'x':10,'y':10},'mark':[],'troop':{" + troop + "},'war':[],"
