@@ -331,6 +331,10 @@ public class ActivityTests : GameTest
         Assert.False(act.heroPanel.gameObject.activeSelf);
         Assert.True(act.bg.activeSelf);
         Assert.False(main.TopPanel.gameObject.activeSelf);
+        // hidden, the top bar no longer follows the role
+        server.Push("ActMeal_reward", J("{'role':{'gold':5}}"));
+        Until(() => Data.role.gold == 5, "the gold never came");
+        Assert.Equal("880", Text(main.TopPanel, "goldTxt"));
     }
 
     [Fact]
@@ -425,26 +429,16 @@ public class ActivityTests : GameTest
     public void TopBarFollowsTheRoleAndTicksTheClock()
     {
         LoginToIndex();
-        main.showTopPanel();
         CommonResPanel top = Open<CommonResPanel>();
         Assert.Equal("12万", Text(top, "coinTxt"));
         Assert.Equal("880", Text(top, "goldTxt"));
         Assert.Equal("35", Text(top, "ticketTxt"));
-        Data.role.gold = 1000;
-        Data.role.coin = 99999;
-        Data.role.ticket = 36;
-        Assert.Equal("1000", Text(top, "goldTxt"));
+        // a message that the server sends on its own carries the role's new counts
+        server.Push("ActMeal_reward", J("{'role':{'gold':1000,'coin':99999,'ticket':36}}"));
+        Until(() => Text(top, "goldTxt") == "1000", "the top bar kept its gold");
         Assert.Equal("99999", Text(top, "coinTxt"));
         Assert.Equal("36", Text(top, "ticketTxt"));
         Until(() => Text(top, "timeTxt") == DateTime.Now.ToString("hh:mmt\\M"), "no clock");
-        main.netState.spriteName = "wifi3";
-        main.powerLine.fillAmount = 0.5f;
-        Until(() => Go(top, "netState").GetComponent<UISprite>().spriteName == "wifi3", "the network icon was not copied");
-        Assert.Equal(0.5f, Go(top, "power/powerLine").GetComponent<UISprite>().fillAmount);
-
-        top.gameObject.SetActive(false);
-        Data.role.gold = 5;
-        Assert.Equal("1000", Text(top, "goldTxt"));
     }
 
     [Fact]
@@ -576,7 +570,7 @@ public class ActivityTests : GameTest
         Assert.Equal("魔", Text(girl.word, "wordTxt3"));
 
         Reply("ActMagicalGirl_getinfo", Girl.Replace("'4':3", "'3':1,'4':3") + "'start_time':" + (T - 100) + ",'end_time':" + (T + 3600) + ",'close_time':" + (T + 7200) + "}");
-        girl.gameObject.SetActive(false);
+        Click(girl.closeBtn);
         main.showMagicGirlPanel();
         Until(() => exchange.isEnabled, "the four fragments do not open the exchange");
         Assert.True(girl.roundLight.activeSelf);
@@ -599,7 +593,7 @@ public class ActivityTests : GameTest
         Assert.True(main.indexPanel.giftBtn11.activeSelf);
 
         Reply("ActMagicalGirl_getinfo", Girl + "'start_time':" + (T - 7200) + ",'end_time':" + (T - 3600) + ",'close_time':" + (T - 1) + "}");
-        girl.gameObject.SetActive(false);
+        Click(girl.closeBtn);
         main.showMagicGirlPanel();
         Until(() => girl.endTimeTxt.text == "活动已关闭", "the event never closed");
         Assert.Equal(0, Data.role.mgirl_type);

@@ -97,6 +97,8 @@ public class GuildWorldTests : GameTest
     [Fact]
     public void TheChampionIsLikedOnceAndOnlyOfficersChangeTheLineup()
     {
+        // a member (rank 4) of the guild, as the login's role says
+        Reply("Role_logins", RoleLogins.Replace("\"union_pos\":2", "\"union_pos\":4"));
         KnightDuelPanel duel = OpenTournament(Tournament("[]", "麒麟"));
         Assert.Equal("[ffffff]麒麟", Text(duel, "bg/KnightBtn101/nameTxt"));
         Assert.True(Shown(duel, "bg/KnightBtn101/winSp") && !Shown(duel, "bg/KnightBtn102/winSp"));
@@ -109,7 +111,6 @@ public class GuildWorldTests : GameTest
         Wait();
         Assert.Single(server.Received, r => r.Key == "UnionRace_agree");
 
-        Data.role.union_pos = 4;
         Click(duel.changeBtn);
         SeeText("只有团长、副团长和军团骑士可以调整阵容");
         Assert.Null(Panel<KnightDuelMemberPanel>());

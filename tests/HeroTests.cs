@@ -274,9 +274,6 @@ public class HeroTests : GameTest
     {
         OpenHeroes();
         RuneDevPanel panel = OpenRunes<RuneDevPanel>(0);
-        // In the prefab the hero's name sits in a box of its own, which a row hides when no hero
-        // wears its rune.
-        panel.itemObject.runeHeroNameTxt.transform.SetParent(panel.itemObject.transform.Find("heroBox"), false);
         Click(Object.FindObjectOfType<RunePanel>().devBtn);
         Engine.Step();
         RuneDevItem[] rows = Rows<RuneDevItem>(panel.list);
