@@ -554,21 +554,9 @@ public class IndexMain : BaseMonoBehaviour
         loadWow3MainPanel().show();
     }
 
-    /// <summary>
-    /// The city screen; the first time, the panels that it opens itself start closed.
-    /// </summary>
     private Wow3MainPanel loadWow3MainPanel()
     {
-        bool first = wow3MainPanel == null;
-        loadPanel(ref wow3MainPanel, "Wow3MainPanel");
-        if (first)
-        {
-            foreach (Component part in new Component[] { wow3MainPanel.armyPanel, wow3MainPanel.recruitPanel, wow3MainPanel.recruitAccPanel, wow3MainPanel.popupPanel, wow3MainPanel.popupAllPanel })
-            {
-                part.gameObject.SetActive(false);
-            }
-        }
-        return wow3MainPanel;
+        return loadPanel(ref wow3MainPanel, "Wow3MainPanel");
     }
 
     public void hideWow3MainPanel()

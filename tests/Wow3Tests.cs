@@ -389,6 +389,9 @@ public class Wow3Tests : GameTest
     public void TheTargetsHubShowsEachListWithItsBadgesAndTheRules()
     {
         Wow3TargetPanel panel = OpenTargets();
+        // The other lists ask for their data only when their tab opens them.
+        Assert.Equal(0, Count("WorldWar_cityRankEvent") + Count("WorldWar_getFInfo"));
+        Assert.False(panel.loginRewardPanel.gameObject.activeSelf);
         Assert.True(On(panel, Menu + "tabBtn1/Animation/tipNum"));
         Assert.True(On(panel, Menu + "tabBtn4/Animation/tipNum"));
         Assert.True(On(panel, Menu + "tabBtn4") && On(panel, Menu + "tabBtn14"));
@@ -413,7 +416,6 @@ public class Wow3Tests : GameTest
     public void TheCitySiegeRankingShowsRanksScoresAndRewards()
     {
         Wow3TargetPanel panel = OpenTargets();
-        Sent("WorldWar_cityRankEvent");
         Click(panel, Menu + "tabBtn5");
         Sent("WorldWar_cityRankEvent");
         WowCityRankPanel rank = panel.cityRankPanel;
@@ -449,7 +451,6 @@ public class Wow3Tests : GameTest
     public void TheSeasonShowsTheTopAlliancesTheirRewardsAndTheRules()
     {
         Wow3TargetPanel panel = OpenTargets();
-        Sent("WorldWar_getFInfo");
         Click(panel, Menu + "tabBtn6");
         Sent("WorldWar_getFInfo");
         WowSeasonPanel season = panel.SeasonPanel;
