@@ -271,22 +271,22 @@ public class WorldWarSocialTests : GameTest
     public void TroopRowsShowTheLeaderAndTheMarchState()
     {
         Reply("RoleHero_getHeros", "{\"heros\":[{\"pid\":11,\"id\":101,\"name\":\"赵云\",\"quality\":3},{\"pid\":12,\"id\":102,\"name\":\"关羽\",\"quality\":3}]}");
+        string[] icons = { "Garrison", "rapid march", "attack a city", "rapid march", "hoarding1x", "Garrison" };
+        string marches = string.Concat(icons.Select((_, state) => "{\"leader\":11,\"state\":" + state + ",\"place\":1},"));
+        Reply("WorldWar_getinfo", WorldWarMapTests.State().Replace("\"war\":[]", "\"war\":[" + marches + "{\"leader\":12,\"state\":2}]"));
         LoginToIndex();
-        main.showHerosShowPanel();
-        Assert.True(Engine.StepUntil(() => Data.hero.Init, 5));
         main.showWorldWarPanel();
         WorldWarTroopScrollView list = main._worldWarPanel.troopScrollView;
         Assert.False(list.itemObject.activeSelf);
 
-        string[] icons = { "Garrison", "rapid march", "attack a city", "rapid march", "hoarding1x", "Garrison" };
+        WorldWarTroopItem[] rows = null;
+        Assert.True(Engine.StepUntil(() => (rows = list.grid.GetComponentsInChildren<WorldWarTroopItem>()).Length == 7, 5));
         for (int state = 0; state < icons.Length; state++)
         {
-            WorldWarTroopItem row = list.addItem(new WorldWarData.WarListInfo { leader = 11, state = state, place = 1 }).GetComponent<WorldWarTroopItem>();
-            Assert.Equal("赵云", Label(row.transform.Find("nameTxt")).text);
-            Assert.Equal(icons[state], row.transform.Find("iconSp").GetComponent<UISprite>().spriteName);
+            Assert.Equal("赵云", Label(rows[state].transform.Find("nameTxt")).text);
+            Assert.Equal(icons[state], rows[state].transform.Find("iconSp").GetComponent<UISprite>().spriteName);
         }
-        WorldWarTroopItem other = list.addItem(new WorldWarData.WarListInfo { leader = 12, state = 2 }).GetComponent<WorldWarTroopItem>();
-        Assert.Equal("关羽", Label(other.transform.Find("nameTxt")).text);
+        Assert.Equal("关羽", Label(rows[6].transform.Find("nameTxt")).text);
 
         main.showWorldWarTroopPanel();
         Press("WorldWarTroopPanel", "closeBtn", false);

@@ -12,11 +12,6 @@ public class Wow3Tests : GameTest
 
     void R(string cmd, string json) { Reply(cmd, J(json)); }
 
-    static GameObject Prefab(string name) { return (GameObject)Resources.Load("panles/" + name); }
-
-    // A child of a panel's prefab, made as the prefab would hold it.
-    static GameObject PrefabChild(string prefab, string path) { return Prefab(prefab).transform.Find(path).gameObject; }
-
     int Count(string cmd) { return server.Received.Count(r => r.Key == cmd); }
 
     void SentIs(string cmd, string json) { Assert.Equal(J(json), Sent(cmd).ToJson()); }
@@ -157,7 +152,13 @@ public class Wow3Tests : GameTest
         Assert.Equal(225, army.upInfoList[1].conscript);
         Assert.Equal(1, army._info.state);
 
-        army._info.num = army._info.max;
+        // Back in the city the troop comes full: its army screen refuses more.
+        main.hideWow3MainPanel();
+        R("WorldWar_troop", Troops.Replace("'num':300,", "'num':1000,"));
+        main.showWow3MainPanel();
+        SeeText("兵力 1000");
+        Click(city.sciencePanel, "downGrid/mainItem1");
+        SeeText("兵力 1000/1000");
         Click(army.recruitBtn);
         recruit.itemList[0].slider.value = 1;
         Click(recruit.recruitBtn);
@@ -200,8 +201,10 @@ public class Wow3Tests : GameTest
         Assert.Equal("50000/[FF0000]41000[-]", Text(panel, "bg/wood/woodMsgTxt"));
         Assert.False(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
 
-        Data.role.wood = 60000;
-        Data.role.rock = 40000;
+        // The state's reply brings the wood and stone gathered since.
+        Reply("WorldWar_getinfo", WorldWarMapTests.State("", ",'role':{'wood':60000,'rock':40000}"));
+        main.showWorldWarPanel();
+        Until(() => Data.role.rock == 40000);
         main.showWow3FortressUpPanel();
         Assert.True(panel.transform.Find("upBtn").GetComponent<UIButton>().isEnabled);
         Click(panel, "upBtn");
