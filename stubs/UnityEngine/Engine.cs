@@ -361,9 +361,11 @@ namespace UnityEngine
             return invokes.Any(i => i.owner == mb && (method == null || i.method == method));
         }
 
+        // The invokes due in a frame run in the order they were made: a frame is the clock's
+        // smallest step, so their due times differ only by rounding.
         static void RunInvokes()
         {
-            foreach (InvokeEntry e in invokes.OrderBy(i => i.due).ToArray())
+            foreach (InvokeEntry e in invokes.ToArray())
             {
                 if (e.due > Time.time + 1e-4f || !invokes.Contains(e)) continue;
                 if (e.rate > 0) e.due += e.rate;
