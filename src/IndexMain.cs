@@ -361,14 +361,12 @@ public class IndexMain : BaseMonoBehaviour
     }
 
     /// <summary>
-    /// The world-war screen; its troops need the heroes, fetched first when none have come yet.
+    /// The world-war screen; its troops need the heroes, asked for as it opens when none have come
+    /// yet.
     /// </summary>
     public void showWorldWarPanel()
     {
-        if (!Data.hero.Init)
-        {
-            Socket.Send(CMD.RoleHero_getHeros, null, onHeros);
-        }
+        herosLoaded(delegate { });
         loadPanel(ref worldWarPanel, "WorldWarPanel").show();
     }
 
