@@ -267,6 +267,7 @@ public class ActivityTests : GameTest
         ActGoldPanel gold = OpenGold();
         Func<int, ActGoldSignItem> day = d => Rows<ActGoldSignItem>(gold.signPanel.scrollView).Single(r => r._info.day == d);
         Assert.Equal(new[] { "4001", "2002", "1003", "3004" }, Rows<ActGoldSignItem>(gold.signPanel.scrollView).Select(r => r.name));
+        Assert.Equal(4, gold.signPanel.GetComponentsInChildren<ActGoldSignItem>().Length);
         Assert.True(day(3).getBtn.activeSelf);
         Assert.Equal("class14", Go(day(3), "Grid/ItemBox2/class").GetComponent<UISprite>().spriteName);
         Assert.True(Go(day(3), "Grid/ItemBox2/class").activeSelf && !Go(day(3), "Grid/ItemBox1/class").activeSelf);

@@ -45,6 +45,7 @@ public class GuildWorldTests : GameTest
         Assert.Equal("[00ff00]青龙", Text(duel, "bg/KnightBtn1/nameTxt"));
         Assert.Equal("[ffffff]玄武", Text(duel, "bg/KnightBtn4/nameTxt"));
         Assert.Equal("待定", Text(duel, "bg/KnightBtn5/nameTxt"));
+        Assert.False(Shown(duel, "bg/KnightBtn1/winSp") || Shown(duel, "bg/KnightBtn2/winSp"));
         Assert.True(Shown(duel, "bg/upLine/line1") && Shown(duel, "bg/upLine/line4") && !Shown(duel, "bg/upLine/line2"));
         Assert.Equal("青龙[ffff00] vs [-]玄武", Text(duel, "bg/vs1Txt"));
         Assert.Equal("上届冠军：烈焰军团", duel.stateTxt.text);

@@ -346,6 +346,8 @@ public class WorldWarMapTests : GameTest
         recruit.itemList[0].slider.value = 0.5f;
         Click(recruit.recruitBtn);
         Assert.Equal(88, (int)Next("WorldWar_conscript")["troopid"]);
+        Assert.Null(Open<Wow3MainPanel>());
+        Assert.DoesNotContain(server.Received, r => r.Key == "WorldWar_tech");
     }
 
     // ---- 5. castle, other's tile, own tile ----

@@ -194,6 +194,8 @@ public class WorldWarSocialTests : GameTest
         Assert.True(Child(window, "memberlistPanel").activeSelf);
         Assert.False(Child(window, "dipPanel").activeSelf);
         Assert.False(Child(window, "marriagePanel").activeSelf);
+        Wait();
+        Assert.DoesNotContain(server.Received, r => r.Key == "Union_marriage");
 
         main.showWorldWarDiplomacyPanel(2);
         Assert.False(Child(window, "memberlistPanel").activeSelf);

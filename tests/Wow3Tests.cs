@@ -657,6 +657,7 @@ public class Wow3Tests : GameTest
         Until(() => items[0].accelerteTxt.text == "加速60分钟");
         Assert.Equal("点击打造符文", items[1].timeTxt.text);
         Assert.Equal("研究符文工坊解锁第3个打造位", Text(items[2].lockGo.transform, "lockTxt"));
+        Assert.False(items[2].making.activeSelf || items[2].makeEnd.activeSelf || items[2].completeGo.activeSelf);
         UIEventListener.Get(shop.mizunotama).onPress(shop.mizunotama, true);
         Assert.Equal("水之魂\n打造水之符文的材料", UITooltip.current);
 

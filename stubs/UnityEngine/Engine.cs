@@ -1,13 +1,14 @@
 // Stand-in for the Unity engine (not Unity): the frame loop, the MonoBehaviour life cycle, and the
 // host's API (load a stage with the builder the host gives for it, step frames).
 // When a component is added, each null public field of an engine object type is wired as the prefab
-// would have wired it (see Wire).
+// would have wired it (see Wire), except the fields that the game's code fills itself.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Threading;
 
 namespace UnityEngine
@@ -27,6 +28,9 @@ namespace UnityEngine
         static readonly List<Component> awakeQueue = new List<Component>();
         static readonly HashSet<Type> wiring = new HashSet<Type>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<Module, HashSet<(Module, int)>> stored = new Dictionary<Module, HashSet<(Module, int)>>();
+        static readonly Dictionary<short, OpCode> opCodes = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
         static int batchDepth;
         static string pendingStage;
 
@@ -190,7 +194,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in SerializedFields(own))
                 {
                     Type t = f.FieldType;
-                    if (f.GetValue(c) != null) continue;
+                    if (f.GetValue(c) != null || FilledByCode(f)) continue;
                     if (t == typeof(GameObject)) f.SetValue(c, c.transform.Find(f.Name).gameObject);
                     else if (t == typeof(Transform)) f.SetValue(c, c.transform.Find(f.Name));
                     else if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) continue;
@@ -208,6 +212,54 @@ namespace UnityEngine
                 }
             }
             finally { wiring.Remove(own); }
+        }
+
+        // A field that a method of the game (not a constructor) stores into is one the code fills
+        // itself: the prefab leaves it unset, as an inspector field that nobody set.
+        static bool FilledByCode(FieldInfo f)
+        {
+            Module m = f.ReflectedType.Module;
+            if (!stored.TryGetValue(m, out HashSet<(Module, int)> set)) stored[m] = set = StoredFields(m);
+            return set.Contains((f.Module, f.MetadataToken));
+        }
+
+        static HashSet<(Module, int)> StoredFields(Module m)
+        {
+            var set = new HashSet<(Module, int)>();
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            foreach (Type t in m.GetTypes())
+                foreach (MethodInfo method in t.GetMethods(all))
+                {
+                    byte[] il = method.GetMethodBody()?.GetILAsByteArray();
+                    for (int i = 0; il != null && i < il.Length;)
+                    {
+                        OpCode op = opCodes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
+                        i += op.Size;
+                        if (op == OpCodes.Stfld)
+                        {
+                            FieldInfo f = m.ResolveField(BitConverter.ToInt32(il, i), t.GetGenericArguments(), method.GetGenericArguments());
+                            set.Add((f.Module, f.MetadataToken));
+                        }
+                        i += OperandSize(op.OperandType, il, i);
+                    }
+                }
+            return set;
+        }
+
+        static int OperandSize(OperandType type, byte[] il, int at)
+        {
+            switch (type)
+            {
+                case OperandType.InlineNone: return 0;
+                case OperandType.ShortInlineBrTarget:
+                case OperandType.ShortInlineI:
+                case OperandType.ShortInlineVar: return 1;
+                case OperandType.InlineVar: return 2;
+                case OperandType.InlineI8:
+                case OperandType.InlineR: return 8;
+                case OperandType.InlineSwitch: return 4 + 4 * BitConverter.ToInt32(il, at);
+                default: return 4;
+            }
         }
 
         internal static void BeginBatch() { batchDepth++; }
