@@ -150,15 +150,16 @@ public class RuneDecPanel : BaseMonoBehaviour {
 
     public void show()
     {
+        // A new list drops the previous selection, its id list and its yield, filter or not; the
+        // rune flags are not cleared here, though OnDisable clears them.
+        selRuneId = new List<int>();
+        resID = "";
+        enchant_stoneTxt.text ="0";
         if (isSel)
         {
             SelectRuneList(currentQuality, currentShape, currentSuit);
             return;
         }
-        // A new list drops the previous selection and its id list; the rune flags are not cleared
-        // here, though OnDisable clears them.
-        selRuneId = new List<int>();
-        resID = "";
         list.removeItems();
         List<LoopItemData> items = new List<LoopItemData>();
         bool hasRunes = true;
@@ -180,9 +181,7 @@ public class RuneDecPanel : BaseMonoBehaviour {
         list.Reposition();
         emptyTxt.gameObject.SetActive(hasRunes);
 
-        // The yield resets to 0 with the cleared selection; the top label shows enchant stones
-        // owned.
-        enchant_stoneTxt.text ="0";
+        // The top label shows enchant stones owned.
         topLeftTxt.text = Data.bag.getItemCount("enchant_stone").ToString();
     }
 

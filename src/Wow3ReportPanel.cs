@@ -171,8 +171,8 @@ public class Wow3ReportPanel : BaseMonoBehaviour {
 	/// <param name="msg">Message.</param>
 	private void onReportShare(JsonData msg) {
 		// The share text uses select, which is set by the row's look button. If no row was clicked
-		// first, select is null. The building name always comes from the personal building cache,
-		// even for building reports from the alliance cache.
+		// first, select is null. The building is named as the row names it: reports of types 2
+		// and 3 are on alliance buildings, the others on personal ones.
 		wow_city_map cityInfo = Cache.WowCityMapList[Data.worldWar.city] as wow_city_map;
 		JsonData reJD = new JsonData();
 		reJD["type"] = shareId;
@@ -182,7 +182,8 @@ public class Wow3ReportPanel : BaseMonoBehaviour {
 			Data.worldWar.reDetail.id, 
 			Data.role.role_name,
 			cityInfo.name,
-			(Cache.WowPersonalBuildingInfoList[select._info.tileid] as wow_personal_building_info).name,
+			select._info.type == 2 || select._info.type == 3 ? (Cache.WowAllianceBuildingInfoList[select._info.tileid] as wow_alliance_building_info).name
+				: (Cache.WowPersonalBuildingInfoList[select._info.tileid] as wow_personal_building_info).name,
 			select._info.x, select._info.y);
 		Socket.Send(CMD.WorldWar_chat, reJD);
 		Tip.show(Manager.Language.GetString("Wow3ReportPanel.tip"), 20);

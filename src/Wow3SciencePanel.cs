@@ -284,15 +284,15 @@ public class Wow3SciencePanel : BaseMonoBehaviour
 		{
 			Data.worldWar.troop.troopList[0].state = 0;
 		}
-		if (Data.worldWar.troop.troopList[1].state == 1 && troop2Count == 0)
+		if (Data.worldWar.troop.troopList.Count > 1 && Data.worldWar.troop.troopList[1].state == 1 && troop2Count == 0)
 		{
 			Data.worldWar.troop.troopList[1].state = 0;
 		}
-		if (Data.worldWar.troop.troopList[2].state == 1 && troop3Count == 0)
+		if (Data.worldWar.troop.troopList.Count > 2 && Data.worldWar.troop.troopList[2].state == 1 && troop3Count == 0)
 		{
 			Data.worldWar.troop.troopList[2].state = 0;
 		}
-		if (Data.worldWar.troop.troopList[3].state == 1 && troop4Count == 0)
+		if (Data.worldWar.troop.troopList.Count > 3 && Data.worldWar.troop.troopList[3].state == 1 && troop4Count == 0)
 		{
 			Data.worldWar.troop.troopList[3].state = 0;
 		}

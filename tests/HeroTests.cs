@@ -270,6 +270,29 @@ public class HeroTests : GameTest
     }
 
     [Fact]
+    public void AfterABreakdownWithAFilterOnTheYieldIsEmptyAndNewPicksSendOnlyThemselves()
+    {
+        LoginToIndex();
+        Reply("WorldWar_resolveRes", "{\"res\":\"enchant_stone:5\"}");
+        Reply("WorldWar_resolveRune", "{\"id\":11}");
+        RuneDecPanel panel = OpenRunes<RuneDecPanel>(1);
+        panel.otherPanel.quality.value = "3";
+        Engine.Step();
+        Assert.Equal(new[] { 11, 12 }, Rows<RuneDecItem>(panel.list).Select(c => c._info.id));
+        Click(Rows<RuneDecItem>(panel.list)[0]);
+        Assert.Equal("11", (string)Sent("WorldWar_resolveRes")["id"]);
+        Assert.True(Engine.StepUntil(() => panel.enchant_stoneTxt.text == "5"));
+        Click(panel.btnDec);
+        Click(Object.FindObjectOfType<Dialog>().okBtn);
+        Assert.Equal("11", (string)Sent("WorldWar_resolveRune")["id"]);
+        Assert.True(Engine.StepUntil(() => Rows<RuneDecItem>(panel.list).Length == 1));
+        Assert.Equal("0", panel.enchant_stoneTxt.text);
+        Engine.Step();
+        Click(Rows<RuneDecItem>(panel.list)[0]);
+        Assert.Equal("12", (string)Sent("WorldWar_resolveRes")["id"]);
+    }
+
+    [Fact]
     public void RuneUpgradeRowsShowLevelBonusesAndOwnedAgainstNeededRunes()
     {
         OpenHeroes();

@@ -348,21 +348,36 @@ public class Wow3Tests : GameTest
         Assert.Equal("15", Text(result.attackHero.transform.Find("scrollView/Grid").GetChild(0), "hurtTxt"));
     }
 
-    [Fact]
-    public void SharingAReportSendsItsLinkToTheChosenChannel()
+    // Looks at the report on the row, whose detail (a loss for the player) comes back, and shares
+    // it to the alliance chat; gives what was sent to the chat.
+    JsonData ShareToAlliance(Wow3ReportPanel panel, int row, string detail)
     {
-        Wow3ReportPanel panel = OpenReports();
-        R("WorldWar_getReportInfo", "{'id':7,'win':1,'attack':{'id':'10001','total':100},'defend':{'id':'20002','total':60}}");
-        Click(Rows(panel.transform.Find("scrollView").GetComponent<Wow3ReportScrollView>())[0].Find("lookBtn"));
+        R("WorldWar_getReportInfo", detail);
+        Click(Rows(panel.transform.Find("scrollView").GetComponent<Wow3ReportScrollView>())[row].Find("lookBtn"));
         Wow3ReportResultPanel result = null;
         Until(() => (result = Get<Wow3ReportResultPanel>()) != null && result.resultSp.spriteName == "losemark");
         R("WorldWar_shareReport", "{}");
         Click(result.shareBtn2);
+        return Sent("WorldWar_chat");
+    }
+
+    [Fact]
+    public void SharingAReportSendsItsLinkToTheChosenChannel()
+    {
+        Wow3ReportPanel panel = OpenReports();
+        JsonData chat = ShareToAlliance(panel, 0, "{'id':7,'win':1,'attack':{'id':'10001','total':100},'defend':{'id':'20002','total':60}}");
         Assert.Equal(7, (int)Sent("WorldWar_shareReport")["id"]);
-        JsonData chat = Sent("WorldWar_chat");
         Assert.Equal(2, (int)chat["type"]);
         Assert.Equal("[url=report:7]【玩家一号】分享了洛阳农田(10,20)的战报[/url]", (string)chat["text"]);
         SeeText("战报已分享");
+    }
+
+    [Fact]
+    public void SharingAnAllianceBuildingsReportNamesTheBuildingAsItsRowDoes()
+    {
+        Wow3ReportPanel panel = OpenReports();
+        JsonData chat = ShareToAlliance(panel, 1, "{'id':8,'win':0,'attack':{'id':'20002','total':100},'defend':{'id':'10001','total':60}}");
+        Assert.Equal("[url=report:8]【玩家一号】分享了洛阳联盟要塞(0,0)的战报[/url]", (string)chat["text"]);
     }
 
     const string Menu = "menuBg/Scroll View/btnGrid/";
@@ -694,12 +709,30 @@ public class Wow3Tests : GameTest
         server.Push("WorldWar_finish", "{\"troop\":1,\"state\":1}");
         Until(() => Text(first, "stateTxt") == "就绪");
         // Troop 1 conscripting with hero 12: the last conscription done frees it.
-        server.Push("WorldWar_troop", J(Troops.Replace("'id':1,", "'id':1,'state':1,").Replace("'pos':2,", "'pos':2,'conscript':100,")));
+        PushConscripting(Troops);
         Until(() => Text(first, "stateTxt") != "就绪");
         WorldWarData.NewTroopHeroInfo hero = (WorldWarData.NewTroopHeroInfo)Data.worldWar.troop.heroList[12];
         server.Push("WorldWar_conscriptdone", "{\"list\":{\"12\":150}}");
         Until(() => Text(first, "stateTxt") == "空闲");
         Assert.Equal(150, hero.num);
         Assert.Equal(0, hero.conscript);
+    }
+
+    // Pushes the troops with troop 1 conscripting and hero 12 in it conscripting.
+    void PushConscripting(string troops)
+    {
+        server.Push("WorldWar_troop", J(troops.Replace("'id':1,", "'id':1,'state':1,").Replace("'pos':2,", "'pos':2,'conscript':100,")));
+    }
+
+    [Fact]
+    public void AConscriptionFinishingWithThreeTroopsFreesTheTroopAndLeavesTheFourthSlotLocked()
+    {
+        Wow3MainPanel city = OpenCity();
+        Wow3MainItem first = city.sciencePanel.downGrid.Find("mainItem1").GetComponent<Wow3MainItem>();
+        PushConscripting(Troops.Replace(",{'id':4}", ""));
+        Until(() => On(city.sciencePanel, "downGrid/mainItem4/black") && Text(first, "stateTxt") != "空闲");
+        server.Push("WorldWar_conscriptdone", "{\"list\":{\"12\":150}}");
+        Until(() => Text(first, "stateTxt") == "空闲");
+        Assert.True(On(city.sciencePanel, "downGrid/mainItem4/black"));
     }
 }
