@@ -565,7 +565,7 @@ public class HeroTests : GameTest
     // ---- the guide ----
 
     [Fact]
-    public void AtLevel15TheEquipmentGuidePointsAtTheSlotThenTheFirstRowsEquipButtonAndSkipEndsIt()
+    public void AtLevel15TheEquipmentGuidePointsAtTheSlotThenTheFirstRowsEquipButtonAndEndsOnBack()
     {
         Reply("Role_logins", Role.Replace("\"level\":30", "\"level\":15"));
         EquipPanel panel = OpenEquipment();
@@ -582,7 +582,32 @@ public class HeroTests : GameTest
         Assert.Equal("装备完成，点击返回主界面。", guide.msgBox.descTxt.text);
         Assert.True(guide.transform.Find("backBtn").gameObject.activeSelf && guide.arrow.activeSelf);
 
-        Click(guide.skip);
+        Click(guide.transform.Find("backBtn"));
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.False(guide.gameObject.activeSelf || guide.isGuide);
+    }
+
+    /// <summary>
+    /// Opens the heroes hub, where the running guide points at the tab, talks on that tab's page,
+    /// then points at return, whose press closes the hub and ends the guide.
+    /// </summary>
+    void RunHubGuide(string tab, System.Func<HerosPanel, GameObject> page, params string[] steps)
+    {
+        GuideManager guide = main.gameGuide;
+        main.showHerosPanel(0);
+        HerosPanel hub = null;
+        Assert.True(Engine.StepUntil(() => (hub = Object.FindObjectOfType<HerosPanel>()) != null));
+        Assert.True(guide.gameObject.activeSelf && guide.arrow.activeSelf);
+        Assert.Equal(steps[0], guide.msgBox.descTxt.text);
+
+        Click(guide.transform.Find(tab));
+        Assert.True(page(hub).activeSelf);
+        Assert.Equal(steps[1], guide.msgBox.descTxt.text);
+        Assert.False(guide.arrow.activeSelf);
+        Click(guide.black);
+        Assert.Equal(steps[2], guide.msgBox.descTxt.text);
+        Click(guide.transform.Find("returnBtn"));
+        Assert.False(hub.gameObject.activeSelf);
         Assert.False(guide.gameObject.activeSelf || guide.isGuide);
     }
 
@@ -591,24 +616,19 @@ public class HeroTests : GameTest
     {
         Reply("Role_logins", Role.Replace("\"level\":30", "\"level\":11"));
         LoginToIndex();
-        GuideManager guide = main.gameGuide;
-        Assert.False(guide.isGuide);
+        Assert.False(main.gameGuide.isGuide);
         Reply("RoleHero_getHeros", Heros.Replace("]}", "],\"role\":{\"level\":12}}"));
-        main.showHerosPanel(0);
-        HerosPanel hub = null;
-        Assert.True(Engine.StepUntil(() => (hub = Object.FindObjectOfType<HerosPanel>()) != null));
+        RunHubGuide("btn2", hub => hub.panel2, "点击这里，用经验卡提升英雄的等级。", "选中英雄，放入经验卡，英雄就会升级。", "升级完成，点击返回主界面。");
         Assert.Equal(12, Data.role.level);
-        Assert.True(guide.gameObject.activeSelf && guide.arrow.activeSelf);
-        Assert.Equal("点击这里，用经验卡提升英雄的等级。", guide.msgBox.descTxt.text);
+    }
 
-        Click(guide.transform.Find("btn2"));
-        Assert.True(hub.panel2.activeSelf);
-        Assert.Equal("选中英雄，放入经验卡，英雄就会升级。", guide.msgBox.descTxt.text);
-        Assert.False(guide.arrow.activeSelf);
-        Click(guide.black);
-        Assert.Equal("升级完成，点击返回主界面。", guide.msgBox.descTxt.text);
-        Click(guide.transform.Find("returnBtn"));
-        Assert.False(hub.gameObject.activeSelf);
-        Assert.False(guide.gameObject.activeSelf || guide.isGuide);
+    [Fact]
+    public void AtLevel20TheAwakeningGuideWaitsForTheHubThenPointsAtItsTabAndEndsOnReturn()
+    {
+        Reply("Role_logins", Role.Replace("\"level\":30", "\"level\":20"));
+        LoginToIndex();
+        Assert.True(main.gameGuide.isGuide);
+        Assert.False(main.gameGuide.gameObject.activeSelf);
+        RunHubGuide("btn3", hub => hub.panel3, "点击这里，让英雄觉醒。", "消耗觉醒材料就能觉醒，觉醒后属性大幅提升。", "点击返回主界面。");
     }
 }
