@@ -272,7 +272,10 @@ public class IndexMain : BaseMonoBehaviour
 
     public void showEquipPanel()
     {
-        loadPanel(ref equipPanel, "EquipPanel");
+        if (herosLoaded(showEquipPanel))
+        {
+            loadPanel(ref equipPanel, "EquipPanel");
+        }
     }
 
     public void showMergePanel1()
@@ -308,8 +311,11 @@ public class IndexMain : BaseMonoBehaviour
     /// </summary>
     public void showRunePanel(int tab)
     {
-        // The runes are asked for each time the screen opens.
-        fetched(false, CMD.WorldWar_getRuneList, msg => Data.worldwarrune.initRuneList(msg["data"]), () => loadPanel(ref runePanel, "RunePanel").show(tab));
+        // The runes are asked for each time the screen opens, after the heroes who wear them.
+        if (herosLoaded(() => showRunePanel(tab)))
+        {
+            fetched(false, CMD.WorldWar_getRuneList, msg => Data.worldwarrune.initRuneList(msg["data"]), () => loadPanel(ref runePanel, "RunePanel").show(tab));
+        }
     }
 
     public void showCardPanel(HeroInfo info)
@@ -372,6 +378,7 @@ public class IndexMain : BaseMonoBehaviour
 
     public void showWorldWarPos(int x, int y)
     {
+        herosLoaded(delegate { });
         loadPanel(ref worldWarPanel, "WorldWarPanel").showPos(x, y);
     }
 

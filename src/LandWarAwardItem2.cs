@@ -17,12 +17,9 @@ public class LandWarAwardItem2 : BaseMonoBehaviour {
 		stars = transform.Find ("star/stars");
 		icon.spriteName = "mine"+info.id;
 		nameTxt.text = info.name;
-		// Destroys stars until the count equals info.star; DestroyImmediate is needed so
-		// childCount drops inside the loop. Stars are never added back, so a reused item can only
-		// lose stars.
-		while (stars.transform.childCount > info.star) {
-
-			UnityEngine.Object.DestroyImmediate(stars.transform.GetChild(0).gameObject);
+		// Shows the first info.star stars and hides the rest, so a reused item shows each land's own.
+		for (int i=0; i<stars.childCount; i++) {
+			stars.GetChild(i).gameObject.SetActive(i < info.star);
 		}
 
 		itemBoxList = new List<ItemBox> ();

@@ -74,6 +74,7 @@ public class WorldWarPanel : BaseMonoBehaviour
         checkTargetTips();
         showTroopList();
         showFriendList();
+        showMarkList();
     }
 
     /// <summary>

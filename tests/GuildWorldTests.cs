@@ -436,6 +436,9 @@ public class GuildWorldTests : GameTest
         Assert.True(Engine.StepUntil(() => rows.childCount == 4 && Text(rows.GetChild(0), "itemBox1/countTxt") == "800"));
     }
 
+    /// <summary>The stars shown on a land's card.</summary>
+    static int Stars(LandWarAwardItem2 card) { return card.transform.Find("star/stars").Cast<Transform>().Count(s => s.gameObject.activeSelf); }
+
     [Fact]
     public void ALandsRewardCardShowsItsNameStarsAndTodaysRewards()
     {
@@ -444,15 +447,26 @@ public class GuildWorldTests : GameTest
         LandWarAwardItem2 card = Panel<LandWarAwardItem2>();
         Assert.Equal("铁矿山", Text(card, "nameTxt"));
         Assert.Equal("mine1", card.transform.Find("icon").GetComponent<UISprite>().spriteName);
-        Assert.Equal(3, card.transform.Find("star/stars").childCount);
+        Assert.Equal(3, Stars(card));
         Assert.Equal(new[] { "coin", "iron", "gold" }, Enumerable.Range(1, 3).Select(i => card.Grid.Find("ItemBox" + i).GetComponent<ItemBox>().info.sysid));
         Assert.Equal("10000", Text(card.Grid, "ItemBox1/countTxt"));
         Assert.False(Shown(card.Grid, "ItemBox4"));
 
         main.showLandWarAwardItem2(Cache.UnionWarLandList[2]);
-        Assert.Equal(1, card.transform.Find("star/stars").childCount);
+        Assert.Equal(1, Stars(card));
         Assert.Equal("food", card.Grid.Find("ItemBox1").GetComponent<ItemBox>().info.sysid);
         Assert.False(Shown(card.Grid, "ItemBox2"));
+    }
+
+    [Fact]
+    public void EachLandsCardShowsItsOwnStars()
+    {
+        LoginToIndex();
+        main.showLandWarAwardItem2(Cache.UnionWarLandList[2]);
+        LandWarAwardItem2 card = Panel<LandWarAwardItem2>();
+        Assert.Equal(1, Stars(card));
+        main.showLandWarAwardItem2(Cache.UnionWarLandList[1]);
+        Assert.Equal(3, Stars(card));
     }
 
     [Fact]

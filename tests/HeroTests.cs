@@ -299,6 +299,17 @@ public class HeroTests : GameTest
     }
 
     [Fact]
+    public void RuneRowsOpenedFromTheMenuNameTheHeroWhoWearsARune()
+    {
+        LoginToIndex();
+        RuneDevPanel panel = OpenRunes<RuneDevPanel>(0);
+        Sent("RoleHero_getHeros");
+        Click(Object.FindObjectOfType<RunePanel>().devBtn);
+        Engine.Step();
+        Assert.Equal("[FF9600]关羽[-]装备中", Rows<RuneDevItem>(panel.list)[2].runeHeroNameTxt.text);
+    }
+
+    [Fact]
     public void HeroesHubShowsTheTabsTheRoleLevelOpensWithTheirBadgesAndClearsATabsBadgeOnIt()
     {
         LoginToIndex();
@@ -419,9 +430,10 @@ public class HeroTests : GameTest
         return "{\"team\":{\"1\":{\"bonus\":" + bonus + ",\"equip\":{\"weapon\":" + weapon + ",\"helmet\":502}},\"2\":{\"bonus\":0,\"equip\":{\"armor\":504}}}," + Equips + "}";
     }
 
+    /// <summary>Opens the equipment screen from the menu; the heroes and the team come as replies.</summary>
     EquipPanel OpenEquipment()
     {
-        OpenHeroes();
+        LoginToIndex();
         Reply("RoleTeam_getinfo", Team(1, 501));
         main.showEquipPanel();
         Sent("RoleTeam_getinfo");
@@ -464,6 +476,15 @@ public class HeroTests : GameTest
         Assert.False(panel.gameObject.activeSelf);
         main.showEquipPanel();
         Sent("RoleTeam_getinfo");
+    }
+
+    [Fact]
+    public void EquipmentScreenOpenedFromTheMenuShowsTheTeamsHeroesOfTheClass()
+    {
+        EquipPanel panel = OpenEquipment();
+        Sent("RoleHero_getHeros");
+        Assert.False(panel.noHeroTip.activeSelf);
+        Assert.Equal(new[] { "guanyu" }, Rows<BaseAvatar>(panel.avatarList).Select(a => a.model.spriteName));
     }
 
     [Fact]

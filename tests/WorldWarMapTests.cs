@@ -267,6 +267,17 @@ public class WorldWarMapTests : GameTest
         Assert.Empty(Data.worldWar.markList);
     }
 
+    [Fact]
+    public void TheStatesMarksAreListedOnOpening()
+    {
+        LoginToIndex();
+        Reply("WorldWar_getinfo", State().Replace("\"mark\":[]", J("'mark':[{'x':3,'y':4,'name':'好地方'},{'x':7,'y':8,'name':'铁矿'}]")));
+        main.showWorldWarPanel();
+        System.Func<WorldWarMarkItem[]> rows = () => main._worldWarPanel.markScrollView.GetComponentsInChildren<WorldWarMarkItem>();
+        Assert.True(Engine.StepUntil(() => rows().Length == 2, 5));
+        Assert.Equal("铁矿", Text(rows()[1].transform, "nameTxt"));
+    }
+
     // ---- 3. give up ----
 
     [Fact]

@@ -245,6 +245,23 @@ public class Wow3Tests : GameTest
     }
 
     [Fact]
+    public void AChatCoordinateLinkOpensTheWorldWarScreenWithEveryMarchAndFriendRow()
+    {
+        LoginToIndex();
+        R("RoleHero_getHeros", "{'heros':[{'pid':11,'id':101,'name':'关羽','quality':3}]}");
+        Reply("WorldWar_getinfo", WorldWarMapTests.State().Replace("\"war\":[]", J("'war':[{'leader':11,'state':1},{'leader':11,'state':2}]"))
+            .Replace("\"contact\":[]", J("'contact':[{'uid':'20002','role_name':'小红'}]")));
+        main.showWow3ChatPanel(null, "");
+        Transform lines = Get<Wow3ChatPanel>().scrollView.table.transform;
+        server.Push("WorldWar_chat", J("{'type':1,'city':1,'role_name':'张三','text':'[url=10,10]来这里[/url]'}"));
+        Until(() => lines.childCount == 1);
+        lines.GetChild(0).gameObject.SendMessage("OnClick");
+        WorldWarPanel ww = main._worldWarPanel;
+        Until(() => ww.friendScrollView.grid.GetComponentsInChildren<Wow3firendItem>().Length == 1);
+        Assert.Equal(2, ww.troopScrollView.grid.GetComponentsInChildren<WorldWarTroopItem>().Length);
+    }
+
+    [Fact]
     public void ChatLinksJumpToTheMapOrAskForTheReport()
     {
         LoginToIndex();
