@@ -70,6 +70,7 @@ public class FirstDayPanel : BaseMonoBehaviour
         {
             Socket.removeCallBack(CMD.ActFirstPay_getinfo, onInfo);
             Socket.removeCallBack(CMD.ActFirstPay_reward, onReward);
+            CancelInvoke("showCD");
         }
     }
 
@@ -84,6 +85,9 @@ public class FirstDayPanel : BaseMonoBehaviour
         // value offers recharge instead.
         getBtn.gameObject.SetActive(Data.activity.firstInfo.state != 2);
         getTxt.gameObject.SetActive(!getBtn.gameObject.activeSelf);
+        CancelInvoke("showCD");
+        showCD();
+        InvokeRepeating("showCD", 1f, 1f);
     }
 
     void onReward(JsonData msg)
@@ -124,7 +128,7 @@ public class FirstDayPanel : BaseMonoBehaviour
         else
         {
             var left = Data.activity.firstInfo.expire - Data.role.local_time;
-            cdTxt.text =string.Format(Manager.Language.GetString("FirstDayPanel.cdTxt.2"), StringUtil.ConvertIntDateTime(left));
+            cdTxt.text =string.Format(Manager.Language.GetString("FirstDayPanel.cdTxt.2"), StringUtil.timeFormat(left, true, true));
         }
     }
 }

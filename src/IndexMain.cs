@@ -45,7 +45,8 @@ public class IndexMain : BaseMonoBehaviour
     /// </summary>
     public void showIndexPanel()
     {
-        foreach (Component screen in new Component[] { herosShowPanel, equipPanel, worldPanel })
+        foreach (Component screen in new Component[] { herosShowPanel, equipPanel, worldPanel, firstDayPanel, fortuneCatPanel,
+            mealPanel, inputKeyPanel, actRedPanel, actHeroLimitPanel, rechargePanel })
         {
             hidePanel(screen);
         }

@@ -441,13 +441,19 @@ public class ActivityTests : GameTest
         Until(() => Text(top, "timeTxt") == DateTime.Now.ToString("hh:mmt\\M"), "no clock");
     }
 
+    /// <summary>Opens the first-pay screen on an unpaid gift that expires in two hours.</summary>
+    FirstDayPanel OpenFirstPay()
+    {
+        LoginToIndex();
+        Reply("ActFirstPay_getinfo", "{'state':0,'expire':" + (T + 7200) + "}");
+        main.showFirstDayPanel();
+        return Open<FirstDayPanel>();
+    }
+
     [Fact]
     public void FirstPayShowsItsRewardsGoesToRechargeUntilPaidThenClaimsOnce()
     {
-        LoginToIndex();
-        Reply("ActFirstPay_getinfo", "{'state':0,'expire':" + (T + 3600) + "}");
-        main.showFirstDayPanel();
-        FirstDayPanel first = Open<FirstDayPanel>();
+        FirstDayPanel first = OpenFirstPay();
         Assert.False(first.getBtn.isEnabled);
         Assert.Equal("hero_card_1001", first.item3.info.sysid);
         Assert.False(first.item4.gameObject.activeSelf);
@@ -459,7 +465,7 @@ public class ActivityTests : GameTest
 
         Reply("ActFirstPay_getinfo", "{'state':1,'expire':" + (T + 3600) + "}");
         Reply("ActFirstPay_reward", "{}");
-        first.gameObject.SetActive(false);
+        main.showIndexPanel();
         main.showFirstDayPanel();
         Until(() => first.getBtn.isEnabled && Data.activity.firstInfo.state == 1, "the paid state never came");
         Assert.Equal("领取", first.getBtn.GetComponentInChildren<UILabel>().text);
@@ -468,6 +474,42 @@ public class ActivityTests : GameTest
         Until(() => !first.getBtn.gameObject.activeSelf, "the claim was not shown");
         Assert.True(first.getTxt.gameObject.activeSelf);
         Assert.Equal(2, Data.activity.firstInfo.state);
+    }
+
+    [Fact]
+    public void FirstPayCountsDownToItsExpire()
+    {
+        FirstDayPanel first = OpenFirstPay();
+        Until(() => first.cdTxt.text == "剩余时间：" + StringUtil.timeFormat(T + 7200 - Data.role.local_time, true, true), "no countdown");
+        string before = first.cdTxt.text;
+        Until(() => first.cdTxt.text != before, "the countdown does not tick");
+        Assert.StartsWith("剩余时间：01:59:", first.cdTxt.text);
+    }
+
+    /// <summary>Opens a screen as the main menu does, goes back, and opens it again.</summary>
+    void BackAndAgain<TPanel>(Action show, string cmd) where TPanel : Component
+    {
+        show();
+        TPanel panel = Open<TPanel>();
+        if (cmd != null) Sent(cmd);
+        main.showIndexPanel();
+        Assert.False(panel.gameObject.activeSelf, typeof(TPanel).Name + " stayed open");
+        show();
+        Assert.True(panel.gameObject.activeSelf);
+        if (cmd != null) Sent(cmd);
+    }
+
+    [Fact]
+    public void GoingBackClosesTheEventScreensAndReopeningAsksAgain()
+    {
+        LoginToIndex();
+        BackAndAgain<FirstDayPanel>(main.showFirstDayPanel, "ActFirstPay_getinfo");
+        BackAndAgain<FortuneCatPanel>(main.showFortuneCatPanel, "ActNeko_getinfo");
+        BackAndAgain<MealPanel>(main.showMealPanel, "ActMeal_getinfo");
+        BackAndAgain<InputKeyPanel>(main.showInputKeyPanel, "ActGift_getinfo");
+        BackAndAgain<ActRedPanel>(main.showActRedPanel, "ActRedpacket_getinfo");
+        BackAndAgain<ActHeroLimitPanel>(main.showActHeroLimitPanel, "ActHeroLimit_getinfo");
+        BackAndAgain<RechargePanel>(main.showRechargePanel, null);
     }
 
     InputKeyPanel OpenInvite()
