@@ -452,7 +452,7 @@ public class WorldWarMapTests : GameTest
         Confirm();
         Assert.Equal("2:50", (string)Next("WorldWar_cure")["data"]);
 
-        Assert.True(Engine.StepUntil(() => Shown(cure, "cureNumTxt"), 5));
+        Assert.True(Engine.StepUntil(() => Text(cure, "cureNumTxt") == "50", 5));
         sliders[1].slider.value = 0.5f;
         Click(cure.Find("cureBtn"));
         SeeText("治疗中");
