@@ -155,7 +155,14 @@ namespace UnityEngine
 
         static bool IsEngineType(Type t) { return t.Assembly == typeof(Engine).Assembly; }
 
-        internal static Component AddComponent(GameObject go, Type type)
+        /// <summary>Adds a component with the inspector values that its scene sets, before the rest
+        /// is wired and it awakes.</summary>
+        public static T AddComponent<T>(GameObject go, Action<T> inspector) where T : Component
+        {
+            return (T)AddComponent(go, typeof(T), c => inspector((T)c));
+        }
+
+        internal static Component AddComponent(GameObject go, Type type, Action<Component> inspector = null)
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (go.Find(rc.type) == null) AddComponent(go, rc.type);
@@ -165,6 +172,7 @@ namespace UnityEngine
             BeginBatch();
             try
             {
+                inspector?.Invoke(c);
                 if (!IsEngineType(type)) Wire(c);
                 QueueAwake(c);
             }

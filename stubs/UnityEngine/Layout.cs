@@ -30,8 +30,11 @@ namespace UnityEngine
                 {
                     if (comp.Name == "active") continue;
                     Type type = FindType(comp.Name);
-                    Component c = At(root, e.Name).gameObject.GetComponent(type);
-                    foreach (JsonProperty value in comp.Value.EnumerateObject()) Set(root, c, value);
+                    GameObject go = At(root, e.Name).gameObject;
+                    Action<Component> inspector = c => { foreach (JsonProperty value in comp.Value.EnumerateObject()) Set(root, c, value); };
+                    Component found = go.Find(type);
+                    if (found != null) inspector(found);
+                    else Engine.AddComponent(go, type, inspector);
                 }
         }
 
