@@ -10,15 +10,22 @@ public static class Stages
     public static void Register(string channelUrl)
     {
         BralezaSDK.channelUrl = channelUrl;
-        Engine.AddStage("Login", () => Build<LoginMain>());
-        Engine.AddStage("Index", () => Build<IndexMain>());
+        // The Login scene points the debug account's fields at the objects inside bg/debugObj.
+        Engine.AddStage("Login", () => Build<LoginMain>(login =>
+        {
+            Transform debug = login.transform.Find("bg/debugObj");
+            login.debugObj = debug.gameObject;
+            login.username = debug.Find("username").GetComponent<UIInput>();
+            login.password = debug.Find("passwordTxt/password").GetComponent<UIInput>();
+        }));
+        Engine.AddStage("Index", () => Build<IndexMain>(index => { }));
     }
 
-    static void Build<T>() where T : Component
+    static void Build<T>(System.Action<T> inspector) where T : Component
     {
         GameObject root = new GameObject("UI Root");
         root.AddComponent<UIRoot>();
-        root.AddComponent<T>();
+        Engine.AddComponent(root, inspector);
     }
 
     /// <summary>"path: text" for each active label with text.</summary>

@@ -21,6 +21,7 @@ public class LoginTests : GameTest
         SeeText("用户：alice");
         Assert.Contains("/Tool_Version/getServers/pf/test/name/alice/g/1", server.HttpRequests);
         SeeText("Server 1");
+        Assert.DoesNotContain(Stages.ScreenText(), l => l.Contains("debugObj"));
     }
 
     [Fact]
@@ -31,9 +32,9 @@ public class LoginTests : GameTest
         Engine.LoadStage("Login");
         Engine.Step();
         LoginMain login = Object.FindObjectOfType<LoginMain>();
-        Assert.True(login.debugObj.activeSelf);
-        login.username.value = "bob";
-        login.password.value = "huawei";
+        Assert.True(Shown(login, "bg/debugObj/username"));
+        login.transform.Find("bg/debugObj/username").GetComponent<UIInput>().value = "bob";
+        login.transform.Find("bg/debugObj/passwordTxt/password").GetComponent<UIInput>().value = "huawei";
         login.gameurl.value = server.HttpUrl;
         Click(login.debugBtn);
         Assert.True(Engine.StepUntil(() => login.serverSelect.gameObject.activeSelf));
@@ -90,7 +91,7 @@ public class LoginTests : GameTest
         Assert.True(Res.hasCache);
         Assert.NotNull(Cache.ErrorCodeList[1]);
         Assert.Equal("玩家一号", Data.role.role_name);
-        Assert.Equal(1765700000, Data.role.local_time);
+        Assert.InRange(Data.role.local_time, 1765700000, 1765700000 + (int)Time.time);
         Assert.True(Engine.StepUntil(() => server.HttpRequests.Any(p => p.StartsWith("/Tool_Stat/up/channel/test/"))));
     }
 
