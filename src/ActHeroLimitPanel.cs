@@ -17,6 +17,8 @@ public class ActHeroLimitPanel : BaseMonoBehaviour
 
     void OnEnable()
     {
+        heroPanel.gameObject.SetActive(false);
+        bg.SetActive(true);
         if (Socket)
         {
             Socket.addCallBack(CMD.ActHeroLimit_getinfo, onInfo);

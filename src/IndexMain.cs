@@ -21,7 +21,6 @@ public class IndexMain : BaseMonoBehaviour
     new public void Start()
     {
         showIndexPanel();
-        showTopPanel();
         Data.role.bind("level", onLevel, true);
     }
 
@@ -40,8 +39,8 @@ public class IndexMain : BaseMonoBehaviour
     }
 
     /// <summary>
-    /// The main menu; the screens whose back button comes here close, so that they ask again
-    /// when next opened.
+    /// The main menu under the top bar; the screens whose back button comes here close, so that
+    /// they ask again when next opened.
     /// </summary>
     public void showIndexPanel()
     {
@@ -51,6 +50,7 @@ public class IndexMain : BaseMonoBehaviour
             hidePanel(screen);
         }
         indexPanel.gameObject.SetActive(true);
+        showTopPanel();
     }
 
     /// <summary>

@@ -336,6 +336,19 @@ public class ActivityTests : GameTest
         server.Push("ActMeal_reward", J("{'role':{'gold':5}}"));
         Until(() => Data.role.gold == 5, "the gold never came");
         Assert.Equal("880", Text(main.TopPanel, "goldTxt"));
+
+        main.showIndexPanel();
+        Assert.True(main.TopPanel.gameObject.activeSelf);
+        // closed with the list open, reopened on the front and the new heroes
+        main.showActHeroLimitPanel();
+        Click(act.heroBtn);
+        main.showIndexPanel();
+        Reply("ActHeroLimit_getinfo", "{'heroList':[1002]}");
+        main.showActHeroLimitPanel();
+        Until(() => Data.activity.actHeroLimit.heroList.Count == 1, "the new heroes never came");
+        Assert.True(act.bg.activeSelf && !act.heroPanel.gameObject.activeSelf);
+        Click(act.heroBtn);
+        Assert.Equal(new[] { "hero1002" }, Rows<HeroBox>(act.heroPanel.scrollView).Select(h => h.icon.spriteName));
     }
 
     [Fact]
