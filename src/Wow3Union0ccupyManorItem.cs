@@ -32,8 +32,8 @@ public class Wow3Union0ccupyManorItem : BaseMonoBehaviour {
     void onMouseClick(GameObject go) {
         SoundUtils.PlaySFX(SoundUtils.effect.click);
         if (go == posBtn) {
-            // The parent list is hidden before jumping so the world-war panel shows the chosen
-            // position.
+            // The alliance screen (parent) is hidden before jumping so the world-war panel shows
+            // the chosen position.
             parent.SetActive(false);
             main.showWorldWarPos(x, y);
             main.showWorldWarPanel();

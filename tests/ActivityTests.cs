@@ -247,12 +247,12 @@ public class ActivityTests : GameTest
         Assert.True(gold.tipNum2.gameObject.activeSelf);
         Assert.Equal(8, Data.role.act_goldsign);
 
-        Click(gold.tabBtn2);
+        Click(Go(gold, "btnGrid/tabBtn2"));
         Assert.True(gold.luxPanel.gameObject.activeSelf);
         Assert.False(gold.signPanel.gameObject.activeSelf);
         Assert.False(gold.tipNum2.gameObject.activeSelf);
         Assert.Equal(0, Data.role.act_goldsign);
-        Click(gold.tabBtn4);
+        Click(Go(gold, "btnGrid/tabBtn4"));
         Assert.True(gold.aimPanel.gameObject.activeSelf);
         Click(gold.exchangeBtn);
         Assert.True(gold.exchangePanel.gameObject.activeSelf);
@@ -291,7 +291,7 @@ public class ActivityTests : GameTest
     public void GoldWelfareWishStopsTheLightOnTheChosenSlotAndGivesItsReward()
     {
         ActGoldPanel gold = OpenGold();
-        Click(gold.tabBtn5);
+        Click(Go(gold, "btnGrid/tabBtn5"));
         ActGoldWishPanel wish = gold.wishPanel;
         Assert.Equal("消耗：50", wish.needTxt.text);
         Click(wish.wishBtn);
@@ -576,14 +576,14 @@ public class ActivityTests : GameTest
         SeeText("每次购买增加5点神力");
         SeeText("神力：0");
         Assert.False(girl.endSign.activeSelf || girl.buyPanel.gameObject.activeSelf || girl.awardPanel.gameObject.activeSelf);
-        Assert.Equal("50000", girl.magicGirlItem1.cpiTxt.text);
+        Assert.Equal("50000", Text(girl, "bg/magicGirlItem1/cpiTxt"));
         Assert.True(girl.magicGirlItem1.pillageBtn1.isEnabled);
         Assert.False(girl.magicGirlItem2.pillageBtn1.isEnabled);
         Assert.False(girl.addNumBtn3.GetComponent<UIButton>().isEnabled);
         Assert.StartsWith("活动结束：", girl.endTimeTxt.text);
 
         // no divine power: the fight button offers an attempt, and the bought attempt fights
-        Click(girl.magicGirlItem1.challengeBtn1);
+        Click(Go(girl, "bg/magicGirlItem1/challengeBtn1"));
         Assert.True(girl.buyPanel.gameObject.activeSelf);
         Reply("ActMagicalGirl_buy", "{'level':1,'buy':1,'num':5,'from':'1:1'}");
         Reply("ActMagicalGirl_fire", "{'succ':1,'level':1,'num':4,'res':['coin:1000;diamond:10'],'item':{'2':1}}");
@@ -595,7 +595,7 @@ public class ActivityTests : GameTest
         Assert.Equal(2, Count("ActMagicalGirl_getinfo"));
 
         // a ten-raid bought for repeats as a ten-raid
-        Click(girl.magicGirlItem1.pillageBtn2);
+        Click(Go(girl, "bg/magicGirlItem1/pillageBtn2"));
         Reply("ActMagicalGirl_buy", "{'level':1,'buy':2,'num':10,'from':'3:1'}");
         Click(girl.buyPanel.okBtn);
         JsonData raid = Sent("ActMagicalGirl_pillage", 1);
@@ -607,7 +607,7 @@ public class ActivityTests : GameTest
     public void MagicGirlExchangesTheFourFragmentsOnceAllAreHeld()
     {
         MagicGirlPanel girl = OpenGirl(T - 100, T + 3600, T + 7200);
-        UIButton exchange = girl.exchangeBtn.GetComponent<UIButton>();
+        UIButton exchange = Go(girl, "bg/exchangeBtn").GetComponent<UIButton>();
         Assert.Equal("[FF0000]0", Text(girl.have, "haveTxt3"));
         Assert.False(exchange.isEnabled);
         Assert.Equal("魔", Text(girl.word, "wordTxt3"));
@@ -620,7 +620,7 @@ public class ActivityTests : GameTest
         Assert.Equal("[00FF00]1", Text(girl.have, "haveTxt3"));
 
         Reply("ActMagicalGirl_exchange", "{'items':{'1':1,'4':2}}");
-        Click(girl.exchangeBtn);
+        Click(exchange);
         Sent("ActMagicalGirl_exchange", 1);
         Until(() => !exchange.isEnabled, "the exchange stayed open");
         Assert.Equal("[FF0000]0", Text(girl.have, "haveTxt2"));

@@ -54,6 +54,7 @@ public class GuildWorldTests : GameTest
         Assert.Equal("[C800FF]关羽[-]", Text(duel, "bg/Sprite/Grid/MemberBtn1/nameTxt"));
         Assert.Equal("未上阵", Text(duel, "bg/Sprite/Grid/MemberBtn2/nameTxt"));
         Assert.Equal("type2", duel.transform.Find("bg/Sprite/Grid/MemberBtn1/majorSp").GetComponent<UISprite>().spriteName);
+        Assert.NotEqual(duel.transform.Find("bg/Sprite/Grid/MemberBtn1").localPosition, duel.transform.Find("bg/Sprite/Grid/MemberBtn2").localPosition);
         Assert.True(duel.roundLight.activeSelf);
 
         // a replay of a first-round match; the one without a record stays grey and sends nothing
@@ -64,13 +65,13 @@ public class GuildWorldTests : GameTest
 
         // the automatic lineup redraws the places from the reply
         Reply("UnionRace_auto", Tournament(Lineup.Replace("\"pos\":3", "\"pos\":2")));
-        Click(duel.onceBtn);
+        Click(duel.transform.Find("bg/onceBtn"));
         SeeText("已自动布阵");
         Assert.Equal("[00FF00]张飞[-]", Text(duel, "bg/Sprite/Grid/MemberBtn2/nameTxt"));
 
         // the manual lineup: swap places 1 and 2, then save
         Reply("UnionRace_save", Tournament(Lineup.Replace("\"pos\":1", "\"pos\":9")));
-        Click(duel.changeBtn);
+        Click(duel.transform.Find("bg/changeBtn"));
         KnightDuelMemberPanel member = Panel<KnightDuelMemberPanel>();
         Click(member.transform.Find("Grid/MemberBtn1"));
         Click(member.transform.Find("Grid/MemberBtn2"));
@@ -112,7 +113,7 @@ public class GuildWorldTests : GameTest
         Wait();
         Assert.Single(server.Received, r => r.Key == "UnionRace_agree");
 
-        Click(duel.changeBtn);
+        Click(duel.transform.Find("bg/changeBtn"));
         SeeText("只有团长、副团长和军团骑士可以调整阵容");
         Assert.Null(Panel<KnightDuelMemberPanel>());
 

@@ -95,7 +95,7 @@ public class Wow3Tests : GameTest
         Assert.Equal(3, army.transform.Find("upGrid").GetComponentsInChildren<Wow3ArmyItem>().Count(i => !i.isLock));
         Assert.Contains("黄忠", army.scrollView.grid.GetComponentInChildren<Wow3ArmyItem>().heroNameTxt.text);
         // Troop 1 has two heroes in three places: the army badge of the world-war screen lights.
-        main.hideWow3MainPanel();
+        Click(city, "ReturnBtn");
         Assert.True(main._worldWarPanel.armyTip.gameObject.activeSelf);
     }
 
@@ -138,7 +138,7 @@ public class Wow3Tests : GameTest
         Wow3RecruitPanel recruit = city.recruitPanel;
         Assert.Equal("预备兵：100", recruit.prepareTxt.text);
         int before = Count("WorldWar_conscript");
-        Click(recruit.recruitBtn);
+        Click(recruit, "recruitbtn");
         SeeText("请选择征召的士兵数量");
         Assert.Equal(before, Count("WorldWar_conscript"));
 
@@ -146,7 +146,7 @@ public class Wow3Tests : GameTest
         Assert.Equal("675/41000", recruit.woodTxt.text);
         Assert.Equal("225/23000", recruit.ironTxt.text);
         R("WorldWar_conscript", "{'reserve':0,'rnum':100,'list':[{'heroid':12,'num':50,'conscript':225,'expire':" + (Data.role.local_time + 300) + "}]}");
-        Click(recruit.recruitBtn);
+        Click(recruit, "recruitbtn");
         SentIs("WorldWar_conscript", "{'troopid':1,'list':'12:225','reserve':0}");
         Until(() => !recruit.gameObject.activeSelf);
         Assert.Equal(225, army.upInfoList[1].conscript);
@@ -161,7 +161,7 @@ public class Wow3Tests : GameTest
         SeeText("兵力 1000/1000");
         Click(army.recruitBtn);
         recruit.itemList[0].slider.value = 1;
-        Click(recruit.recruitBtn);
+        Click(recruit, "recruitbtn");
         SeeText("部队兵力已满");
     }
 
@@ -309,14 +309,16 @@ public class Wow3Tests : GameTest
         Click(panel, "btnGrid/tabBtn2");
         Sent("WorldWar_allianceRank");
         SeeText("虎豹");
+        Assert.Equal("龙骑", Text(panel, "Scroll View1/myWow3UnRankItem/heroNameTxt"));
+        Assert.False(On(panel, "Scroll View/myWow3RankItem") || On(panel, "Scroll View1/myWow3ApplyItem"));
         Assert.False(On(panel.list1.grid.transform.GetChild(0), "yellowBox"));
         Assert.True(On(panel.list1.grid.transform.GetChild(1), "yellowBox"));
 
         R("WorldWar_allianceRank", "{'rank':0,'name':''" + alliances);
         Click(panel, "btnGrid/tabBtn2");
         Sent("WorldWar_allianceRank");
-        Until(() => panel.myWow3ApplyItem.activeSelf);
-        Click(panel.applyBtn);
+        Until(() => On(panel, "Scroll View1/myWow3ApplyItem"));
+        Click(panel, "Scroll View1/myWow3ApplyItem/applyBtn");
         Sent("WorldWar_getAllianceList");
         Assert.False(panel.gameObject.activeSelf);
     }
@@ -535,6 +537,9 @@ public class Wow3Tests : GameTest
         main._worldWarPanel.gameObject.SetActive(false);
         Click(pass.Find("posBtn"));
         Assert.True(main._worldWarPanel.gameObject.activeSelf);
+        Assert.False(union.gameObject.activeSelf);
+        main.showWow3UnionPanel("");
+        Click(union.cityBtn);
         Click(cities, "returnBtn");
         Assert.True(union.unionmain.activeSelf);
         Assert.Equal("联盟", union.modulartitleTxt.text);
@@ -657,11 +662,14 @@ public class Wow3Tests : GameTest
         Click(edit.okBtn);
         Assert.True(edit.Wow3UnionTransferPanel.activeSelf);
         edit.inputTxt.value = "7";
-        Click(edit.orangeBtn);
+        Click(edit, "Wow3UnionTransferPanel/bg/OrangeBtn");
         SeeText("输入错误，请输入8确认转让");
+        Click(edit, "Wow3UnionTransferPanel/bg/noBtn");
+        Assert.False(edit.Wow3UnionTransferPanel.activeSelf);
+        Click(edit.okBtn);
         edit.inputTxt.value = "8";
         R("WorldWar_op", "{'type':2,'uid':'20002'}");
-        Click(edit.orangeBtn);
+        Click(edit, "Wow3UnionTransferPanel/bg/OrangeBtn");
         SentIs("WorldWar_op", "{'type':2,'uid':'20002'}");
         Until(() => Text(MemberRow(union, "张三"), "icon1/iconTxt") == "盟主");
         Assert.Equal("1icon", MemberRow(union, "张三").transform.Find("icon1").GetComponent<UISprite>().spriteName);
