@@ -111,8 +111,7 @@ public class HerosPanel : BaseMonoBehaviour
 			btn4.gameObject.SetActive(Data.role.level>=evolution.level);
 			btn5.gameObject.SetActive(Data.role.level>=gem.level);
 
-			// Ties tutorial steps to buttons, shown by their step ids. btn2 is bound here but is
-			// not unbound in OnDisable.
+			// Ties tutorial steps to buttons, shown by their step ids.
 			main.gameGuide.bind(btn2.gameObject,new ArrayList(){22002},new Vector2(),GuideManager.Dir.UP);
 			main.gameGuide.bind(btn3.gameObject,new ArrayList(){70002,120003,121003},new Vector2(),GuideManager.Dir.UP);
 			main.gameGuide.bind(returnBtn,new ArrayList(){60004,70005,150009,22005,121004},new Vector2(),GuideManager.Dir.DOWN);
@@ -131,6 +130,7 @@ public class HerosPanel : BaseMonoBehaviour
 	{
 		if(Socket != null)
 		{
+			main.gameGuide.unbind(btn2.gameObject);
 			main.gameGuide.unbind(btn3.gameObject);
 			main.gameGuide.unbind(returnBtn);
 		}

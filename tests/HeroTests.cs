@@ -41,6 +41,7 @@ public class HeroTests : GameTest
     public void TheHeroesScreenLoadsTheHeroesAndShowsTheOpenList()
     {
         HerosShowPanel panel = OpenHeroes();
+        Assert.False(panel.formation.gameObject.activeSelf);
         Assert.Equal(4, Data.hero.heroList.Count);
         Assert.Equal(2, Data.hero.fightList.Count);
         Assert.Equal("关羽", Data.hero.master.name);
@@ -656,12 +657,19 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void AReplyThatRaisesTheLevelTo12StartsTheHeroesHubGuideWhichWaitsForTheHubAndEndsOnReturn()
+    public void AReplyThatRaisesTheLevelTo12AfterTheHubClosedStartsTheHubGuideWhichWaitsForTheHubAndEndsOnReturn()
     {
         Reply("Role_logins", Role.Replace("\"level\":30", "\"level\":11"));
         LoginToIndex();
+        main.showHerosPanel(0);
+        HerosPanel closed = null;
+        Assert.True(Engine.StepUntil(() => (closed = Object.FindObjectOfType<HerosPanel>()) != null));
+        Click(closed.returnBtn);
         Assert.False(main.gameGuide.isGuide);
         Reply("RoleHero_getHeros", Heros.Replace("]}", "],\"role\":{\"level\":12}}"));
+        main.showHerosShowPanel();
+        Assert.True(Engine.StepUntil(() => main.gameGuide.isGuide));
+        Assert.False(main.gameGuide.gameObject.activeSelf);
         RunHubGuide("btn2", hub => hub.panel2, "点击这里，用经验卡提升英雄的等级。", "选中英雄，放入经验卡，英雄就会升级。", "升级完成，点击返回主界面。");
         Assert.Equal(12, Data.role.level);
     }
