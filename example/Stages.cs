@@ -10,13 +10,18 @@ public static class Stages
     public static void Register(string channelUrl)
     {
         BralezaSDK.channelUrl = channelUrl;
-        // The Login scene points the debug account's fields at the objects inside bg/debugObj.
+        // The Login scene points the debug account's fields at the objects inside bg/debugObj, and
+        // holds the movie hidden with its skip button, the labelled skipBtn, hidden too.
         Engine.AddStage("Login", () => Build<LoginMain>(login =>
         {
             Transform debug = login.transform.Find("bg/debugObj");
             login.debugObj = debug.gameObject;
             login.username = debug.Find("username").GetComponent<UIInput>();
             login.password = debug.Find("passwordTxt/password").GetComponent<UIInput>();
+            GameObject skip = login.transform.Find("skipBtn").gameObject, movie = login.transform.Find("movie").gameObject;
+            skip.SetActive(false);
+            movie.SetActive(false);
+            login.movie = Engine.AddComponent<MobileMovie>(movie, m => m.skipBtn = skip.GetComponent<UIButton>());
         }));
         Engine.AddStage("Index", () => Build<IndexMain>(index => { }));
     }

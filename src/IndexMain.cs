@@ -79,15 +79,19 @@ public class IndexMain : BaseMonoBehaviour
     }
 
     /// <summary>
-    /// Loads the panel from panles/{name} the first time, then switches it on.
+    /// Loads the panel from panles/{name} the first time, then switches it on, unless its own
+    /// show does that.
     /// </summary>
-    private T loadPanel<T>(ref T panel, string name) where T : Component
+    private T loadPanel<T>(ref T panel, string name, bool switchOn = true) where T : Component
     {
         if (panel == null)
         {
             panel = ToolKit.loadPrefab<T>("panles/" + name, transform, name);
         }
-        panel.gameObject.SetActive(true);
+        if (switchOn)
+        {
+            panel.gameObject.SetActive(true);
+        }
         return panel;
     }
 
@@ -598,7 +602,7 @@ public class IndexMain : BaseMonoBehaviour
     /// </summary>
     public void showWow3UnionPanel(string id)
     {
-        loadPanel(ref wow3UnionPanel, "Wow3UnionPanel").show(id);
+        loadPanel(ref wow3UnionPanel, "Wow3UnionPanel", false).show(id);
     }
 
     public void hideWow3UnionPanel()

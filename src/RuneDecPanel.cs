@@ -155,6 +155,8 @@ public class RuneDecPanel : BaseMonoBehaviour {
         selRuneId = new List<int>();
         resID = "";
         enchant_stoneTxt.text ="0";
+        // The top label shows enchant stones owned.
+        topLeftTxt.text = Data.bag.getItemCount("enchant_stone").ToString();
         if (isSel)
         {
             SelectRuneList(currentQuality, currentShape, currentSuit);
@@ -180,9 +182,6 @@ public class RuneDecPanel : BaseMonoBehaviour {
         list.Init(items, OnItemInit);
         list.Reposition();
         emptyTxt.gameObject.SetActive(hasRunes);
-
-        // The top label shows enchant stones owned.
-        topLeftTxt.text = Data.bag.getItemCount("enchant_stone").ToString();
     }
 
     public void SelectRuneList(int quality, int shape, int suit)

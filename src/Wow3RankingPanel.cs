@@ -271,8 +271,10 @@ public class Wow3RankingPanel : BaseMonoBehaviour {
 			unpowerTxt.text = System.Convert.ToString ((int)msg ["data"] ["power"]);
 			// Stored for the alliance-name click, which opens that alliance's panel.
 			_id = (string)msg ["data"] ["id"];
+			myWow3ApplyItem.gameObject.SetActive (false);
 		} else if ((string)msg ["data"] ["name"] == string.Empty) {
 			myWow3ApplyItem.gameObject.SetActive (true);
+			unmyWow3RankItem.gameObject.SetActive (false);
 		}
 		myWow3RankItem.gameObject.SetActive (false);
 		smalltitleTxt.gameObject.SetActive (false);

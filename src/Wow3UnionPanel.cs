@@ -98,10 +98,10 @@ public class Wow3UnionPanel : BaseMonoBehaviour
     /// </summary>
     public void show(string id)
     {
-        gameObject.SetActive(true);
         occupyPanel.gameObject.SetActive(false);
         applyPanel.gameObject.SetActive(false);
         memberPanel.gameObject.SetActive(false);
+        gameObject.SetActive(true);
         applyshow();
         JsonData send = new JsonData();
         send["id"] = id;

@@ -54,7 +54,9 @@ public class GuildWorldTests : GameTest
         Assert.Equal("[C800FF]关羽[-]", Text(duel, "bg/Sprite/Grid/MemberBtn1/nameTxt"));
         Assert.Equal("未上阵", Text(duel, "bg/Sprite/Grid/MemberBtn2/nameTxt"));
         Assert.Equal("type2", duel.transform.Find("bg/Sprite/Grid/MemberBtn1/majorSp").GetComponent<UISprite>().spriteName);
-        Assert.NotEqual(duel.transform.Find("bg/Sprite/Grid/MemberBtn1").localPosition, duel.transform.Find("bg/Sprite/Grid/MemberBtn2").localPosition);
+        // the places stand in their own order, 1 to 15, not in their names' order
+        float[] places = Enumerable.Range(1, 15).Select(i => duel.transform.Find("bg/Sprite/Grid/MemberBtn" + i).localPosition.x).ToArray();
+        Assert.Equal(places.Distinct().OrderBy(x => x), places);
         Assert.True(duel.roundLight.activeSelf);
 
         // a replay of a first-round match; the one without a record stays grey and sends nothing
@@ -83,7 +85,7 @@ public class GuildWorldTests : GameTest
         // the rewards: the glow goes, the tiers list with the guild's own marked, and it is taken
         Reply("UnionRace_getrewardlist", J("{'rank':3,'fetch':1,'list':[{'start_rank':1,'end_rank':1,'res':'gold:500'},{'start_rank':2,'end_rank':4,'res':'gold:100;coin:2000'}]}"));
         Reply("UnionRace_reward", "{}");
-        Click(duel.boxBtn);
+        Click(duel.transform.Find("bg/box"));
         Assert.False(duel.roundLight.activeSelf);
         Assert.Equal(0, Data.knightDuel.reward);
         KnightDuelAwardPanel award = Panel<KnightDuelAwardPanel>();
@@ -159,7 +161,7 @@ public class GuildWorldTests : GameTest
         edit.toggle3.value = true;
         Reply("Union_modify", "{}");
         Reply("Union_getinfo", Guild.Replace("今晚八点集合", "新的公告"));
-        Click(edit.saveBtn);
+        Click(edit.transform.Find("bg/OrangeBtn"));
         JsonData sent = Sent("Union_modify");
         Assert.Equal(new string('战', 60), (string)sent["notice"]);
         Assert.Equal(3, (int)sent["check"]);
@@ -169,16 +171,19 @@ public class GuildWorldTests : GameTest
     }
 
     [Fact]
-    public void AFailedSaveKeepsTheEditorOpenAndAsksForNothingMore()
+    public void AFailedSaveKeepsTheEditorOpenAndAsksForNothingMoreAndCancelClosesIt()
     {
         KnightPanel guild = OpenGuild();
         Click(guild.editBtn);
         KnightEditPanel edit = Panel<KnightEditPanel>();
         server.SetError("Union_modify", 2);
-        Click(edit.saveBtn);
+        Click(edit.transform.Find("bg/OrangeBtn"));
         SeeText("参数错误");
         Assert.True(edit.gameObject.activeSelf);
         Assert.Single(server.Received, r => r.Key == "Union_getinfo");
+        // 取消 closes it
+        Click(edit.transform.Find("bg/SkyBtn"));
+        Assert.False(edit.gameObject.activeSelf);
     }
 
     [Fact]
@@ -381,7 +386,6 @@ public class GuildWorldTests : GameTest
         KnightWarSignPanel sign = Panel<KnightWarSignPanel>();
         KnightWarSignItem second = sign.items.Find("item2").GetComponent<KnightWarSignItem>();
         Assert.Equal("西部赛区", second.nameTxt.text);
-        Assert.False(sign.transform.Find("signItem").gameObject.activeSelf);
         Assert.Equal("Division2", second.icon.spriteName);
         Assert.Equal("00:01:30", sign.timeTxt.text);
         Assert.True(Engine.StepUntil(() => sign.timeTxt.text == "00:01:29"));

@@ -271,11 +271,11 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void AfterABreakdownWithAFilterOnTheYieldIsEmptyAndNewPicksSendOnlyThemselves()
+    public void AfterABreakdownWithAFilterOnTheYieldIsEmptyTheStonesOwnedAreNewAndNewPicksSendOnlyThemselves()
     {
         LoginToIndex();
         Reply("WorldWar_resolveRes", "{\"res\":\"enchant_stone:5\"}");
-        Reply("WorldWar_resolveRune", "{\"id\":11}");
+        Reply("WorldWar_resolveRune", "{\"id\":11,\"bag\":{\"enchant_stone\":5}}");
         RuneDecPanel panel = OpenRunes<RuneDecPanel>(1);
         panel.otherPanel.quality.value = "3";
         Engine.Step();
@@ -288,6 +288,7 @@ public class HeroTests : GameTest
         Assert.Equal("11", (string)Sent("WorldWar_resolveRune")["id"]);
         Assert.True(Engine.StepUntil(() => Rows<RuneDecItem>(panel.list).Length == 1));
         Assert.Equal("0", panel.enchant_stoneTxt.text);
+        Assert.Equal("5", panel.topLeftTxt.text);
         Engine.Step();
         Click(Rows<RuneDecItem>(panel.list)[0]);
         Assert.Equal("12", (string)Sent("WorldWar_resolveRes")["id"]);

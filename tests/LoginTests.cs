@@ -100,9 +100,12 @@ public class LoginTests : GameTest
     {
         Reply("Role_logins", RoleLogins.Replace("\"version\":1,", "\"version\":1,\"create\":1,"));
         LoginMain login = OpenLogin();
+        // the skip button is the movie's: it shows only while the movie plays
+        Assert.DoesNotContain(Stages.ScreenText(), l => l.Contains("跳过"));
         Click(Find("enterBtn"));
         Assert.True(Engine.StepUntil(() => Object.FindObjectOfType<CreatePanel>() != null));
         Assert.False(login.movie.gameObject.activeSelf);
+        Assert.DoesNotContain(Stages.ScreenText(), l => l.Contains("跳过"));
         CreatePanel create = Object.FindObjectOfType<CreatePanel>();
         create.nameInput.value = "新角色";
         Reply("Role_logins", RoleLogins);

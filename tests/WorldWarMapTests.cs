@@ -359,6 +359,10 @@ public class WorldWarMapTests : GameTest
         Assert.Equal(88, (int)Next("WorldWar_conscript")["troopid"]);
         Assert.Null(Open<Wow3MainPanel>());
         Assert.DoesNotContain(server.Received, r => r.Key == "WorldWar_tech");
+        // 返回 goes back to the garrison
+        Click(recruit.transform.Find("ReturnBtn"));
+        Assert.False(recruit.gameObject.activeSelf);
+        Assert.True(fort.gameObject.activeSelf);
     }
 
     // ---- 5. castle, other's tile, own tile ----

@@ -94,6 +94,7 @@ public class Wow3Tests : GameTest
         Assert.Equal("预备兵：100", army.prepareTxt.text);
         Assert.Equal(3, army.transform.Find("upGrid").GetComponentsInChildren<Wow3ArmyItem>().Count(i => !i.isLock));
         Assert.Contains("黄忠", army.scrollView.grid.GetComponentInChildren<Wow3ArmyItem>().heroNameTxt.text);
+        Assert.False(On(army, "scrollView/itemObject"));
         // Troop 1 has two heroes in three places: the army badge of the world-war screen lights.
         Click(city, "ReturnBtn");
         Assert.True(main._worldWarPanel.armyTip.gameObject.activeSelf);
@@ -137,6 +138,12 @@ public class Wow3Tests : GameTest
         Click(army.recruitBtn);
         Wow3RecruitPanel recruit = city.recruitPanel;
         Assert.Equal("预备兵：100", recruit.prepareTxt.text);
+        // 返回 goes back to the army screen
+        Assert.Equal("返回", Text(recruit, "ReturnBtn/ReturnTxt"));
+        Click(recruit, "ReturnBtn");
+        Assert.False(recruit.gameObject.activeSelf);
+        Assert.True(army.gameObject.activeSelf);
+        Click(army.recruitBtn);
         int before = Count("WorldWar_conscript");
         Click(recruit, "recruitbtn");
         SeeText("请选择征召的士兵数量");
@@ -304,12 +311,17 @@ public class Wow3Tests : GameTest
         Click(fourth.Find("icon"));
         Assert.Equal("3", (string)Sent("WorldWar_role")["uid"]);
 
+        // Each reply shows one of the two own rows: no alliance, then one, then none again.
         string alliances = ",'list':[{'id':'a2','name':'虎豹','rank':1,'city':1},{'id':'a1','name':'龙骑','rank':2,'city':2}]}";
+        R("WorldWar_allianceRank", "{'rank':0,'name':''" + alliances);
+        Click(panel, "btnGrid/tabBtn2");
+        Sent("WorldWar_allianceRank");
+        Until(() => On(panel, "Scroll View1/myWow3ApplyItem"));
         R("WorldWar_allianceRank", "{'rank':2,'name':'龙骑','num':20,'level':3,'city':2,'power':90000,'id':'a1'" + alliances);
         Click(panel, "btnGrid/tabBtn2");
         Sent("WorldWar_allianceRank");
+        Until(() => On(panel, "Scroll View1/myWow3UnRankItem") && Text(panel, "Scroll View1/myWow3UnRankItem/heroNameTxt") == "龙骑");
         SeeText("虎豹");
-        Assert.Equal("龙骑", Text(panel, "Scroll View1/myWow3UnRankItem/heroNameTxt"));
         Assert.False(On(panel, "Scroll View/myWow3RankItem") || On(panel, "Scroll View1/myWow3ApplyItem"));
         Assert.False(On(panel.list1.grid.transform.GetChild(0), "yellowBox"));
         Assert.True(On(panel.list1.grid.transform.GetChild(1), "yellowBox"));
@@ -318,6 +330,7 @@ public class Wow3Tests : GameTest
         Click(panel, "btnGrid/tabBtn2");
         Sent("WorldWar_allianceRank");
         Until(() => On(panel, "Scroll View1/myWow3ApplyItem"));
+        Assert.False(On(panel, "Scroll View1/myWow3UnRankItem"));
         Click(panel, "Scroll View1/myWow3ApplyItem/applyBtn");
         Sent("WorldWar_getAllianceList");
         Assert.False(panel.gameObject.activeSelf);
@@ -539,6 +552,8 @@ public class Wow3Tests : GameTest
         Assert.True(main._worldWarPanel.gameObject.activeSelf);
         Assert.False(union.gameObject.activeSelf);
         main.showWow3UnionPanel("");
+        Wait();
+        Assert.Equal(1, Count("WorldWar_getAllianceCity"));
         Click(union.cityBtn);
         Click(cities, "returnBtn");
         Assert.True(union.unionmain.activeSelf);

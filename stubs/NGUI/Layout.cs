@@ -10,7 +10,7 @@ public class UIGrid : UIWidgetContainer
     public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
     public Arrangement arrangement = Arrangement.Horizontal;
-    public Sorting sorting = Sorting.Alphabetic;
+    public Sorting sorting = Sorting.None;
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
