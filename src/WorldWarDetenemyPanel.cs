@@ -57,15 +57,14 @@ public class WorldWarDetenemyPanel : BaseMonoBehaviour
 		this.timeTxt=base.transform.Find("Sprite/timeTxt").GetComponent<UILabel>();
 		this.troopinTxt=base.transform.Find("Sprite/troopinTxt").GetComponent<UILabel>();
 		this.ResourcesinTxt=base.transform.Find("Sprite/ResourcesinTxt").GetComponent<UILabel>();
-		// Each of these lookups requires its child to exist, and a missing one throws here. Only
-		// the value of the last lookup remains in informationTxt1.
+		// Each of these lookups requires its child to exist, and a missing one throws here.
 		this.informationTxt1=base.transform.Find("Sprite/informationTxt1").GetComponent<UILabel>();
-		this.informationTxt1=base.transform.Find("Sprite/informationTxt2").GetComponent<UILabel>();
-		this.informationTxt1=base.transform.Find("Sprite/informationTxt3").GetComponent<UILabel>();
-		this.informationTxt1=base.transform.Find("Sprite/informationTxt4").GetComponent<UILabel>();
-		this.informationTxt1=base.transform.Find("Sprite/informationTxt5").GetComponent<UILabel>();
-		this.informationTxt1=base.transform.Find("Sprite/informationTxt6").GetComponent<UILabel>();
-		this.informationTxt1=base.transform.Find("Sprite/informationTxt7").GetComponent<UILabel>();
+		this.informationTxt2=base.transform.Find("Sprite/informationTxt2").GetComponent<UILabel>();
+		this.informationTxt3=base.transform.Find("Sprite/informationTxt3").GetComponent<UILabel>();
+		this.informationTxt4=base.transform.Find("Sprite/informationTxt4").GetComponent<UILabel>();
+		this.informationTxt5=base.transform.Find("Sprite/informationTxt5").GetComponent<UILabel>();
+		this.informationTxt6=base.transform.Find("Sprite/informationTxt6").GetComponent<UILabel>();
+		this.informationTxt7=base.transform.Find("Sprite/informationTxt7").GetComponent<UILabel>();
 
 		// The handler compares the clicked object by reference with the cached button fields, so
 		// the listeners must be attached to those same objects.

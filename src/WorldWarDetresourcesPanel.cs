@@ -54,7 +54,7 @@ public class WorldWarDetresourcesPanel : BaseMonoBehaviour
 	}
 	
 	/// <summary>
-	/// Every branch here only logs, so no click on this panel changes its active state.
+	/// Close deactivates the panel; delete and ok only write their button to the log.
 	/// </summary>
 	private void onMouseClick(GameObject go)
 	{
@@ -62,7 +62,7 @@ public class WorldWarDetresourcesPanel : BaseMonoBehaviour
 		SoundUtils.PlaySFX(SoundUtils.effect.click);
 		if (go == this.closeBtn)
 		{
-			Debug.Log(this.closeBtn);
+			base.gameObject.SetActive(false);
 		}
 		else if (go == this.deleteBtn)
 		{

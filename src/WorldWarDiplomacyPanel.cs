@@ -106,8 +106,8 @@ public class WorldWarDiplomacyPanel : BaseMonoBehaviour
         memberlistPanel.gameObject.SetActive(false);
         dipPanel.gameObject.SetActive(false);
         marriagePanel.gameObject.SetActive(false);
-        // Only types 1 and 2 show a sub-panel. Any other value, including 3, leaves all three
-        // hidden.
+        // Types 1, 2 and 3 show the member list, diplomacy and the marriage board; any other value
+        // leaves all three hidden.
         switch (this._type)
 		{
 		case 1:
@@ -116,6 +116,9 @@ public class WorldWarDiplomacyPanel : BaseMonoBehaviour
 		case 2:
                 dipPanel.gameObject.SetActive(true);
                 dipPanel.show();
+			break;
+		case 3:
+                marriagePanel.gameObject.SetActive(true);
 			break;
 
 		}

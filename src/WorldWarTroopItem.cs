@@ -38,13 +38,13 @@ public class WorldWarTroopItem : BaseMonoBehaviour {
 		for(int i=0;i<Data.hero.heroList.Count;i++)
 		{
 			heroInfo = (HeroInfo)Data.hero.heroList[i];
-			// If no hero matches, heroInfo ends as the last one in the list, and it is null when
-			// the list is empty.
+			// heroInfo is cleared on each miss, so it is null when no hero matches.
 			if(heroInfo.pid == info.leader)
 				break;
+			heroInfo = null;
 		}
 		
-		nameTxt.text = heroInfo.name;
+		nameTxt.text = heroInfo != null ? heroInfo.name : string.Empty;
 		
 		switch(info.state)
 		{

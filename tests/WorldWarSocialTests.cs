@@ -200,6 +200,14 @@ public class WorldWarSocialTests : GameTest
         main.showWorldWarDiplomacyPanel(2);
         Assert.False(Child(window, "memberlistPanel").activeSelf);
         Assert.True(Child(window, "dipPanel").activeSelf);
+
+        // Type 3 opens the marriage board, which asks for its list.
+        Reply("Union_marriage", Board);
+        main.showWorldWarDiplomacyPanel(3);
+        Assert.False(Child(window, "dipPanel").activeSelf);
+        Assert.True(Child(window, "marriagePanel").activeSelf);
+        Sent("Union_marriage");
+        Assert.True(Engine.StepUntil(() => window.transform.Find("marriagePanel/ScrollView/grid").GetComponentsInChildren<WorldWarMarriageItem>().Length == 3, 5));
         Press("WorldWarDiplomacyPanel", "returnBtn", false);
     }
 
@@ -218,12 +226,10 @@ public class WorldWarSocialTests : GameTest
         main.showWorldWarDetprivatePanel();
         main.showWorldWarWritePanel();
         main.showWorldWarDetresourcesPanel();
-        foreach (string name in new[] { "WorldWarDetailsPanel", "WorldWarDetdefendPanel", "WorldWarDetdselfPanel", "WorldWarDetenemyPanel", "WorldWarDetprivatePanel", "WorldWarWritePanel" })
+        foreach (string name in new[] { "WorldWarDetailsPanel", "WorldWarDetdefendPanel", "WorldWarDetdselfPanel", "WorldWarDetenemyPanel", "WorldWarDetprivatePanel", "WorldWarWritePanel", "WorldWarDetresourcesPanel" })
         {
             Press(name, "closeBtn", false);
         }
-        // The resources report's close only logs, so it stays open.
-        Press("WorldWarDetresourcesPanel", "closeBtn", true);
     }
 
     [Fact]
@@ -275,20 +281,22 @@ public class WorldWarSocialTests : GameTest
         Reply("RoleHero_getHeros", "{\"heros\":[{\"pid\":11,\"id\":101,\"name\":\"赵云\",\"quality\":3},{\"pid\":12,\"id\":102,\"name\":\"关羽\",\"quality\":3}]}");
         string[] icons = { "Garrison", "rapid march", "attack a city", "rapid march", "hoarding1x", "Garrison" };
         string marches = string.Concat(icons.Select((_, state) => "{\"leader\":11,\"state\":" + state + ",\"place\":1},"));
-        Reply("WorldWar_getinfo", WorldWarMapTests.State().Replace("\"war\":[]", "\"war\":[" + marches + "{\"leader\":12,\"state\":2}]"));
+        Reply("WorldWar_getinfo", WorldWarMapTests.State().Replace("\"war\":[]", "\"war\":[" + marches + "{\"leader\":12,\"state\":2},{\"leader\":13,\"state\":1}]"));
         LoginToIndex();
         main.showWorldWarPanel();
         WorldWarTroopScrollView list = main._worldWarPanel.troopScrollView;
         Assert.False(list.itemObject.activeSelf);
 
         WorldWarTroopItem[] rows = null;
-        Assert.True(Engine.StepUntil(() => (rows = list.grid.GetComponentsInChildren<WorldWarTroopItem>()).Length == 7, 5));
+        Assert.True(Engine.StepUntil(() => (rows = list.grid.GetComponentsInChildren<WorldWarTroopItem>()).Length == 8, 5));
         for (int state = 0; state < icons.Length; state++)
         {
             Assert.Equal("赵云", Label(rows[state].transform.Find("nameTxt")).text);
             Assert.Equal(icons[state], rows[state].transform.Find("iconSp").GetComponent<UISprite>().spriteName);
         }
         Assert.Equal("关羽", Label(rows[6].transform.Find("nameTxt")).text);
+        // A leader that is none of the heroes names nobody.
+        Assert.Equal("", Label(rows[7].transform.Find("nameTxt")).text);
 
         main.showWorldWarTroopPanel();
         Press("WorldWarTroopPanel", "closeBtn", false);
