@@ -703,14 +703,14 @@ public class KnightWarDuelPanel : BaseMonoBehaviour {
     }
 
     /// <summary>
-    /// Icons are rebuilt from the event list each time. Destroy is deferred to frame end, so the
-    /// old children still exist when Reposition runs.
+    /// Icons are rebuilt from the event list each time. The old ones are destroyed at once, so
+    /// Reposition places only the new ones.
     /// </summary>
     private void showEvent()
     {
-        for (int i = 0; i < grid.transform.childCount; i++)
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
         {
-            GameObject.Destroy(grid.transform.GetChild(i).gameObject);
+            GameObject.DestroyImmediate(grid.transform.GetChild(i).gameObject);
         }
 
         for (int i = 0; i < Data.kingwar.race.eventList.Count; i++)

@@ -200,7 +200,8 @@ public class KnightWarDuelPlayer : BaseMonoBehaviour {
         {
             menuShow = false;
             menu.SetActive(false);
-            GetComponent<BoxCollider>().enabled = true;
+            // An empty slot (showNone) stays untappable.
+            GetComponent<BoxCollider>().enabled = _info != null;
         }, true);
     }
 }

@@ -143,7 +143,6 @@ public class WorldSelectPanel : BaseMonoBehaviour
     {
         // The star request is sent before the page is rebuilt, so its reply depends on maps being
         // filled before it arrives.
-        nowCount = count;
         JsonData info = new JsonData();
         info["areaid"] = (JsonData)count;
         Socket.Send(CMD.RoleExplore_getlist, info);
@@ -152,6 +151,7 @@ public class WorldSelectPanel : BaseMonoBehaviour
         // For an area with no maps the panel keeps its old state and only a tip is shown.
         if (list.Count > 0)
         {
+            nowCount = count;
             gameObject.SetActive(true);
             maps.Clear();
             for (int i = 0; i < 10; i++)

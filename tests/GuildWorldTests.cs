@@ -282,9 +282,20 @@ public class GuildWorldTests : GameTest
         Wait();
         Assert.Single(server.Received, r => r.Key == "KingWar_getLandRes");
 
+        // a finalist's menu is open when the bracket comes back with that semifinal undecided:
+        // the place is pending again and takes no taps
+        KnightWarDuelPlayer finalist = Player(duel, "DuelPlayer102");
+        Click(finalist);
+        Wait();
         Click(duel.closeBtn);
         Assert.False(duel.gameObject.activeSelf);
-        Assert.True(Shown(Panel<KnightWarPanel>(), "landPanel"));
+        KnightWarPanel war = Panel<KnightWarPanel>();
+        Assert.True(Shown(war, "landPanel"));
+        Reply("KingWar_getRaceInfo", KingRace("[1,2]").Replace("\"uid\":\"u9\",\"winner\":1,\"combatid\":\"r31\"", "\"uid\":\"\",\"winner\":0,\"combatid\":\"\""));
+        Click(war.transform.Find("landPanel/duelBtn"));
+        Assert.True(Engine.StepUntil(() => Name(finalist) == "[FFFF00]待定"));
+        Wait();
+        Assert.False(finalist.GetComponent<BoxCollider>().enabled);
     }
 
     [Fact]
@@ -311,6 +322,8 @@ public class GuildWorldTests : GameTest
         Assert.Equal("剩余卡牌：[00FF00]1[-]", duel.restTxt.text);
         Wait(2);
         Assert.Equal(new[] { "8:1" }, Events(duel));
+        // the remaining icon takes the first place, not one after the icons it replaced
+        Assert.Equal(0, duel.grid.transform.Find("8:1").localPosition.x);
 
         // an event: its reward is taken
         Reply("KingWar_event", J("{'id':8,'cid':1,'res':'coin:100;food:50','fetch':0}"));
