@@ -74,15 +74,15 @@ public class HeroHeadItem : BaseMonoBehaviour
 		cpiTxt.text = hinfo.cpi + "";
 		starLabel.text = info.getWakeLevel() + "";
 		starBox.gameObject.SetActive((info.wake_level > 0));
-		starBox.spriteName = "Ring" + info.star_step;
+		starBox.spriteName = "Ring" + (info.star_step + 1);
 		star.spriteName = "Star" + info.star_step;
 		drag.enabled = isDrag;
 		exp.gameObject.SetActive(showExp);
 
-		// Fill is current exp over the requirement for the next level; HeroExpList must contain an
-		// entry for level + 1.
+		// Fill is current exp over the requirement for the next level; at the top level there is no
+		// entry for level + 1 and the bar is full.
 		hero_exp hexp = (hero_exp)Cache.HeroExpList[info.level + 1];
-		expLine.fillAmount = info.exp * 1.0f / hexp.getExp;
+		expLine.fillAmount = (hexp != null) ? info.exp * 1.0f / hexp.getExp : 1;
 		if (showExp)
 		{
 			// Polls every second while showExp is set, to animate exp gain. Calling show again
@@ -95,7 +95,7 @@ public class HeroHeadItem : BaseMonoBehaviour
 	{
 		info = Data.hero.getHeroInfo(info.pid);
 		hero_exp hexp = (hero_exp)Cache.HeroExpList[info.level + 1];
-		expLine.fillAmount = info.exp * 1.0f / hexp.getExp;
+		expLine.fillAmount = (hexp != null) ? info.exp * 1.0f / hexp.getExp : 1;
 		expGetEffect.gameObject.SetActive(true);
 
 		// A level-up is detected by comparing with the displayed text, so the effect plays once

@@ -174,6 +174,7 @@ public class HeroInfoItem : BaseMonoBehaviour
 		heroNameTxt.text = Manager.Language.GetString("HeroCommon.heroNameTxt.state3");
 		cpiTxt.gameObject.SetActive(value: false);
 		ring.gameObject.SetActive(value: false);
+		levelLabel.gameObject.SetActive(value: false);
 		tip.show(1, init: true);
 	}
 

@@ -88,11 +88,14 @@ public class HeroTests : GameTest
     [Fact]
     public void OldFormationTakesAHeadIntoASlotAndGivesItBackFromALockedSlotOrDismissal()
     {
+        // 黄忠 is at the top level of the exp table (12): his head shows a full bar.
+        Reply("RoleHero_getHeros", Heros.Replace("\"level\":5,", "\"level\":12,"));
         HerosShowPanel panel = OpenHeroes();
         Click(panel.formationBtn);
         Assert.False(panel.awakelist.gameObject.activeSelf);
         FormationPanel formation = panel.formation;
         Assert.True(Engine.StepUntil(() => Rows<HeroHeadItem>(formation.list).Length == 2), "the heads never showed");
+        Assert.Equal(1f, Rows<HeroHeadItem>(formation.list)[0].expLine.fillAmount);
         Assert.Equal("[FF9600]关羽[-]+1", Slot(formation, 1).heroNameTxt.text);
         Assert.Equal("空位", Slot(formation, 3).heroNameTxt.text);
         Assert.Equal("10级开启", Slot(formation, 4).heroNameTxt.text);
