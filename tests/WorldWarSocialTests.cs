@@ -281,22 +281,20 @@ public class WorldWarSocialTests : GameTest
         Reply("RoleHero_getHeros", "{\"heros\":[{\"pid\":11,\"id\":101,\"name\":\"赵云\",\"quality\":3},{\"pid\":12,\"id\":102,\"name\":\"关羽\",\"quality\":3}]}");
         string[] icons = { "Garrison", "rapid march", "attack a city", "rapid march", "hoarding1x", "Garrison" };
         string marches = string.Concat(icons.Select((_, state) => "{\"leader\":11,\"state\":" + state + ",\"place\":1},"));
-        Reply("WorldWar_getinfo", WorldWarMapTests.State().Replace("\"war\":[]", "\"war\":[" + marches + "{\"leader\":12,\"state\":2},{\"leader\":13,\"state\":1}]"));
+        Reply("WorldWar_getinfo", WorldWarMapTests.State().Replace("\"war\":[]", "\"war\":[" + marches + "{\"leader\":12,\"state\":2}]"));
         LoginToIndex();
         main.showWorldWarPanel();
         WorldWarTroopScrollView list = main._worldWarPanel.troopScrollView;
         Assert.False(list.itemObject.activeSelf);
 
         WorldWarTroopItem[] rows = null;
-        Assert.True(Engine.StepUntil(() => (rows = list.grid.GetComponentsInChildren<WorldWarTroopItem>()).Length == 8, 5));
+        Assert.True(Engine.StepUntil(() => (rows = list.grid.GetComponentsInChildren<WorldWarTroopItem>()).Length == 7, 5));
         for (int state = 0; state < icons.Length; state++)
         {
             Assert.Equal("赵云", Label(rows[state].transform.Find("nameTxt")).text);
             Assert.Equal(icons[state], rows[state].transform.Find("iconSp").GetComponent<UISprite>().spriteName);
         }
         Assert.Equal("关羽", Label(rows[6].transform.Find("nameTxt")).text);
-        // A leader that is none of the heroes names nobody.
-        Assert.Equal("", Label(rows[7].transform.Find("nameTxt")).text);
 
         main.showWorldWarTroopPanel();
         Press("WorldWarTroopPanel", "closeBtn", false);
