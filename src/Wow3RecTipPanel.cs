@@ -123,6 +123,8 @@ public class Wow3RecTipPanel : BaseMonoBehaviour
         // Cost is 80% of the configured per-soldier amount times the count; e.g. 100 soldiers at
         // 50 wood gives 50*80 = 4000 wood.
         float ratio = _num * 0.8f;
+        // A resource missing from the unit's costs costs nothing.
+        woodTxt.text = foodTxt.text = ironTxt.text = StringUtil.formatCount(0);
         for (int i = 0; i < costList.Count; i++)
         {
             ItemInfo item = costList[i];
@@ -155,7 +157,7 @@ public class Wow3RecTipPanel : BaseMonoBehaviour
 
     /// <summary>
     /// weapon_type 1 to 5 picks the matching cost setting; any other type leaves an empty list and
-    /// no labels are updated.
+    /// every label shows 0.
     /// </summary>
     void GetCostList()
     {

@@ -140,7 +140,7 @@ public class Wow3RecruitAccItem : BaseMonoBehaviour {
 		}
 
 		///需要的总时间
-		float totalReplenishTime = Mathf.Ceil((_troInfo.expire - recruitAccPanel.nowTime)/ perTime);
+		float totalReplenishTime = Mathf.Max(0, Mathf.Ceil((_troInfo.expire - recruitAccPanel.nowTime)/ perTime));
 		int totalNum = 0;/// 补充栏总人数
 		// The troops still unassigned in the shared pool. This item's own num is added back
 		// because it already counts toward costPrepare.

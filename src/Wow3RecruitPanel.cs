@@ -359,6 +359,7 @@ public class Wow3RecruitPanel : BaseMonoBehaviour
         costWood = 0;
         costFood = 0;
         costIron = 0;
+        costRock = 0;
 
         showItems();
     }

@@ -36,9 +36,9 @@ public class Wow3ReportPanel : BaseMonoBehaviour {
 	// ScrollView
 	private Wow3ReportScrollView scrollView;
 	// 攻击列表
-	private List<WorldWarData.ReportInfo> attackList;
+	private List<WorldWarData.ReportInfo> attackList = new List<WorldWarData.ReportInfo>();
 	// 防御列表
-	private List<WorldWarData.ReportInfo> defendList;
+	private List<WorldWarData.ReportInfo> defendList = new List<WorldWarData.ReportInfo>();
 	// 战报结果
 	private Wow3ReportResultPanel _resultPanel;
 	// select
@@ -101,8 +101,7 @@ public class Wow3ReportPanel : BaseMonoBehaviour {
 	private void onMouseClick(GameObject go) {
 		SoundUtils.PlaySFX(SoundUtils.effect.click);
 		if (go == tabBtn1.gameObject) {
-			// attackList and defendList are null until the first list reply runs handleInfo. A tab
-			// click before that makes showList throw.
+			// attackList and defendList stay empty until the first list reply runs handleInfo.
 			showList(Data.worldWar.reportList);
 		} else if (go == tabBtn2.gameObject) {
 			showList(attackList);

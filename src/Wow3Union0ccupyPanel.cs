@@ -146,6 +146,7 @@ public class Wow3Union0ccupyPanel : BaseMonoBehaviour {
     private void OngetAllianceCity(JsonData msg) {
         // The shared city list is rebuilt from the reply before drawing.
         Data.worldWar.initAllianceCityList(msg["data"]);
+        manorTypeTxt.text = manorTypeTxt1.text;
         show(0);
     }
 

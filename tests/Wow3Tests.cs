@@ -31,13 +31,15 @@ public class Wow3Tests : GameTest
         Reply("WorldWar_getinfo", WorldWarMapTests.State());
     }
 
-    // The world-war screen, then the city's science screen with its troops.
-    Wow3MainPanel OpenCity(int conscript12 = 0)
+    // The world-war screen, then the city's science screen with its troops; hero 11's conscription
+    // of conscript11 ended 10 s ago.
+    Wow3MainPanel OpenCity(int conscript12 = 0, int conscript11 = 0)
     {
         LoginToIndex();
         Heroes();
         R("WorldWar_tech", "{'list':[{'id':1,'level':3},{'id':2,'expire':" + (Data.role.local_time + 100) + "}]}");
-        R("WorldWar_troop", Troops.Replace("'pos':2,", "'pos':2,'conscript':" + conscript12 + ",'expire':" + (Data.role.local_time + conscript12) + ","));
+        R("WorldWar_troop", Troops.Replace("'pos':2,", "'pos':2,'conscript':" + conscript12 + ",'expire':" + (Data.role.local_time + conscript12) + ",")
+            .Replace("'pos':1,", "'pos':1,'conscript':" + conscript11 + ",'expire':" + (Data.role.local_time - 10) + ","));
         main.showWorldWarPanel();
         main.showWow3MainPanel();
         SeeText("步兵强化");
@@ -175,11 +177,12 @@ public class Wow3Tests : GameTest
     [Fact]
     public void ReserveSoldiersGoToConscriptingHeroesAndShortenTheirConscription()
     {
-        Wow3MainPanel city = OpenCity(300);
+        Wow3MainPanel city = OpenCity(300, 50);
         Wow3ArmyPanel army = OpenArmy(city);
         Click(army.accBtn);
         Wow3RecruitAccPanel acc = city.recruitAccPanel;
-        // 300 s left at 2 s × 80% a soldier needs 188 soldiers: the 100 in reserve all go.
+        // 300 s left at 2 s × 80% a soldier needs 188 soldiers: the 100 in reserve all go; hero 11,
+        // whose time is up, needs none.
         Assert.Equal(100, acc.itemList[1].num);
         Assert.Equal(0, acc.itemList[0].num);
         Assert.Equal("已分配预备兵：100/100", acc.prepareTxt.text);
