@@ -124,6 +124,9 @@ public class ActFestivalPrayinfoPanel : BaseMonoBehaviour
             
         }
         // Up to four entries fit without scrolling; with more, the feed rotates once a second.
+        // The rotation of an earlier reply is stopped first, so a second reply does not rotate
+        // the feed faster.
+        CancelInvoke("RollLogList");
         if(logsList.Count <= 4)
         {
             showLogList();
@@ -131,8 +134,6 @@ public class ActFestivalPrayinfoPanel : BaseMonoBehaviour
         else
         {
             RollLogList();
-            // The repeat is never cancelled here, so a second prayinfo reply would start another
-            // one and the feed would rotate faster.
             InvokeRepeating("RollLogList", 1f, 1f);
         }
 

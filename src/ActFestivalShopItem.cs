@@ -27,7 +27,7 @@ public class ActFestivalShopItem : BaseMonoBehaviour
 	void onClick(GameObject go) {
 		SoundUtils.PlaySFX(SoundUtils.effect.click);
 		if (go == exchangeBtn.gameObject) {
-			DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("ActGoldExchangeItem.DiamondsDialog"), (ResInfo.str2item(_info.req).num),(ResInfo.str2item(_info.req).baseInfo.name), (ResInfo.str2item(_info.req).baseInfo.name)), Data.checkDiamondsTip(DiamondsTip.ActGoldSignExchange), (bool boo, bool check) => {
+			DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("ActGoldExchangeItem.DiamondsDialog"), (ResInfo.str2item(_info.req).num),(ResInfo.str2item(_info.req).baseInfo.name), (ResInfo.str2item(_info.res).baseInfo.name)), Data.checkDiamondsTip(DiamondsTip.ActGoldSignExchange), (bool boo, bool check) => {
 				if (boo) {
 					JsonData sendData = new JsonData();
 					sendData["id"] = _info.id;

@@ -165,9 +165,13 @@ public class ActGoldPanel : BaseMonoBehaviour {
 				// reduceTime runs once now so the countdown shows at once instead of after the
 				// first one-second wait.
 				reduceTime();
-				// show runs on every info reply, so each reply starts another repeating countdown
-				// on top of any that is still running.
+				// show runs on every info reply, so the countdown of an earlier reply is stopped
+				// before the new one starts.
+				CancelInvoke("reduceTime");
 				InvokeRepeating("reduceTime", 1.0f, 1.0f);
+				// The check-in tab is selected again, so its toggle and the markers follow the
+				// panel that shows.
+				tabBtn1.value = true;
 				showTip();
 
 				// The check-in tab opens by default, so its unseen bit is cleared without a click.

@@ -109,9 +109,8 @@ public class ActRedShowItem : BaseMonoBehaviour
 
         if (selfCount > 0)
         {
-            // Reads payInfo.price before any null check, so a held voucher with no matching pay
-            // entry throws here.
-            voucherTxt.text = $"拥有{payInfo.price}元红包券x{selfCount}";
+            // A held voucher with no matching pay entry shows its count without a price.
+            voucherTxt.text = $"拥有{payInfo?.price}元红包券x{selfCount}";
             voucher.SetActive(true);
         }
         else if (payInfo != null)

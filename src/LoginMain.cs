@@ -264,6 +264,7 @@ public class LoginMain : BaseMonoBehaviour
             if (w.error != null)
             {
                 showInfo.text = string.Format(Manager.Language.GetString("LoginMain.showInfo7"),w.error);
+                w.Dispose();
                 Invoke("getServerListDelay", 3F);
             }
             else
@@ -297,6 +298,8 @@ public class LoginMain : BaseMonoBehaviour
                     hasSelf = tempData != null;
                 }
 
+                Data.serverAllList.Clear();
+                Data.serverSelfList.Clear();
                 foreach (DictionaryEntry de in all)
                 {
                     ServerInfo si = Data.role.json2info<ServerInfo>((JsonData)de.Value);
@@ -443,6 +446,7 @@ public class LoginMain : BaseMonoBehaviour
             {
                 if (!string.IsNullOrEmpty(packageName))
                 {
+                    Application.OpenURL(packageName);
                     showInfo.text = Manager.Language.GetString("LoginMain.titleStr1");
                 }
                 else

@@ -191,7 +191,7 @@ public class ActivityTests : GameTest
 
         Reply("ActFestival_exchange", "{'id':1}");
         Click(row.exchangeBtn);
-        Confirm("确定花费5个四叶草兑换吗？");
+        Confirm("确定花费5个四叶草兑换钻石吗？");
         Assert.Equal(1, (int)Sent("ActFestival_exchange", 1)["id"]);
         Until(() => row.countTxt.text == "可兑换：[FF0000]0[-]/2", "the row did not count the exchange");
         Assert.Equal("已兑换：8", row.exchangeTxt.text);
@@ -218,6 +218,14 @@ public class ActivityTests : GameTest
         Click(Go(pray, "wish2/buttonBtn2"));
         Assert.Equal(2, (int)Sent("ActFestival_pray", 2)["type"]);
         Until(() => (Data.role.act_festival & 2) == 2, "the free prayer flag was not set");
+
+        // reopened: the new feed rolls once a second, the earlier rotation stopped
+        Reply("ActFestival_prayinfo", "{'logs':['子','丑','寅','卯','辰']}");
+        Click(Go(pray, "closeBtn"));
+        Click(Go(hub, "mainPanel/prayBtn"));
+        Until(() => Text(pray, "tipsGrid/tipTxt1") == "丑", "the new feed did not show");
+        Engine.StepSeconds(1.5f);
+        Assert.Equal("寅", Text(pray, "tipsGrid/tipTxt1"));
     }
 
     // ---- gold welfare ----
@@ -252,6 +260,7 @@ public class ActivityTests : GameTest
         Assert.False(gold.signPanel.gameObject.activeSelf);
         Assert.False(gold.tipNum2.gameObject.activeSelf);
         Assert.Equal(0, Data.role.act_goldsign);
+        gold.tabBtn4.value = true;
         Click(Go(gold, "btnGrid/tabBtn4"));
         Assert.True(gold.aimPanel.gameObject.activeSelf);
         Click(gold.exchangeBtn);
@@ -259,6 +268,11 @@ public class ActivityTests : GameTest
         Click(gold.returnBtn);
         Assert.False(gold.gameObject.activeSelf);
         Assert.True(main.indexPanel.gameObject.activeSelf);
+
+        // reopened: the check-in content shows under its own tab
+        main.showActGoldPanel();
+        Until(() => gold.signPanel.gameObject.activeSelf, "the check-in did not show");
+        Assert.True(gold.tabBtn1.value && !gold.tabBtn4.value);
     }
 
     [Fact]

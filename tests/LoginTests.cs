@@ -118,7 +118,7 @@ public class LoginTests : GameTest
     [Fact]
     public void ANewerClientVersionShowsTheUpdateDialogAndGoesNoFurther()
     {
-        Reply("Role_logins", RoleLogins.Replace("\"client\":0", "\"client\":5"));
+        Reply("Role_logins", RoleLogins.Replace("\"client\":0", "\"client\":5").Replace("\"client_url\":\"\"", "\"client_url\":\"other|x;com.game.client|http://dl.test/new\""));
         LoginMain login = OpenLogin();
         Click(Find("enterBtn"));
         Assert.True(Engine.StepUntil(() => Object.FindObjectOfType<Dialog>() != null));
@@ -126,6 +126,9 @@ public class LoginTests : GameTest
         Wait();
         Assert.Equal("Login", Engine.currentStage);
         Assert.False(Res.hasCache);
+        // confirming opens this package's download link
+        Click(Object.FindObjectOfType<Dialog>().okBtn);
+        Assert.Contains("OpenURL http://dl.test/new", Debug.logs);
     }
 
     [Fact]
