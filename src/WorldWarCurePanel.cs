@@ -166,9 +166,10 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
             _t.num = System.Convert.ToInt32(value.ToString());
             Data.worldWar.troopAllInfo.cureInfo.cureList.Add(_t);
         }
-        // The limit and busy message in cureTip is not recomputed here; it changes on the next
-        // slider move or the next show().
+        // The limit and busy message in cureTip is recomputed after the count, so pressing cure
+        // again shows the busy message.
         showDown();
+        showResourceTxt();
     }
     
 	public void show() {

@@ -458,6 +458,10 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 		farmBtn.SetActive(false);
 		moveBtn.SetActive(false);
         fBtn.SetActive(false);
+        // The last tile's countdown stops and its text hides; the branch below starts this tile's own.
+        CancelInvoke("showProtectTxt");
+        CancelInvoke("showRecureTxt");
+        protectTxt.gameObject.SetActive(false);
 
 	    tipcheckpointDown.gameObject.SetActive(false);
 
@@ -579,9 +583,8 @@ public class WorldWarMapMenu : BaseMonoBehaviour
                 infoGrid.localPosition = new Vector3(-72,-71);
                 tipDown.height = 45 * (tempNum + 1);
                 
-			    // Protection takes priority over revive. Only one countdown runs at a time, and
-			    // each cancels its own earlier repeat before starting, so repeated shows never
-			    // stack timers.
+			    // Protection takes priority over revive. Only one countdown runs at a time: both
+			    // are cancelled above on every show, so repeated shows never stack timers.
 			    if(tileInfo.protect != 0)
 			    {
                     CancelInvoke("showProtectTxt");
@@ -782,8 +785,8 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 			cancelBtn.SetActive(false);
 			buildBtn.SetActive(false);
 			cityBtn.SetActive(false);
-            //攻打
-		    atkBtn.SetActive(true);
+            //不可攻击
+		    atkBtn.SetActive(false);
             //守护
 		    holdBtn.SetActive(true);
 		    holdBtn.transform.localPosition = atkBtn.transform.localPosition;

@@ -71,7 +71,7 @@ public class WorldWarMarkItem : BaseMonoBehaviour {
 		timeTxt.gameObject.SetActive(false);
 		numTxt.gameObject.SetActive(false);
 		iconSp.gameObject.SetActive(false);
-		posTxt.text = string.Format("({0}.{1})",info.x,info.y);
+		posTxt.text = string.Format("({0},{1})",info.x,info.y);
 		nameTxt.text = info.name;
 	}
 	

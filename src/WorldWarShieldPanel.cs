@@ -100,10 +100,11 @@ public class WorldWarShieldPanel : BaseMonoBehaviour {
 			cdTxt.gameObject.SetActive (false);
 			progress.gameObject.SetActive (true);
 
-			// Cancel before restarting so repeated show calls keep a single one-second timer.
+			// Cancel before restarting so repeated show calls keep a single one-second timer; the
+			// first tick runs after the restart, so a shield that has run out cancels it.
 			CancelInvoke ("reduceTime");
-			reduceTime ();
 			InvokeRepeating ("reduceTime", 1, 1);
+			reduceTime ();
 
 		} else {
 
@@ -135,7 +136,11 @@ public class WorldWarShieldPanel : BaseMonoBehaviour {
 
 		} else {
 
+			// The shield has run out: it is dropped and the panel redraws without it, so the use
+			// button sends again.
 			CancelInvoke ("reduceTime");
+			Data.worldWar.troopAllInfo.shield = null;
+			show ();
 		}
 	}
 }

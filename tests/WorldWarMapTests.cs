@@ -233,6 +233,30 @@ public class WorldWarMapTests : GameTest
         Assert.Equal("[ffff00]守军强度[-] Lv3(5/5)", Text(tip, "own/ring2/ownTxt2"));
     }
 
+    [Fact]
+    public void TheNextTileStopsTheLastTilesProtectionCountdown()
+    {
+        OpenWorldWar(tiles: "{'x':3,'y':5,'type':2,'uid':'20003','protect':" + (ServerTime + 30) + ",'res':1},{'x':3,'y':4,'type':2,'res':1}");
+        var menu = Tap(3, 5);
+        Assert.True(Shown(menu, "tipDown/protectTxt"));
+        Tap(3, 4);
+        Assert.False(Shown(menu, "tipDown/protectTxt"));
+        int height = menu.Find("tipDown").GetComponent<UISprite>().height;
+        Assert.True(Engine.StepUntil(() => Now > ServerTime + 31, 10));
+        Engine.Step();
+        Assert.Equal(height, menu.Find("tipDown").GetComponent<UISprite>().height);
+    }
+
+    [Fact]
+    public void AnAlliedCityOffersHoldInTheAttackSlotAndNoAttack()
+    {
+        Reply("Role_logins", RoleLogins.Replace("\"union_pos\":2", "\"union_pos\":2,\"alliance_id\":\"9\""));
+        OpenWorldWar(tiles: "{'x':4,'y':4,'type':1,'uid':'20003','role_name':'盟友','alliance_id':'9','res':4}");
+        var menu = Tap(4, 4);
+        Assert.True(Shown(menu, "mBtn6"));
+        Assert.False(Shown(menu, "mBtn5"));
+    }
+
     // ---- 2. bookmarks ----
 
     [Fact]
@@ -248,7 +272,7 @@ public class WorldWarMapTests : GameTest
         Assert.Equal(3, (int)sent["x"]);
         System.Func<WorldWarMarkItem[]> rows = () => ww.markScrollView.GetComponentsInChildren<WorldWarMarkItem>();
         Assert.True(Engine.StepUntil(() => rows().Length == 2, 5));
-        Assert.Equal("(7.8)", Text(rows()[1].transform, "posTxt"));
+        Assert.Equal("(7,8)", Text(rows()[1].transform, "posTxt"));
         Assert.Equal("铁矿", Text(rows()[1].transform, "nameTxt"));
 
         Tap(3, 4);
@@ -598,6 +622,21 @@ public class WorldWarMapTests : GameTest
         Click(shield.Find("startBtn"));
         Wait();
         Assert.Equal(1, Sends("WorldWar_shield"));
+    }
+
+    [Fact]
+    public void AShieldThatRunsOutWhileShownCanBeUsedAgain()
+    {
+        LoginBag("{\"shield_8h\":2}");
+        OpenWorldWar();
+        var shield = Show<WorldWarShieldPanel>(ww.showShieldPanel);
+        Reply("WorldWar_shield", "{\"expire\":" + (Now + 2) + ",\"bag\":{\"shield_8h\":1}}");
+        Click(shield.Find("startBtn"));
+        Next("WorldWar_shield");
+        Assert.True(Engine.StepUntil(() => Shown(shield, "progress"), 5));
+        Assert.True(Engine.StepUntil(() => Shown(shield, "unTxt") && !Shown(shield, "progress"), 5));
+        Click(shield.Find("startBtn"));
+        Next("WorldWar_shield");
     }
 
     // ---- 12. speed-up items ----
