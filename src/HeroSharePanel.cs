@@ -122,11 +122,12 @@ public class HeroSharePanel : BaseMonoBehaviour
 			UISprite component3 = gameObject.transform.Find("classSign").GetComponent<UISprite>();
 			UISprite component4 = gameObject.GetComponent<UISprite>();
 			component.changeState = BaseAvatar.Action.stand;
-			// An empty slot gives a null here. Its avatar is deactivated and never turned back on
-			// in this method, so a later call cannot reshow it.
+			// An empty slot gives a null here and its avatar is deactivated; a hero turns it back on,
+			// so a later call reshows it.
 			HeroInfo heroInfo = (HeroInfo)Data.hero.fightList[num];
 			if (heroInfo != null)
 			{
+				component.gameObject.SetActive(value: true);
 				component.show(heroInfo.mod);
 				component2.text = HeroConstants.getHeroName(heroInfo);
 				gameObject2.SetActive(value: false);
