@@ -400,8 +400,11 @@ public class GuildWorldTests : GameTest
         KnightWarSignItem second = sign.items.Find("item2").GetComponent<KnightWarSignItem>();
         Assert.Equal("西部赛区", second.nameTxt.text);
         Assert.Equal("Division2", second.icon.spriteName);
-        Assert.Equal("00:01:30", sign.timeTxt.text);
-        Assert.True(Engine.StepUntil(() => sign.timeTxt.text == "00:01:29"));
+        // 90 s were left when the reply was held; the game clock may have ticked while it came
+        int left = Data.kingwar.apply_end_time - Data.role.local_time;
+        Assert.InRange(left, 85, 90);
+        Assert.Equal("00:01:" + (left - 60), sign.timeTxt.text);
+        Assert.True(Engine.StepUntil(() => sign.timeTxt.text == "00:01:" + (left - 61)));
 
         Reply("KingWar_apply", "{}");
         Click(second.signBtn);
