@@ -291,11 +291,11 @@ public class LoginMain : BaseMonoBehaviour
                 IDictionary all = serverData["list"] as IDictionary;
                 IDictionary self = serverData as IDictionary;
                 bool hasSelf = self.Contains("self");
-                IDictionary tempData = null;
+                IDictionary selfServers = null;
                 if (hasSelf)
                 {
-                    tempData = serverData["self"] as IDictionary;
-                    hasSelf = tempData != null;
+                    selfServers = serverData["self"] as IDictionary;
+                    hasSelf = selfServers != null;
                 }
 
                 Data.serverAllList.Clear();
@@ -308,7 +308,7 @@ public class LoginMain : BaseMonoBehaviour
 
                 if (hasSelf)
                 {
-                    foreach (DictionaryEntry de in tempData)
+                    foreach (DictionaryEntry de in selfServers)
                     {
                         ServerInfo si = Data.role.json2info<ServerInfo>((JsonData)de.Value);
                         Data.serverSelfList.Add(si);
@@ -326,10 +326,10 @@ public class LoginMain : BaseMonoBehaviour
                 {
                     for (int i = 0; i < Data.serverSelfList.Count; i++)
                     {
-                        ServerInfo s1 = (ServerInfo)Data.serverSelfList[i];
-                        if (info == null || s1.time > info.time)
+                        ServerInfo selfInfo = (ServerInfo)Data.serverSelfList[i];
+                        if (info == null || selfInfo.time > info.time)
                         {
-                            info = s1;
+                            info = selfInfo;
                         }
                     }
                 }
@@ -478,8 +478,8 @@ public class LoginMain : BaseMonoBehaviour
         {
             Manager.Language.errorList = CacheData.Instance.ErrorCodeList;
 
-            IDictionary ddd = dic as IDictionary;
-            if (ddd.Contains("create"))
+            IDictionary loginData = dic as IDictionary;
+            if (loginData.Contains("create"))
             {
                 loading.gameObject.SetActive(false);
                 showMovie(() =>
