@@ -152,16 +152,16 @@ public class FortuneCatPanel : BaseMonoBehaviour
         }
         // Indexed by level directly, unlike the level-up lookup, so this reads the row one past
         // the current level; the last row is the fallback.
-        var d = (act_neko)Cache.ActNekoList[Data.activity.actCat.level];
-        if (d == null)
-            d = (act_neko)Cache.ActNekoList[Cache.ActNekoList.Count];
-        var now = ResInfo.str2info(d.coin);
-        var next = ResInfo.str2info(d.level_up_reward);
+        var catInfo = (act_neko)Cache.ActNekoList[Data.activity.actCat.level];
+        if (catInfo == null)
+            catInfo = (act_neko)Cache.ActNekoList[Cache.ActNekoList.Count];
+        var now = ResInfo.str2info(catInfo.coin);
+        var next = ResInfo.str2info(catInfo.level_up_reward);
         nowTxt.text = "x" + StringUtil.formatCount(now.num);
         nextTxt.text = "x" + StringUtil.formatCount(next.num);
-        // Multiplied by 1f so the division is done in floating point; d.exp of 0 gives infinity or
+        // Multiplied by 1f so the division is done in floating point; catInfo.exp of 0 gives infinity or
         // NaN.
-        lineBar.fillAmount = Data.activity.actCat.exp / (d.exp * 1f);
+        lineBar.fillAmount = Data.activity.actCat.exp / (catInfo.exp * 1f);
         dagu.gameObject.GetComponent<BoxCollider>().enabled = true;
     }
 
