@@ -29,14 +29,14 @@ public class SelectEquipPanel : BaseMonoBehaviour {
         ArrayList list = Data.bag.getAllEquipByType(type);
         list.Sort(new OrderCompare());
 
-        int i = list.Count;
+        int count = list.Count;
         // Old rows are removed before adding new ones, so reopening does not duplicate entries.
         scroll.removeItems();
-        for (int j = 0; j < i; j++) {
+        for (int j = 0; j < count; j++) {
             scroll.addItem((ItemInfo)list[j], nowMajor, j);
         }
         scroll.Reposition();
-      countTxt.text = string.Format(Manager.Language .GetString ("SelectEquipPanel.countTxt" ,string.Empty),i);
+      countTxt.text = string.Format(Manager.Language .GetString ("SelectEquipPanel.countTxt" ,string.Empty),count);
     }
 
     public void hide() {
@@ -49,11 +49,11 @@ public class SelectEquipPanel : BaseMonoBehaviour {
     /// </summary>
     class OrderCompare : IComparer {
         public int Compare(object x, object y) {
-            ItemInfo stoneInfoX = (ItemInfo)x;
-            ItemInfo stoneInfoY = (ItemInfo)y;
+            ItemInfo infoX = (ItemInfo)x;
+            ItemInfo infoY = (ItemInfo)y;
             // Subtraction order gives descending power. Very large cpi values of opposite sign
             // could overflow int.
-            return stoneInfoY.cpi - stoneInfoX.cpi;
+            return infoY.cpi - infoX.cpi;
         }
     }
 }
