@@ -50,13 +50,13 @@ public class FirstDayPanel : BaseMonoBehaviour
                     var box = (ItemBox)itemList[k];
                     box.gameObject.SetActive(false);
                 }
-                var re = ResInfo.str2itemList(act_first_pay_reward.value);
+                var rewards = ResInfo.str2itemList(act_first_pay_reward.value);
                 // Extra reward entries beyond the eight boxes are dropped, and leftover boxes stay
                 // hidden.
-                for (int j = 0; j < itemList.Count && j < re.Count; j++)
+                for (int j = 0; j < itemList.Count && j < rewards.Count; j++)
                 {
                     var box = (ItemBox)itemList[j];
-                    box.show(re[j], true);
+                    box.show(rewards[j], true);
                     box.gameObject.SetActive(true);
                 }
             }

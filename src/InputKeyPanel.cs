@@ -58,13 +58,13 @@ public class InputKeyPanel : BaseMonoBehaviour
                     var box = (ItemBox)itemList[k];
                     box.gameObject.SetActive(false);
                 }
-                var re = ResInfo.str2itemList(invite_reward.value);
+                var rewards = ResInfo.str2itemList(invite_reward.value);
                 // Unlike the first-pay screen there is no box-count bound, so more than six reward
                 // items throws.
-                for (int j = 0; j < re.Count; j++)
+                for (int j = 0; j < rewards.Count; j++)
                 {
                     var box = (ItemBox)itemList[j];
-                    box.show(re[j], true);
+                    box.show(rewards[j], true);
                     box.gameObject.SetActive(true);
                 }
             }
