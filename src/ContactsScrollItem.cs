@@ -13,7 +13,7 @@ public class ContactsScrollItem : BaseMonoBehaviour
 
     public Wow3EmailContactsPanel mailContacts;
     public Wow3EmailWritePanel writePanel;
-    string name;
+    string roleName;
     string _uid;
 
 
@@ -31,7 +31,7 @@ public class ContactsScrollItem : BaseMonoBehaviour
     public void show(WorldWarData.GetContactInfo info)
     {
         gameObject.SetActive(true);
-        name = info.role_name;
+        roleName = info.role_name;
         _uid = info.uid;
         nameTxt.text = info.role_name;
     }
@@ -40,7 +40,7 @@ public class ContactsScrollItem : BaseMonoBehaviour
     public void unshow(WorldWarData.AllianceMemberInfo info)
     {
         gameObject.SetActive(true);
-        name = info.role_name;
+        roleName = info.role_name;
         _uid = info.uid;
         nameTxt.text = info.role_name;
     }
@@ -52,7 +52,7 @@ public class ContactsScrollItem : BaseMonoBehaviour
         {
             // writePanel and mailContacts must be set before a tap or this throws; the third
             // argument is passed as 1 here.
-            writePanel.showServerInfo(name, _uid, 1);
+            writePanel.showServerInfo(roleName, _uid, 1);
             mailContacts.gameObject.SetActive(false);
         }
 
