@@ -94,7 +94,7 @@ namespace UnityEngine
                     if (value is Component c && !(c is Transform)) Engine.QueueAwake(c);
             }
             finally { Engine.EndBatch(); }
-            return original is GameObject ? (Object)copy : (Object)map[original];
+            return original is GameObject ? copy : (Object)map[original];
         }
 
         static GameObject CopyObject(GameObject source, Transform parent, Dictionary<object, object> map)

@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public string url { get; }
 
-        public WWW(string url) : this(url, (WWWForm)null) { }
+        public WWW(string url) : this(url, null) { }
 
         public WWW(string url, WWWForm form)
         {
