@@ -94,7 +94,6 @@ public class TweenAlpha : UITweener
 
     protected override void Apply(bool atEnd)
     {
-        UIRect rect = GetComponent<UIWidget>();
-        rect.alpha = atEnd ? to : from;
+        GetComponent<UIWidget>().alpha = atEnd ? to : from;
     }
 }
