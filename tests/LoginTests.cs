@@ -119,7 +119,7 @@ public class LoginTests : GameTest
     public void ANewerClientVersionShowsTheUpdateDialogAndGoesNoFurther()
     {
         Reply("Role_logins", RoleLogins.Replace("\"client\":0", "\"client\":5").Replace("\"client_url\":\"\"", "\"client_url\":\"other|x;com.game.client|http://dl.test/new\""));
-        LoginMain login = OpenLogin();
+        OpenLogin();
         Click(Find("enterBtn"));
         Assert.True(Engine.StepUntil(() => Object.FindObjectOfType<Dialog>() != null));
         Assert.Equal("发现新版本，请更新客户端后再进入游戏", Object.FindObjectOfType<Dialog>().descTxt.text);
@@ -202,7 +202,7 @@ public class LoginTests : GameTest
     public void AnErrorReplyShowsItsTextAndCallsNoCallback()
     {
         server.SetError("Role_logins", 3);
-        LoginMain login = OpenLogin();
+        OpenLogin();
         Click(Find("enterBtn"));
         SeeText("错误码：3");
         Assert.Equal("Login", Engine.currentStage);
