@@ -189,9 +189,9 @@ public class ActFestivalCalendarPanel : BaseMonoBehaviour
 			awardPanel.SetActive(false);
             // Both conditions are checked again before sending, so a stale popup cannot request a
             // milestone that is already claimed or not yet reached.
-            bool flag = (Data.activity.actFestival.canlendar.total >= countSelect &&
+            bool canClaim = (Data.activity.actFestival.canlendar.total >= countSelect &&
                         !Data.activity.actFestival.canlendar.counterDoneList.Contains(countSelect));
-            if (flag) {
+            if (canClaim) {
                 JsonData json = new JsonData();
                 json["num"] = countSelect;
                 Socket.Send(CMD.ActFestival_counterRes, json);
@@ -246,8 +246,8 @@ public class ActFestivalCalendarPanel : BaseMonoBehaviour
 	{
         // The server echoes the threshold value, not a box index. That value is the same one
         // stored in counterDoneList.
-        var index = (int)msg["data"]["num"];
-        Data.activity.actFestival.canlendar.counterDoneList.Add(index);
+        var threshold = (int)msg["data"]["num"];
+        Data.activity.actFestival.canlendar.counterDoneList.Add(threshold);
         showCounter();
         prayTxt.text = Data.bag.getItemCount("pray_ticket").ToString();
         exchangeTxt.text = Data.bag.getItemCount("clover").ToString();
