@@ -52,10 +52,10 @@ public class ActFestivalShopItem : BaseMonoBehaviour
 		} else {
 			discountSign.spriteName = string.Format("{0}z", info.discount);
 		}
-		ItemInfo item0 = ResInfo.str2item(info.req);
-		ItemInfo item1 = ResInfo.str2item(info.res);
-		itemBox1.show(item0);
-		itemBox2.show(item1);
+		ItemInfo reqItem = ResInfo.str2item(info.req);
+		ItemInfo resItem = ResInfo.str2item(info.res);
+		itemBox1.show(reqItem);
+		itemBox2.show(resItem);
 		// Remaining is max minus num, drawn red once num reaches max; with num 3 and max 5 it
 		// shows 2 of 5 in green.
 		countTxt.text = string.Format(Manager.Language.GetString("ActGoldExchangeItem.countTxt"), (info.num >= info.max ? "[FF0000]" : "[00FF00]"), (info.max - info.num), info.max);
