@@ -409,7 +409,7 @@ public class MagicGirlPanel : BaseMonoBehaviour
             }
             else
             {
-                haveList[i].text = "0"; ;
+                haveList[i].text = "0";
             }
             // charsList must contain keys "1".."4". Unlike itemsList there is no missing-key
             // fallback here.
@@ -494,9 +494,9 @@ public class MagicGirlPanel : BaseMonoBehaviour
     {
         // girlsList holds the tier numbers the player may raid. A tier not in the list passes
         // false to its item.
-        foreach(int god in Data.activity.actMagicGirl.girlsList)
+        foreach(int pillageLevel in Data.activity.actMagicGirl.girlsList)
         {
-            if (level == god)
+            if (level == pillageLevel)
             {
                 return true;
             }
