@@ -126,26 +126,26 @@ public class EquipScrollItem : BaseMonoBehaviour {
         }
 
         Hashtable hash = info.getMajorProps();
-        Hashtable go3 =info.getMinorProps();
+        Hashtable allProps =info.getMinorProps();
 
-        // Merges major and minor props into go3, adding values for keys present in both, e.g. atk
+        // Merges major and minor props into allProps, adding values for keys present in both, e.g. atk
         // 50 + atk 20 = 70.
         foreach (DictionaryEntry each in hash) {
-            int v = (int)(go3.ContainsKey(each.Key) ? go3[each.Key] : 0);
+            int v = (int)(allProps.ContainsKey(each.Key) ? allProps[each.Key] : 0);
             v = (int)each.Value + v;
-            go3[each.Key] = v;
+            allProps[each.Key] = v;
         }
         
         int j = 0;
         //给主属性排序
-        string[] keys = new string[go3.Count];
-        int[] keys2 = new int[go3.Count];
-        go3.Keys.CopyTo(keys, 0);
-        go3.Values.CopyTo(keys2, 0);
+        string[] keys = new string[allProps.Count];
+        int[] values = new int[allProps.Count];
+        allProps.Keys.CopyTo(keys, 0);
+        allProps.Values.CopyTo(values, 0);
         // Sorts ascending by value, then reverses both arrays so the highest value comes first
         // while keys stay paired with their values.
-        Array.Sort(keys2, keys);
-        Array.Reverse(keys2);
+        Array.Sort(values, keys);
+        Array.Reverse(values);
         Array.Reverse(keys);
         
         // More than eight distinct props would index past propList.
@@ -153,7 +153,7 @@ public class EquipScrollItem : BaseMonoBehaviour {
 
             UILabel label = (UILabel)propList[j];
             label.gameObject.SetActive(true);
-            label.text = Manager.Language.GetString("Equip.prop." + keys[i], string.Empty) + "+" + keys2[i];
+            label.text = Manager.Language.GetString("Equip.prop." + keys[i], string.Empty) + "+" + values[i];
             j++;
         }
     }
