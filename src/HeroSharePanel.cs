@@ -112,37 +112,37 @@ public class HeroSharePanel : BaseMonoBehaviour
 		ring.spriteName = HeroConstants.getQualityRing(Data.hero.bestHero.quality);
 		// Slots are numbered 1 to 15, and fightList is read with the same key, not a zero-based
 		// index.
-		int num = 1;
-		while (num <= 15)
+		int pos = 1;
+		while (pos <= 15)
 		{
-			GameObject gameObject = base.gameObject.transform.Find("items-/FormationItem" + num).gameObject;
-			BaseAvatar component = gameObject.transform.Find("avatar").GetComponent<BaseAvatar>();
-			UILabel component2 = gameObject.transform.Find("heroNameTxt").GetComponent<UILabel>();
-			GameObject gameObject2 = gameObject.transform.Find("noneSign").gameObject;
-			UISprite component3 = gameObject.transform.Find("classSign").GetComponent<UISprite>();
-			UISprite component4 = gameObject.GetComponent<UISprite>();
-			component.changeState = BaseAvatar.Action.stand;
+			GameObject slot = base.gameObject.transform.Find("items-/FormationItem" + pos).gameObject;
+			BaseAvatar avatar = slot.transform.Find("avatar").GetComponent<BaseAvatar>();
+			UILabel heroNameLabel = slot.transform.Find("heroNameTxt").GetComponent<UILabel>();
+			GameObject noneSign = slot.transform.Find("noneSign").gameObject;
+			UISprite classSign = slot.transform.Find("classSign").GetComponent<UISprite>();
+			UISprite slotSprite = slot.GetComponent<UISprite>();
+			avatar.changeState = BaseAvatar.Action.stand;
 			// An empty slot gives a null here and its avatar is deactivated; a hero turns it back on,
 			// so a later call reshows it.
-			HeroInfo heroInfo = (HeroInfo)Data.hero.fightList[num];
+			HeroInfo heroInfo = (HeroInfo)Data.hero.fightList[pos];
 			if (heroInfo != null)
 			{
-				component.gameObject.SetActive(value: true);
-				component.show(heroInfo.mod);
-				component2.text = HeroConstants.getHeroName(heroInfo);
-				gameObject2.SetActive(value: false);
-				component3.gameObject.SetActive(value: true);
-				component3.spriteName = HeroConstants.getClassStr(heroInfo.baseInfo);
-				component4.spriteName = HeroConstants.getQualityPan(heroInfo.quality);
+				avatar.gameObject.SetActive(value: true);
+				avatar.show(heroInfo.mod);
+				heroNameLabel.text = HeroConstants.getHeroName(heroInfo);
+				noneSign.SetActive(value: false);
+				classSign.gameObject.SetActive(value: true);
+				classSign.spriteName = HeroConstants.getClassStr(heroInfo.baseInfo);
+				slotSprite.spriteName = HeroConstants.getQualityPan(heroInfo.quality);
 			}
 			else
 			{
-				component.gameObject.SetActive(value: false);
-				component2.text = Manager.Language.GetString("HeroSharePanel.heroTxt");
-				gameObject2.SetActive(value: true);
-				component3.gameObject.SetActive(value: false);
+				avatar.gameObject.SetActive(value: false);
+				heroNameLabel.text = Manager.Language.GetString("HeroSharePanel.heroTxt");
+				noneSign.SetActive(value: true);
+				classSign.gameObject.SetActive(value: false);
 			}
-			num++;
+			pos++;
 		}
 	}
 }
