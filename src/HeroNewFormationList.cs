@@ -33,10 +33,10 @@ public class HeroNewFormationList : DynamicScrollView
 
 	public void hideSelect()
 	{
-		int num = Length();
-		for (int num2 = 0; num2 < num; num2++)
+		int count = Length();
+		for (int i = 0; i < count; i++)
 		{
-			GameObject child = getChild(num2);
+			GameObject child = getChild(i);
 			HeroUpItem component = child.GetComponent<HeroUpItem>();
 			component.hideSelect();
 		}
@@ -47,10 +47,10 @@ public class HeroNewFormationList : DynamicScrollView
 	/// </summary>
 	public void showCpi(HeroInfo info)
 	{
-		int num = Length();
-		for (int num2 = 0; num2 < num; num2++)
+		int count = Length();
+		for (int i = 0; i < count; i++)
 		{
-			GameObject child = getChild(num2);
+			GameObject child = getChild(i);
 			HeroUpItem component = child.GetComponent<HeroUpItem>();
 			if (info.pid == component.info.pid)
 			{

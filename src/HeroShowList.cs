@@ -14,10 +14,10 @@ public class HeroShowList : DynamicScrollView
 	public GameObject addItem(hero_info info)
 	{
 		GameObject gameObject;
-		GameObject gameObject2 = heroItem.gameObject;
+		GameObject original = heroItem.gameObject;
 		// Clones go under the grid when one is set, otherwise under the scroll view. Each clone is
 		// activated because the template is inactive.
-		gameObject = ((!grid) ? NGUITools.AddChild(scroll.gameObject, gameObject2) : NGUITools.AddChild(grid.gameObject, gameObject2));
+		gameObject = ((!grid) ? NGUITools.AddChild(scroll.gameObject, original) : NGUITools.AddChild(grid.gameObject, original));
 		gameObject.SetActive(value: true);
 		HeroListHeadItem component = gameObject.GetComponent<HeroListHeadItem>();
 		component.show(info);
