@@ -87,10 +87,10 @@ public class HeroInfoItem : BaseMonoBehaviour
 		{
 			// The cast gives null when the position has no entry, and the null branch below falls
 			// back to the generic locked text.
-			hero_num hero_num2 = (hero_num)Cache.HeroNumList[pos];
-			if (hero_num2 != null)
+			hero_num heroNum = (hero_num)Cache.HeroNumList[pos];
+			if (heroNum != null)
 			{
-				heroNameTxt.text = string.Format(Manager.Language.GetString("HeroCommon.heroNameTxt.state1"), hero_num2.level);
+				heroNameTxt.text = string.Format(Manager.Language.GetString("HeroCommon.heroNameTxt.state1"), heroNum.level);
 			}
 			else
 			{
