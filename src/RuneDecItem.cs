@@ -35,17 +35,17 @@ public class RuneDecItem : BaseMonoBehaviour {
         _info = info;
         // Static rune data is keyed by sysid, enchant data by quality; a missing key gives null
         // and the field access throws.
-        wow_rune_info _info_info = (wow_rune_info)Cache.WowRuneInfoList[info.sysid ];
-        runeNameTxt.text = ItemConstants.getColorNameByQuality(_info_info.name, _info_info.quality);
-        wow_rune_enchant enchantInfo = (wow_rune_enchant)Cache.WowRuneEnchantList[_info_info.quality];
+        wow_rune_info runeInfo = (wow_rune_info)Cache.WowRuneInfoList[info.sysid ];
+        runeNameTxt.text = ItemConstants.getColorNameByQuality(runeInfo.name, runeInfo.quality);
+        wow_rune_enchant enchantInfo = (wow_rune_enchant)Cache.WowRuneEnchantList[runeInfo.quality];
         // Shown as current/maximum, e.g. 2/5.
         runeFumoValue.text =string.Format("{0}/{1}", info.enchant, enchantInfo.enchant_num);
         runeUpValue.text =  "+" + info.upgrade;
-        runeBg.spriteName = _info_info.icon_2.ToString();
+        runeBg.spriteName = runeInfo.icon_2.ToString();
         runeBg.MakePixelPerfect();
-        runeIcon.spriteName = _info_info.icon_1.ToString();
+        runeIcon.spriteName = runeInfo.icon_1.ToString();
         runeIcon.MakePixelPerfect();
-        runeIcon.transform.localPosition = Data.worldwarrune.GetIconLocalPos(_info_info.shape);
+        runeIcon.transform.localPosition = Data.worldwarrune.GetIconLocalPos(runeInfo.shape);
         // Restores selection from the rune flag, since the looped list reuses cells for other
         // runes.
         yellowBox.SetActive(_info.decSelect);

@@ -164,16 +164,16 @@ public class RuneDecPanel : BaseMonoBehaviour {
         }
         list.removeItems();
         List<LoopItemData> items = new List<LoopItemData>();
-        bool hasRunes = true;
+        bool noRunes = true;
         for (int i = 0; i < Data.worldwarrune.runeList.Count; i++)
         {
             WorldWarRuneData.RuneInfo info = (WorldWarRuneData.RuneInfo)Data.worldwarrune.runeList[i];
             // heroid 0 marks a rune not equipped on any hero; only those can be broken down.
             if (info.heroid == 0)
             {
-                // hasRunes turns false once any rune is listed, so the empty label shows only when
+                // noRunes turns false once any rune is listed, so the empty label shows only when
                 // none are.
-                hasRunes = false;
+                noRunes = false;
                 LoopItemData item = new RuneDecItemData(info);
                 items.Add(item);
             }
@@ -181,7 +181,7 @@ public class RuneDecPanel : BaseMonoBehaviour {
 
         list.Init(items, OnItemInit);
         list.Reposition();
-        emptyTxt.gameObject.SetActive(hasRunes);
+        emptyTxt.gameObject.SetActive(noRunes);
     }
 
     public void SelectRuneList(int quality, int shape, int suit)
@@ -202,10 +202,10 @@ public class RuneDecPanel : BaseMonoBehaviour {
             WorldWarRuneData.RuneInfo item =(WorldWarRuneData.RuneInfo) Data.worldwarrune.runeList[i];
             if (item.heroid == 0)
             {
-                wow_rune_info xx = (wow_rune_info)Cache.WowRuneInfoList[item.sysid];
-                bool needQ = (allQ || xx.quality == quality);
-                bool needS = (allS || xx.shape == shape);
-                bool needG = (allG || xx.suit_id == suit);
+                wow_rune_info runeInfo = (wow_rune_info)Cache.WowRuneInfoList[item.sysid];
+                bool needQ = (allQ || runeInfo.quality == quality);
+                bool needS = (allS || runeInfo.shape == shape);
+                bool needG = (allG || runeInfo.suit_id == suit);
                 if (needQ && needS && needG)
                 {
                     LoopItemData itemData = new RuneDecItemData(item);
