@@ -353,8 +353,8 @@ public class EquipPanel : BaseMonoBehaviour {
                 // When checkTipHash is null, slot badges keep their previous state; a slot missing
                 // from the hash is hidden.
                 if (checkTipHash != null) {
-                    if (((Hashtable)checkTipHash).ContainsKey(game.name)) {
-                        int num = (int)((Hashtable)checkTipHash)[game.name];
+                    if (checkTipHash.ContainsKey(game.name)) {
+                        int num = (int)checkTipHash[game.name];
                         tipSign.show(num, true);
                     } else {
                         tipSign.hide();

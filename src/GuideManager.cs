@@ -171,7 +171,7 @@ public class GuideManager : BaseMonoBehaviour
 					// With noClick, the clone's colliders are removed so it cannot be pressed, and
 					// the step advances through BlackClick instead.
 					BoxCollider[] list = target.GetComponentsInChildren<BoxCollider>();
-					for (int i = 0; i < (int)list.Length; i++)
+					for (int i = 0; i < list.Length; i++)
 					{
 						DestroyImmediate(list[i]);
 					}

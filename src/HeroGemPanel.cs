@@ -494,7 +494,7 @@ public class HeroGemPanel : BaseMonoBehaviour
 
 			lItemBox1.show(mater1,false);
 
-			p = hswl.GetType().GetProperty("coin_num_" + (int)info.baseInfo.appraise);
+			p = hswl.GetType().GetProperty("coin_num_" + info.baseInfo.appraise);
 			int coin = (int)p.GetValue(hswl,null);
 			ItemInfo coinmater = ItemInfo.createItemInfoByBaseId("coin", 1);
 			coinmater.num = coin;

@@ -136,7 +136,7 @@ public class RuneDecPanel : BaseMonoBehaviour {
         // A null parse result shows 0 rather than failing.
         string resStr = msg["data"]["res"].ToString();
         ResInfo info = ResInfo.str2info(resStr);
-        int count = (info != null) ? (int)info.num : 0;
+        int count = (info != null) ? info.num : 0;
         enchant_stoneTxt.text = count.ToString();
     }
 

@@ -81,7 +81,7 @@ public class WorldSelectPanel : BaseMonoBehaviour
     }
     private void callback(JsonData msg)
     {
-        Data.adventure.changeCurrent((JsonData)msg["data"]);
+        Data.adventure.changeCurrent(msg["data"]);
         main.showIndexPanel();
         main.adventrue.show();
     }
