@@ -178,7 +178,7 @@ public class HerosPanel : BaseMonoBehaviour
 
 
 
-	public void show(int count)
+	public void show(int tab)
 	{
 		// Does nothing until hero data has been loaded.
 		if(!Data.hero.Init)
@@ -191,10 +191,10 @@ public class HerosPanel : BaseMonoBehaviour
 		tip4.show(Data.hero.evolutionTip,true);
 		tip5.show(Data.hero.gemTip,true);
 
-		// count is a zero-based tab index from 0 to 4. Anything outside that range throws when
+		// tab is a zero-based tab index from 0 to 4. Anything outside that range throws when
 		// btns is indexed.
-		btns[count].value = true;
-		switch (count) {
+		btns[tab].value = true;
+		switch (tab) {
 		case 0:
 			tip1.hide ();
 

@@ -21,7 +21,7 @@ public class WorldSelectPanel : BaseMonoBehaviour
     /// Maps map id to its WorldItem on the current page and are refilled by every show call.
     /// </summary>
     private Hashtable maps;
-    private int nowCount;
+    private int nowArea;
 
 
     public void Awake()
@@ -93,22 +93,22 @@ public class WorldSelectPanel : BaseMonoBehaviour
         {
             main main = (main)CacheData.Instance.mainList[Data.adventure.openid];
             // Left moves to a higher area number, capped at the furthest area unlocked.
-            if(nowCount >= main.area_id)
+            if(nowArea >= main.area_id)
             {
                 Tip.show(Manager.Language.GetString("WorldSelectPanel.Tip1"), 20);
                 return;
             }
-            show(nowCount + 1);
+            show(nowArea + 1);
         }
         else if (go == rightBtn.gameObject)
         {
             // Right moves to a lower area number, and area 1 is the floor.
-            if(nowCount <= 1)
+            if(nowArea <= 1)
             {
                 Tip.show(Manager.Language.GetString("WorldSelectPanel.Tip2"), 20);
                 return;
             }
-            show(nowCount - 1);
+            show(nowArea - 1);
         }
         else
         {
@@ -138,20 +138,20 @@ public class WorldSelectPanel : BaseMonoBehaviour
     /// <summary>
     /// 显示地图
     /// </summary>
-    /// <param name="count">地图序号从1开始</param>
-    public void show(int count)
+    /// <param name="areaId">地图序号从1开始</param>
+    public void show(int areaId)
     {
         // The star request is sent before the page is rebuilt, so its reply depends on maps being
         // filled before it arrives.
         JsonData info = new JsonData();
-        info["areaid"] = (JsonData)count;
+        info["areaid"] = (JsonData)areaId;
         Socket.Send(CMD.RoleExplore_getlist, info);
-        ArrayList list = Data.adventure.getMapList(count);
+        ArrayList list = Data.adventure.getMapList(areaId);
         int mapCount = list.Count;
         // For an area with no maps the panel keeps its old state and only a tip is shown.
         if (list.Count > 0)
         {
-            nowCount = count;
+            nowArea = areaId;
             gameObject.SetActive(true);
             maps.Clear();
             for (int i = 0; i < 10; i++)
@@ -175,7 +175,7 @@ public class WorldSelectPanel : BaseMonoBehaviour
         }
         else
         {
-            Tip.show(String.Format(Manager.Language.GetString("WorldSelectPanel.Tip3"), count), 20);
+            Tip.show(String.Format(Manager.Language.GetString("WorldSelectPanel.Tip3"), areaId), 20);
         }
     }
 
