@@ -513,12 +513,12 @@ public class HeroGemPanel : BaseMonoBehaviour
 		}		
 	}
 
-	private string getTypeColor(long value1, long value2)
+	private string getTypeColor(long have, long need)
 	{
 		// Green when the owned count covers the need, red otherwise. For example, (3, 5) gives
 		// "[ff0000]3/5[-]".
-		string textstr = (value1 >= value2 ? "[00ff00]" : "[ff0000]");
-		return textstr + value1 + "/" + value2 + "[-]";
+		string textstr = (have >= need ? "[00ff00]" : "[ff0000]");
+		return textstr + have + "/" + need + "[-]";
 	}
 
 	/// <summary>
