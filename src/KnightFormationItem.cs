@@ -85,11 +85,11 @@ public class KnightFormationItem : BaseMonoBehaviour
             }
             else if (span.TotalHours <= 24)
             {
-                stateTxt.text = stateTxt.text = string.Format(Manager.Language.GetString("KnightFormationItem.stateTxt2"), Convert.ToInt32(span.TotalHours));
+                stateTxt.text = string.Format(Manager.Language.GetString("KnightFormationItem.stateTxt2"), Convert.ToInt32(span.TotalHours));
             }
             else
             {
-                stateTxt.text = stateTxt.text = string.Format(Manager.Language.GetString("KnightFormationItem.stateTxt3"), Convert.ToInt32(span.TotalDays));
+                stateTxt.text = string.Format(Manager.Language.GetString("KnightFormationItem.stateTxt3"), Convert.ToInt32(span.TotalDays));
             }
         }
     }
