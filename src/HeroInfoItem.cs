@@ -147,10 +147,10 @@ public class HeroInfoItem : BaseMonoBehaviour
 			{
 				return;
 			}
-			UIDragScrollView component = con.GetComponent<UIDragScrollView>();
-			if ((bool)component)
+			UIDragScrollView dragScroll = con.GetComponent<UIDragScrollView>();
+			if ((bool)dragScroll)
 			{
-				component.enabled = true;
+				dragScroll.enabled = true;
 			}
 		}
 		else if (index == 1)

@@ -15,20 +15,20 @@ public class HeroNewFormationList : DynamicScrollView
 
 	public GameObject addItem(HeroInfo info, NewFormationPanel formation)
 	{
-		GameObject gameObject = NGUITools.AddChild(grid.gameObject, heroItem);
-		gameObject.SetActive(value: true);
+		GameObject clone = NGUITools.AddChild(grid.gameObject, heroItem);
+		clone.SetActive(value: true);
 
-		HeroUpItem component = gameObject.GetComponent<HeroUpItem>();
-		component.formation = formation;
-		FormationDragItem componentInChildren = gameObject.GetComponentInChildren<FormationDragItem>();
-		componentInChildren.scroll = this;
-		componentInChildren.formation = formation;
+		HeroUpItem item = clone.GetComponent<HeroUpItem>();
+		item.formation = formation;
+		FormationDragItem dragItem = clone.GetComponentInChildren<FormationDragItem>();
+		dragItem.scroll = this;
+		dragItem.formation = formation;
 
 		// Passes first as true, so only the item at index 1 takes the selection when the list is
 		// built.
-		component.show(info, true);
+		item.show(info, true);
 
-		return gameObject;
+		return clone;
 	}
 
 	public void hideSelect()
@@ -37,8 +37,8 @@ public class HeroNewFormationList : DynamicScrollView
 		for (int i = 0; i < count; i++)
 		{
 			GameObject child = getChild(i);
-			HeroUpItem component = child.GetComponent<HeroUpItem>();
-			component.hideSelect();
+			HeroUpItem item = child.GetComponent<HeroUpItem>();
+			item.hideSelect();
 		}
 	}
 
@@ -51,10 +51,10 @@ public class HeroNewFormationList : DynamicScrollView
 		for (int i = 0; i < count; i++)
 		{
 			GameObject child = getChild(i);
-			HeroUpItem component = child.GetComponent<HeroUpItem>();
-			if (info.pid == component.info.pid)
+			HeroUpItem item = child.GetComponent<HeroUpItem>();
+			if (info.pid == item.info.pid)
 			{
-				component.showCpi(info);
+				item.showCpi(info);
 			}
 		}
 	}

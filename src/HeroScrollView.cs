@@ -16,13 +16,13 @@ public class HeroScrollView : DynamicScrollView
 
 	public GameObject addItem(HeroInfo info, HeroAwakeList heroList)
 	{
-		GameObject gameObject;
+		GameObject clone;
 		GameObject original = heroObject;
 		// Items go under the grid when one is set, otherwise straight under the scroll view.
-		gameObject = ((!grid) ? NGUITools.AddChild(scroll.gameObject, original) : NGUITools.AddChild(grid.gameObject, original));
-		HerolistItem component = gameObject.GetComponent<HerolistItem>();
-		component.list = heroList;
-		component.show(info);
-		return gameObject;
+		clone = ((!grid) ? NGUITools.AddChild(scroll.gameObject, original) : NGUITools.AddChild(grid.gameObject, original));
+		HerolistItem item = clone.GetComponent<HerolistItem>();
+		item.list = heroList;
+		item.show(info);
+		return clone;
 	}
 }

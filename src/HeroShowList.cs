@@ -13,14 +13,14 @@ public class HeroShowList : DynamicScrollView
 
 	public GameObject addItem(hero_info info)
 	{
-		GameObject gameObject;
+		GameObject clone;
 		GameObject original = heroItem.gameObject;
 		// Clones go under the grid when one is set, otherwise under the scroll view. Each clone is
 		// activated because the template is inactive.
-		gameObject = ((!grid) ? NGUITools.AddChild(scroll.gameObject, original) : NGUITools.AddChild(grid.gameObject, original));
-		gameObject.SetActive(value: true);
-		HeroListHeadItem component = gameObject.GetComponent<HeroListHeadItem>();
-		component.show(info);
-		return gameObject;
+		clone = ((!grid) ? NGUITools.AddChild(scroll.gameObject, original) : NGUITools.AddChild(grid.gameObject, original));
+		clone.SetActive(value: true);
+		HeroListHeadItem item = clone.GetComponent<HeroListHeadItem>();
+		item.show(info);
+		return clone;
 	}
 }
