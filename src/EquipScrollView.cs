@@ -25,8 +25,8 @@ public class EquipScrollView : DynamicScrollView {
         } else {
              game= NGUITools.AddChild(scroll.gameObject, equipItem);
         }
-        EquipScrollItem gs = game.GetComponent<EquipScrollItem>();
-        gs.show(info, major,index);
+        EquipScrollItem item = game.GetComponent<EquipScrollItem>();
+        item.show(info, major,index);
         return game;
     }
 }

@@ -94,11 +94,11 @@ public class KnightEditPanel : BaseMonoBehaviour
 
         if (saveBtn == go)
         {
-            JsonData sed = new JsonData();
-            sed["notice"] = descTxt.value;
-            sed["check"] = getCheckType();
-            sed["group"] = qqTxt.value;
-            Socket.Send(CMD.Union_modify, sed);
+            JsonData send = new JsonData();
+            send["notice"] = descTxt.value;
+            send["check"] = getCheckType();
+            send["group"] = qqTxt.value;
+            Socket.Send(CMD.Union_modify, send);
         }
         else
         {

@@ -62,8 +62,8 @@ public class WorldSelectPanel : BaseMonoBehaviour
     {
         // Each key in the list is a map id; a key that is not on the current page makes item null
         // and showStar throws.
-        IDictionary iDictionaryObj = (IDictionary)msg["data"]["list"];
-        foreach (System.Collections.DictionaryEntry entry in iDictionaryObj)
+        IDictionary list = (IDictionary)msg["data"]["list"];
+        foreach (System.Collections.DictionaryEntry entry in list)
         {
             WorldItem item = (WorldItem)maps[Convert.ToInt32(entry.Key.ToString())];
             if (entry.Value != null)
