@@ -15,30 +15,30 @@ public class HeroNewFormationList : DynamicScrollView
 
 	public GameObject addItem(HeroInfo info, NewFormationPanel formation)
 	{
-		GameObject gameObject = NGUITools.AddChild(grid.gameObject, heroItem);
-		gameObject.SetActive(value: true);
+		GameObject clone = NGUITools.AddChild(grid.gameObject, heroItem);
+		clone.SetActive(value: true);
 
-		HeroUpItem component = gameObject.GetComponent<HeroUpItem>();
-		component.formation = formation;
-		FormationDragItem componentInChildren = gameObject.GetComponentInChildren<FormationDragItem>();
-		componentInChildren.scroll = this;
-		componentInChildren.formation = formation;
+		HeroUpItem item = clone.GetComponent<HeroUpItem>();
+		item.formation = formation;
+		FormationDragItem dragItem = clone.GetComponentInChildren<FormationDragItem>();
+		dragItem.scroll = this;
+		dragItem.formation = formation;
 
 		// Passes first as true, so only the item at index 1 takes the selection when the list is
 		// built.
-		component.show(info, true);
+		item.show(info, true);
 
-		return gameObject;
+		return clone;
 	}
 
 	public void hideSelect()
 	{
-		int num = Length();
-		for (int num2 = 0; num2 < num; num2++)
+		int count = Length();
+		for (int i = 0; i < count; i++)
 		{
-			GameObject child = getChild(num2);
-			HeroUpItem component = child.GetComponent<HeroUpItem>();
-			component.hideSelect();
+			GameObject child = getChild(i);
+			HeroUpItem item = child.GetComponent<HeroUpItem>();
+			item.hideSelect();
 		}
 	}
 
@@ -47,14 +47,14 @@ public class HeroNewFormationList : DynamicScrollView
 	/// </summary>
 	public void showCpi(HeroInfo info)
 	{
-		int num = Length();
-		for (int num2 = 0; num2 < num; num2++)
+		int count = Length();
+		for (int i = 0; i < count; i++)
 		{
-			GameObject child = getChild(num2);
-			HeroUpItem component = child.GetComponent<HeroUpItem>();
-			if (info.pid == component.info.pid)
+			GameObject child = getChild(i);
+			HeroUpItem item = child.GetComponent<HeroUpItem>();
+			if (info.pid == item.info.pid)
 			{
-				component.showCpi(info);
+				item.showCpi(info);
 			}
 		}
 	}
