@@ -123,16 +123,16 @@ public class WorldWarShieldPanel : BaseMonoBehaviour {
 	// 减少保护罩剩余时间
 	private void reduceTime () {
 
-		int time = (int)Data.worldWar.troopAllInfo.shield ["expire"];
+		int expire = (int)Data.worldWar.troopAllInfo.shield ["expire"];
 
-		int time2 = time - Data.role.local_time;
+		int timeLeft = expire - Data.role.local_time;
 
-		if (time2 >= 0) {
+		if (timeLeft >= 0) {
 
 			// 8小时保护时间倒计时
-			progressTxt.text = string.Format ("效果结束时间      {0}", StringUtil.timeFormat (time2, false, false));
+			progressTxt.text = string.Format ("效果结束时间      {0}", StringUtil.timeFormat (timeLeft, false, false));
 			// 28800 is eight hours in seconds; e.g. 14400 seconds left fills half the bar.
-			progress.value = time2 / 28800f;
+			progress.value = timeLeft / 28800f;
 
 		} else {
 
