@@ -255,7 +255,7 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 		costTxt.text = StringUtil.formatCount(foodCost);
 		
 		//加载平均等级
-		List<int> countNum = new List<int>();
+		List<int> levelCounts = new List<int>();
 		// Slot i-1 holds the count at level i over all three lists; the average weights each level
 		// by its count, e.g. 10 at Lv1 and 10 at Lv3 gives 2.00.
 		for (int i = 1; i <= Cache.WowTroopInfoList.Count; i++)
@@ -276,17 +276,17 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 				if (Data.worldWar.troopAllInfo.fightList[j].id == i)
 					_num += Data.worldWar.troopAllInfo.fightList[j].num;
 			}
-			countNum.Add(_num);
+			levelCounts.Add(_num);
 		}
 		double countlevel = 0;
 		double countnum = 0;
-		for (int i = 0; i < countNum.Count; i++)
+		for (int i = 0; i < levelCounts.Count; i++)
 		{
-			countlevel += countNum[i] * (i+1);
+			countlevel += levelCounts[i] * (i+1);
 		}
-		for (int i = 0; i < countNum.Count; i++)
+		for (int i = 0; i < levelCounts.Count; i++)
 		{
-			countnum += countNum[i];
+			countnum += levelCounts[i];
 		}
 		// Both totals are zero exactly when there are no troops, which avoids dividing by zero.
 		if (countlevel == 0 || countnum == 0)
@@ -328,8 +328,8 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 	{
 		// Reads a single character at index 2, after "Lv", so this only works for one-digit levels
 		// in the "Lv{level}{name}" format.
-		int technology = Convert.ToInt32(popupList.value.Substring(2, 1));
-		wi_info = (wow_troop_info)Cache.WowTroopInfoList[technology];
+		int level = Convert.ToInt32(popupList.value.Substring(2, 1));
+		wi_info = (wow_troop_info)Cache.WowTroopInfoList[level];
 		sliderItem.show(wi_info, wm_info, 1, 0);
 		showResourceTxt();
 	}
