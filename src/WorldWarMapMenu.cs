@@ -474,7 +474,7 @@ public class WorldWarMapMenu : BaseMonoBehaviour
         // request type.
         btnTxt5.text = Manager.Language.GetString("Wow3BattleEnsurePanel.Label9Txt.1");
 	    btnTxt3.text = Manager.Language.GetString("WorldWarMapMenu.btnTxt3");
-        posTxt.text = "(" + Convert.ToInt32(showPos.x) + "," + Convert.ToInt32(showPos.y) + ")";
+        posTxt.text = "(" + showPos.x + "," + showPos.y + ")";
        
 		//名字
 		if (resInfo != null)

@@ -292,7 +292,7 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 		if (countlevel == 0 || countnum == 0)
 			levelTxt.text = "0.00";
 		else
-			levelTxt.text = (Convert.ToDouble(countlevel / countnum)).ToString("0.00");
+			levelTxt.text = (countlevel / countnum).ToString("0.00");
 		
 		
 		//加载列表数量
