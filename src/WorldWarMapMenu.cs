@@ -169,8 +169,7 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 		itemList = new Transform[7];
 		for (int i = 1; i <= 7; i++)
 		{
-			Transform t = transform.Find("tipDown/Grid/ring" + i);
-			itemList[i-1] = t;
+			itemList[i-1] = transform.Find("tipDown/Grid/ring" + i);
 		}
 
       
