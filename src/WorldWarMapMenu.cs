@@ -334,9 +334,9 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-    public void showMenu(WorldWarData.Pos vec, WorldWarData.TileInfo info, int resType)
+    public void showMenu(WorldWarData.Pos pos, WorldWarData.TileInfo info, int resType)
 	{
-		showPos = vec;
+		showPos = pos;
 
 		//格窗出现效果
         gameObject.SetActive(true);
@@ -508,25 +508,25 @@ public class WorldWarMapMenu : BaseMonoBehaviour
                 resTxt.text = resInfo.name + (" [ffff00]Lv" + resInfo.level + "[-]");
 			}
             
-            // All seven info rows are hidden first and then filled in order from index 0. tempNum
+            // All seven info rows are hidden first and then filled in order from index 0. rowCount
             // counts the rows used.
             foreach (Transform info in itemList)
 			{
                 info.gameObject.SetActive(false);
 			}
           
-			int tempNum = 0;
+			int rowCount = 0;
 
 			if (!String.IsNullOrEmpty(tileInfo.role_name))
 			{
-				itemList[tempNum].GetComponent<WorldWarMenuItem>().showRoleName(tileInfo.role_name);
-				tempNum++;
+				itemList[rowCount].GetComponent<WorldWarMenuItem>().showRoleName(tileInfo.role_name);
+				rowCount++;
 			}
 
 			if (!String.IsNullOrEmpty(tileInfo.alliance))
 			{
-				itemList[tempNum].GetComponent<WorldWarMenuItem>().showAlliance(tileInfo.alliance);
-				tempNum++;
+				itemList[rowCount].GetComponent<WorldWarMenuItem>().showAlliance(tileInfo.alliance);
+				rowCount++;
 			}
             
             
@@ -539,11 +539,11 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 		        List<ItemInfo> ls = ResInfo.str2itemList(alB.wall_reward);
 		        for (int i = 0; i < ls.Count; i++)
 		        {
-			        itemList[tempNum].GetComponent<WorldWarMenuItem>().showRes(ls[i]);
-			        tempNum++;
+			        itemList[rowCount].GetComponent<WorldWarMenuItem>().showRes(ls[i]);
+			        rowCount++;
 		        }
-                itemList[tempNum].GetComponent<WorldWarMenuItem>().showLevel(alB.wall_team_level);
-                tempNum++;
+                itemList[rowCount].GetComponent<WorldWarMenuItem>().showLevel(alB.wall_team_level);
+                rowCount++;
             }
 		    else  if (sType != menuType.Self_City_Out && 
                     sType != menuType.Ally_City_Out &&
@@ -559,28 +559,28 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 				List<ItemInfo> list = ResInfo.str2itemList(resInfo.output_h);
 				for (int i = 0; i < list.Count; i++)
 				{
-					itemList[tempNum].GetComponent<WorldWarMenuItem>().showRes(list[i]);
-					tempNum++;
+					itemList[rowCount].GetComponent<WorldWarMenuItem>().showRes(list[i]);
+					rowCount++;
 				}
 
 				//等级提示
-			    itemList[tempNum].GetComponent<WorldWarMenuItem>().showLevel(resInfo.level);
+			    itemList[rowCount].GetComponent<WorldWarMenuItem>().showLevel(resInfo.level);
 				
-				tempNum++;
+				rowCount++;
 			}
 
 			//"资源"的边框大小和个数有关
-            tipDown.height = 45 * tempNum;
-            tipDown.gameObject.SetActive(tempNum > 0);
+            tipDown.height = 45 * rowCount;
+            tipDown.gameObject.SetActive(rowCount > 0);
 		    infoGrid.localPosition = new Vector3(-72, -26);
-            tipDown.height = 45 * tempNum;
+            tipDown.height = 45 * rowCount;
             // A protection or revive countdown takes one extra 45 px row at the top, so the grid
             // moves down by 45 (-26 to -71). The tick handlers undo exactly this when the
             // countdown ends.
             if (tileInfo.protect != 0 || tileInfo.revive_expire!= 0)
 			{
                 infoGrid.localPosition = new Vector3(-72,-71);
-                tipDown.height = 45 * (tempNum + 1);
+                tipDown.height = 45 * (rowCount + 1);
                 
 			    // Protection takes priority over revive. Only one countdown runs at a time: both
 			    // are cancelled above on every show, so repeated shows never stack timers.
