@@ -98,17 +98,17 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
                 Tip.show(cureTip);
                 return;
             }
-            string _str = string.Empty;
+            string _data = string.Empty;
             string _tip = string.Empty;
             // The request string is "level:count" pairs joined by ';', for example "3:120;5:40".
             // Sliders set to zero are skipped; a separator comes before every pair but the first.
             for(int i = 0; i < sliderList.Count; i++) {
                 if(sliderList[i].num != 0) {
-                    if(_str == string.Empty) {
-                        _str = string.Format("{0}:{1}", sliderList[i].wi_info.level, sliderList[i].num);
+                    if(_data == string.Empty) {
+                        _data = string.Format("{0}:{1}", sliderList[i].wi_info.level, sliderList[i].num);
                         _tip = string.Format("Lv.{0}{1}: {2}", sliderList[i].wi_info.level, sliderList[i].wm_info.name, sliderList[i].num);
                     } else {
-                        _str += string.Format(";{0}:{1}", sliderList[i].wi_info.level, sliderList[i].num);
+                        _data += string.Format(";{0}:{1}", sliderList[i].wi_info.level, sliderList[i].num);
                         _tip += string.Format("; Lv.{0}{1}: {2}", sliderList[i].wi_info.level, sliderList[i].wm_info.name, sliderList[i].num);
                     }
                 }
@@ -120,7 +120,7 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
 			Dialog.show(Manager.Language.GetString("DialogDefaultTitle", string.Empty), string.Format("确定将 {0} 治疗吗?", _tip), (bool yes) => {
 				if(yes) {
 					JsonData _argument = new JsonData();
-					_argument["data"] = _str;
+					_argument["data"] = _data;
 					Socket.Send(CMD.WorldWar_cure, _argument);
 				}
 			});
@@ -161,10 +161,10 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
         while(ide.MoveNext()) {
             object key = ide.Key;
             object value = ide.Value;
-            WorldWarData.TroopInfo _t = new WorldWarData.TroopInfo();
-            _t.id = System.Convert.ToInt32(key.ToString());
-            _t.num = System.Convert.ToInt32(value.ToString());
-            Data.worldWar.troopAllInfo.cureInfo.cureList.Add(_t);
+            WorldWarData.TroopInfo troop = new WorldWarData.TroopInfo();
+            troop.id = System.Convert.ToInt32(key.ToString());
+            troop.num = System.Convert.ToInt32(value.ToString());
+            Data.worldWar.troopAllInfo.cureInfo.cureList.Add(troop);
         }
         // The limit and busy message in cureTip is recomputed after the count, so pressing cure
         // again shows the busy message.
@@ -193,9 +193,9 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
         sliderList = new List<WorldWarArmySlider>();
 
         for(int i = 0; i < Data.worldWar.troopAllInfo.woundList.Count; i++) {
-            WorldWarData.TroopInfo _t = Data.worldWar.troopAllInfo.woundList[i];
-            wow_troop_info wi_info = (wow_troop_info)Cache.WowTroopInfoList[_t.id];
-            GameObject go = scrollView.addItem(wi_info, wm_info, 3, _t.num);
+            WorldWarData.TroopInfo troop = Data.worldWar.troopAllInfo.woundList[i];
+            wow_troop_info wi_info = (wow_troop_info)Cache.WowTroopInfoList[troop.id];
+            GameObject go = scrollView.addItem(wi_info, wm_info, 3, troop.num);
             WorldWarArmySlider slider = go.GetComponent<WorldWarArmySlider>();
             sliderList.Add(slider);
             // Each slider recomputes the totals on change. Old items are removed first, so
@@ -230,9 +230,9 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
     void reduceTime() {
         // The seconds left are expire minus local time minus one. When the result goes negative
         // the timer stops and the label keeps its last value; cureInfo is not cleared here.
-        int _t = Data.worldWar.troopAllInfo.cureInfo.expire - Data.role.local_time - 1;
-        if(_t >= 0) {
-            cureTimeTxt.text = StringUtil.timeFormat(_t, true, false);
+        int time = Data.worldWar.troopAllInfo.cureInfo.expire - Data.role.local_time - 1;
+        if(time >= 0) {
+            cureTimeTxt.text = StringUtil.timeFormat(time, true, false);
         } else {
             CancelInvoke("reduceTime");
         }
