@@ -164,10 +164,10 @@ public class WorldWarRestPanel : BaseMonoBehaviour {
 
 			// The server sends leave troops as an id-to-count map; both are parsed from their
 			// string form into TroopInfo.
-			foreach (DictionaryEntry obj in newVacation) {
+			foreach (DictionaryEntry entry in newVacation) {
 
-				object key = obj.Key;
-				object curVal = obj.Value;
+				object key = entry.Key;
+				object curVal = entry.Value;
 
 				WorldWarData.TroopInfo ti = new WorldWarData.TroopInfo ();
 
@@ -185,10 +185,10 @@ public class WorldWarRestPanel : BaseMonoBehaviour {
 		Data.worldWar.troopAllInfo.availableList = new List<WorldWarData.TroopInfo> ();
 		IDictionary newAvailable = msg ["data"] ["troop"];
 
-		foreach (DictionaryEntry obj in newAvailable) {
+		foreach (DictionaryEntry entry in newAvailable) {
 
-			object key = obj.Key;
-			object curVal = obj.Value;
+			object key = entry.Key;
+			object curVal = entry.Value;
 
 			WorldWarData.TroopInfo ti = new WorldWarData.TroopInfo ();
 
