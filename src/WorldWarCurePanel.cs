@@ -273,13 +273,13 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
             List<ItemInfo> itemList = ResInfo.str2itemList(sliderList[i].wi_info.cure_req);
             for(int j = 0; j < itemList.Count; j++) {
                 if(itemList[j].sysid == "food") {
-                    _itemList[0] += System.Convert.ToInt32(itemList[j].num) * sliderList[i].num;
+                    _itemList[0] += itemList[j].num * sliderList[i].num;
                 } else if(itemList[j].sysid == "wood") {
-                    _itemList[1] += System.Convert.ToInt32(itemList[j].num) * sliderList[i].num;
+                    _itemList[1] += itemList[j].num * sliderList[i].num;
                 } else if(itemList[j].sysid == "iron") {
-                    _itemList[2] += System.Convert.ToInt32(itemList[j].num) * sliderList[i].num;
+                    _itemList[2] += itemList[j].num * sliderList[i].num;
                 } else if(itemList[j].sysid == "crystal") {
-                    _itemList[3] += System.Convert.ToInt32(itemList[j].num) * sliderList[i].num;
+                    _itemList[3] += itemList[j].num * sliderList[i].num;
                 }
             }
             // Heal time is per troop and adds up in a straight line, so 10 troops at 30 seconds

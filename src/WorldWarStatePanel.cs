@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -84,7 +83,7 @@ public class WorldWarStatePanel : BaseMonoBehaviour {
 		for (int i = 0; i < itemList.Count; i++) {
 
 			// Type 5 marks the row kind for the march scroll view; the count comes from the bag.
-			scrollView.addItem (itemList [i], 5, Convert.ToInt32 (Data.bag.getItemCount (itemList [i].sysid)));
+			scrollView.addItem (itemList [i], 5, Data.bag.getItemCount (itemList [i].sysid));
 		}
 
 		scrollView.Reposition ();
