@@ -169,8 +169,7 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 		itemList = new Transform[7];
 		for (int i = 1; i <= 7; i++)
 		{
-			Transform t = transform.Find("tipDown/Grid/ring" + i);
-			itemList[i-1] = t;
+			itemList[i-1] = transform.Find("tipDown/Grid/ring" + i);
 		}
 
       
@@ -335,9 +334,9 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-    public void showMenu(WorldWarData.Pos vec, WorldWarData.TileInfo info, int resType)
+    public void showMenu(WorldWarData.Pos pos, WorldWarData.TileInfo info, int resType)
 	{
-		showPos = vec;
+		showPos = pos;
 
 		//格窗出现效果
         gameObject.SetActive(true);
@@ -474,7 +473,7 @@ public class WorldWarMapMenu : BaseMonoBehaviour
         // request type.
         btnTxt5.text = Manager.Language.GetString("Wow3BattleEnsurePanel.Label9Txt.1");
 	    btnTxt3.text = Manager.Language.GetString("WorldWarMapMenu.btnTxt3");
-        posTxt.text = "(" + Convert.ToInt32(showPos.x) + "," + Convert.ToInt32(showPos.y) + ")";
+        posTxt.text = "(" + showPos.x + "," + showPos.y + ")";
        
 		//名字
 		if (resInfo != null)
@@ -509,25 +508,25 @@ public class WorldWarMapMenu : BaseMonoBehaviour
                 resTxt.text = resInfo.name + (" [ffff00]Lv" + resInfo.level + "[-]");
 			}
             
-            // All seven info rows are hidden first and then filled in order from index 0. tempNum
+            // All seven info rows are hidden first and then filled in order from index 0. rowCount
             // counts the rows used.
             foreach (Transform info in itemList)
 			{
                 info.gameObject.SetActive(false);
 			}
           
-			int tempNum = 0;
+			int rowCount = 0;
 
 			if (!String.IsNullOrEmpty(tileInfo.role_name))
 			{
-				itemList[tempNum].GetComponent<WorldWarMenuItem>().showRoleName(tileInfo.role_name);
-				tempNum++;
+				itemList[rowCount].GetComponent<WorldWarMenuItem>().showRoleName(tileInfo.role_name);
+				rowCount++;
 			}
 
 			if (!String.IsNullOrEmpty(tileInfo.alliance))
 			{
-				itemList[tempNum].GetComponent<WorldWarMenuItem>().showAlliance(tileInfo.alliance);
-				tempNum++;
+				itemList[rowCount].GetComponent<WorldWarMenuItem>().showAlliance(tileInfo.alliance);
+				rowCount++;
 			}
             
             
@@ -540,11 +539,11 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 		        List<ItemInfo> ls = ResInfo.str2itemList(alB.wall_reward);
 		        for (int i = 0; i < ls.Count; i++)
 		        {
-			        itemList[tempNum].GetComponent<WorldWarMenuItem>().showRes(ls[i]);
-			        tempNum++;
+			        itemList[rowCount].GetComponent<WorldWarMenuItem>().showRes(ls[i]);
+			        rowCount++;
 		        }
-                itemList[tempNum].GetComponent<WorldWarMenuItem>().showLevel(alB.wall_team_level);
-                tempNum++;
+                itemList[rowCount].GetComponent<WorldWarMenuItem>().showLevel(alB.wall_team_level);
+                rowCount++;
             }
 		    else  if (sType != menuType.Self_City_Out && 
                     sType != menuType.Ally_City_Out &&
@@ -560,28 +559,28 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 				List<ItemInfo> list = ResInfo.str2itemList(resInfo.output_h);
 				for (int i = 0; i < list.Count; i++)
 				{
-					itemList[tempNum].GetComponent<WorldWarMenuItem>().showRes(list[i]);
-					tempNum++;
+					itemList[rowCount].GetComponent<WorldWarMenuItem>().showRes(list[i]);
+					rowCount++;
 				}
 
 				//等级提示
-			    itemList[tempNum].GetComponent<WorldWarMenuItem>().showLevel(resInfo.level);
+			    itemList[rowCount].GetComponent<WorldWarMenuItem>().showLevel(resInfo.level);
 				
-				tempNum++;
+				rowCount++;
 			}
 
 			//"资源"的边框大小和个数有关
-            tipDown.height = 45 * tempNum;
-            tipDown.gameObject.SetActive(tempNum > 0);
+            tipDown.height = 45 * rowCount;
+            tipDown.gameObject.SetActive(rowCount > 0);
 		    infoGrid.localPosition = new Vector3(-72, -26);
-            tipDown.height = 45 * tempNum;
+            tipDown.height = 45 * rowCount;
             // A protection or revive countdown takes one extra 45 px row at the top, so the grid
             // moves down by 45 (-26 to -71). The tick handlers undo exactly this when the
             // countdown ends.
             if (tileInfo.protect != 0 || tileInfo.revive_expire!= 0)
 			{
                 infoGrid.localPosition = new Vector3(-72,-71);
-                tipDown.height = 45 * (tempNum + 1);
+                tipDown.height = 45 * (rowCount + 1);
                 
 			    // Protection takes priority over revive. Only one countdown runs at a time: both
 			    // are cancelled above on every show, so repeated shows never stack timers.
