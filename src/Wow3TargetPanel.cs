@@ -128,7 +128,7 @@ public class Wow3TargetPanel : BaseMonoBehaviour {
             Debug.Log(tabBtn12);
         } else if (go == tabBtn1) {
             JsonData bytes = new JsonData();
-            bytes["type"] = (int)1;
+            bytes["type"] = 1;
             Socket.Send(CMD.WorldWar_getTargetList, bytes);
             tipSign1.SetActive(false);
         } else if (go == tabBtn3) {
@@ -152,19 +152,19 @@ public class Wow3TargetPanel : BaseMonoBehaviour {
             Debug.Log(tabBtn9);
         } else if (go == tabBtn10) {
             JsonData bytes = new JsonData();
-            bytes["type"] = (int)2;
+            bytes["type"] = 2;
             Socket.Send(CMD.WorldWar_getTargetList, bytes);
             tipSign10.SetActive(false);
         } else if (go == tabBtn11) {
             Debug.Log(tabBtn11);
         } else if (go == tabBtn13) {
             JsonData bytes = new JsonData();
-            bytes["type"] = (int)3;
+            bytes["type"] = 3;
             Socket.Send(CMD.WorldWar_getTargetList, bytes);
             tipSign13.SetActive(false);
         } else if (go == tabBtn14) {
             JsonData bytes = new JsonData();
-            bytes["type"] = (int)4;
+            bytes["type"] = 4;
             Socket.Send(CMD.WorldWar_getTargetList, bytes);
             tipSign14.SetActive(false);
         }
@@ -179,7 +179,7 @@ public class Wow3TargetPanel : BaseMonoBehaviour {
             Socket.addCallBack(CMD.WorldWar_getTargetList, targetShow);
         }
         JsonData bytes = new JsonData();
-        bytes["type"] = (int)1;
+        bytes["type"] = 1;
         Socket.Send(CMD.WorldWar_getTargetList, bytes);
     }
 

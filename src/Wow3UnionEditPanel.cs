@@ -165,7 +165,7 @@ public class Wow3UnionEditPanel : BaseMonoBehaviour
         // pos is left out of the payload when 0, as it is for expel and handover.
         if (pos != 0)
         {
-            data["pos"] = (int)pos;
+            data["pos"] = pos;
         }
         // The target is the member row last clicked, which the member panel keeps as selectItem.
         data["uid"] = panel.selectItem._info.uid;
