@@ -88,9 +88,9 @@ public class Wow3ReportItem : BaseMonoBehaviour {
 		SoundUtils.PlaySFX(SoundUtils.effect.click);
 		if (go == lookBtn) {
 			reportPanel.select = this;
-			JsonData reJD = new JsonData();
-			reJD["id"] = _info.id;
-            Socket.Send(CMD.WorldWar_getReportInfo, reJD);
+			JsonData send = new JsonData();
+			send["id"] = _info.id;
+            Socket.Send(CMD.WorldWar_getReportInfo, send);
 		}
 	}
 	/// <summary>

@@ -127,9 +127,9 @@ public class Wow3TargetPanel : BaseMonoBehaviour {
         } else if (go == tabBtn12) {
             Debug.Log(tabBtn12);
         } else if (go == tabBtn1) {
-            JsonData bytes = new JsonData();
-            bytes["type"] = 1;
-            Socket.Send(CMD.WorldWar_getTargetList, bytes);
+            JsonData send = new JsonData();
+            send["type"] = 1;
+            Socket.Send(CMD.WorldWar_getTargetList, send);
             tipSign1.SetActive(false);
         } else if (go == tabBtn3) {
             showPanel(ruleMsgPanel.gameObject);
@@ -151,21 +151,21 @@ public class Wow3TargetPanel : BaseMonoBehaviour {
         } else if (go == tabBtn9) {
             Debug.Log(tabBtn9);
         } else if (go == tabBtn10) {
-            JsonData bytes = new JsonData();
-            bytes["type"] = 2;
-            Socket.Send(CMD.WorldWar_getTargetList, bytes);
+            JsonData send = new JsonData();
+            send["type"] = 2;
+            Socket.Send(CMD.WorldWar_getTargetList, send);
             tipSign10.SetActive(false);
         } else if (go == tabBtn11) {
             Debug.Log(tabBtn11);
         } else if (go == tabBtn13) {
-            JsonData bytes = new JsonData();
-            bytes["type"] = 3;
-            Socket.Send(CMD.WorldWar_getTargetList, bytes);
+            JsonData send = new JsonData();
+            send["type"] = 3;
+            Socket.Send(CMD.WorldWar_getTargetList, send);
             tipSign13.SetActive(false);
         } else if (go == tabBtn14) {
-            JsonData bytes = new JsonData();
-            bytes["type"] = 4;
-            Socket.Send(CMD.WorldWar_getTargetList, bytes);
+            JsonData send = new JsonData();
+            send["type"] = 4;
+            Socket.Send(CMD.WorldWar_getTargetList, send);
             tipSign14.SetActive(false);
         }
     }
@@ -178,9 +178,9 @@ public class Wow3TargetPanel : BaseMonoBehaviour {
         if (Socket) {
             Socket.addCallBack(CMD.WorldWar_getTargetList, targetShow);
         }
-        JsonData bytes = new JsonData();
-        bytes["type"] = 1;
-        Socket.Send(CMD.WorldWar_getTargetList, bytes);
+        JsonData send = new JsonData();
+        send["type"] = 1;
+        Socket.Send(CMD.WorldWar_getTargetList, send);
     }
 
     /// <summary>

@@ -26,14 +26,14 @@ public class Wow3UnionApplyDetailItem : BaseMonoBehaviour {
             // Remembers which row sent the request so the detail panel can find it when the reply
             // comes back.
             panel.selectItem = this;
-            JsonData bytes = new JsonData();
-            bytes["uid"] = _info.uid;
-            Socket.Send(CMD.WorldWar_agree, bytes);
+            JsonData send = new JsonData();
+            send["uid"] = _info.uid;
+            Socket.Send(CMD.WorldWar_agree, send);
         } else if (go == cancelBtn) {
             panel.selectItem = this;
-            JsonData bytes = new JsonData();
-            bytes["uid"] = _info.uid;
-            Socket.Send(CMD.WorldWar_reject, bytes);
+            JsonData send = new JsonData();
+            send["uid"] = _info.uid;
+            Socket.Send(CMD.WorldWar_reject, send);
         }
         else if (go == nameTxt.gameObject)
         {
