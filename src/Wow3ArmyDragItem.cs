@@ -31,10 +31,10 @@ public class Wow3ArmyDragItem : UIDragDropItem {
         {
             if (go.name == "DragContainer")
             {
-                Wow3ArmyItem t = go.GetComponentInParent<Wow3ArmyItem>();
+                Wow3ArmyItem target = go.GetComponentInParent<Wow3ArmyItem>();
                 // Both items snap back right away; the server reply redraws the slots, so nothing
                 // moves on screen until it confirms.
-                t.dragItem.showReturn();
+                target.dragItem.showReturn();
                 showReturn();
 
 				// Scroll dragging was turned off during the drag and is turned back on for both
@@ -50,11 +50,11 @@ public class Wow3ArmyDragItem : UIDragDropItem {
 				
 				// Each refusal returns before a request is built; the order sets which tip shows
 				// when several apply.
-				if (t._info.conscript != 0) {
-                    t.Tip.show(self.Manager.Language.GetString("Wow3ArmyDragItem.tip.2"), 20);
+				if (target._info.conscript != 0) {
+                    target.Tip.show(self.Manager.Language.GetString("Wow3ArmyDragItem.tip.2"), 20);
                     return;
-                } else if (t.isLock) {
-                    t.Tip.show(self.Manager.Language.GetString("Wow3ArmyDragItem.tip.3"), 20);
+                } else if (target.isLock) {
+                    target.Tip.show(self.Manager.Language.GetString("Wow3ArmyDragItem.tip.3"), 20);
                     return;
                 } else if (formation._info.state == 2) {
                     self.Tip.show(self.Manager.Language.GetString("Wow3ArmyDragItem.tip.4"), 20);
@@ -71,61 +71,61 @@ public class Wow3ArmyDragItem : UIDragDropItem {
                 data["troopid"] = formation._info.id;
                 // A nonzero pos is a troop slot and 0 is the reserve list; setType and setOldPos
                 // tell the panel which kind of move the reply belongs to.
-                if (self.pos != 0 && t.pos != 0)// 两个都在部队上
+                if (self.pos != 0 && target.pos != 0)// 两个都在部队上
                 {
                     formation.setType = 1;
                     formation.setOldPos = self.pos;
-                    data["pos"] = t.pos;
+                    data["pos"] = target.pos;
                     data["heroid"] = self._info.heroid;
                     self.Socket.Send(self.CMD.WorldWar_sethero, data);
-                }else if (self.pos == 0 && t.pos != 0 && t._info.heroid != 0)//一个在候选,一个在部队，装备对调
+                }else if (self.pos == 0 && target.pos != 0 && target._info.heroid != 0)//一个在候选,一个在部队，装备对调
                 {
                     // Moving a hero with more than 200 soldiers out of the troop to a hero with no
                     // troop asks first; the excess, e.g. 250 - 200 = 50, goes to the confirm
                     // panel.
-                    if(self._info.troopid == 0 && t._info.num > 200){
-                        formation.tipPanel.show(t._info, t._info.num - 200, 2, delegate(){
+                    if(self._info.troopid == 0 && target._info.num > 200){
+                        formation.tipPanel.show(target._info, target._info.num - 200, 2, delegate(){
                             formation.setType = 2;
                             formation.setOldPos = self.downPos;
-                            data["pos"] = t.pos;
+                            data["pos"] = target.pos;
                             data["heroid"] = self._info.heroid;
                             self.Socket.Send(self.CMD.WorldWar_sethero, data);                           
                         });
                     }else{
                         formation.setType = 2;
                         formation.setOldPos = self.downPos;
-                        data["pos"] = t.pos;
+                        data["pos"] = target.pos;
                         data["heroid"] = self._info.heroid;
                         self.Socket.Send(self.CMD.WorldWar_sethero, data);
                     }
-                }else if (self.pos != 0 && t.pos == 0 && self._info.heroid != 0)//一个在部队，一个在候选,部队对调
+                }else if (self.pos != 0 && target.pos == 0 && self._info.heroid != 0)//一个在部队，一个在候选,部队对调
                 {
-                    if(t._info.troopid == 0 && self._info.num > 200){
+                    if(target._info.troopid == 0 && self._info.num > 200){
                         formation.tipPanel.show(self._info, self._info.num - 200, 2, delegate(){
                             formation.setType = 3;
-                            formation.setOldPos = t.downPos;
+                            formation.setOldPos = target.downPos;
                             data["pos"] = self.pos;
-                            data["heroid"] = t._info.heroid;
+                            data["heroid"] = target._info.heroid;
                             self.Socket.Send(self.CMD.WorldWar_sethero, data);
                         });
                     }else{
                         formation.setType = 3;
-                        formation.setOldPos = t.downPos;
+                        formation.setOldPos = target.downPos;
                         data["pos"] = self.pos;
-                        data["heroid"] = t._info.heroid;
+                        data["heroid"] = target._info.heroid;
                         self.Socket.Send(self.CMD.WorldWar_sethero, data);
                     }
-                }else if (self.pos == 0 && t.pos != 0 && t._info.heroid == 0)
+                }else if (self.pos == 0 && target.pos != 0 && target._info.heroid == 0)
                 {
                     formation.setType = 4;
                     formation.setOldPos = self.downPos;
-                    data["pos"] = t.pos;
+                    data["pos"] = target.pos;
                     data["heroid"] = self._info.heroid;
                     self.Socket.Send(self.CMD.WorldWar_sethero, data);
-                }else if (self.pos == 0 && t.pos == 0)//候选对调
+                }else if (self.pos == 0 && target.pos == 0)//候选对调
                 {
                     int oldpos = self.downPos;
-                    int newpos = t.downPos;
+                    int newpos = target.downPos;
 
                     WorldWarData.NewTroopHeroInfo temp = formation.downInfoList[oldpos - 1];
                     WorldWarData.NewTroopHeroInfo temp2 = formation.downInfoList[newpos - 1];
@@ -133,11 +133,11 @@ public class Wow3ArmyDragItem : UIDragDropItem {
                     formation.downInfoList[oldpos - 1] = temp2;
                     formation.downInfoList[newpos - 1] = temp3;
                     self.show(formation.downInfoList[oldpos-1]);
-                    t.show(formation.downInfoList[newpos-1]);
+                    target.show(formation.downInfoList[newpos-1]);
                 }
 
                
-                t.showSelect();
+                target.showSelect();
             }
 			else if (go.name == "listContainer")//从部队拉出到候选
 			{
