@@ -129,9 +129,8 @@ public class Wow3ArmyDragItem : UIDragDropItem {
 
                     WorldWarData.NewTroopHeroInfo temp = formation.downInfoList[oldpos - 1];
                     WorldWarData.NewTroopHeroInfo temp2 = formation.downInfoList[newpos - 1];
-                    WorldWarData.NewTroopHeroInfo temp3 = temp;
                     formation.downInfoList[oldpos - 1] = temp2;
-                    formation.downInfoList[newpos - 1] = temp3;
+                    formation.downInfoList[newpos - 1] = temp;
                     self.show(formation.downInfoList[oldpos-1]);
                     target.show(formation.downInfoList[newpos-1]);
                 }
