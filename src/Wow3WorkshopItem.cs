@@ -39,8 +39,8 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
     private int _slot;
     void Awake() {
         lightBoxGo = timeTxt.transform.Find("lightBoxGo").gameObject;
-        // These are the resting positions for slots 1 to 4; ss reads them with vecs[_slot - 1].
-        // The panel's OnDisable moves the items back to other start positions, so the tween in ss
+        // These are the resting positions for slots 1 to 4; onShowAnimationEnd reads them with vecs[_slot - 1].
+        // The panel's OnDisable moves the items back to other start positions, so the tween in onShowAnimationEnd
         // runs again on each open.
         vecs = new Vector3[] { new Vector3(-400, -85, 0), new Vector3(450, -85, 0), new Vector3(-400, -330, 0), new Vector3(450, -330, 0) };
     }
@@ -54,7 +54,7 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
     /// This runs when the cube rotation finishes. If the slot is finished but not yet shown as
     /// finished, maked is set to 1 before OnMakeEnd so the complete icon scales in from zero.
     /// </summary>
-    void ss() {
+    void onShowAnimationEnd() {
         if (state == 2 && maked == 0) {
             maked = 1;
             OnMakeEnd();
@@ -267,7 +267,7 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
     {
         x = cube.transform.localRotation.x;
         y = cube.transform.localRotation.y;
-        cube.transform.DORotate(new Vector3(x, y, 0), 0.2f).OnComplete(ss);
+        cube.transform.DORotate(new Vector3(x, y, 0), 0.2f).OnComplete(onShowAnimationEnd);
 
         // The click handlers are attached only after the entry animation starts, so slots cannot
         // be clicked before they animate in.
