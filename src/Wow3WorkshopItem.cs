@@ -97,8 +97,8 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
             // only the slot. Otherwise the request adds gold = 1, and the dialog shows the cost
             // taken from the "wow_rune_clearcd_cost" setting.
             if (Data.bag.getItemCount("wow_rune_accelerate") > 0) {
-                DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("Wow3WorkshopItem.DiamondsDialog1"), 1, Data.bag.getItemCount("wow_rune_accelerate")), Data.checkDiamondsTip(DiamondsTip.WorkShopHaveAcc), (boo, check) => {
-                    if (boo) {
+                DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("Wow3WorkshopItem.DiamondsDialog1"), 1, Data.bag.getItemCount("wow_rune_accelerate")), Data.checkDiamondsTip(DiamondsTip.WorkShopHaveAcc), (yes, check) => {
+                    if (yes) {
                         JsonData msg = new JsonData();
                         msg["slot"] = _slot;
                         Socket.Send(CMD.WorldWar_speedRune, msg);
@@ -111,8 +111,8 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
                 });
             } else {
                 setting_info info = (setting_info)Cache.SettingInfo["wow_rune_clearcd_cost"];
-                DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("Wow3WorkshopItem.DiamondsDialog2"), ResInfo.str2item(info.value).num), Data.checkDiamondsTip(DiamondsTip.WorkShopNoAcc), (boo, check) => {
-                    if (boo) {
+                DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("Wow3WorkshopItem.DiamondsDialog2"), ResInfo.str2item(info.value).num), Data.checkDiamondsTip(DiamondsTip.WorkShopNoAcc), (yes, check) => {
+                    if (yes) {
                         JsonData msg = new JsonData();
                         msg["slot"] = _slot;
                         msg["gold"] = 1;
@@ -180,23 +180,23 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
     /// </summary>
     int getAccTime()
     {
-        int temp = 0;
+        int seconds = 0;
         setting_info setting = (setting_info)Cache.SettingInfo["wow_rune_accelerate_time"];
-        temp = int.Parse(setting.value);
+        seconds = int.Parse(setting.value);
         
         wow_city_science_level data = (wow_city_science_level)Cache.WowCityScienceLevelList[12004];
 
-        float sdd = int.Parse(data.type_value_2) / 100f;
+        float bonus = int.Parse(data.type_value_2) / 100f;
         if (Data.worldWar.scienceList != null && Data.worldWar.scienceList.ContainsKey(20))
         {
             sinfo = (WorldWarData.ScienceInfo)Data.worldWar.scienceList[20];
             if (sinfo.level == scinfo.level_max)
             {
-                temp = Mathf.CeilToInt(temp * (1 + sdd));
+                seconds = Mathf.CeilToInt(seconds * (1 + bonus));
             }
         }
         // Integer division drops any leftover seconds.
-        return temp / 60;
+        return seconds / 60;
     }
 
     void reduceTime() {
