@@ -126,8 +126,8 @@ public class Wow3SciencePanel : BaseMonoBehaviour
 		// naming with no gaps; mainList index i then matches troopList index i.
 		for (int i = 1; i <= downGrid.childCount; i++)
 		{
-			Wow3MainItem mInfo = downGrid.transform.Find(string.Format("mainItem{0}", i)).GetComponent<Wow3MainItem>();
-			mainList.Add(mInfo);
+			Wow3MainItem mainItem = downGrid.transform.Find(string.Format("mainItem{0}", i)).GetComponent<Wow3MainItem>();
+			mainList.Add(mainItem);
 		}
 
 		for (int i = 0; i < mainList.Count; i++)
@@ -136,11 +136,11 @@ public class Wow3SciencePanel : BaseMonoBehaviour
 			// details, and the reply arrives in onConscriptInfo.
 			UIEventListener.Get(mainList[i].gameObject).onClick = delegate (GameObject go)
 			{
-				Wow3MainItem mInfo = go.GetComponent<Wow3MainItem>();
-				if (!mInfo.isLock)
+				Wow3MainItem mainItem = go.GetComponent<Wow3MainItem>();
+				if (!mainItem.isLock)
 				{
 					JsonData send = new JsonData();
-					send["troopid"] = mInfo._info.id;
+					send["troopid"] = mainItem._info.id;
 					Socket.Send(CMD.WorldWar_conscriptinfo, send);
 				}
 			};
@@ -257,23 +257,23 @@ public class Wow3SciencePanel : BaseMonoBehaviour
 		while (ie.MoveNext())
 		{
 			int heroId = Convert.ToInt32(ie.Key.ToString());
-			WorldWarData.NewTroopHeroInfo t = (WorldWarData.NewTroopHeroInfo)ie.Value;
+			WorldWarData.NewTroopHeroInfo hero = (WorldWarData.NewTroopHeroInfo)ie.Value;
 
-			if (t.conscript != 0)
+			if (hero.conscript != 0)
 			{
-				if (t.troopid == 1)
+				if (hero.troopid == 1)
 				{
 					troop1Count++;
 				}
-				else if (t.troopid == 2)
+				else if (hero.troopid == 2)
 				{
 					troop2Count++;
 				}
-				else if (t.troopid == 3)
+				else if (hero.troopid == 3)
 				{
 					troop3Count++;
 				}
-				else if (t.troopid == 4)
+				else if (hero.troopid == 4)
 				{
 					troop4Count++;
 				}
@@ -430,10 +430,10 @@ public class Wow3SciencePanel : BaseMonoBehaviour
 			{
 				mainList[i].showLock();
 			}
-			var ss = mainList[i].transform.Find("setTxt").gameObject;
+			var setTxt = mainList[i].transform.Find("setTxt").gameObject;
 			// The setTxt hint shows only on slots holding a troop whose leader is 0.
-			ss.SetActive(mainList[i]._info != null && mainList[i]._info.leader == 0);
-			ss.GetComponent<UILabel>().text = Manager.Language.GetString("Wow3SciencePanel.setTxt");
+			setTxt.SetActive(mainList[i]._info != null && mainList[i]._info.leader == 0);
+			setTxt.GetComponent<UILabel>().text = Manager.Language.GetString("Wow3SciencePanel.setTxt");
 		}
 	}
 }
