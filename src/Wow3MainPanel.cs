@@ -74,10 +74,10 @@ public class Wow3MainPanel : BaseMonoBehaviour
         int[] troopHeroNum = new int[4];
         while (_enumerator.MoveNext())
         {
-            WorldWarData.NewTroopHeroInfo i = (WorldWarData.NewTroopHeroInfo)_enumerator.Value;
-            if (i.troopid != 0)
+            WorldWarData.NewTroopHeroInfo hero = (WorldWarData.NewTroopHeroInfo)_enumerator.Value;
+            if (hero.troopid != 0)
             {
-                troopHeroNum[i.troopid - 1]++;
+                troopHeroNum[hero.troopid - 1]++;
             }
         }
 
