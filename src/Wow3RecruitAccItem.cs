@@ -149,9 +149,9 @@ public class Wow3RecruitAccItem : BaseMonoBehaviour {
 			// The pool is the limit here. With 5 troops available against 13, maxNum is 5 and both
 			// bars scale to 5/13, about 0.38.
 			maxNum = totalNum + num;
-			float i = maxNum / totalReplenishTime;
-			foreground.localScale = new Vector3 (i, 1f, 1f);
-			blueground.localScale = new Vector3 (i, 1f, 1f);
+			float scale = maxNum / totalReplenishTime;
+			foreground.localScale = new Vector3 (scale, 1f, 1f);
+			blueground.localScale = new Vector3 (scale, 1f, 1f);
 		} else {//对于最大数量不超过时间,
 			maxNum = System.Convert.ToInt32 (totalReplenishTime);
 			foreground.localScale = new Vector3 (1, 1f, 1f);
