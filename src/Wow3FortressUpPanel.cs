@@ -140,23 +140,23 @@ public class Wow3FortressUpPanel : BaseMonoBehaviour
         // shows red and disables it.
         for (int i = 0; i < resList.Count; i++)
         {
-            ResInfo script = resList[i];
+            ResInfo res = resList[i];
             // Resource keys are compared exactly. Any key other than wood, rock or iron is
             // ignored, so it neither shows nor blocks the upgrade.
-            if (script.key == "wood")
+            if (res.key == "wood")
             {
-                woodMsgTxt.text = string.Format("{0}/{1}{2}[-]", script.num, script.num > Data.role.wood ? "[FF0000]" : "[DFCC32FF]", StringUtil.formatCount(Data.role.wood));
-                enabled &= script.num <= Data.role.wood;
+                woodMsgTxt.text = string.Format("{0}/{1}{2}[-]", res.num, res.num > Data.role.wood ? "[FF0000]" : "[DFCC32FF]", StringUtil.formatCount(Data.role.wood));
+                enabled &= res.num <= Data.role.wood;
             }
-            else if (script.key == "rock")
+            else if (res.key == "rock")
             {
-                stoneMsgTxt.text = string.Format("{0}/{1}{2}[-]", script.num, script.num > Data.role.rock ? "[FF0000]" : "[DFCC32FF]", StringUtil.formatCount(Data.role.rock));
-                enabled &= script.num <= Data.role.rock;
+                stoneMsgTxt.text = string.Format("{0}/{1}{2}[-]", res.num, res.num > Data.role.rock ? "[FF0000]" : "[DFCC32FF]", StringUtil.formatCount(Data.role.rock));
+                enabled &= res.num <= Data.role.rock;
             }
-            else if (script.key == "iron")
+            else if (res.key == "iron")
             {
-                ironMsgTxt.text = string.Format("{0}/{1}{2}[-]", script.num, script.num > Data.role.iron ? "[FF0000]" : "[DFCC32FF]", StringUtil.formatCount(Data.role.iron));
-                enabled &= script.num <= Data.role.iron;
+                ironMsgTxt.text = string.Format("{0}/{1}{2}[-]", res.num, res.num > Data.role.iron ? "[FF0000]" : "[DFCC32FF]", StringUtil.formatCount(Data.role.iron));
+                enabled &= res.num <= Data.role.iron;
             }
 
         }
