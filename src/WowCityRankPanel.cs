@@ -145,12 +145,12 @@ public class WowCityRankPanel : BaseMonoBehaviour
         setting_info info = (setting_info)Cache.SettingInfo["wow_siege_rank_point"];
         // The setting is a ';'-separated list of "key:value" pairs. Entries 2 to 5 supply the
         // scores for levels 3 to 6, and only the part after the first ':' is displayed.
-        string[] ss = info.value.Split(';');
+        string[] points = info.value.Split(';');
 
-        Lv3GradeTxt.text = string.Format(Manager.Language.GetString("LeagueBattleWar.scoreTxt"), (ss[2].Split(':'))[1]);
-        Lv4GradeTxt.text = string.Format(Manager.Language.GetString("LeagueBattleWar.scoreTxt"), (ss[3].Split(':'))[1]);
-        Lv5GradeTxt.text = string.Format(Manager.Language.GetString("LeagueBattleWar.scoreTxt"), (ss[4].Split(':'))[1]);
-        Lv6GradeTxt.text = string.Format(Manager.Language.GetString("LeagueBattleWar.scoreTxt"), (ss[5].Split(':'))[1]);
+        Lv3GradeTxt.text = string.Format(Manager.Language.GetString("LeagueBattleWar.scoreTxt"), (points[2].Split(':'))[1]);
+        Lv4GradeTxt.text = string.Format(Manager.Language.GetString("LeagueBattleWar.scoreTxt"), (points[3].Split(':'))[1]);
+        Lv5GradeTxt.text = string.Format(Manager.Language.GetString("LeagueBattleWar.scoreTxt"), (points[4].Split(':'))[1]);
+        Lv6GradeTxt.text = string.Format(Manager.Language.GetString("LeagueBattleWar.scoreTxt"), (points[5].Split(':'))[1]);
     }
     private void InitValue()
     {
