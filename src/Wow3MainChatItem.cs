@@ -26,9 +26,9 @@ public class Wow3MainChatItem : BaseMonoBehaviour
             }
             else if (!string.IsNullOrEmpty(url) && url.Contains(":"))
             {
-                string[] pos = url.Split(':');
+                string[] parts = url.Split(':');
                 JsonData send = new JsonData();
-                send["id"] = Convert.ToInt32(pos[1]);
+                send["id"] = Convert.ToInt32(parts[1]);
                 Socket.Send(CMD.WorldWar_viewReport, send);
             }
         }
