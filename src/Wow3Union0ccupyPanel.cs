@@ -89,8 +89,7 @@ public class Wow3Union0ccupyPanel : BaseMonoBehaviour {
 
     void showOrHidePoplist(bool show) {
         black.SetActive(show);
-        GameObject obj = popupList.transform.Find("qualityType/Grid").gameObject;
-        obj.SetActive(show);
+        popupList.transform.Find("qualityType/Grid").gameObject.SetActive(show);
     }
 
     void OnPopItemClick(GameObject button) {
@@ -161,12 +160,12 @@ public class Wow3Union0ccupyPanel : BaseMonoBehaviour {
             WorldWarData.AllianceCityInfo info = Data.worldWar.allianceCityList[i];
             // A city is added here when its type matches the filter.
             if (info.type == type) {
-                GameObject g = scrollView.addItem(info);
+                scrollView.addItem(info);
                 num++;
             }
             // With type 0, every city is added through this branch.
             if (type == 0) {
-                GameObject g = scrollView.addItem(info);
+                scrollView.addItem(info);
                 num++;
             }
         }
