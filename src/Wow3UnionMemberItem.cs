@@ -94,16 +94,16 @@ public class Wow3UnionMemberItem : BaseMonoBehaviour
         nameTxt.text = info.role_name;
         Res.showHeadIcon(icon, info.mod,true);
         // Rank 3 shows no badge; ranks 2, 4 and 5 share the 2icon sprite and differ only in text.
-        if (info.pos != 3)
+        if (info.pos != (int)WorldWarData.Wow3UnionMemberGroup.Carefree)
         {
             iconTxt.gameObject.SetActive(true);
             icon1.gameObject.SetActive(true);
             switch (info.pos)
             {
                 case 1: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt1"); icon1.spriteName = 1 + "icon"; break;
-                case 2: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt2"); icon1.spriteName = 2 + "icon"; break;
-                case 4: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt3"); icon1.spriteName = 2 + "icon"; break;
-                case 5: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt4"); icon1.spriteName = 2 + "icon"; break;
+                case (int)WorldWarData.Wow3UnionMemberGroup.General: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt2"); icon1.spriteName = 2 + "icon"; break;
+                case (int)WorldWarData.Wow3UnionMemberGroup.Elite: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt3"); icon1.spriteName = 2 + "icon"; break;
+                case (int)WorldWarData.Wow3UnionMemberGroup.Preparation: iconTxt.text = Manager.Language.GetString("Wow3UnionMemberItem.iconTxt4"); icon1.spriteName = 2 + "icon"; break;
             }
         }
         else
