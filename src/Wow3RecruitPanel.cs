@@ -265,7 +265,7 @@ public class Wow3RecruitPanel : BaseMonoBehaviour
     /// </summary>
     void onConscriptDone(JsonData msg)
     {
-        int num = 0;
+        int matched = 0;
         IDictionary result = msg["data"]["list"];
         IDictionaryEnumerator enu = result.GetEnumerator();
         while (enu.MoveNext())
@@ -274,25 +274,25 @@ public class Wow3RecruitPanel : BaseMonoBehaviour
             // their string form.
             int key = Convert.ToInt32(enu.Key.ToString());
             int value = Convert.ToInt32(enu.Value.ToString());
-            WorldWarData.NewTroopHeroInfo item = null;
+            WorldWarData.NewTroopHeroInfo hero = null;
             if (armyPanel != null && Data.worldWar.troop.heroList.Contains(key))
             {
-                item = (WorldWarData.NewTroopHeroInfo)Data.worldWar.troop.heroList[key];
+                hero = (WorldWarData.NewTroopHeroInfo)Data.worldWar.troop.heroList[key];
             }
             else if (fortPanel != null && fortPanel._info.heroList.Contains(key))
             {
-                item = (WorldWarData.NewTroopHeroInfo)fortPanel._info.heroList[key];
+                hero = (WorldWarData.NewTroopHeroInfo)fortPanel._info.heroList[key];
             }
-            if (item != null)
+            if (hero != null)
             {
-                item.num = value;
+                hero.num = value;
                 // Clearing conscript and expire marks the hero as having no pending conscription.
-                item.conscript = 0;
-                item.expire = 0;
-                num++;
+                hero.conscript = 0;
+                hero.expire = 0;
+                matched++;
             }
         }
-        if (num != 0)
+        if (matched != 0)
         {
             if (armyPanel != null)
             {
