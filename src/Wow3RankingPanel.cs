@@ -62,7 +62,7 @@ public class Wow3RankingPanel : BaseMonoBehaviour {
 	/// <summary>
 	/// 1:个人；2：联盟
 	/// </summary> 
-	int btn;
+	int tab;
 
 	/// <summary>
 	/// 个人信息id
@@ -155,7 +155,7 @@ public class Wow3RankingPanel : BaseMonoBehaviour {
 		} else if (go == tabBtn1) {//玩家排行
 			// Any tab other than the one chosen in show() always asks the server again. The reply
 			// handler then rebuilds and shows that tab's views.
-			if (btn != 1) {
+			if (tab != 1) {
 				Socket.Send (CMD.WorldWar_playerRank);
 			} else {
 				smalltitleTxt.gameObject.SetActive (true);
@@ -167,7 +167,7 @@ public class Wow3RankingPanel : BaseMonoBehaviour {
 				myWow3ApplyItem.gameObject.SetActive (false);
 			}
 		} else if (go == tabBtn2) {
-			if (btn != 2) {
+			if (tab != 2) {
 				Socket.Send (CMD.WorldWar_allianceRank);
 			} else {
 				smalltitleTxt.gameObject.SetActive (false);
@@ -292,16 +292,16 @@ public class Wow3RankingPanel : BaseMonoBehaviour {
 		list1.Reposition ();
 	}
 	/// <summary>
-	/// The tab whose highlight is active decides which ranking to request and records it in btn.
+	/// The tab whose highlight is active decides which ranking to request and records it in tab.
 	/// The panel becomes visible before any reply arrives.
 	/// </summary>
 	public void show() {
 		if (btn1light.activeSelf ) {
 			Socket.Send (CMD.WorldWar_playerRank);
-			btn = 1;
+			tab = 1;
 		} else {
 			Socket.Send (CMD.WorldWar_allianceRank);
-			btn = 2;
+			tab = 2;
 		}
 		gameObject.SetActive (true);
 	}
