@@ -161,16 +161,16 @@ public class Wow3WorkshopPanel : BaseMonoBehaviour {
     /// </summary>
     private void ShowItems() {
         for (int i = 0; i < items.Count; i++) {
-            bool exit = false;
+            bool found = false;
             for (int j = 0; j < Data.worldwarrune.workShopList.Count; j++) {
                 WorldWarRuneData.WorkShopInfo info = (WorldWarRuneData.WorkShopInfo)Data.worldwarrune.workShopList[j];
                 if (info.slot == i + 1) {
-                    exit = true;
+                    found = true;
                     items[i].show(info, maxNum < i + 1, i + 1);
                     break;
                 }
             }
-            if (exit == false) {
+            if (found == false) {
                 items[i].show(null, maxNum < i + 1, i + 1);
             }
         }
