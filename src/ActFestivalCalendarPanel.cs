@@ -163,7 +163,7 @@ public class ActFestivalCalendarPanel : BaseMonoBehaviour
 		}else if (go == awSignBtn) {
             // The repair price comes from the "pray_calendar_repair" setting. Only its count is
             // shown in the confirmation text.
-            setting_info setting = (setting_info)Cache.SettingInfo["pray_calendar_repair"];
+            setting_info setting = Cache.SettingInfo["pray_calendar_repair"];
             ItemInfo item = ResInfo.str2item(setting.value);
             DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("ActGoldSignItem.DiamondsDialog"),item.num), Data.checkDiamondsTip(DiamondsTip.ActFestivalCalendarSign), (boo, check) =>
             {

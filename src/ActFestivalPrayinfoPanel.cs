@@ -111,7 +111,7 @@ public class ActFestivalPrayinfoPanel : BaseMonoBehaviour
 
     private void onPrayinfo(JsonData msg)
     {
-        IDictionary iDicObj = (IDictionary)msg["data"];
+        IDictionary iDicObj = msg["data"];
 
         logsList = new List<string>();
         if (iDicObj.Contains("logs"))
@@ -144,7 +144,7 @@ public class ActFestivalPrayinfoPanel : BaseMonoBehaviour
 
     private void onPray(JsonData msg)
     {
-        IDictionary iDicObj = (IDictionary)msg["data"];
+        IDictionary iDicObj = msg["data"];
         string tipStr = iDicObj.Contains("text") ? msg["data"]["text"].ToString() : string.Empty;
         if (!string.IsNullOrEmpty(tipStr))
         {

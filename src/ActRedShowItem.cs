@@ -56,8 +56,8 @@ public class ActRedShowItem : BaseMonoBehaviour
             else
             {
                 //获取价格:  计算 充值
-                pay_info payInfo = (pay_info)Cache.PayInfo[info.pay_id];
-                // Throws if pay_id has no entry in Cache.PayInfo, because the cast result is
+                pay_info payInfo = Cache.PayInfo[info.pay_id];
+                // Throws if pay_id has no entry in Cache.PayInfo, because the lookup result is
                 // dereferenced with no null check.
                 Manager.pay(payInfo.price, payInfo.name, payInfo);
             }
@@ -85,7 +85,7 @@ public class ActRedShowItem : BaseMonoBehaviour
         else
             desc2Txt.gameObject.SetActive(false);
 
-        red_packet red_package = (red_packet)Cache.RedPacketList[red.red_id];
+        red_packet red_package = Cache.RedPacketList[red.red_id];
         if (red_package != null)
         {
             ItemInfo itemBase = ResInfo.str2item(red_package.res);
@@ -95,7 +95,7 @@ public class ActRedShowItem : BaseMonoBehaviour
             getTxt2.gameObject.SetActive(false);
 
         //购买花费
-        pay_info payInfo = (pay_info)Cache.PayInfo[red.pay_id];
+        pay_info payInfo = Cache.PayInfo[red.pay_id];
 
         prizeTxt.text = Manager.Language.GetString("ActRedShowItem.prizeTxt");
         voucherTxt.text = "";

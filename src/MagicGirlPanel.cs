@@ -388,7 +388,7 @@ public class MagicGirlPanel : BaseMonoBehaviour
                 break;
         }
         //提示
-        setting_info countInfo = (setting_info)Cache.SettingInfo["act_mgirl_add_num"];  //每次神力加1点
+        setting_info countInfo = Cache.SettingInfo["act_mgirl_add_num"];  //每次神力加1点
         tiptxt.text = String.Format(Manager.Language.GetString("MagicGirlPanel.tiptxt"), countInfo.value);
 
         //碎片换魔女条件

@@ -51,7 +51,7 @@ public class MealPanel : BaseMonoBehaviour
             // keep the first text.
             if (this.act_meal_desc == null)
             {
-                this.act_meal_desc = (setting_info)Cache.SettingInfo["act_meal_desc"];
+                this.act_meal_desc = Cache.SettingInfo["act_meal_desc"];
                 descTxt.text = Regex.Unescape(act_meal_desc.value);
             }
             Socket.Send(CMD.ActMeal_getinfo);
