@@ -216,7 +216,7 @@ public class EquipPanel : BaseMonoBehaviour {
             for (int pos = 1; pos <= 5; pos++) {
                 EquipData.List team = (EquipData.List)Data.equip.teamList[pos];
                 if (team != null) {
-                    new_equip_bonus bonus = (new_equip_bonus)Cache.NewEquipBonusList[team.bonus];
+                    new_equip_bonus bonus = Cache.NewEquipBonusList[team.bonus];
                     if (bonus != null) {
                         bonusRate += bonus.bonus_rate;
                     }
@@ -375,7 +375,7 @@ public class EquipPanel : BaseMonoBehaviour {
       equipBonus = null;
       EquipData.List team = (EquipData.List)Data.equip.teamList[_nowMajor];
       if (team != null) {
-        equipBonus = (new_equip_bonus)Cache.NewEquipBonusList[team.bonus];
+        equipBonus = Cache.NewEquipBonusList[team.bonus];
       }
       equipWelfareTxt.text = string.Format(Manager.Language.GetString("EquipPanel.equip", string.Empty),Manager.Language.GetString ("Equip.type."+_nowMajor, string.Empty));
       if(equipBonus != null){
@@ -413,26 +413,26 @@ public class EquipPanel : BaseMonoBehaviour {
             for (int pos = 1; pos <= 5; pos++) {
                 EquipData.List t = (EquipData.List)Data.equip.teamList[pos];
                 if (t != null) {
-                    new_equip_bonus bonus = (new_equip_bonus)Cache.NewEquipBonusList[t.bonus];
+                    new_equip_bonus bonus = Cache.NewEquipBonusList[t.bonus];
                     if (bonus != null) {
                         bonusRate += bonus.bonus_rate;
                     }
                 }
             }
-            new_equip_bonus bonus1 = (new_equip_bonus)Cache.NewEquipBonusList[team.bonus];
+            new_equip_bonus bonus1 = Cache.NewEquipBonusList[team.bonus];
             equipAwardPanel.show(bonus1, bonusRate);
         } else if (equipBonus != null && team != null && equipBonus.id < team.bonus) {
             int bonusRate = 0;
             for (int pos = 1; pos <= 5; pos++) {
                 EquipData.List t = (EquipData.List)Data.equip.teamList[pos];
                 if (t != null) {
-                    new_equip_bonus bonus = (new_equip_bonus)Cache.NewEquipBonusList[t.bonus];
+                    new_equip_bonus bonus = Cache.NewEquipBonusList[t.bonus];
                     if (bonus != null) {
                         bonusRate += bonus.bonus_rate;
                     }
                 }
             }
-            new_equip_bonus bonus1 = (new_equip_bonus)Cache.NewEquipBonusList[team.bonus];
+            new_equip_bonus bonus1 = Cache.NewEquipBonusList[team.bonus];
             equipAwardPanel.show(bonus1, bonusRate);
         }
         // Must run after the comparison above, since it overwrites equipBonus with the new bonus.

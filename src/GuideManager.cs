@@ -81,7 +81,7 @@ public class GuideManager : BaseMonoBehaviour
 
 	public void showGuide(int id)
 	{
-		guide info = (guide)CacheData.Instance.GuideList[id];
+		guide info = CacheData.Instance.GuideList[id];
 		showGuide(info);
 	}
 
@@ -333,10 +333,10 @@ public class GuideManager : BaseMonoBehaviour
 		{
 			gList = Cache.GuideList;
 		}
-		guide_trigger trigger = (guide_trigger)triggerList[triggerStr];
+		guide_trigger trigger = triggerList[triggerStr];
 		if (trigger != null)
 		{
-			guide info = (guide)gList[trigger.guide_id];
+			guide info = gList[trigger.guide_id];
 			Debuger.Log("[Guide trigger]-> " + triggerStr + " ");
 			if (info != null)
 			{
@@ -392,7 +392,7 @@ public class GuideManager : BaseMonoBehaviour
 			return;
 		}
 		Debuger.Log("[Guide Next]->" + nowGuide.next_id);
-		guide info = (guide)Cache.GuideList[nowGuide.next_id];
+		guide info = Cache.GuideList[nowGuide.next_id];
 		if (info != null)
 		{
 			showGuide(info);

@@ -67,7 +67,7 @@ public class HeroGemPanel : BaseMonoBehaviour
 	{
 		// Upper bound for gem_wake; it also fixes how many effect_N and req_N properties are read
 		// per weapon type, so the config value must not exceed the properties that exist.
-		var setDt = (setting_info)Cache.SettingInfo["sp_weapon_awake_max"];
+		var setDt = Cache.SettingInfo["sp_weapon_awake_max"];
 		wakeMax = Convert.ToInt32(setDt.value);
 		InitPanel();
 	}
@@ -195,22 +195,22 @@ public class HeroGemPanel : BaseMonoBehaviour
 		}
 		else if (go == btn1)
 		{
-            var set = (setting_info)Cache.SettingInfo["sp_weapon_guide_awake"];
+            var set = Cache.SettingInfo["sp_weapon_guide_awake"];
 			main.showMergyGuidePanel(set.value);
 		}
 		else if (go == btn2)
 		{
-            var set = (setting_info)Cache.SettingInfo["sp_weapon_guide_awake"];
+            var set = Cache.SettingInfo["sp_weapon_guide_awake"];
 			main.showMergyGuidePanel(set.value);
 		}
 		else if (go == btn3)
 		{
-            var set = (setting_info)Cache.SettingInfo["sp_weapon_guide_level_item"];
+            var set = Cache.SettingInfo["sp_weapon_guide_level_item"];
 			main.showMergyGuidePanel(set.value);
 		}
 		else if (go == btn4)
 		{
-            var set = (setting_info)Cache.SettingInfo["sp_weapon_guide_level_coin"];
+            var set = Cache.SettingInfo["sp_weapon_guide_level_coin"];
 			main.showMergyGuidePanel(set.value);
 		}
 		else if (closeBtn == go)
@@ -340,7 +340,7 @@ public class HeroGemPanel : BaseMonoBehaviour
 			return;
 		}
 
-		typeInfo = (hero_sp_weapon_type)Cache.HeroSpWeaponTypeList[info.baseInfo.sp_weapon_type];
+		typeInfo = Cache.HeroSpWeaponTypeList[info.baseInfo.sp_weapon_type];
 
 		cpiTxt.text = info.gem_cpi + "";
 		String heroName = HeroConstants.getHeroName(info.baseInfo.weapon, info.baseInfo.appraise);
@@ -433,7 +433,7 @@ public class HeroGemPanel : BaseMonoBehaviour
 
 		// The row for the next level is null when the weapon is at its top level; that hides the
 		// level-up area further down.
-		hero_sp_weapon_level hswl = (hero_sp_weapon_level)Cache.HeroSpWeaponLevelList[info.gem_level + 1];
+		hero_sp_weapon_level hswl = Cache.HeroSpWeaponLevelList[info.gem_level + 1];
 		wakeTxt2.text = (info.gem_wake < wakeMax ? String.Format(Manager.Language.GetString("HeroGemPanel.wakeTxt2.state1"), info.gem_wake + 1) : Manager.Language.GetString("HeroGemPanel.wakeTxt2.state2"));
 
 		if (info.master == 1)
@@ -441,7 +441,7 @@ public class HeroGemPanel : BaseMonoBehaviour
 			// Hero's own awakening cap per quality, stored as "quality:level" pairs separated by
 			// ';'. For example, "1:2;2:4" lets a quality 2 hero reach gem_wake 4. The quality must
 			// be present, or the lookup throws.
-			setting_info settingInfo = (setting_info)Cache.SettingInfo["sp_weapon_role_limit"];
+			setting_info settingInfo = Cache.SettingInfo["sp_weapon_role_limit"];
 			Dictionary<int, int> roleInfo = new Dictionary<int, int>();
 			string[] roleStr = StringUtil.Split(settingInfo.value, ";");
 			for (int i = 0; i < roleStr.Length; i++)
@@ -475,12 +475,12 @@ public class HeroGemPanel : BaseMonoBehaviour
 		// reached.
 		levelUp.gameObject.SetActive(!(hswl == null || info.gem_wake < hswl.awake_level));
 		levelSp.gameObject.SetActive(!levelUp.activeSelf);
-		hero_sp_weapon_level lastlevel = (hero_sp_weapon_level)Cache.HeroSpWeaponLevelList[info.gem_level];
+		hero_sp_weapon_level lastlevel = Cache.HeroSpWeaponLevelList[info.gem_level];
 		if (hswl != null)
 		{
 			upTxt.text = "" + lastlevel.effect_rate + "% →[00ff00]" + hswl.effect_rate + "%↑[-]";
 
-			setting_info item = (setting_info)Cache.SettingInfo["sp_weapon_material_item"];
+			setting_info item = Cache.SettingInfo["sp_weapon_material_item"];
 			string[] materStr = StringUtil.Split(item.value, ",");
 			// The config holds one material id per weapon_type, in order, separated by ','.
 			// weapon_type 1 maps to index 0.

@@ -81,7 +81,7 @@ public class HeroHeadItem : BaseMonoBehaviour
 
 		// Fill is current exp over the requirement for the next level; at the top level there is no
 		// entry for level + 1 and the bar is full.
-		hero_exp hexp = (hero_exp)Cache.HeroExpList[info.level + 1];
+		hero_exp hexp = Cache.HeroExpList[info.level + 1];
 		expLine.fillAmount = (hexp != null) ? info.exp * 1.0f / hexp.getExp : 1;
 		if (showExp)
 		{
@@ -94,7 +94,7 @@ public class HeroHeadItem : BaseMonoBehaviour
 	private void showExp()
 	{
 		info = Data.hero.getHeroInfo(info.pid);
-		hero_exp hexp = (hero_exp)Cache.HeroExpList[info.level + 1];
+		hero_exp hexp = Cache.HeroExpList[info.level + 1];
 		expLine.fillAmount = (hexp != null) ? info.exp * 1.0f / hexp.getExp : 1;
 		expGetEffect.gameObject.SetActive(true);
 

@@ -85,9 +85,9 @@ public class HeroInfoItem : BaseMonoBehaviour
 		starBox.gameObject.SetActive(value: false);
 		if (isLock)
 		{
-			// The cast gives null when the position has no entry, and the null branch below falls
+			// The lookup gives null when the position has no entry, and the null branch below falls
 			// back to the generic locked text.
-			hero_num heroNum = (hero_num)Cache.HeroNumList[pos];
+			hero_num heroNum = Cache.HeroNumList[pos];
 			if (heroNum != null)
 			{
 				heroNameTxt.text = string.Format(Manager.Language.GetString("HeroCommon.heroNameTxt.state1"), heroNum.level);

@@ -105,8 +105,8 @@ public class HerolistItem : BaseMonoBehaviour
 		expBtn.isEnabled = Data.hero.hasExpCard();
 		// Reads the next awakening step and the quality's appraise entry; the parsed item is not
 		// used afterwards in this method.
-		hero_awake nextAwake = (hero_awake)Cache.HeroAwakeList[_info.wake_id + 1];
-		hero_awake_appraise appraise = (hero_awake_appraise)Cache.HeroAwakeAppraiseList[_info.quality];
+		hero_awake nextAwake = Cache.HeroAwakeList[_info.wake_id + 1];
+		hero_awake_appraise appraise = Cache.HeroAwakeAppraiseList[_info.quality];
 		ItemInfo itemInfo = ResInfo.str2item(appraise.req);
 	}
 }

@@ -98,13 +98,13 @@ public class HerosPanel : BaseMonoBehaviour
 
 		if(Socket != null)
 		{
-			// Each tab unlocks at a role level taken from the menu cache. A missing key casts
+			// Each tab unlocks at a role level taken from the menu cache. A missing key gives
 			// null, and reading .level on it then throws.
-			menus fomation = (menus)Cache.MenusList[IndexPanel.Menu.HerosPanel_Formation.ToString()];
-			menus exp = (menus)Cache.MenusList[IndexPanel.Menu.HerosPanel_ExpPanel.ToString()];
-			menus stone = (menus)Cache.MenusList [IndexPanel.Menu.HerosPanel_StonePanel.ToString ()];
-			menus evolution = (menus)Cache.MenusList [IndexPanel.Menu.HerosPanel_EvolutionPanel.ToString ()];
-			menus gem = (menus)Cache.MenusList [IndexPanel.Menu.HerosPanel_GemPanel.ToString ()];
+			menus fomation = Cache.MenusList[IndexPanel.Menu.HerosPanel_Formation.ToString()];
+			menus exp = Cache.MenusList[IndexPanel.Menu.HerosPanel_ExpPanel.ToString()];
+			menus stone = Cache.MenusList [IndexPanel.Menu.HerosPanel_StonePanel.ToString ()];
+			menus evolution = Cache.MenusList [IndexPanel.Menu.HerosPanel_EvolutionPanel.ToString ()];
+			menus gem = Cache.MenusList [IndexPanel.Menu.HerosPanel_GemPanel.ToString ()];
 			btn1.gameObject.SetActive(Data.role.level>=fomation.level);
 			btn2.gameObject.SetActive(Data.role.level>=exp.level);
 			btn3.gameObject.SetActive(Data.role.level>=stone.level);

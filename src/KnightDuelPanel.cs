@@ -146,9 +146,9 @@ public class KnightDuelPanel : BaseMonoBehaviour
 
 		mGrid.Reposition();
 
-		union_tournament_sign_time = (setting_info)Cache.SettingInfo["union_tournament_sign_time"];
+		union_tournament_sign_time = Cache.SettingInfo["union_tournament_sign_time"];
 		timeTxt.text = string.Format(Manager.Language.GetString("KnightDuelPanel.timeTxt"), union_tournament_sign_time.value);
-		setting_info union_tournament_multi = (setting_info)Cache.SettingInfo["union_tournament_multi"];
+		setting_info union_tournament_multi = Cache.SettingInfo["union_tournament_multi"];
 		rewardTxt.text = string.Format(Manager.Language.GetString("KnightDuelPanel.rewardTxt"), union_tournament_multi.value);
 
 		for (int i = 0; i < upList.Count; i++)

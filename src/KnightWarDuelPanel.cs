@@ -184,7 +184,7 @@ public class KnightWarDuelPanel : BaseMonoBehaviour {
         if (state)
         {
             // Throws if the server sends a card id missing from Cache.KingwarCardList.
-            kingwar_card kwc = (kingwar_card)Cache.KingwarCardList[Data.kingwar.race.cardList[0]];
+            kingwar_card kwc = Cache.KingwarCardList[Data.kingwar.race.cardList[0]];
             UITooltip.Show(kwc.tips_des);
         }
         else
@@ -362,7 +362,7 @@ public class KnightWarDuelPanel : BaseMonoBehaviour {
 
         int cardid = (int)msg["data"]["cardid"];
 
-        kingwar_card kwc = (kingwar_card)Cache.KingwarCardList[cardid];
+        kingwar_card kwc = Cache.KingwarCardList[cardid];
 
         string cardstr = string.Format("{0}{1}", kwc.debuff == 1 ? "[FF0000]" : "[00FF00]", kwc.point);
 

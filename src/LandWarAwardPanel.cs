@@ -36,7 +36,7 @@ public class LandWarAwardPanel : BaseMonoBehaviour {
         // tiers active on today's server day are listed.
         for (int i = 1; i <= Cache.UnionWarRankRewardList.Count; i++)
         {
-            union_war_rank_reward item =(union_war_rank_reward)Cache.UnionWarRankRewardList[i];
+            union_war_rank_reward item =Cache.UnionWarRankRewardList[i];
             if (item.start_day <= Data.role.server_day && Data.role.server_day <= item.end_day)
             {
 				scrollView.addItem(item,rank);

@@ -35,9 +35,9 @@ public class RuneDecItem : BaseMonoBehaviour {
         _info = info;
         // Static rune data is keyed by sysid, enchant data by quality; a missing key gives null
         // and the field access throws.
-        wow_rune_info runeInfo = (wow_rune_info)Cache.WowRuneInfoList[info.sysid ];
+        wow_rune_info runeInfo = Cache.WowRuneInfoList[info.sysid ];
         runeNameTxt.text = ItemConstants.getColorNameByQuality(runeInfo.name, runeInfo.quality);
-        wow_rune_enchant enchantInfo = (wow_rune_enchant)Cache.WowRuneEnchantList[runeInfo.quality];
+        wow_rune_enchant enchantInfo = Cache.WowRuneEnchantList[runeInfo.quality];
         // Shown as current/maximum, e.g. 2/5.
         runeFumoValue.text =string.Format("{0}/{1}", info.enchant, enchantInfo.enchant_num);
         runeUpValue.text =  "+" + info.upgrade;

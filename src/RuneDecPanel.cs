@@ -36,8 +36,8 @@ public class RuneDecPanel : BaseMonoBehaviour {
         BtnResTxt.text = Manager.Language.GetString("RuneDecPanel.BtnResTxt");
 
         // settingInfo1 is read but not used.
-        setting_info settingInfo1 = (setting_info)Cache.SettingInfo["wow_rune_resolve_per"];
-        setting_info settingInfo = (setting_info)Cache.SettingInfo["wow_rune_resolve_des"];
+        setting_info settingInfo1 = Cache.SettingInfo["wow_rune_resolve_per"];
+        setting_info settingInfo = Cache.SettingInfo["wow_rune_resolve_des"];
        // The tip text is stored with escape sequences such as \n, which Unescape turns into real
        // characters.
        tipTxt.text = Regex.Unescape(settingInfo.value);
@@ -202,7 +202,7 @@ public class RuneDecPanel : BaseMonoBehaviour {
             WorldWarRuneData.RuneInfo item =(WorldWarRuneData.RuneInfo) Data.worldwarrune.runeList[i];
             if (item.heroid == 0)
             {
-                wow_rune_info runeInfo = (wow_rune_info)Cache.WowRuneInfoList[item.sysid];
+                wow_rune_info runeInfo = Cache.WowRuneInfoList[item.sysid];
                 bool needQ = (allQ || runeInfo.quality == quality);
                 bool needS = (allS || runeInfo.shape == shape);
                 bool needG = (allG || runeInfo.suit_id == suit);

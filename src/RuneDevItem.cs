@@ -65,7 +65,7 @@ public class RuneDevItem : BaseMonoBehaviour {
         gameObject.SetActive(true);
         this._info = info;
         _panel = panel;
-        wow_rune_info runeInfo = (wow_rune_info)Cache.WowRuneInfoList[info.sysid];
+        wow_rune_info runeInfo = Cache.WowRuneInfoList[info.sysid];
         runeNameTxt.text = ItemConstants.getColorNameByQuality(runeInfo.name, runeInfo.quality) + "  +" + info.upgrade;
         runeFightNum.text = runeInfo.cpi.ToString();
         runeBg.spriteName = runeInfo.icon_2.ToString();
@@ -82,7 +82,7 @@ public class RuneDevItem : BaseMonoBehaviour {
         // Level 0 has no current bonus, and level 1 data gives the next bonus and its cost.
         if (info.upgrade == 0)
         {
-            wow_rune_evolution evolutionInfo = (wow_rune_evolution)Cache.WowRuneEvolutionList[1];
+            wow_rune_evolution evolutionInfo = Cache.WowRuneEvolutionList[1];
             currentEffTxt.text = Manager.Language.GetString("RuneDevItem.noEffectTxt");
             nextEffTxt.text = string.Format(Manager.Language.GetString("RuneDevItem.allPro"), evolutionInfo.effect);
             btnOpt.SetActive(true);
@@ -92,7 +92,7 @@ public class RuneDevItem : BaseMonoBehaviour {
         }
         else
         {
-            wow_rune_evolution curInfo = (wow_rune_evolution)Cache.WowRuneEvolutionList[info.upgrade];
+            wow_rune_evolution curInfo = Cache.WowRuneEvolutionList[info.upgrade];
             currentEffTxt.text = string.Format(Manager.Language.GetString("RuneDevItem.allPro"), curInfo.effect);
             // At top level the upgrade button is hidden and next shows the same as current.
             if (info.upgrade == size)
@@ -108,7 +108,7 @@ public class RuneDevItem : BaseMonoBehaviour {
             {
                 btnOpt.SetActive(true);
                 MaxLevelTxt.gameObject.SetActive(false);
-                wow_rune_evolution nextInfo = (wow_rune_evolution)Cache.WowRuneEvolutionList[info.upgrade + 1];
+                wow_rune_evolution nextInfo = Cache.WowRuneEvolutionList[info.upgrade + 1];
                 nextEffTxt.text = string.Format(Manager.Language.GetString("RuneDevItem.allPro"), nextInfo.effect);
                 con = nextInfo.material_num;
                 devTxt.text = string.Format(Manager.Language.GetString("RuneDevItem.DevTxt"), info.upgrade, info.upgrade+1);
@@ -124,7 +124,7 @@ public class RuneDevItem : BaseMonoBehaviour {
             runeHeroNameTxt.text = string.Format(Manager.Language.GetString("RuneListItem.isEquiping"), HeroConstants.getHeroName(temHeroInfo));
         }
         runeHeroNameTxt.gameObject.transform.parent.gameObject.SetActive(info.heroid != 0);
-        wow_rune_enchant enchantInfo = (wow_rune_enchant)Cache.WowRuneEnchantList[runeInfo.quality];
+        wow_rune_enchant enchantInfo = Cache.WowRuneEnchantList[runeInfo.quality];
         runeFumoValue.text = info.enchant + "/" + enchantInfo.enchant_num;
         runeEcmValueTxt.text = string.Format(Manager.Language.GetString("RunePanel.EcmTxt"), info.enchant, enchantInfo.enchant_num);
         runeUpValue.text = "+" + info.upgrade;

@@ -37,7 +37,7 @@ public class WorldPanel : BaseMonoBehaviour
     {
         if (Data.adventure.Init)
         {
-            main main = (main)Cache.mainList[Data.adventure.openid];
+            main main = Cache.mainList[Data.adventure.openid];
             // Every area up to the furthest one unlocked is shown; only the current area gets the
             // fight marker (state 1), the rest show as explored (state 2).
             for (int i = main.area_id; i >= 1; i--)

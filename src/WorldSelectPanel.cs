@@ -62,7 +62,7 @@ public class WorldSelectPanel : BaseMonoBehaviour
     {
         // Each key in the list is a map id; a key that is not on the current page makes item null
         // and showStar throws.
-        IDictionary list = (IDictionary)msg["data"]["list"];
+        IDictionary list = msg["data"]["list"];
         foreach (System.Collections.DictionaryEntry entry in list)
         {
             WorldItem item = (WorldItem)maps[Convert.ToInt32(entry.Key.ToString())];
@@ -91,7 +91,7 @@ public class WorldSelectPanel : BaseMonoBehaviour
         SoundUtils.PlaySFX(SoundUtils.effect.click);
         if (go == leftBtn.gameObject)
         {
-            main main = (main)CacheData.Instance.mainList[Data.adventure.openid];
+            main main = CacheData.Instance.mainList[Data.adventure.openid];
             // Left moves to a higher area number, capped at the furthest area unlocked.
             if(nowArea >= main.area_id)
             {
