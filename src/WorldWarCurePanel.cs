@@ -187,14 +187,14 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
         numTxt1.text = StringUtil.formatCount(num);
 
         // The troop name data depends on the hero's job, so one wm_info is shared by every slider.
-        wm_info = (wow_troop_multi)Cache.WowTroopMultiList[Data.hero.master.baseInfo.job];
+        wm_info = Cache.WowTroopMultiList[Data.hero.master.baseInfo.job];
 
         scrollView.removeItems();
         sliderList = new List<WorldWarArmySlider>();
 
         for(int i = 0; i < Data.worldWar.troopAllInfo.woundList.Count; i++) {
             WorldWarData.TroopInfo troop = Data.worldWar.troopAllInfo.woundList[i];
-            wow_troop_info wi_info = (wow_troop_info)Cache.WowTroopInfoList[troop.id];
+            wow_troop_info wi_info = Cache.WowTroopInfoList[troop.id];
             GameObject go = scrollView.addItem(wi_info, wm_info, 3, troop.num);
             WorldWarArmySlider slider = go.GetComponent<WorldWarArmySlider>();
             sliderList.Add(slider);
@@ -246,7 +246,7 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
             sliderList[i].num = System.Convert.ToInt32(sliderList[i]._maxNum * sliderList[i].slider.value);
             _selectNum += sliderList[i].num;
         }
-        troop_recruit_heal_base = (setting_info)Cache.SettingInfo["troop_recruit_heal_base"];
+        troop_recruit_heal_base = Cache.SettingInfo["troop_recruit_heal_base"];
         numTxt2.text = string.Format("治疗士兵上限: {0}/{1}", _selectNum, System.Convert.ToInt32(troop_recruit_heal_base.value) - _cureNum);
         // Example: with a limit of 1000, 300 already healing and 800 selected, 800 + 300 > 1000 so
         // the send is blocked. The label would show 800/700.

@@ -654,7 +654,7 @@ public class WorldWarData : BaseData
             fill(info.tile, item);
             if (info.pos != null && info.pos.build != 0)
             {
-                info.pos.buildInfo = Cache.WowCityMapList[info.pos.build] as wow_city_map;
+                info.pos.buildInfo = Cache.WowCityMapList[info.pos.build];
             }
             tileList.Add(info);
         }

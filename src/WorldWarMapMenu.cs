@@ -356,8 +356,8 @@ public class WorldWarMapMenu : BaseMonoBehaviour
         tileInfo = info;
         // resType is used directly as the cache key. resInfo can come back null, and showType then
         // hides the whole info box.
-        resInfo = (wow_personal_building_info)Cache.WowPersonalBuildingInfoList[resType];
-        cityInfo = (wow_city_map)Cache.WowCityMapList[info.city];
+        resInfo = Cache.WowPersonalBuildingInfoList[resType];
+        cityInfo = Cache.WowCityMapList[info.city];
 
 		//看看该出哪种菜单
 		menuType sType = menuType.None_Res;
@@ -481,7 +481,7 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 			//资源显示名字
 			if (sType == menuType.Ally_Building || sType == menuType.Self_Building || sType == menuType.Enemy_Building)
 			{
-				wow_alliance_building_info info = (wow_alliance_building_info)Cache.WowAllianceBuildingInfoList[tileInfo.id];
+				wow_alliance_building_info info = Cache.WowAllianceBuildingInfoList[tileInfo.id];
                 resTxt.text = info.name + (" [ffff00]Lv" + info.level + "[-]");
 			}
 			else if (sType == menuType.Self_City || sType == menuType.Enemy_City || sType == menuType.Ally_City)
@@ -491,7 +491,7 @@ public class WorldWarMapMenu : BaseMonoBehaviour
 		    else if (tileInfo.type == 8)
 		    {
 		        //城墙隘口
-		        wow_alliance_building_info info = (wow_alliance_building_info)Cache.WowAllianceBuildingInfoList[tileInfo.id];
+		        wow_alliance_building_info info = Cache.WowAllianceBuildingInfoList[tileInfo.id];
 		        resTxt.text = info.name + Manager.Language.GetString("WorldWarMapMenu.resTxt1");
 		    }
 		    else if (tileInfo.type == 3)
@@ -535,7 +535,7 @@ public class WorldWarMapMenu : BaseMonoBehaviour
             // itemList indexing throws.
             if (tileInfo.type == 8)//城墙，隘口
             {
-                wow_alliance_building_info alB = (wow_alliance_building_info)Cache.WowAllianceBuildingInfoList[tileInfo.id];
+                wow_alliance_building_info alB = Cache.WowAllianceBuildingInfoList[tileInfo.id];
 		        List<ItemInfo> ls = ResInfo.str2itemList(alB.wall_reward);
 		        for (int i = 0; i < ls.Count; i++)
 		        {

@@ -118,7 +118,7 @@ public class WorldWarMarriagePanel : BaseMonoBehaviour {
         // Example: num 3, max 5, bonus 2 shows "3/(5+2)" with the bonus in green and the text
         // colour reset to white after it.
         numberTxt.text = Data.knight.num + "/(" + Data.knight.marryData.max + "[00FF00]+"+Data.knight.marryData.num+"[FFFFFF])";
-        setting_info info=(setting_info)Cache.SettingInfo["wow_mary_add_max"];
+        setting_info info=Cache.SettingInfo["wow_mary_add_max"];
         descriptionTxt.text = string.Format(Manager.Language.GetString("WorldWarMarriagePanel.descriptionTxt"),Data.knight.marryData.num, info.value);
         // Clears and rebuilds every row on each reply, so rows never duplicate across refreshes.
         list.removeItems();

@@ -51,7 +51,7 @@ public class WorldWarMarryPanel : BaseMonoBehaviour {
         {
             // The price comes from the wow_ring_price setting and is filled into the confirmation
             // text; the purchase is only sent after the player confirms.
-            setting_info info=(setting_info)Cache.SettingInfo["wow_ring_price"];
+            setting_info info=Cache.SettingInfo["wow_ring_price"];
             Dialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("WorldWarMarryPanel.addBtn.Dialog"), info.value), delegate (bool yes) {
                 if (yes)
                 {

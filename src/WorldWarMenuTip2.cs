@@ -213,8 +213,8 @@ public class WorldWarMenuTip2 : BaseMonoBehaviour {
 	{
 		_tinfo = tinfo;
 		
-		// tinfo.id must be a key in the building table, or the cast or lookup fails.
-		wow_alliance_building_info binfo = (wow_alliance_building_info)Cache.WowAllianceBuildingInfoList[tinfo.id];
+		// tinfo.id must be a key in the building table, or the lookup fails.
+		wow_alliance_building_info binfo = Cache.WowAllianceBuildingInfoList[tinfo.id];
 		
 		if(string.IsNullOrEmpty(tinfo.alliance_id))
 		{
@@ -349,7 +349,7 @@ public class WorldWarMenuTip2 : BaseMonoBehaviour {
 			recureTxt.gameObject.SetActive(false);
 				// Once revival ends the defenders are full, so the strength shows total/total,
 				// e.g. (5/5) instead of (2/5).
-				wow_alliance_building_info binfo = (wow_alliance_building_info)Cache.WowAllianceBuildingInfoList[_tinfo.id];
+				wow_alliance_building_info binfo = Cache.WowAllianceBuildingInfoList[_tinfo.id];
 				if(string.IsNullOrEmpty(_tinfo.alliance_id))
 				{
 					ringTxt2.text = "[ffff00]守军强度[-] Lv"+binfo.level+"("+_tinfo.total+"/"+_tinfo.total+")";

@@ -180,15 +180,15 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 		
 		// The troop type comes from the hero's job; the levels come from WowTroopInfoList, which
 		// is indexed from 1.
-		wm_info = (wow_troop_multi)Cache.WowTroopMultiList[Data.hero.master.baseInfo.job];
-		wi_info = (wow_troop_info)Cache.WowTroopInfoList[1];
+		wm_info = Cache.WowTroopMultiList[Data.hero.master.baseInfo.job];
+		wi_info = Cache.WowTroopInfoList[1];
 		
 		popupList.items.Clear();
 		// The loop leaves wi_info at the last level it checked, which is the technology level or
 		// the highest level in the table, so the popup opens on that level.
 		for (int i = 1; i <= Cache.WowTroopInfoList.Count; i++)
 		{
-			wi_info = (wow_troop_info)Cache.WowTroopInfoList[i];
+			wi_info = Cache.WowTroopInfoList[i];
 			
 			if (wi_info.level < technology)
 			{
@@ -243,13 +243,13 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 		for (int i = 0; i < Data.worldWar.troopAllInfo.availableList.Count; i++)
 		{
 			WorldWarData.TroopInfo _Info = Data.worldWar.troopAllInfo.availableList[i];
-			wow_troop_info wi = (wow_troop_info)Cache.WowTroopInfoList[_Info.id];
+			wow_troop_info wi = Cache.WowTroopInfoList[_Info.id];
 			foodCost += _Info.num * wi.food_cost_sec;
 		}
 		for (int i = 0; i < Data.worldWar.troopAllInfo.fightList.Count; i++)
 		{
 			WorldWarData.TroopInfo _Info = Data.worldWar.troopAllInfo.fightList[i];
-			wow_troop_info wi = (wow_troop_info)Cache.WowTroopInfoList[_Info.id];
+			wow_troop_info wi = Cache.WowTroopInfoList[_Info.id];
 			foodCost += _Info.num * wi.food_cost_sec;
 		}
 		costTxt.text = StringUtil.formatCount(foodCost);
@@ -300,7 +300,7 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 		for (int i = 0; i < Data.worldWar.troopAllInfo.availableList.Count; i++)
 		{
 			WorldWarData.TroopInfo _Info = Data.worldWar.troopAllInfo.availableList[i];
-			wow_troop_info wi = (wow_troop_info)Cache.WowTroopInfoList[_Info.id];
+			wow_troop_info wi = Cache.WowTroopInfoList[_Info.id];
 			scrollView.addItem(wi, wm_info, 2, _Info.num);
 		}
 		scrollView.Reposition();
@@ -329,7 +329,7 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 		// Reads a single character at index 2, after "Lv", so this only works for one-digit levels
 		// in the "Lv{level}{name}" format.
 		int level = Convert.ToInt32(popupList.value.Substring(2, 1));
-		wi_info = (wow_troop_info)Cache.WowTroopInfoList[level];
+		wi_info = Cache.WowTroopInfoList[level];
 		sliderItem.show(wi_info, wm_info, 1, 0);
 		showResourceTxt();
 	}
@@ -339,7 +339,7 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour
 		sliderItem.num = Convert.ToInt32(sliderItem._maxNum * sliderItem.slider.value);
 		
 		//判断招募后的数量是否大于最大总数
-		setting_info st_info = (setting_info)Cache.SettingInfo["troop_max_all"];
+		setting_info st_info = Cache.SettingInfo["troop_max_all"];
 		int availableNum = 0;
 		for (int i = 0; i < Data.worldWar.troopAllInfo.availableList.Count; i++)
 		{

@@ -213,14 +213,14 @@ public class WorldWarRestPanel : BaseMonoBehaviour {
 
 		gameObject.SetActive (true);
 
-		wm_info = (wow_troop_multi)Cache.WowTroopMultiList [Data.hero.master.baseInfo.job];
+		wm_info = Cache.WowTroopMultiList [Data.hero.master.baseInfo.job];
 		scrollView.removeItems ();
 		sliderList = new List<WorldWarArmySlider> ();
 
 		for (int i = 0; i < Data.worldWar.troopAllInfo.availableList.Count; i++) {
 
 			WorldWarData.TroopInfo ti = Data.worldWar.troopAllInfo.availableList [i];
-			wow_troop_info wiInfo = (wow_troop_info)Cache.WowTroopInfoList [ti.id];
+			wow_troop_info wiInfo = Cache.WowTroopInfoList [ti.id];
 			GameObject itemObj = scrollView.addItem (wiInfo, wm_info, 4, ti.num);
 			WorldWarArmySlider s = itemObj.GetComponent<WorldWarArmySlider> ();
 			sliderList.Add (s);
@@ -230,7 +230,7 @@ public class WorldWarRestPanel : BaseMonoBehaviour {
 
 		scrollView.Reposition ();
 
-		setting_info si = (setting_info)Cache.SettingInfo ["troop_vacation_hour"];
+		setting_info si = Cache.SettingInfo ["troop_vacation_hour"];
 
 		// The setting is in hours; e.g. 8 becomes 28800 seconds for the label.
 		timeTxt.text = StringUtil.timeFormat (Convert.ToInt32 (si.value) * 3600, false, false);
@@ -281,7 +281,7 @@ public class WorldWarRestPanel : BaseMonoBehaviour {
 	// 刷新军队士兵总数
 	private void showResourceTxt () {
 
-		setting_info si = (setting_info)Cache.SettingInfo ["troop_max_battle_base_unit"];
+		setting_info si = Cache.SettingInfo ["troop_max_battle_base_unit"];
 
 		_selectNum = 0;
 

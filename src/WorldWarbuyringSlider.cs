@@ -76,7 +76,7 @@ public class WorldWarbuyringSlider : BaseMonoBehaviour {
 		// For type 1 the maximum comes from the setting troop_recruit_max_base and the maxNum
 		// argument is ignored.
 		if(type == 1) {
-			setting_info troop_recruit_max_base = (setting_info)Cache.SettingInfo["troop_recruit_max_base"];
+			setting_info troop_recruit_max_base = Cache.SettingInfo["troop_recruit_max_base"];
 			_maxNum = System.Convert.ToInt32(troop_recruit_max_base.value);
 		}
 		showNumTxt();
