@@ -102,8 +102,8 @@ public class Wow3FortressUpPanel : BaseMonoBehaviour
         // level cache, so that list needs an entry for every level up to 4.
         if (Data.worldWar.fort.level < 4)
         {
-            wow_fortress_level fortLevel = (wow_fortress_level)Cache.WowFortressLevelList[Data.worldWar.fort.level];
-            wow_fortress_level nextfortLevel = (wow_fortress_level)Cache.WowFortressLevelList[Data.worldWar.fort.level + 1];
+            wow_fortress_level fortLevel = Cache.WowFortressLevelList[Data.worldWar.fort.level];
+            wow_fortress_level nextfortLevel = Cache.WowFortressLevelList[Data.worldWar.fort.level + 1];
             troopCurrentTxt.text = fortLevel.value1.ToString();
             troopNextTxt.text = nextfortLevel.value1.ToString();
             durCurrentTxt.text = string.Format("+{0}",
@@ -116,7 +116,7 @@ public class Wow3FortressUpPanel : BaseMonoBehaviour
         }
         else
         {
-            wow_fortress_level fortLevel = (wow_fortress_level)Cache.WowFortressLevelList[Data.worldWar.fort.level];
+            wow_fortress_level fortLevel = Cache.WowFortressLevelList[Data.worldWar.fort.level];
             troopCurrentTxt.text = fortLevel.value1.ToString();
             troopNextTxt.text = "MAX";
             durCurrentTxt.text = string.Format("+{0}",

@@ -144,7 +144,7 @@ public class Wow3InformationPanel : BaseMonoBehaviour
         introduceTxt.text = info["text"].ToString();
         hero.show(info["mod"].ToString() + "", (int)info["quality"],false);
         string id  = info["city"].ToString();
-        wow_city_map wowCity = (wow_city_map)Cache.WowCityMapList[Convert.ToInt32(id)];
+        wow_city_map wowCity = Cache.WowCityMapList[Convert.ToInt32(id)];
         countryTxt.text = Manager.Language.GetString("Wow3InformationPanel.countryTxt") + wowCity.name;
 
     }

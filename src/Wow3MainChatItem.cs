@@ -61,7 +61,7 @@ public class Wow3MainChatItem : BaseMonoBehaviour
         n += !String.IsNullOrEmpty(info.server) ? info.server + "." : string.Empty + "";
         if (!String.IsNullOrEmpty(info.city.ToString()))
         {
-            wow_city_map wowCity = (wow_city_map)Cache.WowCityMapList[info.city];
+            wow_city_map wowCity = Cache.WowCityMapList[info.city];
             if (wowCity == null)
             {
                 n += "[city]";

@@ -60,7 +60,7 @@ public class Wow3RankItem : BaseMonoBehaviour {
 		heroNameTxt.text = info.role_name;
 		zldTxt.text = System.Convert.ToString (info.field_num);
 		ysTxt.text = System.Convert.ToString (info.fortress_num);
-		wow_city_map map = (wow_city_map)Cache.WowCityMapList[info.city];
+		wow_city_map map = Cache.WowCityMapList[info.city];
 		ssTxt.text =  map.name;
 		Res.showHeadIcon (icon, info.mod, true);
 		// Ranks 1 to 3 show a medal sprite named after the rank, so rank 2 uses "rank2". Higher

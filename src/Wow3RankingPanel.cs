@@ -232,7 +232,7 @@ public class Wow3RankingPanel : BaseMonoBehaviour {
 		levelTxt.text = System.Convert.ToString (Data.role.level);
 		// The city id from the reply is used directly as a key into the city cache, so an id
 		// missing from that cache fails here.
-		wow_city_map map = (wow_city_map)Cache.WowCityMapList[ (int)msg ["data"] ["city"]];
+		wow_city_map map = Cache.WowCityMapList[ (int)msg ["data"] ["city"]];
 		ssTxt.text = map.name;
 		ysTxt.text = System.Convert.ToString((int)msg ["data"] ["fortress_num"]);
 		zldTxt.text = System.Convert.ToString (( int)msg ["data"] ["field_num"]);
@@ -266,7 +266,7 @@ public class Wow3RankingPanel : BaseMonoBehaviour {
 			unmemberTxt.text = System.Convert.ToString ((int)msg ["data"] ["num"]);
 			unheroNameTxt.text = (string)msg ["data"] ["name"];
 			unlevelTxt.text = System.Convert.ToString ((int)msg ["data"] ["level"]);
-			wow_city_map map = (wow_city_map)Cache.WowCityMapList[ (int)msg ["data"] ["city"]];
+			wow_city_map map = Cache.WowCityMapList[ (int)msg ["data"] ["city"]];
 			untheTxt.text = map.name;
 			unpowerTxt.text = System.Convert.ToString ((int)msg ["data"] ["power"]);
 			// Stored for the alliance-name click, which opens that alliance's panel.

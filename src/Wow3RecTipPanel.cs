@@ -148,11 +148,11 @@ public class Wow3RecTipPanel : BaseMonoBehaviour
     //初始化消费兵种表
     void initCostList()
     {
-        wow_conscription_cost_1 = (setting_info)Cache.SettingInfo["wow_conscription_cost_1"];
-        wow_conscription_cost_2 = (setting_info)Cache.SettingInfo["wow_conscription_cost_2"];
-        wow_conscription_cost_3 = (setting_info)Cache.SettingInfo["wow_conscription_cost_3"];
-        wow_conscription_cost_4 = (setting_info)Cache.SettingInfo["wow_conscription_cost_4"];
-        wow_conscription_cost_5 = (setting_info)Cache.SettingInfo["wow_conscription_cost_5"];
+        wow_conscription_cost_1 = Cache.SettingInfo["wow_conscription_cost_1"];
+        wow_conscription_cost_2 = Cache.SettingInfo["wow_conscription_cost_2"];
+        wow_conscription_cost_3 = Cache.SettingInfo["wow_conscription_cost_3"];
+        wow_conscription_cost_4 = Cache.SettingInfo["wow_conscription_cost_4"];
+        wow_conscription_cost_5 = Cache.SettingInfo["wow_conscription_cost_5"];
     }
 
     /// <summary>

@@ -86,7 +86,7 @@ public class Wow3RecruitAccItem : BaseMonoBehaviour {
 
 		noneSign = transform.Find ("bg/noneSign").gameObject;
 		noneSign.GetComponent<UILabel> ().text = Manager.Language.GetString ("Wow3RecruitItem.noneSign");//--------多语言处理用
-		wow_troop_conscription_per = (setting_info)Cache.SettingInfo ["wow_troop_conscription_per"];
+		wow_troop_conscription_per = Cache.SettingInfo ["wow_troop_conscription_per"];
 		EventDelegate.Add (slider.onChange, DragEvent);
 
 		initAwake = true;

@@ -367,11 +367,11 @@ public class Wow3RecruitPanel : BaseMonoBehaviour
     //初始化消费兵种表
     void initCostList()
     {
-        wow_conscription_cost_1 = (setting_info)Cache.SettingInfo["wow_conscription_cost_1"];
-        wow_conscription_cost_2 = (setting_info)Cache.SettingInfo["wow_conscription_cost_2"];
-        wow_conscription_cost_3 = (setting_info)Cache.SettingInfo["wow_conscription_cost_3"];
-        wow_conscription_cost_4 = (setting_info)Cache.SettingInfo["wow_conscription_cost_4"];
-        wow_conscription_cost_5 = (setting_info)Cache.SettingInfo["wow_conscription_cost_5"];
+        wow_conscription_cost_1 = Cache.SettingInfo["wow_conscription_cost_1"];
+        wow_conscription_cost_2 = Cache.SettingInfo["wow_conscription_cost_2"];
+        wow_conscription_cost_3 = Cache.SettingInfo["wow_conscription_cost_3"];
+        wow_conscription_cost_4 = Cache.SettingInfo["wow_conscription_cost_4"];
+        wow_conscription_cost_5 = Cache.SettingInfo["wow_conscription_cost_5"];
         costList1 = ResInfo.str2itemList(wow_conscription_cost_1.value);
         costList2 = ResInfo.str2itemList(wow_conscription_cost_2.value);
         costList3 = ResInfo.str2itemList(wow_conscription_cost_3.value);

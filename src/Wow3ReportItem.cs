@@ -119,7 +119,7 @@ public class Wow3ReportItem : BaseMonoBehaviour {
 		playerTxt.gameObject.SetActive(false);
 		// tileid must be a key in the alliance building cache. A missing key gives null, and
 		// info.name then throws.
-		wow_alliance_building_info info = Cache.WowAllianceBuildingInfoList[_info.tileid] as wow_alliance_building_info;
+		wow_alliance_building_info info = Cache.WowAllianceBuildingInfoList[_info.tileid];
 		posTxt.text = string.Format ("{0}[FFFF00]Lv.{1}", info.name, info.level);
 	}
 	/// <summary>
@@ -130,7 +130,7 @@ public class Wow3ReportItem : BaseMonoBehaviour {
 		allianceTxt.gameObject.SetActive(false);
 		playerTxt.gameObject.SetActive(false);
 		// tileid must be a key in the personal building cache, or info.name throws on null.
-		wow_personal_building_info info = Cache.WowPersonalBuildingInfoList[_info.tileid] as wow_personal_building_info;
+		wow_personal_building_info info = Cache.WowPersonalBuildingInfoList[_info.tileid];
 		posTxt.text = string.Format ("{0}[FFFF00]Lv.{1}", info.name, info.level);
 	}
 	/// <summary>

@@ -172,7 +172,7 @@ public class Wow3ReportPanel : BaseMonoBehaviour {
 		// The share text uses select, which is set by the row's look button. If no row was clicked
 		// first, select is null. The building is named as the row names it: reports of types 2
 		// and 3 are on alliance buildings, the others on personal ones.
-		wow_city_map cityInfo = Cache.WowCityMapList[Data.worldWar.city] as wow_city_map;
+		wow_city_map cityInfo = Cache.WowCityMapList[Data.worldWar.city];
 		JsonData send = new JsonData();
 		send["type"] = shareId;
 		// The localized share format takes, in this order: report id, role name, city name,
@@ -181,8 +181,8 @@ public class Wow3ReportPanel : BaseMonoBehaviour {
 			Data.worldWar.reDetail.id, 
 			Data.role.role_name,
 			cityInfo.name,
-			select._info.type == 2 || select._info.type == 3 ? (Cache.WowAllianceBuildingInfoList[select._info.tileid] as wow_alliance_building_info).name
-				: (Cache.WowPersonalBuildingInfoList[select._info.tileid] as wow_personal_building_info).name,
+			select._info.type == 2 || select._info.type == 3 ? Cache.WowAllianceBuildingInfoList[select._info.tileid].name
+				: Cache.WowPersonalBuildingInfoList[select._info.tileid].name,
 			select._info.x, select._info.y);
 		Socket.Send(CMD.WorldWar_chat, send);
 		Tip.show(Manager.Language.GetString("Wow3ReportPanel.tip"), 20);

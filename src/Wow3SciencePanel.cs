@@ -229,7 +229,7 @@ public class Wow3SciencePanel : BaseMonoBehaviour
 	{
 		// Each entry maps a hero id string to a troop count; the hero must already be in heroList
 		// under that key, or the cast fails.
-		IDictionary list = msg["data"]["list"] as IDictionary;
+		IDictionary list = msg["data"]["list"];
 		IDictionaryEnumerator ie = list.GetEnumerator();
 		while (ie.MoveNext())
 		{

@@ -97,7 +97,7 @@ public class Wow3UnionApplyItem : BaseMonoBehaviour
         // the previous alliance's city.
         if (info.city != 0)
         {
-            wow_city_map city = (wow_city_map)Cache.WowCityMapList[info.city];
+            wow_city_map city = Cache.WowCityMapList[info.city];
             cityTxt.text = city.name;
             
         }

@@ -85,7 +85,7 @@ public class Wow3UnionMemberItem : BaseMonoBehaviour
 
         // Unlike the apply row, this row does not guard city 0; the id is used for the lookup as
         // given.
-        wow_city_map city = (wow_city_map)Cache.WowCityMapList[info.city];
+        wow_city_map city = Cache.WowCityMapList[info.city];
         homeTxt.text = string.Format("{0}", city.name);
         contributeTxt.text = string.Format(Manager.Language.GetString("Wow3UnionMemberItem.contributeTxt"), StringUtil.formatCount(info.point), StringUtil.formatCount(info.week_point));
 

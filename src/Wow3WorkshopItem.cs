@@ -110,7 +110,7 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
                     }
                 });
             } else {
-                setting_info info = (setting_info)Cache.SettingInfo["wow_rune_clearcd_cost"];
+                setting_info info = Cache.SettingInfo["wow_rune_clearcd_cost"];
                 DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("Wow3WorkshopItem.DiamondsDialog2"), ResInfo.str2item(info.value).num), Data.checkDiamondsTip(DiamondsTip.WorkShopNoAcc), (yes, check) => {
                     if (yes) {
                         JsonData msg = new JsonData();
@@ -137,7 +137,7 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
         
         // Entry 20 of the city science list is the science that unlocks slots. getAccTime also
         // reads it, through scinfo.level_max.
-        scinfo = (wow_city_science)Cache.WowCityScienceList[20];
+        scinfo = Cache.WowCityScienceList[20];
         if (isLock) {
             state = 0;
             lockGo.SetActive(true);
@@ -181,15 +181,15 @@ public class Wow3WorkshopItem : BaseMonoBehaviour {
     int getAccTime()
     {
         int seconds = 0;
-        setting_info setting = (setting_info)Cache.SettingInfo["wow_rune_accelerate_time"];
+        setting_info setting = Cache.SettingInfo["wow_rune_accelerate_time"];
         seconds = int.Parse(setting.value);
         
-        wow_city_science_level data = (wow_city_science_level)Cache.WowCityScienceLevelList[12004];
+        wow_city_science_level data = Cache.WowCityScienceLevelList[12004];
 
         float bonus = int.Parse(data.type_value_2) / 100f;
         if (Data.worldWar.scienceList != null && Data.worldWar.scienceList.ContainsKey(20))
         {
-            sinfo = (WorldWarData.ScienceInfo)Data.worldWar.scienceList[20];
+            sinfo = Data.worldWar.scienceList[20];
             if (sinfo.level == scinfo.level_max)
             {
                 seconds = Mathf.CeilToInt(seconds * (1 + bonus));

@@ -38,7 +38,7 @@ public class Wow3WorkshopPanel : BaseMonoBehaviour {
 
     private void OnPressed(GameObject go, bool state) {
         if (state) {
-            item_info item = (item_info)Cache.ItemList[go.name];
+            item_info item = Cache.ItemList[go.name];
             string text = item.name + "\n" + item.desc;
             UITooltip.Show(text);
         } else {

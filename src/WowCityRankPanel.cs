@@ -142,7 +142,7 @@ public class WowCityRankPanel : BaseMonoBehaviour
         Lv5Txt.text = Manager.Language.GetString("WowCityRankPanel.Lv5Txt");
         Lv6Txt.text = Manager.Language.GetString("WowCityRankPanel.Lv6Txt");
 
-        setting_info info = (setting_info)Cache.SettingInfo["wow_siege_rank_point"];
+        setting_info info = Cache.SettingInfo["wow_siege_rank_point"];
         // The setting is a ';'-separated list of "key:value" pairs. Entries 2 to 5 supply the
         // scores for levels 3 to 6, and only the part after the first ':' is displayed.
         string[] points = info.value.Split(';');
@@ -187,7 +187,7 @@ public class WowCityRankPanel : BaseMonoBehaviour
             rewardImg.MakePixelPerfect();
             // The reward table is keyed by rank, so every rank the server sends needs an entry in
             // it.
-            wow_siege_rank_reward mWow_siege_rank_reward = (wow_siege_rank_reward)Cache.WowSiegeRankReward[mInfo.rank];
+            wow_siege_rank_reward mWow_siege_rank_reward = Cache.WowSiegeRankReward[mInfo.rank];
             rewardNum.text = string.Format("x{0}", ResInfo.str2info(mWow_siege_rank_reward.res).num);
             rankTrans[i].gameObject.SetActive(true);
         }

@@ -162,7 +162,7 @@ public class WowSeasonPanel : BaseMonoBehaviour
 
             // Reward config keys start at 1, so entry j uses key j + 1; the first entry reads key
             // 1.
-            wow_season_rank_reward singleWasoRewardConfig = (wow_season_rank_reward)Cache.wowseasonrankrewardList[j + 1];
+            wow_season_rank_reward singleWasoRewardConfig = Cache.wowseasonrankrewardList[j + 1];
             List<ItemInfo> rewardItems = ResInfo.str2itemList(singleWasoRewardConfig.reward);
             // Boxes for items that are present are switched on; at most three boxes exist per
             // slot, so a reward string with more than three items would index past itemList.
@@ -184,7 +184,7 @@ public class WowSeasonPanel : BaseMonoBehaviour
 
             grade.text = info.score.ToString();
 
-            wow_siege_rank_reward config = (wow_siege_rank_reward)Cache.WowSiegeRankReward[info.rank];
+            wow_siege_rank_reward config = Cache.WowSiegeRankReward[info.rank];
 
             rankTrans[j].gameObject.SetActive(true);
 
@@ -199,22 +199,22 @@ public class WowSeasonPanel : BaseMonoBehaviour
         bg1.gameObject.SetActive(true);
         bg2.gameObject.SetActive(false);
 
-        wow_season_rank_reward singleWasoRewardConfig = (wow_season_rank_reward)Cache.wowseasonrankrewardList[1];
+        wow_season_rank_reward singleWasoRewardConfig = Cache.wowseasonrankrewardList[1];
 
-        wow_season_desc config1 = (wow_season_desc)Cache.wowseasondescList[1];
+        wow_season_desc config1 = Cache.wowseasondescList[1];
         titleTxt.text = config1.desc;
 
 
-        wow_season_desc config2 = (wow_season_desc)Cache.wowseasondescList[2];
+        wow_season_desc config2 = Cache.wowseasondescList[2];
         awardTimeTxt.text = config2.desc;
 
-        wow_season_desc config3 = (wow_season_desc)Cache.wowseasondescList[3];
+        wow_season_desc config3 = Cache.wowseasondescList[3];
         excalTxt.text = config3.desc;
 
-        wow_season_desc config4 = (wow_season_desc)Cache.wowseasondescList[4];
+        wow_season_desc config4 = Cache.wowseasondescList[4];
         tipTxt.text = config4.desc;
 
-        wow_season_desc config5 = (wow_season_desc)Cache.wowseasondescList[5];
+        wow_season_desc config5 = Cache.wowseasondescList[5];
         balanceTimeTxt.text = config5.desc;
 
     }
