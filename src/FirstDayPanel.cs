@@ -42,7 +42,7 @@ public class FirstDayPanel : BaseMonoBehaviour
             Socket.addCallBack(CMD.ActFirstPay_reward, onReward);
             if (act_first_pay_reward == null)
             {
-                act_first_pay_reward = (setting_info)Cache.SettingInfo["act_first_pay_reward"];
+                act_first_pay_reward = Cache.SettingInfo["act_first_pay_reward"];
                 if (itemList == null)
                     itemList = new ArrayList() { item1, item2,item3,item4,item5,item6,item7,item8 };
                 for (int k = 0; k < itemList.Count; k++)

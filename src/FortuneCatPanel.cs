@@ -50,7 +50,7 @@ public class FortuneCatPanel : BaseMonoBehaviour
     void Awake()
     {
         InitPanel();
-        act_neko_free = (setting_info)Cache.SettingInfo["act_neko_free"];
+        act_neko_free = Cache.SettingInfo["act_neko_free"];
         hanf1.ResetToBeginning();
         hanf2.ResetToBeginning();
         hanf1.Pause();
@@ -93,9 +93,9 @@ public class FortuneCatPanel : BaseMonoBehaviour
         if (oldLevel != 0 && oldLevel != Data.activity.actCat.level)
         {
             //升级了
-            var catInfo = (act_neko)Cache.ActNekoList[Data.activity.actCat.level - 1];
+            var catInfo = Cache.ActNekoList[Data.activity.actCat.level - 1];
             if (catInfo == null)
-                catInfo = (act_neko)Cache.ActNekoList[Cache.ActNekoList.Count];
+                catInfo = Cache.ActNekoList[Cache.ActNekoList.Count];
             var res = ResInfo.str2info(catInfo.level_up_reward);
             levelUpPanel.show(Data.activity.actCat.level, res.num);
         }
@@ -146,15 +146,15 @@ public class FortuneCatPanel : BaseMonoBehaviour
             // First paid knock uses index 1: with maxCount 3 and num 3, k = 1, then 2, and so on.
             // Past the end of the table, the last price is reused.
             int k = Data.activity.actCat.num - maxCount + 1;
-            var priceInfo = (act_neko_price)(Cache.ActNekoPriceList[k] ?? Cache.ActNekoPriceList[Cache.ActNekoPriceList.Count]);
+            var priceInfo = Cache.ActNekoPriceList[k] ?? Cache.ActNekoPriceList[Cache.ActNekoPriceList.Count];
             var itemBase = ResInfo.str2item(priceInfo.price);
             freeTxt.text = string.Format(Manager.Language.GetString("FortuneCatPanel.freeTxt1"),itemBase.num, itemBase.baseInfo.name);
         }
         // Indexed by level directly, unlike the level-up lookup, so this reads the row one past
         // the current level; the last row is the fallback.
-        var catInfo = (act_neko)Cache.ActNekoList[Data.activity.actCat.level];
+        var catInfo = Cache.ActNekoList[Data.activity.actCat.level];
         if (catInfo == null)
-            catInfo = (act_neko)Cache.ActNekoList[Cache.ActNekoList.Count];
+            catInfo = Cache.ActNekoList[Cache.ActNekoList.Count];
         var now = ResInfo.str2info(catInfo.coin);
         var next = ResInfo.str2info(catInfo.level_up_reward);
         nowTxt.text = "x" + StringUtil.formatCount(now.num);
@@ -183,7 +183,7 @@ public class FortuneCatPanel : BaseMonoBehaviour
             {
                 //开钻
                 int k = Data.activity.actCat.num - maxCount + 1;
-                var priceInfo = (act_neko_price)(Cache.ActNekoPriceList[k] ?? Cache.ActNekoPriceList[Cache.ActNekoPriceList.Count]);
+                var priceInfo = Cache.ActNekoPriceList[k] ?? Cache.ActNekoPriceList[Cache.ActNekoPriceList.Count];
                 var itemBase = ResInfo.str2item(priceInfo.price);
                 DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"),
                     string.Format(Manager.Language.GetString("FortuneCatPanel.DiamondsDialog"),itemBase.num),

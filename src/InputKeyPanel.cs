@@ -47,8 +47,8 @@ public class InputKeyPanel : BaseMonoBehaviour
             // Settings and boxes are loaded on the first enable only.
             if (invite_reward == null)
             {
-                invite_reward = (setting_info)Cache.SettingInfo["invite_reward"];
-                invite_level = (setting_info)Cache.SettingInfo["invite_level"];
+                invite_reward = Cache.SettingInfo["invite_reward"];
+                invite_level = Cache.SettingInfo["invite_level"];
                 var levelName = "Lv.";
                 descTxt.text = string.Format( Manager.Language.GetString("InputKeyPanel.descTxt"), levelName,invite_level.value);
                 if (itemList == null)
@@ -86,7 +86,7 @@ public class InputKeyPanel : BaseMonoBehaviour
         Data.activity.initInviteInfo(msg["data"]);
         keyTxt.defaultText = Data.activity.inviteInfo.code;
         keyTxt.value = Data.activity.inviteInfo.code;
-        setting_info max = (setting_info)Cache.SettingInfo["invite_num_max"];
+        setting_info max = Cache.SettingInfo["invite_num_max"];
 
         // Shows how many invites have been used against the invite_num_max setting.
         getTxt.text = string.Format(Manager.Language.GetString("InputKeyPanel.getTxt"), Data.activity.inviteInfo.count,max.value);

@@ -288,13 +288,13 @@ public class LoginMain : BaseMonoBehaviour
                     qqTxt.text = Manager.Language.GetString("LoginMain.qqTxt");
                 }
 
-                IDictionary all = serverData["list"] as IDictionary;
-                IDictionary self = serverData as IDictionary;
+                IDictionary all = serverData["list"];
+                IDictionary self = serverData;
                 bool hasSelf = self.Contains("self");
                 IDictionary selfServers = null;
                 if (hasSelf)
                 {
-                    selfServers = serverData["self"] as IDictionary;
+                    selfServers = serverData["self"];
                     hasSelf = selfServers != null;
                 }
 
@@ -478,7 +478,7 @@ public class LoginMain : BaseMonoBehaviour
         {
             Manager.Language.errorList = CacheData.Instance.ErrorCodeList;
 
-            IDictionary loginData = dic as IDictionary;
+            IDictionary loginData = dic;
             if (loginData.Contains("create"))
             {
                 loading.gameObject.SetActive(false);
