@@ -165,9 +165,9 @@ public class ActFestivalCalendarPanel : BaseMonoBehaviour
             // shown in the confirmation text.
             setting_info setting = Cache.SettingInfo["pray_calendar_repair"];
             ItemInfo item = ResInfo.str2item(setting.value);
-            DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("ActGoldSignItem.DiamondsDialog"),item.num), Data.checkDiamondsTip(DiamondsTip.ActFestivalCalendarSign), (boo, check) =>
+            DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("ActGoldSignItem.DiamondsDialog"),item.num), Data.checkDiamondsTip(DiamondsTip.ActFestivalCalendarSign), (yes, check) =>
             {
-                if (boo)
+                if (yes)
                 {
                     awardPanel.SetActive(false);
                     JsonData json = new JsonData();

@@ -27,8 +27,8 @@ public class ActFestivalShopItem : BaseMonoBehaviour
 	void onClick(GameObject go) {
 		SoundUtils.PlaySFX(SoundUtils.effect.click);
 		if (go == exchangeBtn.gameObject) {
-			DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("ActGoldExchangeItem.DiamondsDialog"), (ResInfo.str2item(_info.req).num),(ResInfo.str2item(_info.req).baseInfo.name), (ResInfo.str2item(_info.res).baseInfo.name)), Data.checkDiamondsTip(DiamondsTip.ActGoldSignExchange), (bool boo, bool check) => {
-				if (boo) {
+			DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"), string.Format(Manager.Language.GetString("ActGoldExchangeItem.DiamondsDialog"), (ResInfo.str2item(_info.req).num),(ResInfo.str2item(_info.req).baseInfo.name), (ResInfo.str2item(_info.res).baseInfo.name)), Data.checkDiamondsTip(DiamondsTip.ActGoldSignExchange), (bool yes, bool check) => {
+				if (yes) {
 					JsonData sendData = new JsonData();
 					sendData["id"] = _info.id;
 					Socket.Send(CMD.ActFestival_exchange, sendData);

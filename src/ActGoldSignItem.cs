@@ -73,8 +73,8 @@ public class ActGoldSignItem : BaseMonoBehaviour {
 				} else if (go == this.signBtn) {
 						// Gem signing asks for confirmation first; the dialog's check flag records
 						// the choice for later checks of the same tip.
-						DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle", string.Empty), string.Format(Manager.Language.GetString("ActGoldSignItem.DiamondsDialog", string.Empty), ResInfo.str2item(_info.req).num), Data.checkDiamondsTip(DiamondsTip.ActGoldSignSign), delegate(bool boo, bool check) {
-								if (boo) {
+						DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle", string.Empty), string.Format(Manager.Language.GetString("ActGoldSignItem.DiamondsDialog", string.Empty), ResInfo.str2item(_info.req).num), Data.checkDiamondsTip(DiamondsTip.ActGoldSignSign), delegate(bool yes, bool check) {
+								if (yes) {
 										signPanel.signItem = this;
 										JsonData jd = new JsonData();
 										jd["day"] = _info.day;

@@ -106,8 +106,8 @@ public class ActGoldWishPanel : BaseMonoBehaviour {
 				if (go == this.wishBtn) {
 						// With no wish_req the wish is sent without a gem dialog.
 						if (Data.activity.goldSign.wish_req != null) {
-								DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle", string.Empty), string.Format(Manager.Language.GetString("ActGoldWishPanel.DiamondsDialog", string.Empty), ResInfo.str2item(Data.activity.goldSign.wish_req).num), Data.checkDiamondsTip(DiamondsTip.ActGoldSignWish), delegate(bool boo, bool check) {
-										if (boo) {
+								DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle", string.Empty), string.Format(Manager.Language.GetString("ActGoldWishPanel.DiamondsDialog", string.Empty), ResInfo.str2item(Data.activity.goldSign.wish_req).num), Data.checkDiamondsTip(DiamondsTip.ActGoldSignWish), delegate(bool yes, bool check) {
+										if (yes) {
 												Socket.Send(CMD.ActGoldSign_wish, null, null);
 												if (check) {
 														Data.addDiamondsTip(DiamondsTip.ActGoldSignWish);

@@ -187,9 +187,9 @@ public class FortuneCatPanel : BaseMonoBehaviour
                 var itemBase = ResInfo.str2item(priceInfo.price);
                 DiamondsDialog.show(Manager.Language.GetString("DialogDefaultTitle"),
                     string.Format(Manager.Language.GetString("FortuneCatPanel.DiamondsDialog"),itemBase.num),
-                    Data.checkDiamondsTip(DiamondsTip.CatBuy), (boo,check) =>
+                    Data.checkDiamondsTip(DiamondsTip.CatBuy), (yes,check) =>
                     {
-                        if (boo)
+                        if (yes)
                         {
                             showknock();
                             if (check)
