@@ -104,7 +104,7 @@ public class WorldWarMapTests : GameTest
         return (Open<T>() as Component).transform;
     }
 
-    // ---- 1. tile menu ----
+    // ---- tile menu ----
 
     [Fact]
     public void TappingAnEnemyResourceShowsItsOwnerYieldAndAttackWhichOpensTheBattleAsType12()
@@ -257,7 +257,7 @@ public class WorldWarMapTests : GameTest
         Assert.False(Shown(menu, "mBtn5"));
     }
 
-    // ---- 2. bookmarks ----
+    // ---- bookmarks ----
 
     [Fact]
     public void MarkingATileSendsOp1AndAMarkedTileIsUnmarkedListedAndDeleted()
@@ -302,7 +302,7 @@ public class WorldWarMapTests : GameTest
         Assert.Equal("铁矿", Text(rows()[1].transform, "nameTxt"));
     }
 
-    // ---- 3. give up ----
+    // ---- give up ----
 
     [Fact]
     public void GivingUpAResourceSendsType1AtOnceAndAPendingGiveUpIsCancelledWithType2()
@@ -336,7 +336,7 @@ public class WorldWarMapTests : GameTest
         Assert.True(Shown(Tap(12, 9), "mBtn3"));
     }
 
-    // ---- 4. map markers ----
+    // ---- map markers ----
 
     [Fact]
     public void TheMapMarksTheStatesCitiesBuildingsMarchesAndFortressesAndATapOpensThatTile()
@@ -389,7 +389,7 @@ public class WorldWarMapTests : GameTest
         Assert.True(fort.gameObject.activeSelf);
     }
 
-    // ---- 5. castle, other's tile, own tile ----
+    // ---- castle, other's tile, own tile ----
 
     [Fact]
     public void AnotherPlayersCastleAndTileSpyAndShowTheOwnerAndOnlyTheCastleAttacks()
@@ -419,7 +419,7 @@ public class WorldWarMapTests : GameTest
         Assert.True(own.gameObject.activeSelf);
     }
 
-    // ---- 6. relocate ----
+    // ---- relocate ----
 
     [Fact]
     public void RelocatingSendsTheChosenPositionAndCloses()
@@ -433,7 +433,7 @@ public class WorldWarMapTests : GameTest
         Assert.False(panel.gameObject.activeSelf);
     }
 
-    // ---- 7. heal ----
+    // ---- heal ----
 
     [Fact]
     public void HealingTotalsCostAndTimeSendsTheChosenCountsAndCountsDown()
@@ -486,7 +486,7 @@ public class WorldWarMapTests : GameTest
         SeeText("治疗中");
     }
 
-    // ---- 8. recruit ----
+    // ---- recruit ----
 
     [Fact]
     public void RecruitingPricesTheChosenLevelAndCountSendsItAndCountsDown()
@@ -531,7 +531,7 @@ public class WorldWarMapTests : GameTest
         Assert.False(recruit.Find("recruitBtn").GetComponent<UIButton>().isEnabled);
     }
 
-    // ---- 9. dismiss ----
+    // ---- dismiss ----
 
     [Fact]
     public void DismissingFromARowSendsItsLevelAndCountAndTheReplyRedrawsTheList()
@@ -549,7 +549,7 @@ public class WorldWarMapTests : GameTest
         Assert.Equal(30, Data.worldWar.troopAllInfo.availableList[1].num);
     }
 
-    // ---- 10. leave ----
+    // ---- leave ----
 
     [Fact]
     public void SendingTroopsOnLeaveAndCancellingIt()
@@ -598,7 +598,7 @@ public class WorldWarMapTests : GameTest
         Assert.Null(Open<Dialog>());
     }
 
-    // ---- 11. shield ----
+    // ---- shield ----
 
     [Fact]
     public void UsingAShieldSendsTheItemAndShowsTheTimeLeft()
@@ -639,7 +639,7 @@ public class WorldWarMapTests : GameTest
         Next("WorldWar_shield");
     }
 
-    // ---- 12. speed-up items ----
+    // ---- speed-up items ----
 
     [Fact]
     public void TheSpeedUpListShowsPage2ItemsWithTheirCounts()
@@ -658,7 +658,7 @@ public class WorldWarMapTests : GameTest
         Assert.True(Shown(buy, "buyBtn") && !Shown(buy, "useBtn"));
     }
 
-    // ---- 13. items window and top bar ----
+    // ---- items window and top bar ----
 
     [Fact]
     public void TheItemsWindowShowsOneTabAndTheTopBarShowsWithTheScreen()
